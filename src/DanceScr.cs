@@ -1,0 +1,879 @@
+using UnityEngine;
+using System.Collections.Generic;
+public partial class DanceScr : MyScreen
+{
+	public void LoadDataDance(short idM, byte[] arr, Message msg, int danceMapIndex, int waitMapIndex, int[] idUser)
+	{
+		this.idMusic = idM;
+		this.listTouchObj.removeAllElements();
+		ReplayDanceScr.RecordKeyCurrent.clearAllRecord();
+		this.isSaveRecord = false;
+		if (!this.isREPLAY)
+		{
+			this.myRecord = new ReplayDanceScr.RecordDance();
+			this.myRecord.level = (byte)this.indexDokho;
+			this.myRecord.idM = idM;
+			this.myRecord.arr = arr;
+			// The record gets its own Message built from msg, made before readData below reads
+			// msg.
+			this.myRecord.msg = new Message(msg.command, msg.getDataReader());
+			this.myRecord.danceMapIndex = danceMapIndex;
+			this.myRecord.waitMapIndex = waitMapIndex;
+			this.myRecord.isBeachMap = Load.isBeachMap;
+			// In a replay DanceStyle keeps whatever was set earlier, because only live rounds take
+			// it from the waiting room.
+			this.DanceStyle = WaitingRoomScr.gI().newKieu;
+			this.myRecord.DanceStyle = this.DanceStyle;
+		}
+		if (this.DanceStyle == 1)
+		{
+			this.wEnterCmd = 150;
+			this.hEnterCmd = 150;
+			this.cmdButton[0].x = Canvas.w / 2;
+			this.cmdButton[0].y = Canvas.h - 100;
+			this.numCombo = 0f;
+			this.paintCombo = 0f;
+		}
+		else
+		{
+			// Sizes scale by a percentage with integer division; a scale of 80 gives 190 * 80 /
+			// 100 = 152.
+			this.wEnterCmd = 190 * this.scaleBtnEdit[this.curScaleButton] / 100;
+			this.hEnterCmd = 190 * this.scaleBtnEdit[this.curScaleButton] / 100;
+			this.cmdButton[0].x = this.xbutton;
+			this.cmdButton[0].y = this.ybutton;
+		}
+		this.isPaintDarkShowTime = false;
+		this.TimeStartDark = 0f;
+		this.TimeEndDark = 0f;
+		this.curAlphaDark = 0f;
+		this.timeLastEnter = 0f;
+		this.idCouple = idUser;
+		this.idCoupleInvite = idUser;
+		this.timeLoading = 0f;
+		this.DetroyMusic();
+		if (!WeddingScr.isOnWedding)
+		{
+			Load.clearData();
+		}
+		if (!this.isREPLAY)
+		{
+			// Every loaded player is reset. Those whose ID is in idUser become dancers, and
+			// everyone else is hidden and moved up to y = 100.
+			for (int i = 0; i < Load.listPlayer.size(); i++)
+			{
+				Avatar avatar = (Avatar)Load.listPlayer.elementAt(i);
+				avatar.score = 0;
+				avatar.scoreHeart = 0;
+				avatar.resetAction();
+				avatar.removeAction();
+				avatar.hideParticleAction();
+				if (avatar.playerObj != null)
+				{
+					avatar.playerObj.animation.Stop();
+				}
+				bool isDancer = false;
+				for (int j = 0; j < idUser.Length; j++)
+				{
+					if (avatar.ID == idUser[j])
+					{
+						// The power button is shown only when the local player is one of the
+						// dancers.
+						if (avatar.ID == Canvas.avatar.ID)
+						{
+							this.isPaintButtonPower = true;
+						}
+						avatar.needLoadAva = true;
+						isDancer = true;
+						avatar.isReady = false;
+						this.listDancer.addElement(avatar);
+						break;
+					}
+				}
+				if (!isDancer)
+				{
+					avatar.needLoadAva = false;
+					avatar.hideModel();
+					avatar.playerObj.transform.position = new Vector3(0f, 100f, 0f);
+				}
+			}
+		}
+		PetManager.showHideAllModelPet(false);
+		base.CreateScoreList();
+		this.readData(arr, msg);
+		MusicInfo musicInfo = GameData.getMusicInfo(idM);
+		if (musicInfo != null)
+		{
+			this.nameMusic = musicInfo.name;
+			this.bpmMusic = musicInfo.bmp;
+			this.nameSinger = musicInfo.nameSinger;
+		}
+		else
+		{
+			this.nameMusic = string.Empty;
+			// Unknown songs fall back to 120 bpm with empty names.
+			this.bpmMusic = 120;
+			this.nameSinger = string.Empty;
+		}
+		if (!GameData.getMusicInfo(this.idMusic).isDownload())
+		{
+			this.musicNotDownload = true;
+		}
+		this.danceMap = danceMapIndex;
+		this.waittingMap = waitMapIndex;
+		if (!this.isREPLAY)
+		{
+			// Title is name (difficulty) (mode) (style) then the time. Numbers are not
+			// zero-padded, so 9:05 reads as 9:5.
+			this.myRecord.musicName = string.Concat(new object[]
+			{
+				this.nameMusic,
+				" (",
+				this.dokho[this.indexDokho],
+				") (",
+				WaitingRoomScr.modeNhay[WaitingRoomScr.gI().newMode],
+				") (",
+				WaitingRoomScr.kieu[WaitingRoomScr.gI().newKieu],
+				") ",
+				System.DateTime.Now.Hour,
+				":",
+				System.DateTime.Now.Minute,
+				" ",
+				System.DateTime.Now.Day,
+				"-",
+				System.DateTime.Now.Month,
+				"-",
+				System.DateTime.Now.Year
+			});
+			int numDancer = this.listDancer.size();
+			this.myRecord.idUser = idUser;
+			this.myRecord.genderUser = new sbyte[numDancer];
+			this.myRecord.nameUser = new string[numDancer];
+			this.myRecord.listPart = new MyVector[numDancer];
+			this.myRecord.listResut = new MyVector[numDancer];
+			this.myRecord.name = "Player: ";
+			for (int k = 0; k < idUser.Length; k++)
+			{
+				Avatar avatarDance = this.getAvatarDance(idUser[k]);
+				if (avatarDance != null)
+				{
+					this.myRecord.genderUser[k] = avatarDance.gender;
+					this.myRecord.nameUser[k] = avatarDance.name;
+					this.myRecord.listResut[k] = new MyVector();
+					this.myRecord.listPart[k] = new MyVector();
+					for (int l = 0; l < avatarDance.listPart.size(); l++)
+					{
+						SeriPart seriPart = (SeriPart)avatarDance.listPart.elementAt(l);
+						this.myRecord.listPart[k].addElement(seriPart.idPart);
+					}
+					this.myRecord.name += this.myRecord.nameUser[k];
+					// A comma goes after every dancer except the one at the last listDancer index.
+					if (k < this.listDancer.size() - 1)
+					{
+						this.myRecord.name += ", ";
+					}
+				}
+				else
+				{
+					// For an id with no loaded avatar, gender alternates 1, 2, 1 by slot and the
+					// clothing is copied from the local player.
+					if (k == 0 || k % 2 == 0)
+					{
+						this.myRecord.genderUser[k] = 1;
+					}
+					else
+					{
+						this.myRecord.genderUser[k] = 2;
+					}
+					this.myRecord.nameUser[k] = "Noname";
+					this.myRecord.listResut[k] = new MyVector();
+					this.myRecord.listPart[k] = new MyVector();
+					for (int m = 0; m < Canvas.avatar.listPart.size(); m++)
+					{
+						SeriPart seriPart = (SeriPart)Canvas.avatar.listPart.elementAt(m);
+						this.myRecord.listPart[k].addElement(seriPart.idPart);
+					}
+					this.myRecord.name += this.myRecord.nameUser[k];
+					if (k < this.listDancer.size() - 1)
+					{
+						this.myRecord.name += ", ";
+					}
+				}
+			}
+		}
+		// readData above still saw the replay flag. Clearing it here means each replay has to set
+		// it again before calling.
+		this.isREPLAY = false;
+		// tempo is only set by readData above, so this must follow it. At 120 bpm one 4-beat bar
+		// is 2 s.
+		this.time4Beat = this.tempo * 4f;
+		ReadData readData = new ReadData();
+		this.lyric = null;
+		// Ids above 1000 share lyrics with id minus 1000, so 1005 reads lyric 5. idMusic keeps the
+		// full id.
+		if (idM > 1000)
+		{
+			idM -= 1000;
+		}
+		byte[] dataLyric = GameData.getDataLyric(idM);
+		// With no lyric data, lyric stays null.
+		if (dataLyric == null)
+		{
+			return;
+		}
+		this.lyric = readData.GetLyric(dataLyric);
+	}
+	private void readData(byte[] arr, Message msg)
+	{
+		ReadData readData = new ReadData();
+		this.listAni = readData.Loading(arr, msg);
+		// Converts beats per minute into seconds per beat, so 120 bpm gives 0.5. A bpm of 0 gives
+		// infinity, not an exception.
+		this.tempo = 60f / (float)readData.tempo;
+		this.offset = readData.offset;
+		// Any nonzero adminOffset replaces the offset read from the song data.
+		if (this.adminOffset != 0f)
+		{
+			this.offset = this.adminOffset;
+		}
+		this.key321go = readData.key123go;
+		List<AnimateClip> list = new List<AnimateClip>();
+		this.deleteAllModelAnim();
+		if (this.DanceMode == 2)
+		{
+			this.posChar = new Vector3[]
+			{
+				new Vector3(30f, 0f, -20f),
+				new Vector3(-30f, 0f, -20f),
+				new Vector3(60f, 0f, -60f),
+				new Vector3(-60f, 0f, -60f),
+				new Vector3(20f, 0f, -60f),
+				new Vector3(-20f, 0f, -60f),
+				new Vector3(40f, 0f, -90f),
+				new Vector3(-40f, 0f, -90f)
+			};
+		}
+		else if (this.DanceMode == 1)
+		{
+			this.posChar = new Vector3[]
+			{
+				new Vector3(10f, 0f, -10f),
+				new Vector3(-10f, 0f, -10f),
+				new Vector3(-30f, 0f, -50f),
+				new Vector3(-50f, 0f, -50f),
+				new Vector3(50f, 0f, -50f),
+				new Vector3(30f, 0f, -50f),
+				new Vector3(10f, 0f, -80f),
+				new Vector3(-10f, 0f, -80f)
+			};
+		}
+		else
+		{
+			// Three dancers keep this 7-slot layout. Four or more replace it with the larger
+			// layouts below.
+			if (this.listDancer.size() < 3)
+			{
+				this.posChar = new Vector3[]
+				{
+					new Vector3(0f, 0f, -13f),
+					new Vector3(-15f, 0f, -50f),
+					new Vector3(15f, 0f, -50f),
+					new Vector3(-60f, 0f, -50f),
+					new Vector3(60f, 0f, -50f),
+					new Vector3(-40f, 0f, -50f),
+					new Vector3(40f, 0f, -50f)
+				};
+			}
+			else
+			{
+				this.posChar = new Vector3[]
+				{
+					new Vector3(0f, 0f, -30f),
+					new Vector3(-30f, 0f, -50f),
+					new Vector3(30f, 0f, -50f),
+					new Vector3(-60f, 0f, -50f),
+					new Vector3(60f, 0f, -50f),
+					new Vector3(-40f, 0f, -50f),
+					new Vector3(40f, 0f, -50f)
+				};
+			}
+			if (this.listDancer.size() == 4)
+			{
+				this.posChar = new Vector3[]
+				{
+					new Vector3(-5f, 0f, -30f),
+					new Vector3(35f, 0f, -50f),
+					new Vector3(5f, 0f, -60f),
+					new Vector3(-35f, 0f, -50f),
+					new Vector3(-60f, 0f, -50f),
+					new Vector3(60f, 0f, -50f),
+					new Vector3(-40f, 0f, -50f),
+					new Vector3(40f, 0f, -50f)
+				};
+			}
+			else if (this.listDancer.size() == 5)
+			{
+				this.posChar = new Vector3[]
+				{
+					new Vector3(0f, 0f, -30f),
+					new Vector3(30f, 0f, -45f),
+					new Vector3(-30f, 0f, -45f),
+					new Vector3(15f, 0f, -65f),
+					new Vector3(-15f, 0f, -65f),
+					new Vector3(-60f, 0f, -50f),
+					new Vector3(60f, 0f, -50f),
+					new Vector3(-40f, 0f, -50f),
+					new Vector3(40f, 0f, -50f)
+				};
+			}
+			else if (this.listDancer.size() >= 6)
+			{
+				this.posChar = new Vector3[]
+				{
+					new Vector3(-5f, 0f, -30f),
+					new Vector3(25f, 0f, -45f),
+					new Vector3(-25f, 0f, -45f),
+					new Vector3(-45f, 0f, -65f),
+					new Vector3(45f, 0f, -65f),
+					new Vector3(5f, 0f, -65f),
+					new Vector3(-60f, 0f, -50f),
+					new Vector3(60f, 0f, -50f),
+					new Vector3(-40f, 0f, -50f),
+					new Vector3(40f, 0f, -50f)
+				};
+			}
+		}
+		// list keeps only the first clip of each id. The first clip is always added with no model
+		// load or checkLoadModelAnim. Later clips that have a model load it under the negative
+		// index -i even when their id is a repeat.
+		for (int i = 0; i < this.listAni.Count; i++)
+		{
+			if (list.Count == 0)
+			{
+				list.Add(this.listAni[i]);
+			}
+			else
+			{
+				bool hasModel = false;
+				if (this.listAni[i].IDmodel > 0)
+				{
+					this.LoadModelAnim((short)(-(short)i), this.listAni[i].IDmodel);
+					hasModel = true;
+				}
+				bool isAdded = false;
+				for (int j = 0; j < list.Count; j++)
+				{
+					if (list[j].id == this.listAni[i].id)
+					{
+						isAdded = true;
+						break;
+					}
+				}
+				if (!isAdded)
+				{
+					list.Add(this.listAni[i]);
+					if (!hasModel)
+					{
+						this.checkLoadModelAnim(this.listAni[i].id, true);
+					}
+				}
+			}
+		}
+		bool hasBoy = false;
+		bool hasGirl = false;
+		for (int k = 0; k < this.listDancer.size(); k++)
+		{
+			Avatar avatar = (Avatar)this.listDancer.elementAt(k);
+			avatar.removeAllAnim();
+			avatar.resetMove();
+			avatar.isReady = false;
+			avatar.desTroyCircleWaitRoom();
+			avatar.createCirleDance();
+			if (!this.isREPLAY)
+			{
+				// In live rounds the ring under each dancer is created with its first child
+				// hidden.
+				avatar.circleDance.transform.GetChild(0).renderer.enabled = false;
+			}
+			avatar.isDone = false;
+			// Gender 2 counts as a girl and any other value as a boy, so only the needed animation
+			// sets get loaded.
+			if (avatar.gender == 2)
+			{
+				hasGirl = true;
+			}
+			else
+			{
+				hasBoy = true;
+			}
+		}
+		// Clip speeds are derived from tempo, so this must run after tempo is set at the top of
+		// readData.
+		this.addListAnim(list, hasBoy, hasGirl);
+		// Clips are laid end to end from offset plus DelayTouchTime. With tempo 0.5 and a first
+		// clip of 8 beats starting at 10, that clip lasts 4 s and the next starts at 14.
+		float timeBegin = this.offset + this.DelayTouchTime;
+		this.playKey123 = 0f;
+		for (int l = 0; l < this.listAni.Count; l++)
+		{
+			this.listAni[l].timebegin = timeBegin;
+			// In style 1 the countdown starts with the first clip that has any keys; playKey123
+			// equal to 0 means none has been found yet.
+			if (this.DanceStyle == 1)
+			{
+				if (this.playKey123 == 0f && this.listAni[l].numberOfKey > 0)
+				{
+					this.playKey123 = timeBegin;
+				}
+			}
+			else if ((int)this.key321go == l)
+			{
+				this.playKey123 = timeBegin + ((float)this.listAni[l].beat - 4f) * this.tempo;
+			}
+			this.listAni[l].resultLength = (float)this.listAni[l].beat * this.tempo;
+			timeBegin += this.listAni[l].resultLength;
+		}
+	}
+	private void LoadImg()
+	{
+		// The language images are checked on every call, so a language switch reloads them even
+		// after the rest are cached.
+		this.loadDataLange();
+		if (this.isLoadImg)
+		{
+			return;
+		}
+		this.imgLyrics = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/imgLyrics");
+		this.powerButton = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/img_Line_PowerBt");
+		this.tempoImg = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/imgBeat", 2);
+		this.line = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/img_Line_Power3");
+		this.menuSong = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/img_Tab_Music");
+		this.imgPerCentMusic = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/img_Line_c");
+		this.bt_Move = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/bt_Move");
+		this.bt_MoveKey = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/bt_move_F", 4);
+		this.bt_Enter = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/bt_Enter", 2);
+		this.bg_Music = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/img_Tab_arrow");
+		this.bg_MusicC = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/MiniKey/img_Tab_arrowC");
+		this.keyImg0 = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/img_Arrow0", 13);
+		this.keyImg1 = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/img_Arrow3", 4);
+		this.keyImg2 = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/MiniKey/img_ArrowC0", 13);
+		this.keyImg3 = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/MiniKey/img_ArrowC3", 4);
+		this.img321go = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/Text_", 4);
+		this.imgRankr = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/img_Rankr_", 6);
+		this.imgRankCr = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/MiniKey/img_RankrC_", 3);
+		this.imgKeyFocus = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/img_Arrow_0");
+		this.imgKeyFocusC = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/MiniKey/img_Arrow_C0");
+		this.imgEmotIcon = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/boardList/bt_Emoticon_", 2);
+		this.imgCamera = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/boardList/bt_Camera_", 2);
+		this.imgChangeType = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/boardList/bt_ChangeBt_", 2);
+		this.imgIntro = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/imgTitleMusic");
+		this.imgScoreNumber = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/Number/imgNum_", 10);
+		this.imgLevelNumber = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/Number/imgLevel_", 10);
+		this.imgInviteDance = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/bt_Invite", 2);
+		this.imgScaleEdit = new Image[3];
+		this.imgScaleEdit[0] = Image.createImagePNG(MyTT.getPath() + "ResImg/Board/imgSign03");
+		this.imgScaleEdit[1] = Image.createImagePNG(MyTT.getPath() + "ResImg/Board/imgSign04");
+		this.imgBgScale = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BoardDance/MiniKey/bgMusic", 3);
+		this.imgTouch = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BubbleDance/Touch", 3);
+		this.imgHold = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BubbleDance/Hold", 3);
+		this.imgSlide = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BubbleDance/Slide", 4);
+		this.imgPer = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BubbleDance/Per", 4);
+		this.imgStar = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/BubbleDance/Star", 5);
+		// Bar positions use image widths, so they must follow the loads above. (Canvas.w - 292) /
+		// 2 centres a bar 292 wide.
+		this.xBarKey = (Canvas.w - this.bg_Music.w) / 2;
+		this.yBarKey = Canvas.h - 140;
+		this.xOffsetVR = Canvas.w / 4;
+		this.yOffsetVR = 120;
+		this.xBarKeyC = (Canvas.w - this.bg_MusicC.w) / 2;
+		this.yBarKeyC = Canvas.h - 140;
+		this.xBarPower = (Canvas.w - 292) / 2;
+		this.yBarPower = Canvas.h - 180;
+		this.isLoadImg = true;
+	}
+	/// <summary>
+	/// Reloads the two language-dependent images only when the language has changed since the last
+	/// load.
+	/// </summary>
+	public void loadDataLange()
+	{
+		if (this.curLange == MyTT.curLange)
+		{
+			return;
+		}
+		this.curLange = MyTT.curLange;
+		if (this.imgLevel != null)
+		{
+			this.imgLevel = null;
+		}
+		if (this.imgInviteFriend != null)
+		{
+			this.imgInviteFriend = null;
+		}
+		this.imgLevel = Image.createImagePNG(MyTT.getPath() + "ResImg/Number/imgLevel_L" + MyTT.getTypePathLange());
+		this.imgInviteFriend = Image.createImagePNG(MyTT.getPath() + "ResImg/BoardDance/img_InviteFriend" + MyTT.getTypePathLange());
+	}
+	/// <summary>
+	/// Slot 0 is the enter button at xbutton, ybutton. Slots 1 to 4 sit around (x, y), 103 scaled
+	/// units away; at scale 100 slot 1 is at (x + 3, y - 103).
+	/// </summary>
+	private void InitCmdButton()
+	{
+		this.cmdButton = new Command[5];
+		this.indexCommand = new bool[5];
+		this.wCmd = 360 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.hCmd = 360 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.wEnterCmd = 190 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.hEnterCmd = 190 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.cmdButton[0] = new Command(string.Empty, 0, this);
+		this.cmdButton[0].x = this.xbutton;
+		this.cmdButton[0].y = this.ybutton;
+		this.cmdButton[1] = new Command(string.Empty, 1, this);
+		this.cmdButton[1].x = this.x + 3 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.cmdButton[1].y = this.y - 103 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.cmdButton[2] = new Command(string.Empty, 2, this);
+		this.cmdButton[2].x = this.x + 3 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.cmdButton[2].y = this.y + 103 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.cmdButton[3] = new Command(string.Empty, 3, this);
+		this.cmdButton[3].x = this.x - 103 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.cmdButton[3].y = this.y - 1 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.cmdButton[4] = new Command(string.Empty, 4, this);
+		this.cmdButton[4].x = this.x + 103 * this.scaleBtnEdit[this.curScaleButton] / 100;
+		this.cmdButton[4].y = this.y - 1 * this.scaleBtnEdit[this.curScaleButton] / 100;
+	}
+	/// <summary>
+	/// Runs every frame while loading. After 50 s it gives up: room 103 goes back to park map 21 on
+	/// the beach or 17 otherwise, and any other room goes back to the room list.
+	/// </summary>
+	private void updateMainLoading()
+	{
+		this.timeLoading += Time.deltaTime;
+		if (this.timeLoading > 50f)
+		{
+			this.timeLoading = 0f;
+			this.quitGameWhileLoading();
+			if (WaitingRoomScr.InfoCurRoom.IDRoom == 103)
+			{
+				FindRoomScreen.isBeKickByHost = false;
+				if (Load.isBeachMap)
+				{
+					ParkService.gI().doJoin(21, -1, new Vector3(0f, 0f, 0f));
+				}
+				else
+				{
+					ParkService.gI().doJoin(17, -1, new Vector3(0f, 0f, 0f));
+				}
+			}
+			else
+			{
+				DanceService.gI().getListRoom();
+			}
+			Main.UnloadUnusedAssets();
+			MsgPopup.startWaiting();
+			return;
+		}
+		// The loading sound starts once, as soon as the sound controller exists.
+		if (DanceSoundControl.me != null && !this.isPlaySoundLoading)
+		{
+			this.isPlaySoundLoading = true;
+			DanceSoundControl.me.PlaySoundLoading(DanceSoundControl.loading);
+		}
+		// Sound, effects and line renderers are requested only on the first frame after
+		// isCallLoading is set.
+		if (this.isCallLoading)
+		{
+			this.isCallLoading = false;
+			this.LoadSoundEffect();
+			this.LoadEffect();
+			this.LoadLineRender();
+		}
+		if (!this.isLoadCamera)
+		{
+			this.LoadCamera(0);
+		}
+		this.LoadMap(this.danceMap);
+		this.UpdateObject();
+		// Each frame advances only the first unfinished dancer. Once every dancer is done the flag
+		// stays true and this scan stops.
+		if (!this.isCompleteLoadAll)
+		{
+			this.isCompleteLoadAll = true;
+			Load.numPlayerLoad = 0;
+			for (int i = 0; i < this.listDancer.size(); i++)
+			{
+				Avatar avatar = (Avatar)this.listDancer.elementAt(i);
+				if (!avatar.isDone)
+				{
+					avatar.update();
+					this.isCompleteLoadAll = false;
+					break;
+				}
+			}
+		}
+		if (!this.isCompleteLoadAll)
+		{
+			return;
+		}
+		if (!this.updateLoadAnim())
+		{
+			return;
+		}
+		// With no dancers loading waits here until the timeout.
+		if (this.listDancer == null || this.listDancer.size() <= 0)
+		{
+			return;
+		}
+		// isGetData makes this block run once; isLoadDanceScreen then fires the setup below on
+		// this same frame only.
+		if (this.isLoadAnim && this.isLoadSound && this.isLoadEffect && this.isLoadMap && this.isLoadCamera && this.isLoadLineRender && !this.isGetData)
+		{
+			this.isGetData = true;
+			this.SwitchCamera(1);
+			this.isbegincountdown = true;
+			this.isLoadDanceScreen = true;
+			Main.UnloadUnusedAssets();
+		}
+		if (this.isLoadDanceScreen)
+		{
+			this.isLoadDanceScreen = false;
+			for (int j = 0; j < this.listDancer.size(); j++)
+			{
+				Avatar dancer = (Avatar)this.listDancer.elementAt(j);
+				// The idle clip loops if it exists, and every dancer crossfades into it either
+				// way.
+				if (dancer.playerObj.animation.GetClip("1000") != null)
+				{
+					dancer.playerObj.animation.GetClip("1000").wrapMode = WrapMode.Loop;
+				}
+				dancer.playerObj.animation.CrossFade("1000");
+			}
+			this.isLoadFinishForViewer = true;
+			// Live rounds report to the server, while a replay completes locally.
+			if (!this.isREPLAY)
+			{
+				DanceService.gI().doLoaded(1);
+			}
+			else
+			{
+				this.onLoaded(-1);
+			}
+			MsgPopup.endNoWait();
+			this.setPos();
+			this.curState = 1;
+			if (this.isGamePlaying)
+			{
+				this.isQuitBeforePlay = false;
+				if (DanceSoundControl.me != null)
+				{
+					DanceSoundControl.me.StopSoundLoading();
+				}
+				this.isIntro = true;
+				this.SwitchCamera(4);
+			}
+			PetManager.showHideAllModelPet(false);
+		}
+	}
+	/// <summary>
+	/// Builds boy ("b@") and girl ("g@") clip lists. A song clip's speed is its length in seconds,
+	/// beat times tempo. The idle clip 1000 is skipped in the song loop and added once as a looping
+	/// 4-beat clip.
+	/// </summary>
+	private void addListAnim(List<AnimateClip> findAni, bool addBoy, bool addGirl)
+	{
+		this.listAnimBoy = new MyVector();
+		this.listAnimGirl = new MyVector();
+		if (addBoy)
+		{
+			for (int i = 0; i < findAni.Count; i++)
+			{
+				if (findAni[i].id == 1000)
+				{
+					continue;
+				}
+				AnimPlayer clipAnim = new AnimPlayer("b@" + findAni[i].id, findAni[i].id.ToString(), -1);
+				clipAnim.speed = (float)findAni[i].beat * this.tempo;
+				this.listAnimBoy.addElement(clipAnim);
+			}
+			AnimPlayer idleAnim = new AnimPlayer("b@1000", "1000", -1);
+			idleAnim.speed = 4f * this.tempo;
+			idleAnim.loop = true;
+			this.listAnimBoy.addElement(idleAnim);
+			AnimPlayer anim1001 = new AnimPlayer("b@1001", "1001", -1);
+			anim1001.speed = 4f * this.tempo;
+			this.listAnimBoy.addElement(anim1001);
+			AnimPlayer anim1011 = new AnimPlayer("b@1011", "1011", -1);
+			anim1011.speed = 1f;
+			this.listAnimBoy.addElement(anim1011);
+			AnimPlayer anim1010 = new AnimPlayer("b@1010", "1010", -1);
+			anim1010.speed = 1f;
+			this.listAnimBoy.addElement(anim1010);
+			// Clip 1003 is added only for boys, with its default speed.
+			AnimPlayer anim1003 = new AnimPlayer("b@1003", "1003", -1);
+			this.listAnimBoy.addElement(anim1003);
+			// Couple mode uses the couple win and lose lists; other modes use the normal ones.
+			if (this.DanceMode == 1)
+			{
+				for (int j = 0; j < this.listAnimWinCouple.size(); j++)
+				{
+					DanceScr.InfoAnimWinLose winInfo = (DanceScr.InfoAnimWinLose)this.listAnimWinCouple.elementAt(j);
+					// 1010 and 1011 are skipped here because they are already added above.
+					if (winInfo.IDAnim != 1010 && winInfo.IDAnim != 1011)
+					{
+						AnimPlayer winAnim = new AnimPlayer("b@" + winInfo.IDAnim, winInfo.IDAnim + string.Empty, -1);
+						winAnim.speed = 1f;
+						this.listAnimBoy.addElement(winAnim);
+					}
+				}
+				for (int k = 0; k < this.listAnimLoseCouple.size(); k++)
+				{
+					DanceScr.InfoAnimWinLose loseInfo = (DanceScr.InfoAnimWinLose)this.listAnimLoseCouple.elementAt(k);
+					if (loseInfo.IDAnim != 1010 && loseInfo.IDAnim != 1011)
+					{
+						AnimPlayer loseAnim = new AnimPlayer("b@" + loseInfo.IDAnim, loseInfo.IDAnim + string.Empty, -1);
+						loseAnim.speed = 1f;
+						this.listAnimBoy.addElement(loseAnim);
+					}
+				}
+			}
+			else
+			{
+				for (int l = 0; l < this.listAnimWinNormal.size(); l++)
+				{
+					DanceScr.InfoAnimWinLose winInfo = (DanceScr.InfoAnimWinLose)this.listAnimWinNormal.elementAt(l);
+					if (winInfo.IDAnim != 1010 && winInfo.IDAnim != 1011)
+					{
+						AnimPlayer winAnim = new AnimPlayer("b@" + winInfo.IDAnim, winInfo.IDAnim + string.Empty, -1);
+						winAnim.speed = 1f;
+						this.listAnimBoy.addElement(winAnim);
+					}
+				}
+				for (int m = 0; m < this.listAnimLoseNormal.size(); m++)
+				{
+					DanceScr.InfoAnimWinLose loseInfo = (DanceScr.InfoAnimWinLose)this.listAnimLoseNormal.elementAt(m);
+					if (loseInfo.IDAnim != 1010 && loseInfo.IDAnim != 1011)
+					{
+						AnimPlayer loseAnim = new AnimPlayer("b@" + loseInfo.IDAnim, loseInfo.IDAnim + string.Empty, -1);
+						loseAnim.speed = 1f;
+						this.listAnimBoy.addElement(loseAnim);
+					}
+				}
+			}
+		}
+		if (addGirl)
+		{
+			for (int n = 0; n < findAni.Count; n++)
+			{
+				if (findAni[n].id == 1000)
+				{
+					continue;
+				}
+				AnimPlayer clipAnim = new AnimPlayer("g@" + findAni[n].id, findAni[n].id.ToString(), -1);
+				clipAnim.speed = (float)findAni[n].beat * this.tempo;
+				this.listAnimGirl.addElement(clipAnim);
+			}
+			AnimPlayer idleAnim = new AnimPlayer("g@1000", "1000", -1);
+			idleAnim.speed = 4f * this.tempo;
+			idleAnim.loop = true;
+			this.listAnimGirl.addElement(idleAnim);
+			AnimPlayer anim1001 = new AnimPlayer("g@1001", "1001", -1);
+			anim1001.speed = 4f * this.tempo;
+			this.listAnimGirl.addElement(anim1001);
+			AnimPlayer anim1011 = new AnimPlayer("g@1011", "1011", -1);
+			anim1011.speed = 1f;
+			this.listAnimGirl.addElement(anim1011);
+			AnimPlayer anim1010 = new AnimPlayer("g@1010", "1010", -1);
+			anim1010.speed = 1f;
+			this.listAnimGirl.addElement(anim1010);
+			if (this.DanceMode == 1)
+			{
+				for (int j = 0; j < this.listAnimWinCouple.size(); j++)
+				{
+					DanceScr.InfoAnimWinLose winInfo = (DanceScr.InfoAnimWinLose)this.listAnimWinCouple.elementAt(j);
+					if (winInfo.IDAnim != 1010 && winInfo.IDAnim != 1011)
+					{
+						AnimPlayer winAnim = new AnimPlayer("g@" + winInfo.IDAnim, winInfo.IDAnim + string.Empty, -1);
+						winAnim.speed = 1f;
+						this.listAnimGirl.addElement(winAnim);
+					}
+				}
+				for (int k = 0; k < this.listAnimLoseCouple.size(); k++)
+				{
+					DanceScr.InfoAnimWinLose loseInfo = (DanceScr.InfoAnimWinLose)this.listAnimLoseCouple.elementAt(k);
+					if (loseInfo.IDAnim != 1010 && loseInfo.IDAnim != 1011)
+					{
+						AnimPlayer loseAnim = new AnimPlayer("g@" + loseInfo.IDAnim, loseInfo.IDAnim + string.Empty, -1);
+						loseAnim.speed = 1f;
+						this.listAnimGirl.addElement(loseAnim);
+					}
+				}
+			}
+			else
+			{
+				for (int l = 0; l < this.listAnimWinNormal.size(); l++)
+				{
+					DanceScr.InfoAnimWinLose winInfo = (DanceScr.InfoAnimWinLose)this.listAnimWinNormal.elementAt(l);
+					if (winInfo.IDAnim != 1010 && winInfo.IDAnim != 1011)
+					{
+						AnimPlayer winAnim = new AnimPlayer("g@" + winInfo.IDAnim, winInfo.IDAnim + string.Empty, -1);
+						winAnim.speed = 1f;
+						this.listAnimGirl.addElement(winAnim);
+					}
+				}
+				for (int m = 0; m < this.listAnimLoseNormal.size(); m++)
+				{
+					DanceScr.InfoAnimWinLose loseInfo = (DanceScr.InfoAnimWinLose)this.listAnimLoseNormal.elementAt(m);
+					if (loseInfo.IDAnim != 1010 && loseInfo.IDAnim != 1011)
+					{
+						AnimPlayer loseAnim = new AnimPlayer("g@" + loseInfo.IDAnim, loseInfo.IDAnim + string.Empty, -1);
+						loseAnim.speed = 1f;
+						this.listAnimGirl.addElement(loseAnim);
+					}
+				}
+			}
+		}
+	}
+	/// <summary>
+	/// Returns true only when every clip is in; empty lists count as done. Girls start only after
+	/// all boys are in, and a missing clip is retried on the next call.
+	/// </summary>
+	private bool updateLoadAnim()
+	{
+		bool result = true;
+		for (int i = 0; i < this.listAnimBoy.size(); i++)
+		{
+			AnimPlayer boyAnim = (AnimPlayer)this.listAnimBoy.elementAt(i);
+			if (!boyAnim.isGet)
+			{
+				result = false;
+				GameObject boyObj = LoadAssetFromBundle.main.getObjectBytes(boyAnim.sub_Cmd, boyAnim.name, boyAnim.name);
+				if (boyObj != null)
+				{
+					boyAnim.isGet = true;
+					this.AddAnimationClip(boyObj, boyAnim.ID, boyAnim.name, boyAnim.speed, boyAnim.loop, 1);
+					// The loaded object is only a carrier; once its clip has been added it is
+					// destroyed.
+					UnityEngine.Object.Destroy(boyObj);
+				}
+			}
+		}
+		if (result)
+		{
+			for (int j = 0; j < this.listAnimGirl.size(); j++)
+			{
+				AnimPlayer girlAnim = (AnimPlayer)this.listAnimGirl.elementAt(j);
+				if (!girlAnim.isGet)
+				{
+					result = false;
+					GameObject girlObj = LoadAssetFromBundle.main.getObjectBytes(girlAnim.sub_Cmd, girlAnim.name, girlAnim.name);
+					if (girlObj != null)
+					{
+						girlAnim.isGet = true;
+						this.AddAnimationClip(girlObj, girlAnim.ID, girlAnim.name, girlAnim.speed, girlAnim.loop, 2);
+						UnityEngine.Object.Destroy(girlObj);
+					}
+				}
+			}
+		}
+		return result;
+	}
+}

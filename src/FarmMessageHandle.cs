@@ -1,0 +1,1165 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Decodes farm, house, stable and social messages and forwards each decoded value to the matching
+/// screen or manager. Every read follows the server's field order, and optional trailing fields are
+/// detected with available().
+/// </summary>
+public class FarmMessageHandle : IMiniGameMsgHandler
+{
+	public static FarmMessageHandle me;
+
+	public FarmMessageHandle()
+	{
+	}
+
+	/// <summary>
+	/// This is a lazily created shared instance.
+	/// </summary>
+	public static FarmMessageHandle gI()
+	{
+		if (me == null)
+		{
+			me = new FarmMessageHandle();
+		}
+		return me;
+	}
+
+	/// <summary>
+	/// A command of 0 carries a farm sub-command byte. All other commands are dispatched directly.
+	/// </summary>
+	public void onMessage(Message msg)
+	{
+		try
+		{
+			// Command 0 wraps a farm sub-protocol. Its first byte is the real sub-command, and it
+			// is written back into msg.command, so anything reading the message later sees the
+			// sub-command and not 0.
+			if (msg.command == 0)
+			{
+				sbyte b = msg.reader().readByte();
+				msg.command = (int)b;
+				int command = msg.command;
+				switch (command)
+				{
+				case -54:
+				{
+					Out.Log("ON SEND_PING");
+					break;
+				}
+				case 3:
+				{
+					sbyte b2 = msg.reader().readByte();
+					Out.Log("ON TREE_MSG " + b2);
+					if (b2 == 1)
+					{
+						sbyte idcell = msg.reader().readByte();
+						sbyte idTree = msg.reader().readByte();
+						sbyte value = 1;
+						// The value byte is optional and defaults to 1 when the message ends after
+						// the tree id.
+						if (msg.reader().available() > 0)
+						{
+							value = msg.reader().readByte();
+						}
+						HouseScr.gI().onPlantTree(idcell, idTree, value);
+					}
+					else if (b2 == 2)
+					{
+						sbyte idCell = msg.reader().readByte();
+						short x = -1;
+						short y = -1;
+						// The harvest position is optional. When it is absent, -1 is passed for
+						// both x and y.
+						if (msg.reader().available() > 0)
+						{
+							x = msg.reader().readShort();
+							y = msg.reader().readShort();
+						}
+						HouseScr.gI().onHarvestTree(idCell, x, y);
+					}
+					else if (b2 == 3)
+					{
+						sbyte idCell2 = msg.reader().readByte();
+						short x2 = msg.reader().readShort();
+						short y2 = msg.reader().readShort();
+						short direction = msg.reader().readShort();
+						HouseScr.gI().onMoveTree(idCell2, x2, y2, direction);
+					}
+					else if (b2 == 5)
+					{
+						CellFarm cellFarm = new CellFarm();
+						cellFarm.x = msg.reader().readShort();
+						cellFarm.y = msg.reader().readShort();
+						cellFarm.direction = msg.reader().readShort();
+						cellFarm.ID = msg.reader().readByte();
+						int priceCellFarm = msg.reader().readInt();
+						HouseShopScr.priceCellFarm = msg.reader().readInt();
+						// This captures the type before the optional trailing byte is read. The
+						// purchase is reported with the previously stored type, and a newly sent
+						// type only takes effect for later purchases. The local price and the
+						// stored price also come from two separate ints.
+						sbyte priceCellFarmType = HouseShopScr.priceCellFarmType;
+						if (msg.reader().available() > 0)
+						{
+							HouseShopScr.priceCellFarmType = msg.reader().readByte();
+						}
+						HouseScr.gI().onBuyCellFarm(cellFarm, priceCellFarm, priceCellFarmType);
+						Out.Log(string.Concat(new object[]
+						{
+							"priceCellFarm ",
+							HouseShopScr.priceCellFarm,
+							" type ",
+							HouseShopScr.priceCellFarmType
+						}));
+					}
+					else if (b2 == 6)
+					{
+						int num = (int)msg.reader().readByte();
+						Out.Log("ON status heal tree: " + num);
+						int i = 0;
+						while (i < num)
+						{
+							sbyte idcell2 = msg.reader().readByte();
+							sbyte bufferType = msg.reader().readByte();
+							CellFarm tree = HouseScr.gI().getTree(idcell2);
+							// Status updates for cells that are not currently loaded are read and
+							// then skipped, which keeps the stream aligned.
+							if (tree != null)
+							{
+								tree.changeStatusHeal(bufferType);
+							}
+							i++;
+						}
+					}
+					else if (b2 == 7)
+					{
+						sbyte b3 = msg.reader().readByte();
+						sbyte idCell3 = msg.reader().readByte();
+						int time = msg.reader().readInt();
+						sbyte itemNext = msg.reader().readByte();
+						// Mode 0 applies the boost directly. Mode 1 carries an extra time string
+						// and asks the player to confirm through a popup.
+						if (b3 == 0)
+						{
+							HouseScr.gI().onPlusTree(idCell3, time, itemNext);
+						}
+						else if (b3 == 1)
+						{
+							string timeSring = msg.reader().readUTF();
+							global::InfoPopup.startRequestHealBuffTree(idCell3, timeSring);
+						}
+					}
+					break;
+				}
+				case 4:
+				{
+					sbyte b4 = msg.reader().readByte();
+					if (b4 == 1)
+					{
+						short iD = msg.reader().readShort();
+						short iDInfo = msg.reader().readShort();
+						short x3 = msg.reader().readShort();
+						short y3 = msg.reader().readShort();
+						short direction2 = msg.reader().readShort();
+						// Command 4 passes kind 2 and command 6 passes kind 1. These are the same
+						// KindInOut values this file uses for the outside and inside store lists.
+						// When buying for the current house, the owner is the house owner with an
+						// empty name.
+						HouseScr.gI().onBuyItem(iD, iDInfo, x3, y3, direction2, 2, HouseScr.gI().HouseOnwer, string.Empty);
+					}
+					else if (b4 == 2)
+					{
+						short id = msg.reader().readShort();
+						int indexMenuSelect = msg.reader().readInt();
+						HouseScr.gI().onSellItem(id, indexMenuSelect);
+					}
+					else if (b4 == 3)
+					{
+						short iD2 = msg.reader().readShort();
+						short x4 = msg.reader().readShort();
+						short y4 = msg.reader().readShort();
+						short direction3 = msg.reader().readShort();
+						HouseScr.gI().onMoveItem(iD2, x4, y4, direction3);
+					}
+					else if (b4 == 4)
+					{
+						short iD3 = msg.reader().readShort();
+						short iDInfo2 = msg.reader().readShort();
+						short x5 = msg.reader().readShort();
+						short y5 = msg.reader().readShort();
+						short direction4 = msg.reader().readShort();
+						int ownerId = msg.reader().readInt();
+						string ownerName = msg.reader().readUTF();
+						HouseScr.gI().onBuyItem(iD3, iDInfo2, x5, y5, direction4, 2, ownerId, ownerName);
+					}
+					break;
+				}
+				case 6:
+				{
+					sbyte b5 = msg.reader().readByte();
+					if (b5 == 1)
+					{
+						short iD4 = msg.reader().readShort();
+						short iDInfo3 = msg.reader().readShort();
+						short x6 = msg.reader().readShort();
+						short y6 = msg.reader().readShort();
+						short direction5 = msg.reader().readShort();
+						HouseScr.gI().onBuyItem(iD4, iDInfo3, x6, y6, direction5, 1, HouseScr.gI().HouseOnwer, string.Empty);
+					}
+					else if (b5 == 2)
+					{
+						short id2 = msg.reader().readShort();
+						int indexMenuSelect2 = msg.reader().readInt();
+						HouseScr.gI().onSellItem(id2, indexMenuSelect2);
+					}
+					else if (b5 == 3)
+					{
+						short iD5 = msg.reader().readShort();
+						short x7 = msg.reader().readShort();
+						short y7 = msg.reader().readShort();
+						short direction6 = msg.reader().readShort();
+						HouseScr.gI().onMoveItem(iD5, x7, y7, direction6);
+					}
+					else if (b5 == 4)
+					{
+						short iD6 = msg.reader().readShort();
+						short iDInfo4 = msg.reader().readShort();
+						short x8 = msg.reader().readShort();
+						short y8 = msg.reader().readShort();
+						short direction7 = msg.reader().readShort();
+						int ownerId2 = msg.reader().readInt();
+						string ownerName2 = msg.reader().readUTF();
+						HouseScr.gI().onBuyItem(iD6, iDInfo4, x8, y8, direction7, 1, ownerId2, ownerName2);
+					}
+					else if (b5 == 5)
+					{
+						short idw = msg.reader().readShort();
+						sbyte type = msg.reader().readByte();
+						HouseScr.gI().onBuyWallFloor(idw, type, HouseScr.gI().HouseOnwer, string.Empty);
+					}
+					break;
+				}
+				case 5:
+				{
+					sbyte b6 = msg.reader().readByte();
+					if (b6 == 1)
+					{
+						short num2 = msg.reader().readShort();
+						MyVector myVector = new MyVector();
+						for (int j = 0; j < (int)num2; j++)
+						{
+							ProductItem productItem = new ProductItem();
+							productItem.IDProduct = msg.reader().readShort();
+							productItem.countProduct = msg.reader().readInt();
+							ProductInfo productInfo = GameData.getProductInfo((int)productItem.IDProduct);
+							if (productInfo != null)
+							{
+								productItem.name = productInfo.name;
+								productItem.IDIcon = productInfo.IDIcon;
+								productItem.price = productInfo.price;
+								productItem.Tab = productInfo.Tab;
+							}
+							myVector.addElement(productItem);
+						}
+						int num3 = msg.reader().readInt();
+						int emptyCapacity = msg.reader().readInt();
+						short subCapacity = msg.reader().readShort();
+						HouseScr.gI().onStoreProductList(myVector, num3, emptyCapacity, subCapacity);
+					}
+					else if (b6 == 2)
+					{
+						sbyte b7 = msg.reader().readByte();
+						Out.printLine("sizeCellTree store " + b7);
+						MyVector myVector2 = new MyVector();
+						for (short num4 = 0; num4 < (short)b7; num4 += 1)
+						{
+							CellFarm cellFarm2 = new CellFarm();
+							cellFarm2.ID = msg.reader().readByte();
+							myVector2.addElement(cellFarm2);
+						}
+						short num5 = msg.reader().readShort();
+						Out.printLine("sizeItem store outside " + num5);
+						MyVector myVector3 = new MyVector();
+						for (short num6 = 0; num6 < num5; num6 += 1)
+						{
+							HouseItem houseItem = new HouseItem();
+							houseItem.ID = msg.reader().readShort();
+							houseItem.IDInfo = msg.reader().readShort();
+							// Outside store items use kind 2 both as their KindInOut and for the
+							// info lookup. Fields stay at their defaults when the info is unknown.
+							houseItem.KindInOut = 2;
+							HouseItemInfo houseItemInfo = GameData.getHouseItemInfo((int)houseItem.IDInfo, 2);
+							if (houseItemInfo != null)
+							{
+								houseItem.name = houseItemInfo.name;
+								houseItem.IDModel = houseItemInfo.IDModel;
+								houseItem.IDIcon = houseItemInfo.IDIcon;
+								houseItem.price = houseItemInfo.price;
+								houseItem.price2 = houseItemInfo.price2;
+								houseItem.w = houseItemInfo.w;
+								houseItem.h = houseItemInfo.h;
+								// The directional size starts equal to the base w and h.
+								houseItem.dirW = houseItemInfo.w;
+								houseItem.dirH = houseItemInfo.h;
+								houseItem.TYPE = houseItemInfo.TYPE;
+								houseItem.TAB = houseItemInfo.TAB;
+								houseItem.actionInteract = houseItemInfo.action;
+							}
+							myVector3.addElement(houseItem);
+						}
+						if (msg.reader().available() > 0)
+						{
+							// The stable food list is only rebuilt when this trailing block is
+							// present. Without it, the previous contents stay in place.
+							StableManager.listStableFood.removeAllElements();
+							short num7 = msg.reader().readShort();
+							Out.Log("size stableFood store outside " + num7);
+							for (short num8 = 0; num8 < num7; num8 += 1)
+							{
+								HouseItem houseItem2 = new HouseItem();
+								// Stable food uses the same short as both ID and IDInfo. Its price
+								// arrives as a short here, while other house item prices come from
+								// GameData.
+								houseItem2.ID = (houseItem2.IDInfo = msg.reader().readShort());
+								houseItem2.price = msg.reader().readShort();
+								houseItem2.KindInOut = 2;
+								houseItem2.TAB = 101;
+								HouseItemInfo stableFoodInfo = StableManager.getStableFoodInfo(houseItem2.IDInfo);
+								if (stableFoodInfo != null)
+								{
+									houseItem2.name = stableFoodInfo.name;
+									houseItem2.IDIcon = stableFoodInfo.IDIcon;
+								}
+								StableManager.listStableFood.addElement(houseItem2);
+							}
+						}
+						HouseScr.gI().onStoreItemListOutSide(myVector2, myVector3);
+					}
+					else if (b6 == 3)
+					{
+						sbyte b8 = msg.reader().readByte();
+						MyVector myVector4 = new MyVector();
+						for (int k = 0; k < (int)b8; k++)
+						{
+							int type2 = (int)msg.reader().readShort();
+							int witch = msg.reader().readInt();
+							UnityEngine.Vector2 o = new UnityEngine.Vector2((float)type2, (float)witch);
+							myVector4.addElement(o);
+						}
+						int ownerId3 = msg.reader().readInt();
+						HouseScr.gI().onSellProduct(myVector4, ownerId3);
+					}
+					else if (b6 == 5)
+					{
+						sbyte b9 = msg.reader().readByte();
+						if (b9 == 1)
+						{
+							CellFarm cellFarm3 = new CellFarm();
+							cellFarm3.ID = msg.reader().readByte();
+							cellFarm3.x = msg.reader().readShort();
+							cellFarm3.y = msg.reader().readShort();
+							cellFarm3.direction = msg.reader().readShort();
+							cellFarm3.idTree = msg.reader().readByte();
+							// An idTree of -1 marks an empty cell. In that case no live-time int
+							// follows in the stream, so reading one here would misalign every
+							// later field.
+							if (cellFarm3.idTree != -1)
+							{
+								cellFarm3.setTimeLive(msg.reader().readInt());
+								TreeIFarmnfo treeInfo = GameData.getTreeInfo((int)cellFarm3.idTree);
+								if (treeInfo != null)
+								{
+									cellFarm3.name = treeInfo.name;
+									cellFarm3.IDProduct = treeInfo.IDProduct;
+									cellFarm3.productCount = treeInfo.productCount;
+									cellFarm3.IDModel = treeInfo.IDModel;
+									cellFarm3.IDIcon = treeInfo.IDIcon;
+									cellFarm3.price = treeInfo.price;
+									cellFarm3.lifeTime = treeInfo.lifeTime;
+								}
+							}
+							HouseScr.gI().onGetTreeInStore(cellFarm3);
+						}
+						else if (b9 == 2)
+						{
+							short idItem = msg.reader().readShort();
+							short iDInfo5 = msg.reader().readShort();
+							short x9 = msg.reader().readShort();
+							short y9 = msg.reader().readShort();
+							// The direction is optional and defaults to 0.
+							short direction8 = 0;
+							if (msg.reader().available() > 0)
+							{
+								direction8 = msg.reader().readShort();
+							}
+							HouseScr.gI().onGetItemInStore(idItem, iDInfo5, x9, y9, direction8);
+						}
+					}
+					else if (b6 == 4)
+					{
+						sbyte b10 = msg.reader().readByte();
+						if (b10 == 1)
+						{
+							sbyte idTree = msg.reader().readByte();
+							HouseScr.gI().onPutTreeToStore(idTree);
+						}
+						else if (b10 == 2)
+						{
+							short iD7 = msg.reader().readShort();
+							HouseScr.gI().onPutItemToStore(iD7);
+						}
+					}
+					else if (b6 == 6)
+					{
+						sbyte b11 = msg.reader().readByte();
+						if (b11 == 0)
+						{
+							sbyte money_type = msg.reader().readByte();
+							int price = msg.reader().readInt();
+							int capacity = msg.reader().readInt();
+							InfoPopup.startRequestUpFarmCapacity(FarmInvenScr.level, capacity, money_type, price);
+						}
+						else if (b11 == 1)
+						{
+							sbyte b12 = msg.reader().readByte();
+							int num10 = msg.reader().readInt();
+							int num11 = msg.reader().readInt();
+							if (b12 == 1)
+							{
+								// Money type 1 reduces money1 and type 2 reduces money2. Any other
+								// type takes no money, but the upgrade still applies.
+								Canvas.avatar.money1 -= num10;
+							}
+							else if (b12 == 2)
+							{
+								Canvas.avatar.money2 -= num10;
+							}
+							// The product store is requested again so the product list reflects
+							// the new capacity.
+							FarmService.gI().getStoreProduct();
+							// The upgrade grows the free space by the difference between the new
+							// and old sub-capacity. For example, with subCapacity 100,
+							// emptyCapacity 20 and new value 150, emptyCapacity becomes 70 and
+							// subCapacity becomes 150. This must run before subCapacity is
+							// overwritten, and the same update is mirrored on HouseScr.
+							FarmInvenScr.emptyCapacity += num11 - FarmInvenScr.subCapacity;
+							FarmInvenScr.subCapacity = num11;
+							FarmInvenScr.level++;
+							HouseScr.gI().emptyCapacity += num11 - HouseScr.gI().subCapacity;
+							HouseScr.gI().subCapacity = num11;
+						}
+					}
+					else if (b6 == 7)
+					{
+						short num12 = msg.reader().readShort();
+						short num13 = msg.reader().readShort();
+						// The item and tree space fields are optional and default to 0.
+						short itemSpace = 0;
+						short treeSpace = 0;
+						if (msg.reader().available() > 0)
+						{
+							itemSpace = msg.reader().readShort();
+							treeSpace = msg.reader().readShort();
+						}
+						HouseScr.gI().getSpaceOutSide(num12, num13, itemSpace, treeSpace);
+					}
+					break;
+				}
+				case 7:
+				{
+					sbyte b13 = msg.reader().readByte();
+					if (b13 == 2)
+					{
+						short num14 = msg.reader().readShort();
+						MyVector myVector5 = new MyVector();
+						for (int l = 0; l < (int)num14; l++)
+						{
+							HouseItem houseItem3 = new HouseItem();
+							houseItem3.ID = msg.reader().readShort();
+							houseItem3.IDInfo = msg.reader().readShort();
+							houseItem3.KindInOut = 2;
+							// Inside store items are looked up with kind 1, while their KindInOut
+							// is still set to 2.
+							HouseItemInfo houseItemInfo2 = GameData.getHouseItemInfo((int)houseItem3.IDInfo, 1);
+							if (houseItemInfo2 != null)
+							{
+								houseItem3.name = houseItemInfo2.name;
+								houseItem3.IDModel = houseItemInfo2.IDModel;
+								houseItem3.IDIcon = houseItemInfo2.IDIcon;
+								houseItem3.price = houseItemInfo2.price;
+								houseItem3.price2 = houseItemInfo2.price2;
+								houseItem3.w = houseItemInfo2.w;
+								houseItem3.h = houseItemInfo2.h;
+								houseItem3.dirW = houseItemInfo2.w;
+								houseItem3.dirH = houseItemInfo2.h;
+								houseItem3.TYPE = houseItemInfo2.TYPE;
+								houseItem3.TAB = houseItemInfo2.TAB;
+								houseItem3.actionInteract = houseItemInfo2.action;
+							}
+							myVector5.addElement(houseItem3);
+						}
+						HouseScr.gI().onStoreItemListInSide(myVector5);
+					}
+					if (b13 == 5)
+					{
+						short idItem2 = msg.reader().readShort();
+						short iDInfo6 = msg.reader().readShort();
+						short x10 = msg.reader().readShort();
+						short y10 = msg.reader().readShort();
+						short direction9 = 0;
+						if (msg.reader().available() > 0)
+						{
+							direction9 = msg.reader().readShort();
+						}
+						HouseScr.gI().onGetItemInStore(idItem2, iDInfo6, x10, y10, direction9);
+					}
+					else if (b13 == 4)
+					{
+						short iD8 = msg.reader().readShort();
+						HouseScr.gI().onPutItemToStore(iD8);
+					}
+					else if (b13 == 7)
+					{
+						short itemsSpace = msg.reader().readShort();
+						short treesSpace = msg.reader().readShort();
+						HouseScr.gI().getSpaceInSide(itemsSpace, treesSpace);
+					}
+					break;
+				}
+				case 8:
+				{
+					sbyte b14 = msg.reader().readByte();
+					Out.Log("-------- ON STABLE " + b14);
+					switch (b14)
+					{
+					case 0:
+					{
+						// Sub-command 0 sends the full pet list, so existing pets are removed
+						// before the new ones are added.
+						StableManager.deleteAll();
+						short num15 = msg.reader().readShort();
+						Out.Log("STABLE SIZE PET " + num15);
+						for (short num16 = 0; num16 < num15; num16 += 1)
+						{
+							StablePet stablePet = new StablePet();
+							stablePet.IDparent = msg.reader().readShort();
+							stablePet.ID = msg.reader().readShort();
+							stablePet.step = msg.reader().readByte();
+							stablePet.state = msg.reader().readByte();
+							stablePet.statusHeal = msg.reader().readByte();
+							stablePet.curTimeHarvest = msg.reader().readInt();
+							stablePet.timeExpiration = msg.reader().readInt();
+							StableManager.listStablePet.addElement(stablePet);
+							Out.Log(string.Concat(new object[]
+							{
+								"StablePet ",
+								stablePet.IDparent,
+								" ",
+								stablePet.ID,
+								" step ",
+								stablePet.step,
+								" state ",
+								stablePet.state,
+								" Heal ",
+								stablePet.statusHeal,
+								" ",
+								stablePet.curTimeHarvest,
+								" ",
+								stablePet.timeExpiration
+							}));
+						}
+						break;
+					}
+					case 1:
+					{
+						short num17 = msg.reader().readShort();
+						short num18 = msg.reader().readShort();
+						bool flag = false;
+						// A pet already known is updated in place and only has its state changed.
+						// A new pet gets its model loaded and is appended, and the info dialog is
+						// refreshed only when it is open on the same stable.
+						StablePet stablePet2 = StableManager.getPet(num17, num18);
+						if (stablePet2 == null)
+						{
+							stablePet2 = new StablePet();
+							stablePet2.IDparent = num17;
+							stablePet2.ID = num18;
+							flag = true;
+						}
+						stablePet2.noParent = false;
+						stablePet2.step = msg.reader().readByte();
+						stablePet2.state = msg.reader().readByte();
+						stablePet2.statusHeal = msg.reader().readByte();
+						stablePet2.curTimeHarvest = msg.reader().readInt();
+						stablePet2.timeExpiration = msg.reader().readInt();
+						if (flag)
+						{
+							stablePet2.loadModel();
+							StableManager.listStablePet.addElement(stablePet2);
+							if (Canvas.currentDialog == StableInfoDiaLog.me && StableInfoDiaLog.gI().IDstable == num17)
+							{
+								StableInfoDiaLog.gI().showStableInfo(StableInfoDiaLog.gI().nameStable, StableInfoDiaLog.gI().IDstable, StableInfoDiaLog.gI().IDinfo, false);
+							}
+						}
+						else
+						{
+							stablePet2.changeState();
+						}
+						break;
+					}
+					case 2:
+					{
+						short iDParent = msg.reader().readShort();
+						int num19 = (int)msg.reader().readByte();
+						for (int m = 0; m < num19; m++)
+						{
+							short iD9 = msg.reader().readShort();
+							StableManager.addFood(iDParent, iD9);
+						}
+						break;
+					}
+					case 3:
+					{
+						short iD10 = msg.reader().readShort();
+						int num20 = (int)msg.reader().readByte();
+						for (int n = 0; n < num20; n++)
+						{
+							short iDPart = msg.reader().readShort();
+							short count = msg.reader().readShort();
+							StableManager.harvest(iD10, iDPart, count);
+						}
+						break;
+					}
+					case 4:
+					{
+						sbyte b15 = msg.reader().readByte();
+						short iDParent2 = msg.reader().readShort();
+						short iD11 = msg.reader().readShort();
+						sbyte b16 = msg.reader().readByte();
+						// Mode 0 applies the heal status directly. Any other mode reads a time
+						// string and opens the heal-buff request popup instead.
+						if (b15 == 0)
+						{
+							StableManager.changeHealStatus(iDParent2, iD11, b16);
+						}
+						else
+						{
+							string time2 = msg.reader().readUTF();
+							global::InfoPopup.startRequestHealBuff(iDParent2, iD11, time2);
+						}
+						break;
+					}
+					case 5:
+					{
+						short idPet = msg.reader().readShort();
+						short iDParent3 = msg.reader().readShort();
+						StableManager.deletePet(idPet, iDParent3);
+						break;
+					}
+					case 6:
+					{
+						short iDParent4 = msg.reader().readShort();
+						short idFood = msg.reader().readShort();
+						StableManager.onBuyFood(iDParent4, idFood);
+						break;
+					}
+					}
+					break;
+				}
+				}
+			}
+			else
+			{
+				switch (msg.command)
+				{
+				case 1:
+				{
+					// The loading popup starts before any house data is parsed, and the previous
+					// house data is cleared before the new lists are filled.
+					global::MsgPopup.startLoading();
+					sbyte area = msg.reader().readByte();
+					int num21 = msg.reader().readInt();
+					string nameOwner = msg.reader().readUTF();
+					sbyte houseType = msg.reader().readByte();
+					HouseScr.gI().clearAllData();
+					Out.printLine("on getInfoHouse area " + area + " houseType " + houseType + " IDOwner " + num21 + " nameOwner " + nameOwner);
+					MyVector myVector = new MyVector();
+					sbyte b17 = msg.reader().readByte();
+					Out.printLine("Size Player " + b17);
+					for (int num22 = 0; num22 < (int)b17; num22++)
+					{
+						Avatar avatar = new Avatar();
+						avatar.ID = msg.reader().readInt();
+						avatar.name = msg.reader().readUTF();
+						sbyte b18 = msg.reader().readByte();
+						for (int num23 = 0; num23 < (int)b18; num23++)
+						{
+							short num24 = msg.reader().readShort();
+							SeriPart seriPart = new SeriPart(num24);
+							seriPart.sub_Cmd = 1;
+							// This flag decides whether particle bytes are present for each part.
+							// It must match what the server writes, or every field after it is
+							// read from the wrong offset.
+							if (SeriPart.ReadParticleUpgrade)
+							{
+								int num25 = (int)msg.reader().readByte();
+								if (num25 > 0)
+								{
+									seriPart.particalUpgrade = new ParticalInfo[num25];
+									for (int l = 0; l < num25; l++)
+									{
+										sbyte b19 = msg.reader().readByte();
+										short idicon = msg.reader().readShort();
+										// Kind 0 adds a rock only when its material info exists,
+										// and fills the slot only when the part is known. Kind 1
+										// fills the slot directly. Any other kind, or a failed
+										// lookup, leaves that array slot null.
+										if (b19 == 0)
+										{
+											materialUpdateInfo materialUpdateInfo = GameData.getMaterialUpdateInfo((int)idicon);
+											if (materialUpdateInfo != null)
+											{
+												if (seriPart.listRock == null)
+												{
+													seriPart.listRock = new MyVector();
+												}
+												seriPart.listRock.addElement(idicon);
+												ItemPart part = GameData.getPart(seriPart.idPart);
+												if (part != null)
+												{
+													seriPart.particalUpgrade[l] = GameData.getUpdateParticleIBuyRock(idicon, part.zOrder);
+												}
+											}
+										}
+										else if (b19 == 1)
+										{
+											seriPart.particalUpgrade[l] = GameData.getUpdateParticleInfo((int)idicon);
+										}
+									}
+								}
+							}
+							avatar.addSeri(seriPart);
+						}
+						// The position is three shorts read in x, y, z order. They are followed by
+						// the stand action, the direction and the gender, and this order must
+						// match the server.
+						avatar.position = new UnityEngine.Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+						Out.Log(avatar.name + " " + avatar.position);
+						avatar.setMoveStandAction((int)msg.reader().readShort());
+						avatar.action = avatar.STAND_ACTION_CURRENT;
+						avatar.setFirDirect((int)msg.reader().readShort());
+						avatar.gender = msg.reader().readByte();
+						myVector.addElement(avatar);
+					}
+					MyVector myVector2 = new MyVector();
+					MyVector myVector3 = new MyVector();
+					MyVector myVector4 = new MyVector();
+					short num26 = msg.reader().readShort();
+					Out.printLine("Size item " + num26);
+					for (int num27 = 0; num27 < (int)num26; num27++)
+					{
+						HouseItem houseItem = new HouseItem();
+						houseItem.ID = msg.reader().readShort();
+						houseItem.IDInfo = msg.reader().readShort();
+						houseItem.x = msg.reader().readShort();
+						houseItem.y = msg.reader().readShort();
+						houseItem.direction = msg.reader().readShort();
+						sbyte b20 = 2;
+						// An area above 0 uses item kind 1 and fills the room list. Area 0 uses
+						// kind 2 and reads trees and the plot price. A negative area still uses
+						// kind 2, but neither of those extra blocks is read.
+						if ((int)area > 0)
+						{
+							b20 = 1;
+						}
+						houseItem.KindInOut = b20;
+						HouseItemInfo houseItemInfo3 = GameData.getHouseItemInfo((int)houseItem.IDInfo, (int)b20);
+						if (houseItemInfo3 != null)
+						{
+							houseItem.name = houseItemInfo3.name;
+							houseItem.IDModel = houseItemInfo3.IDModel;
+							houseItem.IDIcon = houseItemInfo3.IDIcon;
+							houseItem.price = houseItemInfo3.price;
+							houseItem.price2 = houseItemInfo3.price2;
+							houseItem.w = houseItemInfo3.w;
+							houseItem.h = houseItemInfo3.h;
+							houseItem.dirW = houseItemInfo3.w;
+							houseItem.dirH = houseItemInfo3.h;
+							houseItem.TYPE = houseItemInfo3.TYPE;
+							houseItem.TAB = houseItemInfo3.TAB;
+							houseItem.actionInteract = houseItemInfo3.action;
+						}
+						myVector4.addElement(houseItem);
+					}
+					if (area == 0)
+					{
+						sbyte b21 = msg.reader().readByte();
+						Out.printLine("Size tree " + b21);
+						for (int num28 = 0; num28 < (int)b21; num28++)
+						{
+							CellFarm cellFarm = new CellFarm();
+							cellFarm.x = msg.reader().readShort();
+							cellFarm.y = msg.reader().readShort();
+							cellFarm.direction = msg.reader().readShort();
+							cellFarm.idTree = msg.reader().readByte();
+							cellFarm.setTimeLive(msg.reader().readInt());
+							// Cell IDs are not sent. They are the position in this list, so the
+							// trees are numbered 0 to n-1 in arrival order.
+							cellFarm.ID = (short)num28;
+							TreeIFarmnfo treeInfo2 = GameData.getTreeInfo((int)cellFarm.idTree);
+							if (treeInfo2 != null)
+							{
+								cellFarm.name = treeInfo2.name;
+								cellFarm.IDProduct = treeInfo2.IDProduct;
+								cellFarm.productCount = treeInfo2.productCount;
+								cellFarm.IDModel = treeInfo2.IDModel;
+								cellFarm.IDIcon = treeInfo2.IDIcon;
+								cellFarm.price = treeInfo2.price;
+								cellFarm.lifeTime = treeInfo2.lifeTime;
+							}
+							myVector2.addElement(cellFarm);
+						}
+						HouseShopScr.priceCellFarm = msg.reader().readInt();
+						HouseShopScr.priceCellFarmType = msg.reader().readByte();
+						Out.Log(string.Concat(new object[]
+						{
+							"priceCellFarm ",
+							HouseShopScr.priceCellFarm,
+							" type ",
+							HouseShopScr.priceCellFarmType
+						}));
+					}
+					else if ((int)area > 0)
+					{
+						sbyte b22 = msg.reader().readByte();
+						Out.printLine("Size Room " + b22);
+						for (int num29 = 0; num29 < (int)b22; num29++)
+						{
+							UnityEngine.Vector2 o = new UnityEngine.Vector2((float)msg.reader().readShort(), (float)msg.reader().readShort());
+							Out.Log("rom " + num29 + " " + o);
+							myVector3.addElement(o);
+						}
+					}
+					// Dynamic objects are cleared before parsing. If the message reports none, the
+					// list is cleared again below rather than being set to an empty vector.
+					Load.clearListDynamicObj();
+					sbyte b23 = msg.reader().readByte();
+					MyVector myVector5 = new MyVector();
+					Out.Log("numDynamicObj " + b23);
+					for (int num30 = 0; num30 < (int)b23; num30++)
+					{
+						int id = msg.reader().readInt();
+						sbyte type = msg.reader().readByte();
+						short num31 = msg.reader().readShort();
+						sbyte dir = msg.reader().readByte();
+						UnityEngine.Vector3 position = new UnityEngine.Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+						// Type 3 carries an action id and two strings. Types 0 and 1 carry nothing
+						// extra, and type 2 carries animation data with a list of points. Any
+						// other type adds no object and reads no further bytes.
+						if (type == 3)
+						{
+							short iD = msg.reader().readShort();
+							string askInfo = msg.reader().readUTF();
+							string inviteInfo = msg.reader().readUTF();
+							DynamicObject dynamicObject = new DynamicObject(id, type, num31, dir, position);
+							dynamicObject.actionInteract = iD;
+							dynamicObject.askInfo = askInfo;
+							dynamicObject.inviteInfo = inviteInfo;
+							myVector5.addElement(dynamicObject);
+						}
+						else if (type == 0 || type == 1)
+						{
+							DynamicObject item = new DynamicObject(id, type, num31, dir, position);
+							myVector5.addElement(item);
+						}
+						else if (type == 2)
+						{
+							bool looping = msg.reader().readBool();
+							short timeAnimation = msg.reader().readShort();
+							int num32 = (int)msg.reader().readByte();
+							MyVector myVector6 = new MyVector();
+							for (int num33 = 0; num33 < num32; num33++)
+							{
+								UnityEngine.Vector3 item2 = new UnityEngine.Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+								myVector6.addElement(item2);
+							}
+							DynamicObject item3 = new DynamicObject(id, type, num31, dir, position, looping, timeAnimation, myVector6);
+							myVector5.addElement(item3);
+						}
+					}
+					if (msg.reader().available() > 0)
+					{
+						// This optional block holds one record per player, in the same order as
+						// the player list read above. It reuses the player count b17, so the two
+						// lists must stay the same length.
+						for (int num34 = 0; num34 < (int)b17; num34++)
+						{
+							Avatar avatar2 = (Avatar)myVector.elementAt(num34);
+							avatar2.idClan = msg.reader().readShort();
+							avatar2.idImgClan = msg.reader().readShort();
+							short num35 = msg.reader().readShort();
+							// The clan image and rank are only set when the avatar is in a clan. A
+							// rank of -1, or a ring or VIP id of 0 or less, leaves that image
+							// unset.
+							if (avatar2.idClan != -1)
+							{
+								IconPartInfo iconClanInfo = GameData.getIconClanInfo((int)avatar2.idImgClan);
+								if (iconClanInfo != null)
+								{
+									avatar2.imgClan = iconClanInfo.image();
+								}
+								if (num35 != -1)
+								{
+									avatar2.imgRankClan = ResGame.getImgOnNameChar((int)num35);
+								}
+							}
+							short num36 = msg.reader().readShort();
+							if (num36 > 0)
+							{
+								avatar2.imgWeddingRing = ResGame.getImgOnNameChar((int)num36);
+							}
+							short num37 = msg.reader().readShort();
+							if (num37 > 0)
+							{
+								avatar2.imgVip = ResGame.getImgOnNameChar((int)num37);
+							}
+							// The name and chat colours are optional for each player and are
+							// checked again before each player's record.
+							if (msg.reader().available() > 0)
+							{
+								avatar2.nameColor = msg.reader().readInt();
+								avatar2.chatColor = msg.reader().readInt();
+							}
+						}
+					}
+					if (b23 > 0)
+					{
+						Load.setListDynamicObj(myVector5);
+					}
+					else
+					{
+						Load.clearListDynamicObj();
+					}
+					HouseScr.gI().onJoin((int)area, num21, nameOwner, houseType, myVector, myVector2, myVector3, myVector4);
+					break;
+				}
+				case 105:
+				{
+					Out.printLine("JOIN_BY_ID");
+					sbyte idHouse = msg.reader().readByte();
+					short idPlayer = msg.reader().readShort();
+					ParkService.gI().doJoin((int)idHouse, (int)idPlayer, new UnityEngine.Vector3(0f, 0f, 0f));
+					break;
+				}
+				case 60:
+				{
+					Out.printLine("CHANGE_AREA");
+					sbyte b24 = msg.reader().readByte();
+					sbyte[] array = new sbyte[(int)b24];
+					for (int num38 = 0; num38 < (int)b24; num38++)
+					{
+						// Each byte is stored as 2 minus its value, so 0 becomes 2, 1 stays 1 and
+						// 2 becomes 0.
+						array[num38] = (sbyte)(2 - msg.reader().readByte());
+					}
+					SelectSection.gI().Start(array);
+					break;
+				}
+				case -21:
+				{
+					Out.Log("Get request add friend");
+					int num39 = msg.reader().readInt();
+					string text = msg.reader().readUTF();
+					Avatar avatar3 = Load.getAvatar(num39);
+					// If the sender is a loaded avatar other than the local player, a menu entry
+					// is added to it. If the sender is not loaded, a popup is shown. A request
+					// naming the local player's own loaded avatar does nothing.
+					if (avatar3 != null && Canvas.avatar.ID != num39)
+					{
+						avatar3.subMenu.addElementMenu(2, 0, avatar3.ID);
+					}
+					else if (avatar3 == null)
+					{
+						global::InfoPopup.startRequestAddFriend(num39, text);
+					}
+					break;
+				}
+				case -19:
+				{
+					Out.Log("Get request add friend");
+					int num40 = msg.reader().readInt();
+					string text2 = msg.reader().readUTF();
+					global::InfoPopup.startOK(text2 + MyTT.dongyketbanvoiban);
+					// After the accept notice, the friend list is requested again from the server.
+					ParkService.gI().requestFriendList();
+					break;
+				}
+				case -18:
+				{
+					short num41 = msg.reader().readShort();
+					Out.Log("Get friendlist: " + num41);
+					MyVector myVector7 = new MyVector();
+					for (int num42 = 0; num42 < (int)num41; num42++)
+					{
+						Friend friend = new Friend();
+						friend.id = msg.reader().readInt();
+						friend.name = msg.reader().readUTF();
+						friend.sex = msg.reader().readByte();
+						friend.isOnline = msg.reader().readBoolean();
+						friend.idStatus = msg.reader().readShort();
+						myVector7.addElement(friend);
+					}
+					ProfileScr.gI().getFriendList(myVector7);
+					break;
+				}
+				case 71:
+				{
+					// The kick flag is always set. Only the dance screen and the waiting room are
+					// told directly.
+					FindRoomScreen.isBeKickByHost = true;
+					if (Canvas.currentScreen == DanceScr.gI())
+					{
+						DanceScr.gI().beKickByHost();
+					}
+					else if (Canvas.currentScreen == WaitingRoomScr.gI())
+					{
+						WaitingRoomScr.gI().beKickByHost();
+					}
+					break;
+				}
+				case -38:
+				{
+					string s = msg.reader().readUTF();
+					sbyte type2 = msg.reader().readByte();
+					short timeAlive = msg.reader().readShort();
+					ProfileScr.gI().sIntro = s;
+					// The intro text wraps at 370 on the player's own profile and at 410 on other
+					// players' profiles.
+					if (ProfileScr.gI().isMyProfile)
+					{
+						ProfileScr.gI().textIntro = ProfileScr.EditText(370, s);
+					}
+					else
+					{
+						ProfileScr.gI().textIntro = ProfileScr.EditText(410, s);
+					}
+					ProfileScr.gI().setInfoDefault((int)ProfileScr.me.textIntro.height, (int)timeAlive, (int)type2);
+					break;
+				}
+				case -24:
+				{
+					int ownerId4 = msg.reader().readInt();
+					string ownerName3 = msg.reader().readUTF();
+					string text3 = msg.reader().readUTF();
+					sbyte isSpeakKind = msg.reader().readByte();
+					ChatScreen.gI().addPlayer(ownerId4, ownerName3, text3, false, null, isSpeakKind);
+					break;
+				}
+				case -12:
+				{
+					Out.printLine("UPDATE_LV");
+					Canvas.avatar.xp = msg.reader().readInt();
+					Canvas.avatar.myDanceLevel = msg.reader().readShort();
+					Canvas.avatar.myDancePercentLevel = msg.reader().readByte();
+					Canvas.avatar.myFarmLevel = msg.reader().readShort();
+					Canvas.avatar.myFarmPercentLevel = msg.reader().readByte();
+					break;
+				}
+				case -42:
+				{
+					sbyte invitekind = msg.reader().readByte();
+					sbyte area2 = msg.reader().readByte();
+					int idHost = msg.reader().readInt();
+					string nameHost = msg.reader().readUTF();
+					GameScr.gI().InviteToHome(invitekind, area2, idHost, nameHost);
+					break;
+				}
+				case -43:
+				{
+					int iD12 = msg.reader().readInt();
+					string name = msg.reader().readUTF();
+					int iD13 = msg.reader().readInt();
+					string name2 = msg.reader().readUTF();
+					int moneyGift = msg.reader().readInt();
+					int expGift = msg.reader().readInt();
+					sbyte b25 = msg.reader().readByte();
+					short[] array2 = new short[(int)b25];
+					short[] array3 = new short[(int)b25];
+					for (int num43 = 0; num43 < (int)b25; num43++)
+					{
+						array2[num43] = msg.reader().readShort();
+						array3[num43] = msg.reader().readShort();
+					}
+					ItemPart part2 = GameData.getPart((int)array2[0]);
+					// Only the sender and the receiver react. The sender's two money fields are
+					// reduced by the two amounts read, and any other player ignores the message.
+					if (Canvas.avatar.ID == iD12)
+					{
+						global::InfoPopup.startOK(MyTT.tangquacho + name2 + " " + MyTT.thanhcong + ".");
+						Canvas.avatar.money1 -= moneyGift;
+						Canvas.avatar.money2 -= expGift;
+					}
+					else if (Canvas.avatar.ID == iD13)
+					{
+						string text4 = string.Empty;
+						Out.Log(" aaaaa: " + array3[0]);
+						// The first duration value picks the text: -1, 7 and 30 each select a
+						// fixed string, and any other value leaves it empty.
+						int num44 = (int)array3[0];
+						if (num44 != -1)
+						{
+							if (num44 != 7)
+							{
+								if (num44 == 30)
+								{
+									text4 = MyTT.thang1;
+								}
+							}
+							else
+							{
+								text4 = MyTT.tuan1;
+							}
+						}
+						else
+						{
+							text4 = MyTT.vinhvien;
+						}
+						ChatScreen.gI().addPlayer(0, "admin", name + " " + MyTT.tangchoban + " " + part2.name + ". " + MyTT.thoihan + ": " + text4, false, null, 0);
+						// The chat line is always posted from id 0. The popup is skipped while the
+						// dance screen is current.
+						if (Canvas.currentScreen != DanceScr.me)
+						{
+							global::InfoPopup.startOK(name + " " + MyTT.tangchoban + " " + part2.name + ". " + MyTT.thoihan + ": " + text4);
+						}
+					}
+					break;
+				}
+				case -51:
+				{
+					string message = msg.reader().readUTF();
+					string url = msg.reader().readUTF();
+					// Any loading or fade popup is removed from currentPopup before the server
+					// popup is shown.
+					if (Canvas.currentPopup == MsgPopup.gI())
+					{
+						global::MsgPopup.endNoWait();
+					}
+					if (Canvas.currentPopup == FadeInOutScr.gI())
+					{
+						Canvas.currentPopup = null;
+					}
+					global::InfoPopup.startServerPopupURL(message, url);
+					Out.Log("SERVER_POPUP_URL: " + url);
+					break;
+				}
+				}
+			}
+		}
+		catch (Exception ex)
+		{
+			Out.logError(ex);
+		}
+	}
+}
