@@ -1,5 +1,4 @@
 using UnityEngine;
-using Res.Shop;
 
 public class CameraPlayer : MonoBehaviour
 {

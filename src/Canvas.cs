@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 
-using SimpleJSON;
 using Pathfinding;
-using Facebook.Unity;
 
 public class Canvas
 {

@@ -122,7 +122,7 @@ public partial class DanceScr : MyScreen
 		// Play ends once subTimeAnim passes the last animation's start plus its length in beats.
 		// For example, timebegin 120, beat 8 and tempo 0.5 end play after 124 s. listAni must not
 		// be empty here.
-		if (this.isPlayMusicOnce && !this.isFinishInfo && this.subTimeAnim > (float)this.listAni[this.listAni.Count - 1].timebegin + (float)this.listAni[this.listAni.Count - 1].beat * this.tempo)
+		if (this.isPlayMusicOnce && !this.isFinish && this.subTimeAnim > (float)this.listAni[this.listAni.Count - 1].timebegin + (float)this.listAni[this.listAni.Count - 1].beat * this.tempo)
 		{
 			this.isFinishPlayGame = true;
 			this.isPaintScreen = false;

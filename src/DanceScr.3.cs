@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pathfinding.Serialization.JsonFx;
 using System;
 
 public partial class DanceScr : MyScreen

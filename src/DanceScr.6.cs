@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Facebook.MiniJSON;
 
 public partial class DanceScr : MyScreen
 {

@@ -674,8 +674,7 @@ public class DynamicObject
 						Canvas.avatar.IDChair = -1;
 						Canvas.avatar.IDObjInteract = -1;
 						Canvas.avatar.playerObj.transform.parent = null;
-						// The y of getPosTo() is used as the world Z.
-						Canvas.avatar.setPositionSmooth(new Vector3(posTo.x, 0f, posTo.y));
+						Canvas.avatar.setPositionSmooth(new Vector3(posTo.x, 0f, posTo.z));
 						Canvas.avatar.isOnActionItem = false;
 						Canvas.avatar.isOnDynamicObj = false;
 						Main.myCamera.resetMoveCamera();
@@ -689,7 +688,7 @@ public class DynamicObject
 							avatar.IDChair = -1;
 							avatar.IDObjInteract = -1;
 							avatar.playerObj.transform.parent = null;
-							avatar.setPositionSmooth(new Vector3(posTo.x, 0f, posTo.y));
+							avatar.setPositionSmooth(new Vector3(posTo.x, 0f, posTo.z));
 							avatar.isOnActionItem = false;
 							avatar.isOnDynamicObj = false;
 							if (avatar.ID == Canvas.avatar.ID)

@@ -253,7 +253,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							ProductItem productItem = new ProductItem();
 							productItem.IDProduct = msg.reader().readShort();
 							productItem.countProduct = msg.reader().readInt();
-							ProductInfo productInfo = GameData.getProductInfo((int)productItem.IDProduct);
+							ProductInfo productInfo = GameData.getProductInfo((short)productItem.IDProduct);
 							if (productInfo != null)
 							{
 								productItem.name = productInfo.name;
@@ -290,7 +290,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							// Outside store items use kind 2 both as their KindInOut and for the
 							// info lookup. Fields stay at their defaults when the info is unknown.
 							houseItem.KindInOut = 2;
-							HouseItemInfo houseItemInfo = GameData.getHouseItemInfo((int)houseItem.IDInfo, 2);
+							HouseItemInfo houseItemInfo = GameData.getHouseItemInfo((short)houseItem.IDInfo, 2);
 							if (houseItemInfo != null)
 							{
 								houseItem.name = houseItemInfo.name;
@@ -368,7 +368,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							if (cellFarm3.idTree != -1)
 							{
 								cellFarm3.setTimeLive(msg.reader().readInt());
-								TreeIFarmnfo treeInfo = GameData.getTreeInfo((int)cellFarm3.idTree);
+								TreeIFarmnfo treeInfo = GameData.getTreeInfo((sbyte)cellFarm3.idTree);
 								if (treeInfo != null)
 								{
 									cellFarm3.name = treeInfo.name;
@@ -482,7 +482,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							houseItem3.KindInOut = 2;
 							// Inside store items are looked up with kind 1, while their KindInOut
 							// is still set to 2.
-							HouseItemInfo houseItemInfo2 = GameData.getHouseItemInfo((int)houseItem3.IDInfo, 1);
+							HouseItemInfo houseItemInfo2 = GameData.getHouseItemInfo((short)houseItem3.IDInfo, 1);
 							if (houseItemInfo2 != null)
 							{
 								houseItem3.name = houseItemInfo2.name;
@@ -718,7 +718,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 										// lookup, leaves that array slot null.
 										if (b19 == 0)
 										{
-											materialUpdateInfo materialUpdateInfo = GameData.getMaterialUpdateInfo((int)idicon);
+											materialUpdateInfo materialUpdateInfo = GameData.getMaterialUpdateInfo((short)idicon);
 											if (materialUpdateInfo != null)
 											{
 												if (seriPart.listRock == null)
@@ -735,7 +735,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 										}
 										else if (b19 == 1)
 										{
-											seriPart.particalUpgrade[l] = GameData.getUpdateParticleInfo((int)idicon);
+											seriPart.particalUpgrade[l] = GameData.getUpdateParticleInfo((short)idicon);
 										}
 									}
 								}
@@ -775,7 +775,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							b20 = 1;
 						}
 						houseItem.KindInOut = b20;
-						HouseItemInfo houseItemInfo3 = GameData.getHouseItemInfo((int)houseItem.IDInfo, (int)b20);
+						HouseItemInfo houseItemInfo3 = GameData.getHouseItemInfo((short)houseItem.IDInfo, (sbyte)b20);
 						if (houseItemInfo3 != null)
 						{
 							houseItem.name = houseItemInfo3.name;
@@ -808,7 +808,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							// Cell IDs are not sent. They are the position in this list, so the
 							// trees are numbered 0 to n-1 in arrival order.
 							cellFarm.ID = (short)num28;
-							TreeIFarmnfo treeInfo2 = GameData.getTreeInfo((int)cellFarm.idTree);
+							TreeIFarmnfo treeInfo2 = GameData.getTreeInfo((sbyte)cellFarm.idTree);
 							if (treeInfo2 != null)
 							{
 								cellFarm.name = treeInfo2.name;
@@ -905,7 +905,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							// unset.
 							if (avatar2.idClan != -1)
 							{
-								IconPartInfo iconClanInfo = GameData.getIconClanInfo((int)avatar2.idImgClan);
+								IconPartInfo iconClanInfo = GameData.getIconClanInfo((short)avatar2.idImgClan);
 								if (iconClanInfo != null)
 								{
 									avatar2.imgClan = iconClanInfo.image();
@@ -1092,7 +1092,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 						array2[num43] = msg.reader().readShort();
 						array3[num43] = msg.reader().readShort();
 					}
-					ItemPart part2 = GameData.getPart((int)array2[0]);
+					ItemPart part2 = GameData.getPart((short)array2[0]);
 					// Only the sender and the receiver react. The sender's two money fields are
 					// reduced by the two amounts read, and any other player ignores the message.
 					if (Canvas.avatar.ID == iD12)

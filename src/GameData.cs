@@ -2898,11 +2898,11 @@ public class GameData
             ItemPart t = list[i];
             if (ID > 0 && t.idData == ID)
             {
-                t.versionData = newVersion;
+                t.versionData = (short)newVersion;
             }
             else if (ID > 0 && t.idDataComponent == ID)
             {
-                t.versionDataComponent = newVersion;
+                t.versionDataComponent = (short)newVersion;
             }
 
             if (t.idDataComponent > 0)
@@ -6044,7 +6044,7 @@ public class GameData
             dos.writeByte(t.type);
             dos.writeShort(t.ID);
             dos.writeShort(t.version);
-            dos.writeBool(t.isGetData);
+            dos.writeBoolean(t.isGetData);
         }
 
         RMS.saveRMS("InfoDynamicObjDownload", dos.getData());

@@ -1,4 +1,3 @@
-using strman;
 using System;
 using UnityEngine;
 public class GameScr : MyScreen
@@ -615,7 +614,7 @@ public class GameScr : MyScreen
                 MyScreen.addDelayActionFeelling(idUser, action, angle);
                 return;
             }
-            ActionInfo actionInfo = GameData.getActionInfo((int)action);
+            ActionInfo actionInfo = GameData.getActionInfo((short)action);
             if (actionInfo.type == ActionInfo.Type_Quest)
             {
                 // For quest actions, angle carries a food part id for other players; -1 means none
@@ -851,7 +850,7 @@ public class GameScr : MyScreen
         Avatar avatar = Load.getAvatar(idUser);
         if (avatar != null)
         {
-            ItemPart part = GameData.getPart((int)idPart);
+            ItemPart part = GameData.getPart((short)idPart);
             if (part != null)
             {
                 avatar.addNewSeriPart(part);
@@ -945,7 +944,7 @@ public class GameScr : MyScreen
             MyScreen.addDelaySetInteract(idFrom, idTo, action, pos_interact, angle, setActionTo);
             return;
         }
-        ActionInfo actionInfo = GameData.getActionInfo((int)action);
+        ActionInfo actionInfo = GameData.getActionInfo((short)action);
         if (actionInfo != null)
         {
             Out.Log(string.Concat(new object[]
@@ -1141,7 +1140,7 @@ public class GameScr : MyScreen
             {
                 avatar.isPlayer2 = false;
             }
-            ActionInfo actionInfo = GameData.getActionInfo((int)avatar.action);
+            ActionInfo actionInfo = GameData.getActionInfo((short)avatar.action);
             if ((actionInfo != null && actionInfo.loop == 1) || flag)
             {
                 if (avatar.isWaitForAction)
@@ -1216,7 +1215,7 @@ public class GameScr : MyScreen
             {
                 avatar2.isPlayer2 = false;
             }
-            ActionInfo actionInfo2 = GameData.getActionInfo((int)avatar2.action);
+            ActionInfo actionInfo2 = GameData.getActionInfo((short)avatar2.action);
             if ((actionInfo2 != null && actionInfo2.loop == 1) || flag2)
             {
                 if (avatar2.isWaitForAction)
@@ -1292,7 +1291,7 @@ public class GameScr : MyScreen
             MyScreen.addDelayInteract(idFrom, idTo, action, pos_interact, angle);
             return;
         }
-        ActionInfo actionInfo = GameData.getActionInfo((int)action);
+        ActionInfo actionInfo = GameData.getActionInfo((short)action);
         if (idTo == Canvas.avatar.ID && Canvas.avatar.action != Base.SIT)
         {
             if (actionInfo.type == ActionInfo.Type_TT_Ghe1 || actionInfo.type == ActionInfo.Type_TT_Ghe2)
@@ -1626,7 +1625,7 @@ public class GameScr : MyScreen
                 pointMove.angle = angle;
                 pointMove.posExactly = posExactly;
                 avatar.listMove.addElement(pointMove);
-                avatar.IDChair = (int)idAc;
+                avatar.IDChair = (short)idAc;
                 avatar.indexChair = -1;
             }
             else
@@ -1744,7 +1743,7 @@ public class GameScr : MyScreen
                             pointMove2.posExactly = posExactly;
                             pointMove2.parent = transform;
                             avatar.listMove.addElement(pointMove2);
-                            avatar.IDChair = (int)idAc;
+                            avatar.IDChair = (short)idAc;
                             avatar.indexChair = index;
                             chairObj.setIndexAble((int)index, true);
                         }
@@ -1761,7 +1760,7 @@ public class GameScr : MyScreen
                                 avatar.playerObj.transform.localEulerAngles = Vector3.zero;
                                 avatar.lookRotation.eulerAngles = Vector3.zero;
                                 avatar.action = chairObj.action;
-                                avatar.IDChair = (int)idAc;
+                                avatar.IDChair = (short)idAc;
                                 avatar.indexChair = index;
                                 chairObj.setIndexAble((int)index, true);
                                 avatar.isOnActionItem = true;
@@ -1819,7 +1818,7 @@ public class GameScr : MyScreen
                             pointMove3.posExactly = posExactly;
                             avatar.listMove.addElement(pointMove3);
                             avatar.action = chairObj.action;
-                            avatar.IDChair = (int)idAc;
+                            avatar.IDChair = (short)idAc;
                             avatar.indexChair = index;
                             chairObj.setIndexAble((int)index, true);
                         }
@@ -1828,7 +1827,7 @@ public class GameScr : MyScreen
                             if (avatar.isWaitChair)
                             {
                                 avatar.action = chairObj.action;
-                                avatar.IDChair = (int)idAc;
+                                avatar.IDChair = (short)idAc;
                                 avatar.indexChair = index;
                                 chairObj.setIndexAble((int)index, true);
                                 sbyte type = 2;
@@ -2308,7 +2307,7 @@ public class GameScr : MyScreen
             MyScreen.addDelaySetInteract(idFrom, idTo, action, posFrom, posTo, angleFrom, angleTo, endActionFrom, endActionTo, IDFlyObj);
             return;
         }
-        ActionInfo actionInfo = GameData.getActionInfo((int)action);
+        ActionInfo actionInfo = GameData.getActionInfo((short)action);
         if (idFrom == Canvas.avatar.ID || idTo == Canvas.avatar.ID)
         {
             Canvas.setDelay();

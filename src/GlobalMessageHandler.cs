@@ -636,7 +636,7 @@ public class GlobalMessageHandler : IMessageHandler
 				GlobalService.gI().GetHomepageUrl();
 				if (!Canvas.gamedata.isStartLoadFullAnim)
 				{
-					Canvas.gamedata.AddAnim(false, isAdd: true);
+					Canvas.gamedata.AddAnim(false, loadFullAnim: true);
 				}
 				VoiceRecordManager.init();
 				ReconnectInfo.checkReconnect();
@@ -692,7 +692,7 @@ public class GlobalMessageHandler : IMessageHandler
 				GlobalService.gI().GetHomepageUrl();
 				if (!Canvas.gamedata.isStartLoadFullAnim)
 				{
-					Canvas.gamedata.AddAnim(false, isAdd: true);
+					Canvas.gamedata.AddAnim(false, loadFullAnim: true);
 				}
 				VoiceRecordManager.init();
 				GameScr.doGoHome(Canvas.avatar.ID);
@@ -4187,7 +4187,7 @@ public class GlobalMessageHandler : IMessageHandler
 					string content2 = msg.reader().readUTF();
 					short head = msg.reader().readShort();
 					string name3 = msg.reader().readUTF();
-					MyScreen.onChatPublic(id29, name3, content2, head);
+					MyScreen.onChatPublic(id29, content2, name3, head);
 				}
 				else if (task == 4)
 				{

@@ -17,11 +17,7 @@ public class HDPaint : IPaint {
 
 	public static Image diamonduser;
 
-	/// <summary>
-	/// "new" hides the inherited member of this name: code reading imgButton through the IPaint
-	/// type gets the base member, not this array.
-	/// </summary>
-	public static new Image[] imgButton;
+	public static Image[] imgButton;
 
 	public HDPaint()
 	{
@@ -43,20 +39,20 @@ public class HDPaint : IPaint {
 		imgTfCenterFocus = Image.createImagePNG(MyTT.getPath() + "Other/tfCenterFocus");
 	}
 
-	public override void paintButton(MyGraphics g, int x, int y, int index, string text)
+	public void paintButton(MyGraphics g, int x, int y, int index, string text)
 	{
 		// index must be 0..3. Text is centred on x and placed at mid-height of the button.
 		g.drawImage(imgButton[index], x - MyScreen.wButton / 2, y, 0);
 		Canvas.text32.drawColorString(g, text, x, y + MyScreen.hButton / 2 - Canvas.tempFont.getHeight() / 2, 2, 3030528, 3030528);
 	}
 
-	public override void paintButtonSmall(MyGraphics g, int x, int y, int index, string text)
+	public void paintButtonSmall(MyGraphics g, int x, int y, int index, string text)
 	{
 		g.drawImage(ResGame.imgButtonS[index], x - ResGame.imgButtonS[index].getWidth() / 2, y, 0);
 		Canvas.text32.drawColorString(g, text, x, y + ResGame.imgButtonS[index].getHeight() / 2 - Canvas.tempFont.getHeight() / 2 + 2, 2, 3030528, 3030528);
 	}
 
-	public override void paintButtonShort(MyGraphics g, int x, int y, int index, string text)
+	public void paintButtonShort(MyGraphics g, int x, int y, int index, string text)
 	{
 		// Offset uses the short width, but the text height still comes from the index 0 button.
 		g.drawImage(imgButton[index], x - MyScreen.wButtonShort / 2, y, 0);
@@ -72,7 +68,7 @@ public class HDPaint : IPaint {
 	/// cap widths, e.g. 200 - 2*12 = 176. The frame follows tf.isFocused(), while isFocus picks the
 	/// text source and whether the caret is drawn.
 	/// </summary>
-	public override void paintTextBox(MyGraphics g, int x, int y, int width, int height, TField tf, bool isFocus, bool isDraw, sbyte indexEraser)
+	public void paintTextBox(MyGraphics g, int x, int y, int width, int height, TField tf, bool isFocus, bool isDraw, sbyte indexEraser)
 	{
 		Canvas.resetTrans(g);
 		if (!tf.isFocused())

@@ -342,7 +342,7 @@ public class HouseItem
                 action = actionInteract;
             }
             // w is passed unrotated, whatever the direction.
-            Load.addChair(typeOfChair, type, action, idChair, w, obj);
+            Load.addChair(typeOfChair, type, action, idChair, w, obj, -1);
         }
         else
         {

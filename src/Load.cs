@@ -1104,7 +1104,7 @@ public class Load
     public static sbyte addChair(int num, string name, short action, int idObj, int w, GameObject gameObj, int idDynamic)
     {
         sbyte b = (sbyte)Load.listChairs.size();
-        ChairObj chairObj = new ChairObj(b, w, num, gameObj);
+        ChairObj chairObj = new ChairObj(b, num, w, gameObj);
         chairObj.name = name;
         chairObj.action = action;
         chairObj.idObj = idObj;
@@ -3330,7 +3330,7 @@ public class Load
                             if (oneSTinfo.action > 0)
                             {
                                 oneSTinfo.ava.action = oneSTinfo.action;
-                                ActionInfo actionInfo = GameData.getActionInfo((int)oneSTinfo.action);
+                                ActionInfo actionInfo = GameData.getActionInfo((short)oneSTinfo.action);
                                 if (!oneSTinfo.ava.playerObj.animation.GetClip(actionInfo.IDAnim))
                                 {
                                     Canvas.gamedata.getAnimForAvatar(oneSTinfo.ava.playerObj, actionInfo.IDAnim, oneSTinfo.gender);
@@ -3350,7 +3350,7 @@ public class Load
                             return;
                         }
                         oneSTinfo.ava.action = oneSTinfo.action;
-                        ActionInfo actionInfo2 = GameData.getActionInfo((int)oneSTinfo.action);
+                        ActionInfo actionInfo2 = GameData.getActionInfo((short)oneSTinfo.action);
                         if (!oneSTinfo.ava.playerObj.animation.GetClip(actionInfo2.IDAnim))
                         {
                             Canvas.gamedata.getAnimForAvatar(oneSTinfo.ava.playerObj, actionInfo2.IDAnim, oneSTinfo.gender);

@@ -1478,7 +1478,7 @@ public class MyScreen : BaseScr, IChatable
                 if (!isDown)
                 {
                     MyScreen.timeDelay = 2f;
-                    mu = GameData.getMusicInfo((int)idMusic);
+                    mu = GameData.getMusicInfo((short)idMusic);
                     nameMusic = mu.name;
                     curOffsetNameMusic = 0f;
                     wNameMusic = Canvas.blueText25.getWidth(nameMusic);

@@ -20,6 +20,8 @@ public class VideoManager : MonoBehaviour
     /// </summary>
     private static string savePath = Application.persistentDataPath + "/";
 	public static MyVector listVideo = new MyVector ();
+	// Videos are kept as particle data files (savePath + name + ".partical"); PlayVideo3D's type codes.
+	public const sbyte VIDEO = DownloadData.TYPE_PARTICLE, ADD_VIDEO = 0, REMOVE_VIDEO = 1;
 
 
 	public static VideoManager gI(){
@@ -70,8 +72,8 @@ public class VideoManager : MonoBehaviour
 		Out.Log ("VideoManager PlayVideo " + name);
 		// If gamedata does not report the part present, its version entry is removed and nothing
 		// plays.
-		if (!Canvas.gamedata.checkPartData (name, Resources.VIDEO)) {
-			Canvas.gamedata.removeVersionMissingBundle(Resources.VIDEO, name);
+		if (!Canvas.gamedata.checkPartData (name, VIDEO)) {
+			Canvas.gamedata.removeVersionMissingBundle(VIDEO, name);
 			return;
 		}
 
@@ -104,10 +106,10 @@ public class VideoManager : MonoBehaviour
 			// Only the first entry with a matching ID is handled. The method then returns, so IDs
 			// are kept unique in listVideo.
 			if (video.ID == ID) {
-				if (type == Resources.REMOVE_VIDEO) {
+				if (type == REMOVE_VIDEO) {
 					video.DeleteData ();
 					listVideo.removeElementAt (i);
-				}else if(type == Resources.ADD_VIDEO && video.objVideo != null)
+				}else if(type == ADD_VIDEO && video.objVideo != null)
 				{
 					video.objVideo.transform.position = pos;
 					if (angle != Vector3.zero) {
@@ -121,9 +123,9 @@ public class VideoManager : MonoBehaviour
                     {
                         // If the new video data is missing, the move and scale stay applied but
                         // the old video keeps playing.
-                        if (!Canvas.gamedata.checkPartData(name, Resources.VIDEO))
+                        if (!Canvas.gamedata.checkPartData(name, VIDEO))
                         {
-                            Canvas.gamedata.removeVersionMissingBundle(Resources.VIDEO, name);
+                            Canvas.gamedata.removeVersionMissingBundle(VIDEO, name);
                             return;
                         }
                         video.name = name;
@@ -143,11 +145,11 @@ public class VideoManager : MonoBehaviour
 			}
 		}
 		// Removing an unknown ID does nothing.
-		if (type == Resources.REMOVE_VIDEO) {
+		if (type == REMOVE_VIDEO) {
 			return;
 		}
-		if (!Canvas.gamedata.checkPartData (name, Resources.VIDEO)) {
-			Canvas.gamedata.removeVersionMissingBundle(Resources.VIDEO, name);
+		if (!Canvas.gamedata.checkPartData (name, VIDEO)) {
+			Canvas.gamedata.removeVersionMissingBundle(VIDEO, name);
 			return;
 		}
 		VideoInfo info = new VideoInfo ();
@@ -212,7 +214,7 @@ class  VideoInfo {
 		}
 		objVideo = null;
 		if (name != string.Empty) {
-			LoadAssetFromBundle.main.DeleteAsset(Resources.VIDEO, name);
+			LoadAssetFromBundle.main.DeleteAsset(VideoManager.VIDEO, name);
 		}
 	}
 }

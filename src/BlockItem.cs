@@ -1,0 +1,5 @@
+public class BlockItem
+{
+	public short id;
+	public short count;
+}

@@ -1,0 +1,185 @@
+/// <summary>
+/// Clan (FAM) screen. Type 1 lists the server's clans, sorted by the filter (0 level, 1 coin,
+/// 2 gem, 3 cup); type 2 shows clanFocus with its members. Tapping a listed clan asks for it.
+/// </summary>
+public class ClanScr : MyScreen
+{
+	public static ClanScr me;
+
+	public static MyVector listClan = new MyVector();
+
+	public static Clan clanFocus;
+
+	public static short maxClan;
+
+	public int type = 1;
+
+	public int indexTabFocus;
+
+	public int typeFilter;
+
+	public bool isNoClanOnSv;
+
+	public MyScreen lastScreen;
+
+	public static ClanScr gI()
+	{
+		if (me == null)
+		{
+			me = new ClanScr();
+		}
+		return me;
+	}
+
+	public void openScreen()
+	{
+		if (Canvas.currentScreen != this)
+		{
+			lastScreen = Canvas.currentScreen;
+		}
+		type = 1;
+		indexTabFocus = 0;
+		show();
+	}
+
+	public void clearData()
+	{
+		listClan.removeAllElements();
+		clanFocus = null;
+		maxClan = 0;
+		isNoClanOnSv = false;
+		type = 1;
+	}
+
+	public int getTypeFilter()
+	{
+		return typeFilter;
+	}
+
+	private static long getValue(Clan c, int filter)
+	{
+		switch (filter)
+		{
+		case 1:
+			return c.coinClan;
+		case 2:
+			return c.gemClan;
+		case 3:
+			return c.cupClan;
+		}
+		return c.level;
+	}
+
+	/// <summary>Highest value of the filter first; equal clans keep their order.</summary>
+	public void sortListClan(int filter)
+	{
+		typeFilter = filter;
+		for (int i = 1; i < listClan.size(); i++)
+		{
+			Clan c = (Clan)listClan.elementAt(i);
+			int j = i - 1;
+			while (j >= 0 && getValue((Clan)listClan.elementAt(j), filter) < getValue(c, filter))
+			{
+				j--;
+			}
+			if (j + 1 != i)
+			{
+				listClan.removeElementAt(i);
+				listClan.insertElementAt(c, j + 1);
+			}
+		}
+	}
+
+	public void updateSetInfoClan()
+	{
+		isNoClanOnSv = listClan.size() == 0;
+	}
+
+	public void updateClanDetailInfo()
+	{
+		type = 2;
+		if (Canvas.currentScreen != this)
+		{
+			openScreen();
+			type = 2;
+		}
+	}
+
+	public override void updateKey()
+	{
+		if (!Canvas.isPointerRelease)
+		{
+			return;
+		}
+		Canvas.isPointerRelease = false;
+		if (Canvas.isPoint(0, 0, 120, 70))
+		{
+			if (type == 2)
+			{
+				type = 1;
+			}
+			else
+			{
+				(lastScreen ?? GameScr.gI()).show();
+			}
+			return;
+		}
+		if (type == 1)
+		{
+			for (int i = 0; i < 4; i++)
+			{
+				if (Canvas.isPoint(150 + i * 150, 60, 140, 40))
+				{
+					sortListClan(i);
+					return;
+				}
+			}
+			for (int i = 0; i < listClan.size(); i++)
+			{
+				if (Canvas.isPoint(20, 110 + i * 35, Canvas.w - 40, 33))
+				{
+					GlobalService.gI().requestClan(1, 0, ((Clan)listClan.elementAt(i)).idClan, 0);
+					return;
+				}
+			}
+		}
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		Canvas.resetTrans(g);
+		g.setColor(0x283020);
+		g.fillRect(0, 0, Canvas.w, Canvas.h);
+		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		if (type == 2 && clanFocus != null)
+		{
+			Canvas.text32.drawString(g, clanFocus.nameClan, Canvas.w / 2, 20, 2);
+			Canvas.normal21.drawString(g, MyTT.chuClan + ": " + clanFocus.nameOwner + "  " + MyTT.lvClan + ": " + clanFocus.level + "  " + MyTT.thanhvien + ": " + clanFocus.members, 20, 70, 0);
+			Canvas.normal21.drawString(g, MyTT.xu + ": " + clanFocus.sCoinClan + "  " + MyTT.gem + ": " + clanFocus.sGemClan + "  " + MyTT.cup + ": " + clanFocus.sCupClan, 20, 100, 0);
+			if (clanFocus.listMember != null)
+			{
+				for (int i = 0; i < clanFocus.listMember.size(); i++)
+				{
+					MemberClan m = (MemberClan)clanFocus.listMember.elementAt(i);
+					Canvas.normal21.drawString(g, m.name + (m.isOnline ? " *" : string.Empty), 40, 140 + i * 28, 0);
+				}
+			}
+			return;
+		}
+		Canvas.text32.drawString(g, MyTT.listClan, Canvas.w / 2, 20, 2);
+		string[] filters = new string[] { MyTT.lvClan, MyTT.xu, MyTT.gem, MyTT.cup };
+		for (int i = 0; i < filters.Length; i++)
+		{
+			Canvas.normal21.drawString(g, ((i == typeFilter) ? "[" + filters[i] + "]" : filters[i]), 220 + i * 150, 65, 2);
+		}
+		if (isNoClanOnSv)
+		{
+			Canvas.normal21.drawString(g, MyTT.chuacodulieu, Canvas.w / 2, 120, 2);
+		}
+		for (int i = 0; i < listClan.size(); i++)
+		{
+			Clan c = (Clan)listClan.elementAt(i);
+			Canvas.normal21.drawString(g, c.nameClan + "  (" + c.nameOwner + ")  " + c.members + "  " + MyTT.lvClan + " " + c.level, 30, 110 + i * 35, 0);
+		}
+	}
+}

@@ -1,0 +1,149 @@
+/// <summary>
+/// Farm shop in the yard: a new plot, placed as a preview and bought at its cell (farm
+/// sub-command 3, type 5), and the trees, planted on the first empty plot (sub-command 3, type 1).
+/// </summary>
+public class FarmShopScr : MyScreen
+{
+	public static FarmShopScr me;
+
+	/// <summary>True while the list is hidden because a plot is being placed.</summary>
+	public bool isCloseBuyFarmItem;
+
+	public CellFarm curItem;
+
+	public static FarmShopScr gI()
+	{
+		if (me == null)
+		{
+			me = new FarmShopScr();
+		}
+		return me;
+	}
+
+	private static void sendFarm(int type, params int[] shorts)
+	{
+		Message m = new Message(0);
+		m.writer().writeByte(3);
+		m.writer().writeByte(type);
+		for (int i = 0; i < shorts.Length; i++)
+		{
+			m.writer().writeShort(shorts[i]);
+		}
+		Session_ME.gI().sendMessage(m);
+	}
+
+	public void selectCell()
+	{
+		clearSelectItem();
+		curItem = new CellFarm();
+		curItem.price = HouseShopScr.priceCellFarm;
+		curItem.loadObj();
+		curItem.setState(1);
+		isCloseBuyFarmItem = true;
+	}
+
+	/// <summary>Buys the previewed plot at its cell.</summary>
+	public void getItem()
+	{
+		if (curItem == null)
+		{
+			return;
+		}
+		sendFarm(5, curItem.x, curItem.y, curItem.direction);
+		clearSelectItem();
+	}
+
+	public void plantTree(TreeIFarmnfo tree)
+	{
+		MyVector cells = HouseScr.gI().listTree;
+		for (int i = 0; i < cells.size(); i++)
+		{
+			CellFarm cell = (CellFarm)cells.elementAt(i);
+			if (cell.idTree == -1)
+			{
+				Message m = new Message(0);
+				m.writer().writeByte(3);
+				m.writer().writeByte(1);
+				m.writer().writeByte(cell.ID);
+				m.writer().writeByte(tree.IDTree);
+				Session_ME.gI().sendMessage(m);
+				return;
+			}
+		}
+		InfoPopup.startOK(MyTT.KhongConChoTrong);
+	}
+
+	public void clearSelectItem()
+	{
+		if (curItem != null)
+		{
+			curItem.destroy();
+			curItem = null;
+		}
+		isCloseBuyFarmItem = false;
+	}
+
+	public void ClearData()
+	{
+		clearSelectItem();
+	}
+
+	public override void update()
+	{
+		HouseScr.gI().update();
+		if (curItem != null)
+		{
+			curItem.update();
+		}
+	}
+
+	public override void updateKey()
+	{
+		if (curItem != null)
+		{
+			curItem.updateKey();
+			return;
+		}
+		if (!Canvas.isPointerRelease)
+		{
+			return;
+		}
+		Canvas.isPointerRelease = false;
+		if (Canvas.isPoint(0, 0, 120, 70))
+		{
+			HouseScr.gI().show();
+			return;
+		}
+		if (Canvas.isPoint(20, 80, 400, 28))
+		{
+			selectCell();
+			return;
+		}
+		for (int i = 0; GameData.treeList != null && i < GameData.treeList.Length; i++)
+		{
+			if (Canvas.isPoint(20, 110 + i * 30, 400, 28))
+			{
+				plantTree(GameData.treeList[i]);
+				return;
+			}
+		}
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		Canvas.load.paint(g);
+		Canvas.resetTrans(g);
+		if (curItem != null)
+		{
+			curItem.paint(g);
+			return;
+		}
+		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		Canvas.text32.drawString(g, MyTT.lamvuon, Canvas.w / 2, 20, 2);
+		Canvas.normal21.drawString(g, MyTT.odat + "  " + HouseShopScr.priceCellFarm, 30, 80, 0);
+		for (int i = 0; GameData.treeList != null && i < GameData.treeList.Length && 110 + i * 30 < Canvas.h; i++)
+		{
+			Canvas.normal21.drawString(g, GameData.treeList[i].name + "  " + GameData.treeList[i].price, 30, 110 + i * 30, 0);
+		}
+	}
+}

@@ -1,0 +1,124 @@
+using UnityEngine;
+
+/// <summary>
+/// The dance hall's room list (reply 100), open rooms first. A tapped room is joined with the
+/// remembered password; Create opens CreateRoomPopUp, whose new room (reply 101) is joined at
+/// once, as is a quick-play arena room (106). isBeKickByHost marks a kick by the room's host
+/// until the next park join reports it.
+/// </summary>
+public class FindRoomScreen : MyScreen
+{
+	public static FindRoomScreen me;
+
+	public static bool isBeKickByHost;
+
+	public MyVector listRoom = new MyVector();
+
+	public static FindRoomScreen gI()
+	{
+		if (me == null)
+		{
+			me = new FindRoomScreen();
+		}
+		return me;
+	}
+
+	/// <summary>Rooms not playing come first, then by board number.</summary>
+	public void sortFilterListRoom(MyVector list)
+	{
+		listRoom = new MyVector();
+		for (int i = 0; i < list.size(); i++)
+		{
+			RoomInfo r = (RoomInfo)list.elementAt(i);
+			int j = listRoom.size();
+			while (j > 0 && isBefore(r, (RoomInfo)listRoom.elementAt(j - 1)))
+			{
+				j--;
+			}
+			listRoom.insertElementAt(r, j);
+		}
+		MsgPopup.end();
+		if (Canvas.currentScreen != this)
+		{
+			show();
+		}
+	}
+
+	private static bool isBefore(RoomInfo a, RoomInfo b)
+	{
+		if (a.isPlay != b.isPlay)
+		{
+			return !a.isPlay;
+		}
+		return a.IDBoard < b.IDBoard;
+	}
+
+	public void joinRoom(RoomInfo room, string pass)
+	{
+		WaitingRoomScr.InfoCurRoom = room;
+		ReconnectInfo.InfoWaitingRoom = room;
+		ReconnectInfo.JoinParkPass = pass;
+		ParkService.gI().doJoindDanceRoom(room.IDRoom, room.IDBoard, pass, Vector3.zero);
+		MsgPopup.startWaiting();
+	}
+
+	public void onCreateRoom(RoomInfo room)
+	{
+		joinRoom(room, CreateRoomPopUp.rememPass);
+	}
+
+	public void onRoomArena(RoomInfo room)
+	{
+		joinRoom(room, string.Empty);
+	}
+
+	public override void updateKey()
+	{
+		if (!Canvas.isPointerRelease)
+		{
+			return;
+		}
+		Canvas.isPointerRelease = false;
+		if (Canvas.isPoint(0, 0, 120, 70))
+		{
+			GameScr.gI().show();
+		}
+		else if (Canvas.isPoint(Canvas.w - 440, Canvas.h - 90, 200, 70))
+		{
+			CreateRoomPopUp.gI().show();
+		}
+		else if (Canvas.isPoint(Canvas.w - 220, Canvas.h - 90, 200, 70))
+		{
+			DanceService.gI().getListRoom();
+		}
+		else
+		{
+			for (int i = 0; i < listRoom.size(); i++)
+			{
+				if (Canvas.isPoint(20, 80 + i * 34, Canvas.w - 40, 32))
+				{
+					joinRoom((RoomInfo)listRoom.elementAt(i), CreateRoomPopUp.rememPass);
+					return;
+				}
+			}
+		}
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		Canvas.resetTrans(g);
+		g.setColor(0x281838);
+		g.fillRect(0, 0, Canvas.w, Canvas.h);
+		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		Canvas.text32.drawString(g, MyTT.phongcho, Canvas.w / 2, 20, 2);
+		for (int i = 0; i < listRoom.size() && 80 + i * 34 < Canvas.h - 100; i++)
+		{
+			RoomInfo r = (RoomInfo)listRoom.elementAt(i);
+			string mode = (r.DanceMode >= 0 && r.DanceMode < 3) ? WaitingRoomScr.modeNhay[r.DanceMode] : string.Empty;
+			int players = (r.arrPlayer != null) ? r.arrPlayer.Length : 0;
+			Canvas.normal21.drawString(g, r.IDBoard + ". " + r.name + " (" + r.nameOwner + ")  " + mode + "  " + players + (r.isPass ? "  [" + MyTT.matkhau + "]" : string.Empty) + (r.isPlay ? "  ..." : string.Empty), 30, 80 + i * 34, 0);
+		}
+		Canvas.iPaint.paintButton(g, Canvas.w - 340, Canvas.h - 90, 0, "+ " + MyTT.phong);
+		Canvas.iPaint.paintButton(g, Canvas.w - 120, Canvas.h - 90, 0, MyTT.danhsach);
+	}
+}

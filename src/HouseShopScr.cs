@@ -1,0 +1,152 @@
+using UnityEngine;
+
+/// <summary>
+/// Furniture shop over the house: the items of the current side (yard or rooms). A picked item is
+/// placed as a preview; its OK button asks to buy it at the previewed cell (farm sub-command 4 in
+/// the yard, 6 inside, type 1, as the replies come back).
+/// </summary>
+public class HouseShopScr : MyScreen
+{
+	public static HouseShopScr me;
+
+	public static int priceCellFarm;
+
+	public static sbyte priceCellFarmType;
+
+	/// <summary>True while the list is hidden because an item is being placed.</summary>
+	public bool isCloseStoreShop;
+
+	public HouseItem curItem;
+
+	public static HouseShopScr gI()
+	{
+		if (me == null)
+		{
+			me = new HouseShopScr();
+		}
+		return me;
+	}
+
+	public HouseItemInfo[] getList()
+	{
+		return (HouseScr.gI().Area == 0) ? GameData.houseItemListOutSide : GameData.houseItemList;
+	}
+
+	public void selectItem(HouseItemInfo info)
+	{
+		clearSelectItem();
+		curItem = new HouseItem();
+		curItem.IDInfo = info.IDInfo;
+		curItem.KindInOut = (sbyte)((HouseScr.gI().Area == 0) ? 2 : 1);
+		curItem.name = info.name;
+		curItem.IDModel = info.IDModel;
+		curItem.IDIcon = info.IDIcon;
+		curItem.price = info.price;
+		curItem.w = curItem.dirW = info.w;
+		curItem.h = curItem.dirH = info.h;
+		curItem.TYPE = info.TYPE;
+		curItem.TAB = info.TAB;
+		curItem.loadObj();
+		curItem.setState(1);
+		isCloseStoreShop = true;
+	}
+
+	public void askBuyItem()
+	{
+		if (curItem == null)
+		{
+			return;
+		}
+		InfoPopup.startYesNo(MyTT.bancomuonmua + " " + curItem.name + " " + MyTT.voigia + " " + curItem.price, new Command(MyTT.yes, new IActionBuy()));
+	}
+
+	public void doBuy()
+	{
+		if (curItem == null)
+		{
+			return;
+		}
+		Message m = new Message(0);
+		m.writer().writeByte((curItem.KindInOut == 2) ? 4 : 6);
+		m.writer().writeByte(1);
+		m.writer().writeShort(curItem.IDInfo);
+		m.writer().writeShort(curItem.x);
+		m.writer().writeShort(curItem.y);
+		m.writer().writeShort(curItem.direction);
+		Session_ME.gI().sendMessage(m);
+		clearSelectItem();
+	}
+
+	public void clearSelectItem()
+	{
+		if (curItem != null)
+		{
+			curItem.destroy();
+			curItem = null;
+		}
+		isCloseStoreShop = false;
+	}
+
+	public override void update()
+	{
+		HouseScr.gI().update();
+		if (curItem != null)
+		{
+			curItem.update();
+		}
+	}
+
+	public override void updateKey()
+	{
+		if (curItem != null)
+		{
+			curItem.updateKey();
+			return;
+		}
+		if (!Canvas.isPointerRelease)
+		{
+			return;
+		}
+		Canvas.isPointerRelease = false;
+		if (Canvas.isPoint(0, 0, 120, 70))
+		{
+			HouseScr.gI().show();
+			return;
+		}
+		HouseItemInfo[] list = getList();
+		for (int i = 0; list != null && i < list.Length; i++)
+		{
+			if (Canvas.isPoint(20, 80 + i * 30, 400, 28))
+			{
+				selectItem(list[i]);
+				return;
+			}
+		}
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		Canvas.load.paint(g);
+		Canvas.resetTrans(g);
+		if (curItem != null)
+		{
+			curItem.paint(g);
+			return;
+		}
+		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		Canvas.text32.drawString(g, MyTT.cuahang, Canvas.w / 2, 20, 2);
+		HouseItemInfo[] list = getList();
+		for (int i = 0; list != null && i < list.Length && 80 + i * 30 < Canvas.h; i++)
+		{
+			Canvas.normal21.drawString(g, list[i].name + "  " + list[i].price, 30, 80 + i * 30, 0);
+		}
+	}
+
+	public class IActionBuy : IAction
+	{
+		public void perform()
+		{
+			gI().doBuy();
+		}
+	}
+}

@@ -1,0 +1,6 @@
+public class MainQuest
+{
+	public sbyte idMainQuest;
+	public string name;
+	public MyVector listQuestDetail;
+}

@@ -1,0 +1,223 @@
+using UnityEngine;
+
+/// <summary>
+/// Pet race arena: the pets with their odds and bets, betting, the race run from the server's
+/// start and finish points, the result and the top list.
+/// </summary>
+public class PetRacingScr : MyScreen
+{
+	public static PetRacingScr me;
+
+	/// <summary>True while a race runs; arena messages wait until it ends.</summary>
+	public static bool isStart;
+
+	public short IDracing;
+
+	public short timeCountdown;
+
+	public sbyte TypeMoney;
+
+	public MyVector listPetInfo = new MyVector();
+
+	public MyVector listMoneyBet = new MyVector();
+
+	public MyVector listTopPet = new MyVector();
+
+	public string nameTopPet = string.Empty;
+
+	public bool isShowTop;
+
+	public Vector3 posCamera;
+
+	public Vector3 posShowInfo;
+
+	public short PetWin;
+
+	public short actionWin;
+
+	public short IDparticleWin;
+
+	public int TienCuoc;
+
+	public int TienThang;
+
+	public int TienThue;
+
+	public int TienNhanDuoc;
+
+	public float timeRace;
+
+	public int indexPet;
+
+	public int indexMoney;
+
+	public static PetRacingScr gI()
+	{
+		if (me == null)
+		{
+			me = new PetRacingScr();
+		}
+		return me;
+	}
+
+	public void clearInfo()
+	{
+		PetWin = -1;
+		TienCuoc = TienThang = TienThue = TienNhanDuoc = 0;
+		timeRace = 0f;
+		isStart = false;
+	}
+
+	public void clearData()
+	{
+		clearInfo();
+		listPetInfo.removeAllElements();
+		listMoneyBet.removeAllElements();
+		listTopPet.removeAllElements();
+		isShowTop = false;
+	}
+
+	public PetRacingInfo getPetRacingInfo(short idPet)
+	{
+		for (int i = 0; i < listPetInfo.size(); i++)
+		{
+			PetRacingInfo pet = (PetRacingInfo)listPetInfo.elementAt(i);
+			if (pet.IDpet == idPet)
+			{
+				return pet;
+			}
+		}
+		return null;
+	}
+
+	public void onChangeMoneyBet(short idPet, int money)
+	{
+		PetRacingInfo pet = getPetRacingInfo(idPet);
+		if (pet != null)
+		{
+			pet.moneyBet = money;
+		}
+	}
+
+	public void doBet()
+	{
+		if (indexPet < 0 || indexPet >= listPetInfo.size() || listMoneyBet.size() == 0)
+		{
+			InfoPopup.startOK(MyTT.ChonPetMuonDatCuoc);
+			return;
+		}
+		PetRacingInfo pet = (PetRacingInfo)listPetInfo.elementAt(indexPet);
+		GlobalService.gI().sendInfoBetPet(pet.IDpet, (int)listMoneyBet.elementAt(indexMoney % listMoneyBet.size()));
+	}
+
+	public void showListTop()
+	{
+		isShowTop = true;
+		if (Canvas.currentScreen != this)
+		{
+			show();
+		}
+	}
+
+	public void startRacing()
+	{
+		isStart = true;
+		timeRace = 0f;
+		isShowTop = false;
+		show();
+	}
+
+	/// <summary>Share of its course a pet has run, 0..1.</summary>
+	public float getProgress(PetRacingInfo pet)
+	{
+		float dist = Vector3.Distance(pet.posStart, pet.posEnd);
+		if (dist <= 0f || pet.vStart <= 0f)
+		{
+			return isStart ? 0f : 1f;
+		}
+		return Mathf.Clamp01(timeRace * pet.vStart / dist);
+	}
+
+	public override void update()
+	{
+		if (!isStart)
+		{
+			return;
+		}
+		timeRace += Time.deltaTime;
+		for (int i = 0; i < listPetInfo.size(); i++)
+		{
+			if (getProgress((PetRacingInfo)listPetInfo.elementAt(i)) < 1f)
+			{
+				return;
+			}
+		}
+		isStart = false;
+		PetRacingInfo win = getPetRacingInfo(PetWin);
+		InfoPopup.startOK(MyTT.KetQua + ": " + ((win != null) ? win.name : string.Empty) + "\n" + MyTT.TienCuoc + TienCuoc + "\n" + MyTT.TienThang + TienThang + "\n" + MyTT.TienThue + TienThue + "\n" + MyTT.TienNhanDuoc + TienNhanDuoc);
+	}
+
+	public override void updateKey()
+	{
+		if (isStart || !Canvas.isPointerRelease)
+		{
+			return;
+		}
+		Canvas.isPointerRelease = false;
+		if (Canvas.isPoint(0, 0, 120, 70))
+		{
+			isShowTop = false;
+			GameScr.gI().show();
+			return;
+		}
+		if (Canvas.isPoint(Canvas.w - 220, Canvas.h - 90, 200, 70))
+		{
+			doBet();
+			return;
+		}
+		for (int i = 0; i < listPetInfo.size(); i++)
+		{
+			if (Canvas.isPoint(20, 90 + i * 60, Canvas.w - 260, 55))
+			{
+				indexMoney = (indexPet == i) ? (indexMoney + 1) : 0;
+				indexPet = i;
+			}
+		}
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		Canvas.resetTrans(g);
+		g.setColor(0x204020);
+		g.fillRect(0, 0, Canvas.w, Canvas.h);
+		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		Canvas.text32.drawString(g, MyTT.TruongDuaPet + " " + IDracing, Canvas.w / 2, 20, 2);
+		if (isShowTop)
+		{
+			Canvas.normal25.drawString(g, nameTopPet, Canvas.w / 2, 60, 2);
+			for (int i = 0; i < listTopPet.size(); i++)
+			{
+				Canvas.normal21.drawString(g, (string)listTopPet.elementAt(i), 40, 95 + i * 28, 0);
+			}
+			return;
+		}
+		for (int i = 0; i < listPetInfo.size(); i++)
+		{
+			PetRacingInfo pet = (PetRacingInfo)listPetInfo.elementAt(i);
+			int y = 90 + i * 60;
+			string text = ((i == indexPet) ? "> " : string.Empty) + pet.name + "  " + MyTT.TyLe + "X" + pet.TyLe + "  " + MyTT.TongTienCuoc + pet.moneyBet;
+			Canvas.normal21.drawString(g, text, 30, y, 0);
+			if (isStart || timeRace > 0f)
+			{
+				g.setColor(0xFFC000);
+				g.fillRect(30, y + 30, (int)((Canvas.w - 300) * getProgress(pet)), 10);
+			}
+		}
+		if (!isStart)
+		{
+			string bet = (listMoneyBet.size() > 0) ? ((int)listMoneyBet.elementAt(indexMoney % listMoneyBet.size())).ToString() : string.Empty;
+			Canvas.iPaint.paintButton(g, Canvas.w - 120, Canvas.h - 90, 0, MyTT.DatCuoc + " " + bet);
+			Canvas.normal21.drawString(g, MyTT.ThoiGianDatCuoc + ": " + timeCountdown + "s", 30, Canvas.h - 60, 0);
+		}
+	}
+}

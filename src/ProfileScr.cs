@@ -1,0 +1,230 @@
+/// <summary>
+/// A player's profile: name, levels, money, intro, health and effects, marriage, and the friend
+/// list. Back returns to the screen it was opened from (MenuLeft.oldScreen).
+/// </summary>
+public class ProfileScr : MyScreen
+{
+	public static ProfileScr me;
+
+	public static MyVector friendList;
+
+	public static bool isFoodPet;
+
+	public Avatar avaTarget;
+
+	public bool isMyProfile;
+
+	public sbyte level;
+
+	public sbyte percentLevel;
+
+	public short levelEuro;
+
+	public sbyte typeInfo;
+
+	public string info = string.Empty;
+
+	public int idInfo1;
+
+	public int idInfo2;
+
+	public short total;
+
+	public sbyte typeUser;
+
+	public string starting = string.Empty;
+
+	public string sIntro = string.Empty;
+
+	public TextChat textIntro;
+
+	public int hIntro;
+
+	public int mood;
+
+	public int flag;
+
+	public bool isHealthInfo;
+
+	public string sTitle = string.Empty;
+
+	public MyVector listHealth = new MyVector();
+
+	public MyVector listAffect = new MyVector();
+
+	public bool isAddMarriedProfile;
+
+	public int idMarriedPlayer = -1;
+
+	public string nameMarriedPlayer = string.Empty;
+
+	public sbyte sexMarriedPlayer;
+
+	public short idImgFirstDay;
+
+	public string firstDay = string.Empty;
+
+	public short idImgRing;
+
+	public short idImgAppellation;
+
+	public string textLevel = string.Empty;
+
+	public string utfTitlecouple = string.Empty;
+
+	public Image imgVip;
+
+	public Image imgBGVip;
+
+	public static ProfileScr gI()
+	{
+		if (me == null)
+		{
+			me = new ProfileScr();
+		}
+		return me;
+	}
+
+	/// <summary>Wraps text to w pixels as one chat-log style block.</summary>
+	public static TextChat EditText(int w, string s)
+	{
+		TextChat text = new TextChat();
+		text.FixS = Canvas.normal21.splitFontBStrInLine(s, w);
+		text.height = text.FixS.Length * 25;
+		text.maxW = w;
+		return text;
+	}
+
+	public void GetProfileAvatar(Avatar ava, sbyte level, sbyte percentLevel, short levelEuro, sbyte typeInfo, string info, int idInfo1, int idInfo2, short total, sbyte typeUser, string starting)
+	{
+		avaTarget = ava;
+		isMyProfile = ava.ID == Canvas.avatar.ID;
+		this.level = level;
+		this.percentLevel = percentLevel;
+		this.levelEuro = levelEuro;
+		this.typeInfo = typeInfo;
+		this.info = info;
+		this.idInfo1 = idInfo1;
+		this.idInfo2 = idInfo2;
+		this.total = total;
+		this.typeUser = typeUser;
+		this.starting = starting;
+		show();
+	}
+
+	public void setInfoDefault(int hIntro, int mood, int flag)
+	{
+		this.hIntro = hIntro;
+		this.mood = mood;
+		this.flag = flag;
+	}
+
+	public void getFriendList(MyVector list)
+	{
+		friendList = list;
+	}
+
+	public void getMarriedProfile()
+	{
+		isAddMarriedProfile = true;
+	}
+
+	public void backToDefaultViewFromWeddingView()
+	{
+		isAddMarriedProfile = false;
+	}
+
+	public void callSetinfohealth()
+	{
+		isHealthInfo = true;
+	}
+
+	public void clearData()
+	{
+		avaTarget = null;
+		textIntro = null;
+		sIntro = string.Empty;
+		listHealth = new MyVector();
+		listAffect = new MyVector();
+		isHealthInfo = false;
+		isAddMarriedProfile = false;
+		idMarriedPlayer = -1;
+		friendList = null;
+	}
+
+	public void back()
+	{
+		MyScreen last = MenuLeft.oldScreen;
+		MenuLeft.oldScreen = null;
+		(last ?? GameScr.gI()).show();
+	}
+
+	public override void updateKey()
+	{
+		if (Canvas.isPointerRelease && Canvas.isPoint(0, 0, 120, 70))
+		{
+			Canvas.isPointerRelease = false;
+			back();
+		}
+	}
+
+	public override void keyPress(int keyCode)
+	{
+		back();
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		Canvas.resetTrans(g);
+		g.setColor(0x203040);
+		g.fillRect(0, 0, Canvas.w, Canvas.h);
+		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		if (avaTarget == null)
+		{
+			return;
+		}
+		Canvas.text32.drawString(g, avaTarget.name, Canvas.w / 2, 20, 2);
+		int y = 80;
+		string[] lines = new string[]
+		{
+			MyTT.capdo + ": " + avaTarget.myDanceLevel + " (" + avaTarget.myDancePercentLevel + "%)",
+			MyTT.lamvuon + ": " + avaTarget.myFarmLevel + " (" + avaTarget.myFarmPercentLevel + "%)",
+			MyTT.xu + ": " + avaTarget.money1 + "  " + MyTT.luong + ": " + avaTarget.money2,
+			info
+		};
+		for (int i = 0; i < lines.Length; i++, y += 30)
+		{
+			Canvas.normal21.drawString(g, lines[i], 40, y, 0);
+		}
+		if (textIntro != null)
+		{
+			for (int i = 0; i < textIntro.FixS.Length; i++, y += 25)
+			{
+				Canvas.normal21.drawString(g, textIntro.FixS[i], 40, y, 0);
+			}
+		}
+		if (isAddMarriedProfile && idMarriedPlayer != -1)
+		{
+			Canvas.normal21.drawString(g, utfTitlecouple + ": " + nameMarriedPlayer + " " + firstDay, 40, y, 0);
+			y += 30;
+		}
+		if (isHealthInfo)
+		{
+			Canvas.normal21.drawString(g, sTitle, 40, y, 0);
+			y += 30;
+			for (int i = 0; i < listHealth.size(); i++, y += 25)
+			{
+				Canvas.normal21.drawString(g, ((HealthInfo)listHealth.elementAt(i)).sInfo, 60, y, 0);
+			}
+		}
+		if (friendList != null && isMyProfile)
+		{
+			int yF = 80;
+			for (int i = 0; i < friendList.size() && yF < Canvas.h - 30; i++, yF += 25)
+			{
+				Friend f = (Friend)friendList.elementAt(i);
+				Canvas.normal21.drawString(g, f.name + (f.isOnline ? " *" : string.Empty), Canvas.w - 40, yF, 1);
+			}
+		}
+	}
+}

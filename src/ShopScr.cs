@@ -1,0 +1,144 @@
+/// <summary>
+/// Clothes shop: the parts sold in shop typeShop (ItemPart.shop) for the player's gender. A part
+/// is bought with command -31 (its id); the reply adds the parts to the buyer.
+/// </summary>
+public class ShopScr : MyScreen
+{
+	public static ShopScr me;
+
+	public static int typeShop;
+
+	public MyVector listItem = new MyVector();
+
+	public int indexSelect;
+
+	public static ShopScr gI()
+	{
+		if (me == null)
+		{
+			me = new ShopScr();
+		}
+		return me;
+	}
+
+	public static void setTypeShop(int type)
+	{
+		typeShop = type;
+	}
+
+	public static void clearData()
+	{
+		if (me != null)
+		{
+			me.listItem.removeAllElements();
+			me.indexSelect = 0;
+		}
+	}
+
+	public override void show()
+	{
+		listItem.removeAllElements();
+		for (int i = 0; GameData.listPart != null && i < GameData.listPart.Length; i++)
+		{
+			ItemPart part = GameData.listPart[i];
+			if (part.shop == typeShop && (Canvas.avatar == null || part.gender == Canvas.avatar.gender || part.gender == 2))
+			{
+				listItem.addElement(part);
+			}
+		}
+		indexSelect = 0;
+		base.show();
+	}
+
+	public void doBuy(ItemPart part)
+	{
+		Message m = new Message(-31);
+		m.writer().writeShort(part.ID);
+		Session_ME.gI().sendMessage(m);
+	}
+
+	public void onBuyPart(int idPlayer, int value, short[] idParts, short[] partValues, short[] idInfos, string[] infos)
+	{
+		Avatar ava = (Canvas.avatar != null && idPlayer == Canvas.avatar.ID) ? Canvas.avatar : Load.getAvatar(idPlayer);
+		if (ava == null)
+		{
+			return;
+		}
+		if (ava == Canvas.avatar)
+		{
+			ava.money1 -= value;
+		}
+		for (int i = 0; i < idParts.Length; i++)
+		{
+			ItemPart part = GameData.getPart(idParts[i]);
+			if (part != null)
+			{
+				ava.addNewSeriPart(part);
+			}
+		}
+		if (ava == Canvas.avatar)
+		{
+			InfoPopup.startOK((infos.Length > 0) ? string.Join("\n", infos) : MyTT.banDaMuaVatPhamThanhCong);
+		}
+	}
+
+	public override void update()
+	{
+		Canvas.load.update();
+	}
+
+	public override void updateKey()
+	{
+		if (!Canvas.isPointerRelease)
+		{
+			return;
+		}
+		Canvas.isPointerRelease = false;
+		if (Canvas.isPoint(0, 0, 120, 70))
+		{
+			GameScr.gI().doJoin("exit");
+			return;
+		}
+		for (int i = 0; i < listItem.size(); i++)
+		{
+			if (Canvas.isPoint(20, 80 + i * 30, 500, 28))
+			{
+				if (indexSelect == i)
+				{
+					ItemPart part = (ItemPart)listItem.elementAt(i);
+					InfoPopup.startYesNo(MyTT.bancomuonmua + " " + part.name, new Command(MyTT.yes, new IActionBuy(part)));
+				}
+				indexSelect = i;
+				return;
+			}
+		}
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		Canvas.load.paint(g);
+		Canvas.resetTrans(g);
+		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		Canvas.text32.drawString(g, MyTT.cuahang, Canvas.w / 2, 20, 2);
+		for (int i = 0; i < listItem.size() && 80 + i * 30 < Canvas.h; i++)
+		{
+			ItemPart part = (ItemPart)listItem.elementAt(i);
+			Canvas.normal21.drawString(g, ((i == indexSelect) ? "> " : string.Empty) + part.name + "  " + part.price[0], 30, 80 + i * 30, 0);
+		}
+	}
+
+	public class IActionBuy : IAction
+	{
+		private ItemPart part;
+
+		public IActionBuy(ItemPart part)
+		{
+			this.part = part;
+		}
+
+		public void perform()
+		{
+			gI().doBuy(part);
+		}
+	}
+}

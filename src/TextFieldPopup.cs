@@ -1,0 +1,186 @@
+/// <summary>
+/// An NPC's question with one text box per answer (nameAnswer[i] labels it, sizeText[i] caps its
+/// length). OK sends the answers to the server; cancel closes.
+/// </summary>
+public class TextFieldPopup : Popup
+{
+	public static TextFieldPopup me;
+
+	private string[] texts = new string[0];
+
+	private string[] nameAnswer = new string[0];
+
+	private TField[] tfs = new TField[0];
+
+	private int idNPC;
+
+	private sbyte type;
+
+	private int focus = -1;
+
+	private const int W = 640;
+
+	private const int H_ROW = 90;
+
+	public static TextFieldPopup gI()
+	{
+		if (me == null)
+		{
+			me = new TextFieldPopup();
+		}
+		return me;
+	}
+
+	public void start(string text, sbyte[] sizeText, int idNPC, sbyte type, string[] nameAnswer)
+	{
+		this.idNPC = idNPC;
+		this.type = type;
+		this.nameAnswer = nameAnswer;
+		texts = Canvas.blueText25.splitFontBStrInLine(text, W - 60);
+		tfs = new TField[nameAnswer.Length];
+		for (int i = 0; i < tfs.Length; i++)
+		{
+			tfs[i] = new TField();
+			tfs[i].maxTextLenght = sizeText[i];
+		}
+		init(Canvas.h);
+		if (tfs.Length > 0)
+		{
+			tfs[0].setFocus(true);
+		}
+		focus = -1;
+		show();
+	}
+
+	private int yTop;
+
+	private int height()
+	{
+		return texts.Length * Canvas.blueText25.getHeight() + tfs.Length * H_ROW + MyScreen.hButton + 70;
+	}
+
+	private int yButton()
+	{
+		return yTop + height() - MyScreen.hButton - 20;
+	}
+
+	private int xButton(int i)
+	{
+		return Canvas.w / 2 + ((i == 0) ? (-W / 4) : (W / 4));
+	}
+
+	public override void init(int ih)
+	{
+		yTop = (ih - height()) / 2;
+		if (yTop < 0)
+		{
+			yTop = 0;
+		}
+		int y = yTop + 30 + texts.Length * Canvas.blueText25.getHeight();
+		for (int i = 0; i < tfs.Length; i++)
+		{
+			tfs[i].x = (Canvas.w - W) / 2 + 30;
+			tfs[i].y = y + i * H_ROW + 30;
+			tfs[i].width = W - 60;
+			tfs[i].height = 55;
+		}
+	}
+
+	private void doOK()
+	{
+		string[] answers = new string[tfs.Length];
+		for (int i = 0; i < tfs.Length; i++)
+		{
+			answers[i] = tfs[i].getText();
+		}
+		close();
+		GlobalService.gI().requestTextFieldPopup(idNPC, type, answers);
+	}
+
+	public override void keyPress(int keyCode)
+	{
+		for (int i = 0; i < tfs.Length; i++)
+		{
+			if (tfs[i].isFocused())
+			{
+				if (keyCode == -5)
+				{
+					doOK();
+				}
+				else
+				{
+					tfs[i].keyPressed(keyCode);
+				}
+				return;
+			}
+		}
+	}
+
+	public override void updateKey()
+	{
+		if (Canvas.isPointerClick)
+		{
+			for (int i = 0; i < tfs.Length; i++)
+			{
+				if (Canvas.isPoint(tfs[i].x, tfs[i].y, tfs[i].width, tfs[i].height))
+				{
+					for (int j = 0; j < tfs.Length; j++)
+					{
+						tfs[j].setFocus(false);
+					}
+				}
+			}
+		}
+		for (int i = 0; i < tfs.Length; i++)
+		{
+			tfs[i].update();
+		}
+		if (Canvas.isPointerClick)
+		{
+			Canvas.isPointerClick = false;
+			focus = -1;
+			for (int i = 0; i < 2; i++)
+			{
+				if (Canvas.isPoint(xButton(i) - MyScreen.wButton / 2, yButton(), MyScreen.wButton, MyScreen.hButton))
+				{
+					focus = i;
+				}
+			}
+		}
+		if (Canvas.isPointerRelease)
+		{
+			Canvas.isPointerRelease = false;
+			int i = focus;
+			focus = -1;
+			if (i > -1 && Canvas.isPoint(xButton(i) - MyScreen.wButton / 2, yButton(), MyScreen.wButton, MyScreen.hButton))
+			{
+				if (i == 0)
+				{
+					doOK();
+				}
+				else
+				{
+					close();
+				}
+			}
+		}
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		Canvas.resetTrans(g);
+		Canvas.iPaint.paintBoxBg(g, (Canvas.w - W) / 2, yTop, W, height());
+		for (int i = 0; i < texts.Length; i++)
+		{
+			Canvas.blueText25.drawColorString(g, texts[i], Canvas.w / 2, yTop + 20 + i * Canvas.blueText25.getHeight(), 2);
+		}
+		for (int i = 0; i < tfs.Length; i++)
+		{
+			Canvas.blueText25.drawColorString(g, nameAnswer[i], tfs[i].x, tfs[i].y - 30, 0);
+			tfs[i].paint(g);
+			Canvas.resetTrans(g);
+		}
+		Canvas.iPaint.paintButton(g, xButton(0), yButton(), (focus == 0) ? 1 : 0, MyTT.OK);
+		Canvas.iPaint.paintButton(g, xButton(1), yButton(), (focus == 1) ? 1 : 0, MyTT.cancel);
+	}
+}

@@ -1,0 +1,6 @@
+public class TopGiftInfo
+{
+	public int IDuser;
+	public string Name;
+	public int score;
+}

@@ -1,0 +1,114 @@
+/// <summary>
+/// Server top lists. OpenScreen asks for the list of categories; picking a category asks for its
+/// players, which the handler adds to that ListTopPlayerInfo.
+/// </summary>
+public class TopScr : MyScreen
+{
+	public static TopScr me;
+
+	public static MyVector listTopPlayer;
+
+	public int indexTab;
+
+	public MyScreen lastScreen;
+
+	public static TopScr gI()
+	{
+		if (me == null)
+		{
+			me = new TopScr();
+		}
+		return me;
+	}
+
+	public void OpenScreen()
+	{
+		if (Canvas.currentScreen != this)
+		{
+			lastScreen = Canvas.currentScreen;
+		}
+		GlobalService.gI().getListTop(0);
+		show();
+	}
+
+	public void onListTop(sbyte[] ids, string[] names)
+	{
+		listTopPlayer = new MyVector();
+		for (int i = 0; i < ids.Length; i++)
+		{
+			ListTopPlayerInfo top = new ListTopPlayerInfo();
+			top.ID = ids[i];
+			top.name = names[i];
+			listTopPlayer.addElement(top);
+		}
+		selectTab(0);
+	}
+
+	public void selectTab(int index)
+	{
+		if (listTopPlayer == null || index < 0 || index >= listTopPlayer.size())
+		{
+			return;
+		}
+		indexTab = index;
+		ListTopPlayerInfo top = (ListTopPlayerInfo)listTopPlayer.elementAt(index);
+		if (top.listPlayerTop.size() == 0)
+		{
+			GlobalService.gI().getListTop(top.ID);
+		}
+	}
+
+	public void clearData()
+	{
+		listTopPlayer = null;
+		indexTab = 0;
+	}
+
+	public override void updateKey()
+	{
+		if (!Canvas.isPointerRelease)
+		{
+			return;
+		}
+		Canvas.isPointerRelease = false;
+		if (Canvas.isPoint(0, 0, 120, 70))
+		{
+			(lastScreen ?? GameScr.gI()).show();
+			return;
+		}
+		for (int i = 0; listTopPlayer != null && i < listTopPlayer.size(); i++)
+		{
+			if (Canvas.isPoint(10, 80 + i * 45, 230, 42))
+			{
+				selectTab(i);
+			}
+		}
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		Canvas.resetTrans(g);
+		g.setColor(0x302040);
+		g.fillRect(0, 0, Canvas.w, Canvas.h);
+		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		Canvas.text32.drawString(g, MyTT.topserver, Canvas.w / 2, 20, 2);
+		if (listTopPlayer == null)
+		{
+			return;
+		}
+		for (int i = 0; i < listTopPlayer.size(); i++)
+		{
+			ListTopPlayerInfo top = (ListTopPlayerInfo)listTopPlayer.elementAt(i);
+			Canvas.normal21.drawString(g, ((i == indexTab) ? "> " : string.Empty) + top.name, 20, 80 + i * 45, 0);
+		}
+		if (indexTab < listTopPlayer.size())
+		{
+			MyVector players = ((ListTopPlayerInfo)listTopPlayer.elementAt(indexTab)).listPlayerTop;
+			for (int i = 0; i < players.size() && 80 + i * 30 < Canvas.h; i++)
+			{
+				TopPlayerDetail p = (TopPlayerDetail)players.elementAt(i);
+				Canvas.normal21.drawString(g, (i + 1) + ". " + p.name + "  " + p.info, 260, 80 + i * 30, 0);
+			}
+		}
+	}
+}

@@ -1,0 +1,6 @@
+public class TypeMusicFilter
+{
+	public sbyte type;
+	public short idImgType;
+	public string nameType;
+}

@@ -1,0 +1,139 @@
+// Stand-in for the Unity player: builds the scene the game expects and runs its frames.
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Threading;
+using UnityEngine;
+
+// Usage: Player [--server URL], then commands on standard input, one a line:
+//   frames N       run N frames (each lasts Engine.frameTime, 20 ms, of real time at least)
+//   key CODE       press a key (a KeyCode name such as Return, or its number)
+//   touch X Y      tap screen pixel X,Y (from the top-left corner, as show prints)
+//   text STRING    type STRING
+//   show           print what the last frame drew
+//   quit           end (so does the end of the input)
+// Blank lines and lines starting with # are skipped.
+public static class Player
+{
+	public static int Main(string[] args)
+	{
+		for (int i = 0; i < args.Length; i++)
+		{
+			if (args[i] == "--server" && i + 1 < args.Length)
+			{
+				WWW.serverOverride = args[++i];
+			}
+			else
+			{
+				Console.Error.WriteLine("usage: Player [--server URL]");
+				return 2;
+			}
+		}
+		buildScene();
+		Engine.Start();
+		string line;
+		while (!Application.isQuitting && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+			{
+				continue;
+			}
+			string[] w = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			string rest = w.Length > 1 ? w[1] : string.Empty;
+			if (!run(w[0], rest))
+			{
+				break;
+			}
+		}
+		Engine.Quit();
+		return 0;
+	}
+
+	// The scene: the main camera (with the light the map code switches) and the object that
+	// holds the game's Main script.
+	static void buildScene()
+	{
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<Light>();
+		cam.AddComponent<CameraPlayer>();
+		new GameObject("Main").AddComponent<global::Main>();
+	}
+
+	static bool run(string cmd, string rest)
+	{
+		switch (cmd)
+		{
+		case "frames":
+			int n;
+			if (!int.TryParse(rest, out n))
+			{
+				Console.Error.WriteLine("frames: a number is needed");
+				return true;
+			}
+			frames(n);
+			return true;
+		case "key":
+			KeyCode k;
+			if (Enum.TryParse(rest, true, out k))
+			{
+				Input.PressKey(k);
+			}
+			else
+			{
+				Console.Error.WriteLine("key: unknown key " + rest);
+			}
+			return true;
+		case "touch":
+			string[] xy = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			float x;
+			float y;
+			if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+			{
+				Input.Tap(x, y);
+			}
+			else
+			{
+				Console.Error.WriteLine("touch: X Y needed");
+			}
+			return true;
+		case "text":
+			Input.Type(rest);
+			return true;
+		case "show":
+			show();
+			return true;
+		case "quit":
+			return false;
+		default:
+			Console.Error.WriteLine("unknown command: " + cmd);
+			return true;
+		}
+	}
+
+	static void frames(int n)
+	{
+		Stopwatch clock = new Stopwatch();
+		for (int i = 0; i < n && !Application.isQuitting; i++)
+		{
+			clock.Restart();
+			Engine.Frame();
+			int left = (int)(Engine.frameTime * 1000f - clock.ElapsedMilliseconds);
+			if (left > 0)
+			{
+				Thread.Sleep(left);
+			}
+		}
+	}
+
+	static void show()
+	{
+		Console.WriteLine("frame " + Time.frameCount + ": " + Engine.drawn.Count + " drawn");
+		foreach (DrawCall d in Engine.drawn)
+		{
+			Console.WriteLine("  " + d);
+		}
+	}
+}

@@ -1,0 +1,130 @@
+// Stand-in for the game's server (not available here): serves the server list over HTTP and
+// answers the client's TCP messages from a reply table, with no game rules.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace GameServer
+{
+	public static class Program
+	{
+		private static readonly object outLock = new object();
+
+		public static int Main(string[] args)
+		{
+			int httpPort = 19080;
+			int tcpPort = 19160;
+			string repliesPath = Path.Combine(AppContext.BaseDirectory, "replies.txt");
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--http" && i + 1 < args.Length)
+				{
+					httpPort = int.Parse(args[++i]);
+				}
+				else if (args[i] == "--tcp" && i + 1 < args.Length)
+				{
+					tcpPort = int.Parse(args[++i]);
+				}
+				else if (args[i] == "--replies" && i + 1 < args.Length)
+				{
+					repliesPath = args[++i];
+				}
+				else
+				{
+					Console.Error.WriteLine("usage: Server [--http PORT] [--tcp PORT] [--replies FILE]");
+					return 2;
+				}
+			}
+			ReplyTable table = ReplyTable.Load(repliesPath);
+			HttpListener http = new HttpListener();
+			http.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
+			http.Start();
+			TcpListener tcp = new TcpListener(IPAddress.Loopback, tcpPort);
+			tcp.Start();
+			Print("listening http://127.0.0.1:" + httpPort + "/ tcp 127.0.0.1:" + tcpPort + " replies " + repliesPath);
+			Thread httpThread = new Thread(() => ServeHttp(http, httpPort, tcpPort));
+			httpThread.IsBackground = true;
+			httpThread.Start();
+			while (true)
+			{
+				TcpClient client = tcp.AcceptTcpClient();
+				Thread t = new Thread(() => ServeClient(client, table));
+				t.IsBackground = true;
+				t.Start();
+			}
+		}
+
+		/// <summary>
+		/// The server list in the form Canvas.setIP reads: entries "ip-port-nameViet-nameEng-
+		/// statusLink" joined by "|"; entry 0 is the data server, entry 1 the game server. Both are
+		/// this server. Any path answers the list, except /status (the status link), which answers OK.
+		/// </summary>
+		public static string ServerList(int httpPort, int tcpPort)
+		{
+			string entry = "127.0.0.1-" + tcpPort + "-Local-Local-http://127.0.0.1:" + httpPort + "/status";
+			return entry + "|" + entry;
+		}
+
+		private static void ServeHttp(HttpListener http, int httpPort, int tcpPort)
+		{
+			while (true)
+			{
+				HttpListenerContext ctx = http.GetContext();
+				string path = ctx.Request.Url.AbsolutePath;
+				Print("http GET " + path);
+				byte[] body = Encoding.UTF8.GetBytes(path == "/status" ? "OK" : ServerList(httpPort, tcpPort));
+				ctx.Response.ContentType = "text/plain; charset=utf-8";
+				ctx.Response.ContentLength64 = body.Length;
+				ctx.Response.OutputStream.Write(body, 0, body.Length);
+				ctx.Response.Close();
+			}
+		}
+
+		private static void ServeClient(TcpClient client, ReplyTable table)
+		{
+			string who = client.Client.RemoteEndPoint.ToString();
+			Print("connect " + who);
+			try
+			{
+				NetworkStream s = client.GetStream();
+				while (Frame.Read(s, out sbyte command, out byte[] payload))
+				{
+					string sub = (payload.Length > 0) ? ((sbyte)payload[0]).ToString() : "-";
+					Print("recv cmd " + command + " sub " + sub + " len " + payload.Length + " " + Hex(payload));
+					foreach (Reply r in table.Find(command, payload))
+					{
+						byte[] frame = Frame.Encode(r.Command, r.Payload);
+						s.Write(frame, 0, frame.Length);
+						Print("send cmd " + r.Command + " len " + r.Payload.Length + " " + Hex(r.Payload));
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				Print("error " + who + ": " + e.Message);
+			}
+			client.Close();
+			Print("close " + who);
+		}
+
+		/// <summary>
+		/// The first 64 bytes in hex.
+		/// </summary>
+		private static string Hex(byte[] data)
+		{
+			string hex = Convert.ToHexString(data, 0, Math.Min(data.Length, 64));
+			return (data.Length > 64) ? hex + "..." : hex;
+		}
+
+		private static void Print(string line)
+		{
+			lock (outLock)
+			{
+				Console.WriteLine(line);
+			}
+		}
+	}
+}

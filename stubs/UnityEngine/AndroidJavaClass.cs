@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine (not available here): only what the game's files call.
+namespace UnityEngine
+{
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className)
+		{
+		}
+	}
+}

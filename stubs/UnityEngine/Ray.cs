@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine (not available here): only what the game's files call.
+namespace UnityEngine
+{
+	public struct Ray
+	{
+		Vector3 o;
+		Vector3 d;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			o = origin;
+			d = direction.normalized;
+		}
+
+		public Vector3 origin { get { return o; } set { o = value; } }
+		public Vector3 direction { get { return d; } set { d = value.normalized; } }
+	}
+}

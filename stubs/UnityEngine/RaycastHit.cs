@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine (not available here): only what the game's files call.
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public Collider collider;
+	}
+}

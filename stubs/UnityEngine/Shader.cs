@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine (not available here): only what the game's files call.
+namespace UnityEngine
+{
+	public class Shader : Object
+	{
+		public static Shader Find(string name)
+		{
+			return new Shader { name = name };
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine (not available here): only what the game's files call.
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public byte[] bytes = new byte[0];
+	}
+}

@@ -1,0 +1,4 @@
+using Xunit;
+
+// The game keeps its state in statics (Canvas, GameData, the engine stand-in): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
