@@ -29,11 +29,6 @@ namespace UnityEngine
 			groups.RemoveAt(groups.Count - 1);
 		}
 
-		public static void Label(Rect position, string text)
-		{
-			Label(position, text, null);
-		}
-
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 			if (!string.IsNullOrEmpty(text))
