@@ -856,6 +856,11 @@ public class Avatar : Base
 		{
 			isDone = true;
 		}
+		// Base never applies the set an avatar starts on (0), so it gets that set's speed here.
+		if (v == 0 && CUR_ID_MOVE_STAND < ActionManager.listActionDefault.size())
+		{
+			v = ((ActionDefault)ActionManager.listActionDefault.elementAt(CUR_ID_MOVE_STAND)).v;
+		}
 		base.update();
 		if (!isDone || transform == null)
 		{

@@ -10,7 +10,7 @@ public partial class DanceScr : MyScreen
 	// Seconds added to every step's start (admin command), for touch lag.
 	public static float DelayTouchTime;
 
-	// Emulator checks from the server (GlobalMessageHandler -56): the grade thresholds in percent
+	// Emulator checks from the server (GlobalMessageHandler -58): the grade thresholds in percent
 	// of half a beat, for the keys (25/50/75) and the bubbles (50/150/250), and a grade shift.
 	public static sbyte EMU_numPerEmu;
 	public static bool EMU_checkPer;

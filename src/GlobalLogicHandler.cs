@@ -46,9 +46,10 @@ public class GlobalLogicHandler
 		{
 		case 1:
 			global.miniGameMessageHandler = ParkMessageHandler.gI();
-			// ReconnectInfo.ReJoinPark asked for the park: join the room kept before the loss.
+			// ReconnectInfo.ReJoinPark asked for the park: join the room kept before the loss, once.
 			if (ReconnectInfo.isJoinReconnect)
 			{
+				ReconnectInfo.isJoinReconnect = false;
 				ReconnectInfo.doJoinPack();
 			}
 			break;

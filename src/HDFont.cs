@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// FontX with measuring, wrapping and per-call colours. Without a size the size is the number the
-/// font's name ends with ("MyriadPro-BoldCond25" is 25), or 22.
+/// font's name ends with ("MyriadPro-BoldCond25" is 25), or 22; a number after a dash is part of
+/// the name ("Supercell-Magic-2").
 /// </summary>
 public class HDFont : FontX
 {
@@ -22,7 +23,7 @@ public class HDFont : FontX
 		{
 			i--;
 		}
-		return (i < name.Length) ? int.Parse(name.Substring(i)) : 22;
+		return (i < name.Length && i > 0 && name[i - 1] != '-') ? int.Parse(name.Substring(i)) : 22;
 	}
 
 	public void drawColorString(MyGraphics g, string text, int x, int y)

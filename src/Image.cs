@@ -48,20 +48,17 @@ public class Image
 	}
 
 	/// <summary>
-	/// PNG or JPG bytes; null when there are none (not downloaded yet) or they don't decode.
+	/// PNG or JPG bytes; null when there are none (not downloaded yet). Bytes that don't decode
+	/// still give an Image, of the texture LoadImage leaves, as callers use it at once.
 	/// </summary>
 	public static Image createImage(byte[] data)
 	{
-		if (data == null || data.Length == 0)
+		if (data == null)
 		{
 			return null;
 		}
 		Texture2D tex = new Texture2D(1, 1);
-		if (!tex.LoadImage(data))
-		{
-			Object.Destroy(tex);
-			return null;
-		}
+		tex.LoadImage(data);
 		Image image = createImage(tex);
 		setTextureQuality(image);
 		return image;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +20,7 @@ public class LocationSV : MonoBehaviour
 		Input.location.Stop();
 		if (!Input.location.isEnabledByUser)
 		{
+			GlobalService.gI().sendLocationStatus();
 			return;
 		}
 		if (me == null)
@@ -46,7 +48,7 @@ public class LocationSV : MonoBehaviour
 		{
 			isWaitLocation = false;
 			LocationInfo info = Input.location.lastData;
-			GlobalService.gI().sendLocation(info.latitude.ToString(), info.longitude.ToString(), string.Empty);
+			GlobalService.gI().sendLocation(info.latitude.ToString(CultureInfo.InvariantCulture), info.longitude.ToString(CultureInfo.InvariantCulture), string.Empty);
 			Input.location.Stop();
 		}
 		else if (status != LocationServiceStatus.Initializing || timeWait > TIME_OUT)

@@ -212,7 +212,7 @@ public class Pet
 	}
 
 	/// <summary>
-	/// Destroys the model so it is built again from the current fields.
+	/// Destroys the model so it is built again from the current fields, its position dropped again.
 	/// </summary>
 	public void deleteData()
 	{
@@ -222,6 +222,7 @@ public class Pet
 		}
 		modelObj = null;
 		isMove = false;
+		isRayCast = false;
 		curAction = -1;
 		listInfo.removeAllElements();
 	}

@@ -95,7 +95,8 @@ public class PetManager
 	}
 
 	/// <summary>
-	/// The player's pets stop being used; the server then marks the ones in use again.
+	/// The player's pets stop being used and lose their models; the server then marks the ones in
+	/// use again, and those build theirs anew in updatePet.
 	/// </summary>
 	public static void hidePet(int IDPlayer)
 	{
@@ -105,14 +106,14 @@ public class PetManager
 			if (p.IDPlayer == IDPlayer)
 			{
 				p.isUse = false;
-				setModelActive(p, false);
+				p.deleteData();
 			}
 		}
 	}
 
 	/// <summary>
-	/// Puts the pet away: its model is hidden and, unless it only hides while its owner rides a
-	/// dynamic object (byDynamic), it is no longer in use.
+	/// Puts the pet away (as hidePet), or only hides its model while its owner rides a dynamic
+	/// object (byDynamic).
 	/// </summary>
 	public static void showHidePet(int IDPlayer, short ID, bool byDynamic)
 	{
@@ -121,11 +122,13 @@ public class PetManager
 		{
 			return;
 		}
-		if (!byDynamic)
+		if (byDynamic)
 		{
-			p.isUse = false;
+			setModelActive(p, false);
+			return;
 		}
-		setModelActive(p, false);
+		p.isUse = false;
+		p.deleteData();
 	}
 
 	/// <summary>

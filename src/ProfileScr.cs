@@ -14,8 +14,11 @@ public class ProfileScr : MyScreen
 
 	public bool isMyProfile;
 
-	public sbyte level;
+	public sbyte myFarmLevel;
 
+	public sbyte myFarmPercentLevel;
+
+	/// <summary>The couple's level percent (married block of the profile).</summary>
 	public sbyte percentLevel;
 
 	public short levelEuro;
@@ -95,12 +98,12 @@ public class ProfileScr : MyScreen
 		return text;
 	}
 
-	public void GetProfileAvatar(Avatar ava, sbyte level, sbyte percentLevel, short levelEuro, sbyte typeInfo, string info, int idInfo1, int idInfo2, short total, sbyte typeUser, string starting)
+	public void GetProfileAvatar(Avatar ava, sbyte myFarmLevel, sbyte myFarmPercentLevel, short levelEuro, sbyte typeInfo, string info, int idInfo1, int idInfo2, short total, sbyte typeUser, string starting)
 	{
 		avaTarget = ava;
 		isMyProfile = ava.ID == Canvas.avatar.ID;
-		this.level = level;
-		this.percentLevel = percentLevel;
+		this.myFarmLevel = myFarmLevel;
+		this.myFarmPercentLevel = myFarmPercentLevel;
 		this.levelEuro = levelEuro;
 		this.typeInfo = typeInfo;
 		this.info = info;

@@ -82,6 +82,9 @@ public class WaitingRoomScr : MyScreen
 	{
 		isStartDance = true;
 		int waitMap = (InfoCurRoom != null) ? InfoCurRoom.Type : 0;
+		// The round's mode and difficulty: LoadDataDance records indexDokho and lays out by DanceMode.
+		DanceScr.gI().DanceMode = newMode;
+		DanceScr.gI().indexDokho = level;
 		DanceScr.gI().LoadDataDance((short)selectedMusic, data, msg, idMap, waitMap, listPlayerId);
 		DanceScr.gI().show();
 	}

@@ -15,6 +15,10 @@ using UnityEngine;
 // Blank lines and lines starting with # are skipped.
 public static class Player
 {
+	// The host of --server: the game's TCP addresses (Canvas.IP) are pointed at it before every
+	// frame, so a run whose server list can't be had doesn't reach the built-in addresses.
+	static string host;
+
 	public static int Main(string[] args)
 	{
 		for (int i = 0; i < args.Length; i++)
@@ -22,6 +26,7 @@ public static class Player
 			if (args[i] == "--server" && i + 1 < args.Length)
 			{
 				WWW.serverOverride = args[++i];
+				host = new Uri(WWW.serverOverride).Host;
 			}
 			else
 			{
@@ -119,6 +124,10 @@ public static class Player
 		for (int i = 0; i < n && !Application.isQuitting; i++)
 		{
 			clock.Restart();
+			if (host != null)
+			{
+				Canvas.IP[0] = Canvas.IP[1] = host;
+			}
 			Engine.Frame();
 			int left = (int)(Engine.frameTime * 1000f - clock.ElapsedMilliseconds);
 			if (left > 0)

@@ -38,23 +38,39 @@ namespace GameServer
 					return 2;
 				}
 			}
-			ReplyTable table = ReplyTable.Load(repliesPath);
+			Start(httpPort, tcpPort, ReplyTable.Load(repliesPath));
+			Print("listening http://127.0.0.1:" + httpPort + "/ tcp 127.0.0.1:" + tcpPort + " replies " + repliesPath);
+			Thread.Sleep(Timeout.Infinite);
+			return 0;
+		}
+
+		/// <summary>
+		/// Opens both ports and serves them on background threads (a host such as a test can run
+		/// the server in its own process this way).
+		/// </summary>
+		public static void Start(int httpPort, int tcpPort, ReplyTable table)
+		{
 			HttpListener http = new HttpListener();
 			http.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
 			http.Start();
 			TcpListener tcp = new TcpListener(IPAddress.Loopback, tcpPort);
 			tcp.Start();
-			Print("listening http://127.0.0.1:" + httpPort + "/ tcp 127.0.0.1:" + tcpPort + " replies " + repliesPath);
-			Thread httpThread = new Thread(() => ServeHttp(http, httpPort, tcpPort));
-			httpThread.IsBackground = true;
-			httpThread.Start();
-			while (true)
+			Background(() => ServeHttp(http, httpPort, tcpPort));
+			Background(() =>
 			{
-				TcpClient client = tcp.AcceptTcpClient();
-				Thread t = new Thread(() => ServeClient(client, table));
-				t.IsBackground = true;
-				t.Start();
-			}
+				while (true)
+				{
+					TcpClient client = tcp.AcceptTcpClient();
+					Background(() => ServeClient(client, table));
+				}
+			});
+		}
+
+		private static void Background(ThreadStart run)
+		{
+			Thread t = new Thread(run);
+			t.IsBackground = true;
+			t.Start();
 		}
 
 		/// <summary>
