@@ -862,6 +862,10 @@ public class Avatar : Base
 			v = ((ActionDefault)ActionManager.listActionDefault.elementAt(CUR_ID_MOVE_STAND)).v;
 		}
 		base.update();
+		if (chat != null && !chat.update())
+		{
+			chat = null;
+		}
 		if (!isDone || transform == null)
 		{
 			return;
@@ -913,6 +917,14 @@ public class Avatar : Base
 
 	public override void paint(MyGraphics g)
 	{
+		if (chat != null && isShowModel)
+		{
+			chat.paint(g, xTop, yTop);
+		}
+		if (subMenu != null && isShowModel)
+		{
+			subMenu.paint(g, xTop, yTop);
+		}
 		if (infoFly != null && isShowModel)
 		{
 			Canvas.normalWhiteFont.drawString(g, infoFly, xTop, yTop - 20 - (int)(timeInfoFly * 20f), 2);

@@ -40,6 +40,11 @@ public class StartTests
 	[Fact]
 	public void LoginHandlerAndParkJoinShowTheParkWithTheOwnAvatar()
 	{
+		enterPark();
+	}
+
+	static void enterPark()
+	{
 		// Login reply: account login of character 1 "alice", balances, levels, boy, no parts.
 		Message login = new Message(-2);
 		DataOutputStream w = login.writer();
@@ -81,5 +86,33 @@ public class StartTests
 		Assert.Equal(1, Canvas.avatar.ID);
 		Assert.NotNull(Canvas.avatar.playerObj);
 		Assert.Equal("Player 1", Canvas.avatar.playerObj.name);
+	}
+
+	[Fact]
+	public void ChatInTheParkShowsABubbleOverTheSpeakerUntilItExpires()
+	{
+		// The catalogues of the data check (empty, as the stand-in's table answers them).
+		GameData.listActionInfo = new MyVector();
+		GameData.listEmotionInfo = new MyVector();
+		enterPark();
+		Engine.Frame();
+		for (int i = 0; i < 300 && Engine.drawn.Exists(d => d.text == "Loading..." || d.texture == "white"); i++)
+		{
+			Engine.Frame();
+		}
+		Message chat = new Message(55);
+		chat.writer().writeInt(1);
+		chat.writer().writeUTF("hello park");
+		chat.writer().writeUTF(string.Empty);
+		onMessage(chat);
+		Canvas.avatar.isShowModel = true;
+		Engine.Frame();
+		Assert.Contains(Engine.drawn, d => d.text == "hello park");
+		for (int i = 0; i < 70; i++)
+		{
+			Engine.Frame();
+		}
+		Assert.Null(Canvas.avatar.chat);
+		Assert.DoesNotContain(Engine.drawn, d => d.text == "hello park");
 	}
 }
