@@ -2,7 +2,7 @@
 /// Message screen: one conversation per sender id (-12 the public channel, -11 the clan, 0 the
 /// admin, others private), newest last. Messages that arrive elsewhere raise MyScreen.numMess.
 /// </summary>
-public class ChatScreen : MyScreen
+public class ChatScreen : BackScr
 {
 	public static ChatScreen me;
 
@@ -10,8 +10,6 @@ public class ChatScreen : MyScreen
 	public MyVector listPlayer = new MyVector();
 
 	public int indexFocus;
-
-	public MyScreen lastScreen;
 
 	public static ChatScreen gI()
 	{
@@ -24,10 +22,7 @@ public class ChatScreen : MyScreen
 
 	public void start()
 	{
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		MyScreen.numMess = 0;
 		show();
 	}
@@ -82,29 +77,12 @@ public class ChatScreen : MyScreen
 		}
 	}
 
-	public void back()
-	{
-		(lastScreen ?? GameScr.gI()).show();
-	}
-
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		int i = tap(70) ? boxAt(listPlayer.size(), 10, 80, 0, 40, 250, 38) : -1;
+		if (i >= 0)
 		{
-			return;
-		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
-		{
-			back();
-			return;
-		}
-		for (int i = 0; i < listPlayer.size(); i++)
-		{
-			if (Canvas.isPoint(10, 80 + i * 40, 250, 38))
-			{
-				indexFocus = i;
-			}
+			indexFocus = i;
 		}
 	}
 
@@ -115,11 +93,7 @@ public class ChatScreen : MyScreen
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x202838);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.tinden, Canvas.w / 2, 20, 2);
+		paintTop(g, 0x202838, MyTT.tinden);
 		for (int i = 0; i < listPlayer.size(); i++)
 		{
 			ChatPlayer p = (ChatPlayer)listPlayer.elementAt(i);

@@ -2,7 +2,7 @@
 /// Clan (FAM) screen. Type 1 lists the server's clans, sorted by the filter (0 level, 1 coin,
 /// 2 gem, 3 cup); type 2 shows clanFocus with its members. Tapping a listed clan asks for it.
 /// </summary>
-public class ClanScr : MyScreen
+public class ClanScr : BackScr
 {
 	public static ClanScr me;
 
@@ -20,8 +20,6 @@ public class ClanScr : MyScreen
 
 	public bool isNoClanOnSv;
 
-	public MyScreen lastScreen;
-
 	public static ClanScr gI()
 	{
 		if (me == null)
@@ -33,10 +31,7 @@ public class ClanScr : MyScreen
 
 	public void openScreen()
 	{
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		type = 1;
 		indexTabFocus = 0;
 		show();
@@ -105,55 +100,43 @@ public class ClanScr : MyScreen
 		}
 	}
 
+	/// <summary>Back from a clan's page returns to the list.</summary>
+	public override void back()
+	{
+		if (type == 2)
+		{
+			type = 1;
+		}
+		else
+		{
+			base.back();
+		}
+	}
+
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (!tap(70) || type != 1)
 		{
 			return;
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
+		int filter = boxAt(4, 150, 60, 150, 0, 140, 40);
+		int i = boxAt(listClan.size(), 20, 110, 0, 35, Canvas.w - 40, 33);
+		if (filter >= 0)
 		{
-			if (type == 2)
-			{
-				type = 1;
-			}
-			else
-			{
-				(lastScreen ?? GameScr.gI()).show();
-			}
-			return;
+			sortListClan(filter);
 		}
-		if (type == 1)
+		else if (i >= 0)
 		{
-			for (int i = 0; i < 4; i++)
-			{
-				if (Canvas.isPoint(150 + i * 150, 60, 140, 40))
-				{
-					sortListClan(i);
-					return;
-				}
-			}
-			for (int i = 0; i < listClan.size(); i++)
-			{
-				if (Canvas.isPoint(20, 110 + i * 35, Canvas.w - 40, 33))
-				{
-					GlobalService.gI().requestClan(1, 0, ((Clan)listClan.elementAt(i)).idClan, 0);
-					return;
-				}
-			}
+			GlobalService.gI().requestClan(1, 0, ((Clan)listClan.elementAt(i)).idClan, 0);
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x283020);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		if (type == 2 && clanFocus != null)
+		bool isFocus = type == 2 && clanFocus != null;
+		paintTop(g, 0x283020, isFocus ? clanFocus.nameClan : MyTT.listClan);
+		if (isFocus)
 		{
-			Canvas.text32.drawString(g, clanFocus.nameClan, Canvas.w / 2, 20, 2);
 			Canvas.normal21.drawString(g, MyTT.chuClan + ": " + clanFocus.nameOwner + "  " + MyTT.lvClan + ": " + clanFocus.level + "  " + MyTT.thanhvien + ": " + clanFocus.members, 20, 70, 0);
 			Canvas.normal21.drawString(g, MyTT.xu + ": " + clanFocus.sCoinClan + "  " + MyTT.gem + ": " + clanFocus.sGemClan + "  " + MyTT.cup + ": " + clanFocus.sCupClan, 20, 100, 0);
 			if (clanFocus.listMember != null)
@@ -166,11 +149,10 @@ public class ClanScr : MyScreen
 			}
 			return;
 		}
-		Canvas.text32.drawString(g, MyTT.listClan, Canvas.w / 2, 20, 2);
 		string[] filters = new string[] { MyTT.lvClan, MyTT.xu, MyTT.gem, MyTT.cup };
 		for (int i = 0; i < filters.Length; i++)
 		{
-			Canvas.normal21.drawString(g, ((i == typeFilter) ? "[" + filters[i] + "]" : filters[i]), 220 + i * 150, 65, 2);
+			paintTab(g, filters[i], i == typeFilter, 220 + i * 150);
 		}
 		if (isNoClanOnSv)
 		{

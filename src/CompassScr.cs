@@ -3,7 +3,7 @@
 /// Tapping an item reports it (GlobalService.sendTouchLocationItem) and makes it the current one;
 /// closing, where allowed, ends the quest (sendEndLocationQuest) and returns.
 /// </summary>
-public class CompassScr : MyScreen
+public class CompassScr : BackScr
 {
 	public static CompassScr me;
 
@@ -24,8 +24,6 @@ public class CompassScr : MyScreen
 	public short delay;
 
 	public short moveZoom;
-
-	public MyScreen lastScreen;
 
 	public static CompassScr gI()
 	{
@@ -50,10 +48,7 @@ public class CompassScr : MyScreen
 		{
 			((LocationItem)listLocationItem.elementAt(i)).loadItem();
 		}
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		show();
 	}
 
@@ -65,31 +60,27 @@ public class CompassScr : MyScreen
 		}
 		listLocationItem.removeAllElements();
 		curLocationItem = 0;
-		(lastScreen ?? GameScr.gI()).show();
+		base.back();
+	}
+
+	/// <summary>Closing, where allowed, ends the quest.</summary>
+	public override void back()
+	{
+		if (ableClose)
+		{
+			GlobalService.gI().sendEndLocationQuest(idNPC, 0);
+			close();
+		}
 	}
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		int i = tap(70) ? boxAt(listLocationItem.size(), 20, 140, 0, 32, Canvas.w - 40, 30) : -1;
+		if (i >= 0)
 		{
-			return;
-		}
-		Canvas.isPointerRelease = false;
-		if (ableClose && Canvas.isPoint(0, 0, 120, 70))
-		{
-			GlobalService.gI().sendEndLocationQuest(idNPC, 0);
-			close();
-			return;
-		}
-		for (int i = 0; i < listLocationItem.size(); i++)
-		{
-			if (Canvas.isPoint(20, 140 + i * 32, Canvas.w - 40, 30))
-			{
-				LocationItem item = (LocationItem)listLocationItem.elementAt(i);
-				curLocationItem = item.IDitem;
-				GlobalService.gI().sendTouchLocationItem(idNPC, 0, item.IDitem);
-				return;
-			}
+			LocationItem item = (LocationItem)listLocationItem.elementAt(i);
+			curLocationItem = item.IDitem;
+			GlobalService.gI().sendTouchLocationItem(idNPC, 0, item.IDitem);
 		}
 	}
 

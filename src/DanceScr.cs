@@ -1520,8 +1520,8 @@ public partial class DanceScr : MyScreen
 		{
 			this.goCameraDance.AddComponent<Animation>();
 		}
-		// The random cuts need two cameras at least.
-		while (this.goCameraDance.transform.childCount < 2)
+		// The random cuts pick a camera other than the current and the coming one: three at least.
+		while (this.goCameraDance.transform.childCount < 3)
 		{
 			DanceScr.childObj(this.goCameraDance, "Camera" + this.goCameraDance.transform.childCount);
 		}

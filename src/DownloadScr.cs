@@ -124,27 +124,18 @@ public class DownloadScr : MyScreen
 
 	public override void updateKey()
 	{
-		if (canSelectSV() && Canvas.isPointerRelease)
+		int i = MiniMapScr.rowAt(new Vector3(Canvas.px, Canvas.py, 0f), 150, listSV.size());
+		if (canSelectSV() && Canvas.isPointerRelease && i >= 0)
 		{
-			for (int i = 0; i < listSV.size(); i++)
-			{
-				if (Canvas.isPoint(Canvas.w / 2 - 200, 150 + i * 50, 400, 45))
-				{
-					Canvas.isPointerRelease = false;
-					selectSV(i);
-					return;
-				}
-			}
+			Canvas.isPointerRelease = false;
+			selectSV(i);
 		}
 	}
 
 	public override void keyPress(int keyCode)
 	{
 		// Digits pick a server by its number in the list, 1 first.
-		if (keyCode >= '1' && keyCode <= '9')
-		{
-			selectSV(keyCode - '1');
-		}
+		selectSV(MiniMapScr.digitRow(keyCode));
 	}
 
 	public override void paint(MyGraphics g)
@@ -159,7 +150,7 @@ public class DownloadScr : MyScreen
 			{
 				InfoSV info = (InfoSV)listSV.elementAt(i);
 				string name = (MyTT.curLange == 0) ? info.nameViet : info.nameEng;
-				Canvas.iPaint.paintButton(g, Canvas.w / 2, 150 + i * 50, (i == indexSV) ? 1 : 0, (i + 1) + ". " + name);
+				MiniMapScr.paintRow(g, 150, i, (i == indexSV) ? 1 : 0, name);
 			}
 			return;
 		}

@@ -2,16 +2,18 @@
 /// Farm shop in the yard: a new plot, placed as a preview and bought at its cell (farm
 /// sub-command 3, type 5), and the trees, planted on the first empty plot (sub-command 3, type 1).
 /// </summary>
-public class FarmShopScr : MyScreen
+public class FarmShopScr : HouseShopScr
 {
-	public static FarmShopScr me;
+	public static new FarmShopScr me;
 
 	/// <summary>True while the list is hidden because a plot is being placed.</summary>
-	public bool isCloseBuyFarmItem;
+	public bool isCloseBuyFarmItem
+	{
+		get { return isCloseStoreShop; }
+		set { isCloseStoreShop = value; }
+	}
 
-	public CellFarm curItem;
-
-	public static FarmShopScr gI()
+	public static new FarmShopScr gI()
 	{
 		if (me == null)
 		{
@@ -36,7 +38,7 @@ public class FarmShopScr : MyScreen
 	{
 		clearSelectItem();
 		curItem = new CellFarm();
-		curItem.price = HouseShopScr.priceCellFarm;
+		curItem.price = priceCellFarm;
 		curItem.loadObj();
 		curItem.setState(1);
 		isCloseBuyFarmItem = true;
@@ -73,74 +75,28 @@ public class FarmShopScr : MyScreen
 		InfoPopup.startOK(MyTT.KhongConChoTrong);
 	}
 
-	public void clearSelectItem()
-	{
-		if (curItem != null)
-		{
-			curItem.destroy();
-			curItem = null;
-		}
-		isCloseBuyFarmItem = false;
-	}
-
 	public void ClearData()
 	{
 		clearSelectItem();
 	}
 
-	public override void update()
+	public override void pick()
 	{
-		HouseScr.gI().update();
-		if (curItem != null)
-		{
-			curItem.update();
-		}
-	}
-
-	public override void updateKey()
-	{
-		if (curItem != null)
-		{
-			curItem.updateKey();
-			return;
-		}
-		if (!Canvas.isPointerRelease)
-		{
-			return;
-		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
-		{
-			HouseScr.gI().show();
-			return;
-		}
+		int i = boxAt((GameData.treeList != null) ? GameData.treeList.Length : 0, 20, 110, 0, 30, 400, 28);
 		if (Canvas.isPoint(20, 80, 400, 28))
 		{
 			selectCell();
-			return;
 		}
-		for (int i = 0; GameData.treeList != null && i < GameData.treeList.Length; i++)
+		else if (i >= 0)
 		{
-			if (Canvas.isPoint(20, 110 + i * 30, 400, 28))
-			{
-				plantTree(GameData.treeList[i]);
-				return;
-			}
+			plantTree(GameData.treeList[i]);
 		}
 	}
 
-	public override void paint(MyGraphics g)
+	public override void paintList(MyGraphics g)
 	{
-		Canvas.load.paint(g);
-		Canvas.resetTrans(g);
-		if (curItem != null)
-		{
-			curItem.paint(g);
-			return;
-		}
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.lamvuon, Canvas.w / 2, 20, 2);
-		Canvas.normal21.drawString(g, MyTT.odat + "  " + HouseShopScr.priceCellFarm, 30, 80, 0);
+		paintTop(g, -1, MyTT.lamvuon);
+		Canvas.normal21.drawString(g, MyTT.odat + "  " + priceCellFarm, 30, 80, 0);
 		for (int i = 0; GameData.treeList != null && i < GameData.treeList.Length && 110 + i * 30 < Canvas.h; i++)
 		{
 			Canvas.normal21.drawString(g, GameData.treeList[i].name + "  " + GameData.treeList[i].price, 30, 110 + i * 30, 0);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// once, as is a quick-play arena room (106). isBeKickByHost marks a kick by the room's host
 /// until the next park join reports it.
 /// </summary>
-public class FindRoomScreen : MyScreen
+public class FindRoomScreen : BackScr
 {
 	public static FindRoomScreen me;
 
@@ -74,16 +74,12 @@ public class FindRoomScreen : MyScreen
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (!tap(70))
 		{
 			return;
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
-		{
-			GameScr.gI().show();
-		}
-		else if (Canvas.isPoint(Canvas.w - 440, Canvas.h - 90, 200, 70))
+		int i = boxAt(listRoom.size(), 20, 80, 0, 34, Canvas.w - 40, 32);
+		if (Canvas.isPoint(Canvas.w - 440, Canvas.h - 90, 200, 70))
 		{
 			CreateRoomPopUp.gI().show();
 		}
@@ -91,26 +87,15 @@ public class FindRoomScreen : MyScreen
 		{
 			DanceService.gI().getListRoom();
 		}
-		else
+		else if (i >= 0)
 		{
-			for (int i = 0; i < listRoom.size(); i++)
-			{
-				if (Canvas.isPoint(20, 80 + i * 34, Canvas.w - 40, 32))
-				{
-					joinRoom((RoomInfo)listRoom.elementAt(i), CreateRoomPopUp.rememPass);
-					return;
-				}
-			}
+			joinRoom((RoomInfo)listRoom.elementAt(i), CreateRoomPopUp.rememPass);
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x281838);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.phongcho, Canvas.w / 2, 20, 2);
+		paintTop(g, 0x281838, MyTT.phongcho);
 		for (int i = 0; i < listRoom.size() && 80 + i * 34 < Canvas.h - 100; i++)
 		{
 			RoomInfo r = (RoomInfo)listRoom.elementAt(i);

@@ -3,9 +3,10 @@ using UnityEngine;
 /// <summary>
 /// Furniture shop over the house: the items of the current side (yard or rooms). A picked item is
 /// placed as a preview; its OK button asks to buy it at the previewed cell (farm sub-command 4 in
-/// the yard, 6 inside, type 1, as the replies come back).
+/// the yard, 6 inside, type 1, as the replies come back). While an item is placed it takes the
+/// keys and the list is hidden; back returns to the house. FarmShopScr is one with another list.
 /// </summary>
-public class HouseShopScr : MyScreen
+public class HouseShopScr : BackScr
 {
 	public static HouseShopScr me;
 
@@ -87,6 +88,11 @@ public class HouseShopScr : MyScreen
 		isCloseStoreShop = false;
 	}
 
+	public override void back()
+	{
+		HouseScr.gI().show();
+	}
+
 	public override void update()
 	{
 		HouseScr.gI().update();
@@ -101,40 +107,39 @@ public class HouseShopScr : MyScreen
 		if (curItem != null)
 		{
 			curItem.updateKey();
-			return;
 		}
-		if (!Canvas.isPointerRelease)
+		else if (tap(70))
 		{
-			return;
+			pick();
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
-		{
-			HouseScr.gI().show();
-			return;
-		}
+	}
+
+	/// <summary>A tap on the list.</summary>
+	public virtual void pick()
+	{
 		HouseItemInfo[] list = getList();
-		for (int i = 0; list != null && i < list.Length; i++)
+		int i = boxAt((list != null) ? list.Length : 0, 20, 80, 0, 30, 400, 28);
+		if (i >= 0)
 		{
-			if (Canvas.isPoint(20, 80 + i * 30, 400, 28))
-			{
-				selectItem(list[i]);
-				return;
-			}
+			selectItem(list[i]);
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.load.paint(g);
-		Canvas.resetTrans(g);
-		if (curItem != null)
+		if (curItem == null)
 		{
-			curItem.paint(g);
+			paintList(g);
 			return;
 		}
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.cuahang, Canvas.w / 2, 20, 2);
+		Canvas.load.paint(g);
+		Canvas.resetTrans(g);
+		curItem.paint(g);
+	}
+
+	public virtual void paintList(MyGraphics g)
+	{
+		paintTop(g, -1, MyTT.cuahang);
 		HouseItemInfo[] list = getList();
 		for (int i = 0; list != null && i < list.Length && 80 + i * 30 < Canvas.h; i++)
 		{

@@ -56,19 +56,12 @@ public class InfoPopup : Popup
 		return me;
 	}
 
-	/// <summary>
-	/// A box without buttons, closed by end() or endWaitTime().
-	/// </summary>
-	public void start(string text)
-	{
-		start(text, null, null);
-	}
-
 	public void start(string text, Command center)
 	{
 		start(text, center, null);
 	}
 
+	/// <summary>Without center, a box without buttons, closed by end() or endWaitTime().</summary>
 	public void start(string text, Command center, Command left)
 	{
 		texts = Canvas.blueText25.splitFontBStrInLine(text, W - 60);
@@ -245,28 +238,37 @@ public class InfoPopup : Popup
 			Canvas.isPointerClick = Canvas.isPointerRelease = false;
 			return;
 		}
+		int i = tapButtons(ref focus, (left != null) ? 2 : 1, xButton(0), xButton(1), yButton());
+		if (i > -1)
+		{
+			button(i).perform();
+		}
+	}
+
+	/// <summary>n (1 or 2) buttons centred at x0 and x1, at y: a press marks the one under it
+	/// (focus); a release on that one returns its index, otherwise -1.</summary>
+	public static int tapButtons(ref int focus, int n, int x0, int x1, int y)
+	{
 		if (Canvas.isPointerClick)
 		{
 			Canvas.isPointerClick = false;
 			focus = -1;
-			for (int i = 0; i < 2; i++)
+			for (int i = 0; i < n; i++)
 			{
-				if (button(i) != null && Canvas.isPoint(xButton(i) - MyScreen.wButton / 2, yButton(), MyScreen.wButton, MyScreen.hButton))
+				if (Canvas.isPoint(((i == 0) ? x0 : x1) - MyScreen.wButton / 2, y, MyScreen.wButton, MyScreen.hButton))
 				{
 					focus = i;
 				}
 			}
 		}
-		if (Canvas.isPointerRelease)
+		if (!Canvas.isPointerRelease)
 		{
-			Canvas.isPointerRelease = false;
-			int i = focus;
-			focus = -1;
-			if (i > -1 && Canvas.isPoint(xButton(i) - MyScreen.wButton / 2, yButton(), MyScreen.wButton, MyScreen.hButton))
-			{
-				button(i).perform();
-			}
+			return -1;
 		}
+		Canvas.isPointerRelease = false;
+		int f = focus;
+		focus = -1;
+		return (f > -1 && Canvas.isPoint(((f == 0) ? x0 : x1) - MyScreen.wButton / 2, y, MyScreen.wButton, MyScreen.hButton)) ? f : -1;
 	}
 
 	/// <summary>

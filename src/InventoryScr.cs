@@ -3,7 +3,7 @@
 /// and the items (typeItem 0 item, 1 NPC item, 2 timed gift). A tapped owned part is put on
 /// (GlobalService.doChangePart); a tapped item shows its text.
 /// </summary>
-public class InventoryScr : MyScreen
+public class InventoryScr : BackScr
 {
 	public static InventoryScr me;
 
@@ -24,8 +24,6 @@ public class InventoryScr : MyScreen
 	public MyVector listItem = new MyVector();
 
 	public int indexTab;
-
-	public MyScreen lastScreen;
 
 	public static InventoryScr gI()
 	{
@@ -62,10 +60,7 @@ public class InventoryScr : MyScreen
 			isRefeshInven = false;
 			return;
 		}
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		show();
 	}
 
@@ -76,51 +71,32 @@ public class InventoryScr : MyScreen
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (!tap(55))
 		{
 			return;
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 55))
+		int tab = boxAt(2, 150, 60, 200, 0, 190, 40);
+		int i = boxAt(count(), 20, 110, 0, 30, Canvas.w - 40, 28);
+		if (tab >= 0)
 		{
-			(lastScreen ?? GameScr.gI()).show();
-			return;
+			indexTab = tab;
 		}
-		for (int i = 0; i < 2; i++)
+		else if (i >= 0 && indexTab == 0)
 		{
-			if (Canvas.isPoint(150 + i * 200, 60, 190, 40))
-			{
-				indexTab = i;
-				return;
-			}
+			GlobalService.gI().doChangePart(listPart[i].idPart);
 		}
-		for (int i = 0; i < count(); i++)
+		else if (i >= 0)
 		{
-			if (Canvas.isPoint(20, 110 + i * 30, Canvas.w - 40, 28))
-			{
-				if (indexTab == 0)
-				{
-					GlobalService.gI().doChangePart(listPart[i].idPart);
-				}
-				else
-				{
-					ItemInventory item = (ItemInventory)listItem.elementAt(i);
-					InfoPopup.startOK(item.name + ": " + item.info);
-				}
-				return;
-			}
+			ItemInventory item = (ItemInventory)listItem.elementAt(i);
+			InfoPopup.startOK(item.name + ": " + item.info);
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x302820);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.RuongDo, Canvas.w / 2, 20, 2);
-		Canvas.normal21.drawString(g, (indexTab == 0) ? "[" + MyTT.trangphuc + "]" : MyTT.trangphuc, 245, 65, 2);
-		Canvas.normal21.drawString(g, (indexTab == 1) ? "[" + MyTT.RuongDo + "]" : MyTT.RuongDo, 445, 65, 2);
+		paintTop(g, 0x302820, MyTT.RuongDo);
+		paintTab(g, MyTT.trangphuc, indexTab == 0, 245);
+		paintTab(g, MyTT.RuongDo, indexTab == 1, 445);
 		for (int i = 0; i < count() && 110 + i * 30 < Canvas.h; i++)
 		{
 			string text;

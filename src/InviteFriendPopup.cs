@@ -1,6 +1,6 @@
 /// <summary>
-/// Players that can be invited to the dance board (reply 103); a tapped one is invited
-/// (DanceService.inviteDance).
+/// Players that can be invited to the dance board (reply 103); a tapped one is invited (command
+/// 104, as the invitation the other player gets).
 /// </summary>
 public class InviteFriendPopup : Popup
 {
@@ -39,7 +39,9 @@ public class InviteFriendPopup : Popup
 		{
 			if (Canvas.isPoint(Canvas.w / 2 - 220, yItem(i), 440, 38))
 			{
-				DanceService.gI().inviteDance(((PlayerRequest)listPlayer.elementAt(i)).ID);
+				Message m = new Message(104);
+				m.writer().writeInt(((PlayerRequest)listPlayer.elementAt(i)).ID);
+				Session_ME.gI().sendMessage(m);
 				MyScreen.addQuickMsg(MyTT.invite + " " + ((PlayerRequest)listPlayer.elementAt(i)).name);
 				return;
 			}

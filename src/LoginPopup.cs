@@ -95,16 +95,26 @@ public class LoginPopup : Dialog
 		base.show();
 	}
 
-	public void doLogin()
+	/// <summary>Takes the typed user name and password; false, said to the user, if one is empty.</summary>
+	private bool readFields()
 	{
 		string user = tfUser.getText().Trim();
 		if (user == string.Empty || tfPass.getText() == string.Empty)
 		{
 			InfoPopup.startOK(MyTT.chuaNhapDuThongTin);
-			return;
+			return false;
 		}
 		name = user;
 		pass = tfPass.getText();
+		return true;
+	}
+
+	public void doLogin()
+	{
+		if (!readFields())
+		{
+			return;
+		}
 		currentTypeLogin = 1;
 		close();
 		MsgPopup.startWaiting();
@@ -113,15 +123,10 @@ public class LoginPopup : Dialog
 
 	public void doRegister()
 	{
-		string user = tfUser.getText().Trim();
-		if (user == string.Empty || tfPass.getText() == string.Empty)
+		if (readFields())
 		{
-			InfoPopup.startOK(MyTT.chuaNhapDuThongTin);
-			return;
+			GlobalService.gI().doRegister(name, pass, string.Empty);
 		}
-		name = user;
-		pass = tfPass.getText();
-		GlobalService.gI().doRegister(name, pass, string.Empty);
 	}
 
 	/// <summary>Plays without an account, on the device's own character.</summary>

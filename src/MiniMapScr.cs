@@ -56,17 +56,35 @@ public class MiniMapScr : MyScreen
 		MsgPopup.startWaiting();
 	}
 
+	/// <summary>Of n numbered buttons down the middle from y (also DownloadScr's server list), the one
+	/// at pos, or -1.</summary>
+	public static int rowAt(Vector3 pos, int y, int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			if (pos.x >= Canvas.w / 2 - 200 && pos.x <= Canvas.w / 2 + 200 && pos.y >= y + i * 50 && pos.y <= y + 45 + i * 50)
+			{
+				return i;
+			}
+		}
+		return -1;
+	}
+
+	public static void paintRow(MyGraphics g, int y, int i, int focus, string name)
+	{
+		Canvas.iPaint.paintButton(g, Canvas.w / 2, y + i * 50, focus, (i + 1) + ". " + name);
+	}
+
+	/// <summary>The button a digit key picks, 1 the first, or -1.</summary>
+	public static int digitRow(int keyCode)
+	{
+		return (keyCode >= '1' && keyCode <= '9') ? keyCode - '1' : -1;
+	}
+
 	/// <summary>A gamepad click at a screen position.</summary>
 	public void click(Vector3 pos)
 	{
-		for (int i = 0; i < places.Length; i++)
-		{
-			if (pos.x >= Canvas.w / 2 - 200 && pos.x <= Canvas.w / 2 + 200 && pos.y >= 80 + i * 50 && pos.y <= 125 + i * 50)
-			{
-				select(i);
-				return;
-			}
-		}
+		select(rowAt(pos, 80, places.Length));
 	}
 
 	public override void update()
@@ -89,10 +107,7 @@ public class MiniMapScr : MyScreen
 
 	public override void keyPress(int keyCode)
 	{
-		if (keyCode >= '1' && keyCode <= '9')
-		{
-			select(keyCode - '1');
-		}
+		select(digitRow(keyCode));
 	}
 
 	public override void paint(MyGraphics g)
@@ -102,7 +117,7 @@ public class MiniMapScr : MyScreen
 		g.fillRect(0, 0, Canvas.w, Canvas.h);
 		for (int i = 0; i < places.Length; i++)
 		{
-			Canvas.iPaint.paintButton(g, Canvas.w / 2, 80 + i * 50, 0, (i + 1) + ". " + getName(i));
+			paintRow(g, 80, i, 0, getName(i));
 		}
 	}
 }

@@ -2,15 +2,13 @@
 /// Money top-up offers in three lists (coins, gems, the third kind). getListMoney asks the server
 /// (command -48); its reply fills the lists and opens the screen. A tapped offer shows its text.
 /// </summary>
-public class MoneyScr : MyScreen
+public class MoneyScr : BackScr
 {
 	public static MoneyScr me;
 
 	public MyVector[] listMoney = new MyVector[] { new MyVector(), new MyVector(), new MyVector() };
 
 	public int indexTab;
-
-	public MyScreen lastScreen;
 
 	public static MoneyScr gI()
 	{
@@ -32,54 +30,36 @@ public class MoneyScr : MyScreen
 		listMoney = new MyVector[] { listCoin, listGem, listGemVnd };
 		indexTab = 0;
 		MsgPopup.end();
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		show();
 	}
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (!tap(55))
 		{
 			return;
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 55))
-		{
-			(lastScreen ?? GameScr.gI()).show();
-			return;
-		}
-		for (int i = 0; i < 3; i++)
-		{
-			if (Canvas.isPoint(150 + i * 170, 60, 160, 40))
-			{
-				indexTab = i;
-				return;
-			}
-		}
+		int tab = boxAt(3, 150, 60, 170, 0, 160, 40);
 		MyVector list = listMoney[indexTab];
-		for (int i = 0; i < list.size(); i++)
+		int i = boxAt(list.size(), 20, 110, 0, 32, Canvas.w - 40, 30);
+		if (tab >= 0)
 		{
-			if (Canvas.isPoint(20, 110 + i * 32, Canvas.w - 40, 30))
-			{
-				InfoPopup.startOK(((MoneyItem)list.elementAt(i)).msg);
-				return;
-			}
+			indexTab = tab;
+		}
+		else if (i >= 0)
+		{
+			InfoPopup.startOK(((MoneyItem)list.elementAt(i)).msg);
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x383020);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		paintTop(g, 0x383020, null);
 		string[] tabs = new string[] { MyTT.xu, MyTT.luong, MyTT.Gem };
 		for (int i = 0; i < 3; i++)
 		{
-			Canvas.normal21.drawString(g, (i == indexTab) ? "[" + tabs[i] + "]" : tabs[i], 230 + i * 170, 65, 2);
+			paintTab(g, tabs[i], i == indexTab, 230 + i * 170);
 		}
 		MyVector list = listMoney[indexTab];
 		for (int i = 0; i < list.size(); i++)

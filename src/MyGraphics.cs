@@ -10,9 +10,7 @@ public class MyGraphics
 {
 	public const int HCENTER = 1;
 	public const int VCENTER = 2;
-	public const int LEFT = 4;
 	public const int RIGHT = 8;
-	public const int TOP = 16;
 	public const int BOTTOM = 32;
 
 	private float tx;

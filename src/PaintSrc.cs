@@ -4,13 +4,11 @@ using UnityEngine;
 /// A drawing pad: dragging draws dots that stay until back is tapped. It is painted on every GUI
 /// event (Main.OnGUI) so strokes follow the finger.
 /// </summary>
-public class PaintSrc : MyScreen
+public class PaintSrc : BackScr
 {
 	public static PaintSrc me;
 
 	public MyVector listPoint = new MyVector();
-
-	public MyScreen lastScreen;
 
 	public static PaintSrc gI()
 	{
@@ -23,23 +21,14 @@ public class PaintSrc : MyScreen
 
 	public override void show()
 	{
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		listPoint.removeAllElements();
 		base.show();
 	}
 
 	public override void updateKey()
 	{
-		if (Canvas.isPointerRelease && Canvas.isPoint(0, 0, 120, 70))
-		{
-			Canvas.isPointerRelease = false;
-			(lastScreen ?? GameScr.gI()).show();
-			return;
-		}
-		if (Canvas.isPointerDown)
+		if (!tapBack(70) && Canvas.isPointerDown)
 		{
 			listPoint.addElement(new Vector2(Canvas.px, Canvas.py));
 		}
@@ -47,10 +36,7 @@ public class PaintSrc : MyScreen
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0xFFFFFF);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		paintTop(g, 0xFFFFFF, null);
 		g.setColor(0);
 		for (int i = 0; i < listPoint.size(); i++)
 		{

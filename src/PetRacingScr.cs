@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Pet race arena: the pets with their odds and bets, betting, the race run from the server's
-/// start and finish points, the result and the top list.
+/// start and finish points, the result and the top list (asked for with its button).
 /// </summary>
-public class PetRacingScr : MyScreen
+public class PetRacingScr : BackScr
 {
 	public static PetRacingScr me;
 
@@ -157,17 +157,16 @@ public class PetRacingScr : MyScreen
 		InfoPopup.startOK(MyTT.KetQua + ": " + ((win != null) ? win.name : string.Empty) + "\n" + MyTT.TienCuoc + TienCuoc + "\n" + MyTT.TienThang + TienThang + "\n" + MyTT.TienThue + TienThue + "\n" + MyTT.TienNhanDuoc + TienNhanDuoc);
 	}
 
+	public override void back()
+	{
+		isShowTop = false;
+		GameScr.gI().show();
+	}
+
 	public override void updateKey()
 	{
-		if (isStart || !Canvas.isPointerRelease)
+		if (isStart || !tap(70))
 		{
-			return;
-		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
-		{
-			isShowTop = false;
-			GameScr.gI().show();
 			return;
 		}
 		if (Canvas.isPoint(Canvas.w - 220, Canvas.h - 90, 200, 70))
@@ -175,23 +174,22 @@ public class PetRacingScr : MyScreen
 			doBet();
 			return;
 		}
-		for (int i = 0; i < listPetInfo.size(); i++)
+		if (Canvas.isPoint(Canvas.w - 440, Canvas.h - 90, 200, 70))
 		{
-			if (Canvas.isPoint(20, 90 + i * 60, Canvas.w - 260, 55))
-			{
-				indexMoney = (indexPet == i) ? (indexMoney + 1) : 0;
-				indexPet = i;
-			}
+			GlobalService.gI().getInfoTopPetRacing();
+			return;
+		}
+		int i = boxAt(listPetInfo.size(), 20, 90, 0, 60, Canvas.w - 260, 55);
+		if (i >= 0)
+		{
+			indexMoney = (indexPet == i) ? (indexMoney + 1) : 0;
+			indexPet = i;
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x204020);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.TruongDuaPet + " " + IDracing, Canvas.w / 2, 20, 2);
+		paintTop(g, 0x204020, MyTT.TruongDuaPet + " " + IDracing);
 		if (isShowTop)
 		{
 			Canvas.normal25.drawString(g, nameTopPet, Canvas.w / 2, 60, 2);
@@ -217,6 +215,7 @@ public class PetRacingScr : MyScreen
 		{
 			string bet = (listMoneyBet.size() > 0) ? ((int)listMoneyBet.elementAt(indexMoney % listMoneyBet.size())).ToString() : string.Empty;
 			Canvas.iPaint.paintButton(g, Canvas.w - 120, Canvas.h - 90, 0, MyTT.DatCuoc + " " + bet);
+			Canvas.iPaint.paintButton(g, Canvas.w - 340, Canvas.h - 90, 0, MyTT.topserver);
 			Canvas.normal21.drawString(g, MyTT.ThoiGianDatCuoc + ": " + timeCountdown + "s", 30, Canvas.h - 60, 0);
 		}
 	}

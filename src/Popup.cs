@@ -39,8 +39,4 @@ public class Popup
 	public virtual void paint(MyGraphics g)
 	{
 	}
-
-	public virtual void commandAction(int index)
-	{
-	}
 }

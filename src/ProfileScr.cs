@@ -2,7 +2,7 @@
 /// A player's profile: name, levels, money, intro, health and effects, marriage, and the friend
 /// list. Back returns to the screen it was opened from (MenuLeft.oldScreen).
 /// </summary>
-public class ProfileScr : MyScreen
+public class ProfileScr : BackScr
 {
 	public static ProfileScr me;
 
@@ -155,20 +155,11 @@ public class ProfileScr : MyScreen
 		friendList = null;
 	}
 
-	public void back()
+	public override void back()
 	{
-		MyScreen last = MenuLeft.oldScreen;
+		lastScreen = MenuLeft.oldScreen;
 		MenuLeft.oldScreen = null;
-		(last ?? GameScr.gI()).show();
-	}
-
-	public override void updateKey()
-	{
-		if (Canvas.isPointerRelease && Canvas.isPoint(0, 0, 120, 70))
-		{
-			Canvas.isPointerRelease = false;
-			back();
-		}
+		base.back();
 	}
 
 	public override void keyPress(int keyCode)
@@ -178,15 +169,11 @@ public class ProfileScr : MyScreen
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x203040);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		paintTop(g, 0x203040, (avaTarget != null) ? avaTarget.name : null);
 		if (avaTarget == null)
 		{
 			return;
 		}
-		Canvas.text32.drawString(g, avaTarget.name, Canvas.w / 2, 20, 2);
 		int y = 80;
 		string[] lines = new string[]
 		{

@@ -1,8 +1,9 @@
 /// <summary>
 /// Quest screen: the main quests and their steps (listQuest of MainQuest/DetailQuest). Picking a
 /// step asks for its detail (GlobalService.getQuest 1); the answer fills it in (setInfoDetailQuest).
+/// Tapping the shown step again asks to take it or hand it in (getQuest 2).
 /// </summary>
-public class QuestSrc : MyScreen
+public class QuestSrc : BackScr
 {
 	public static QuestSrc me;
 
@@ -13,8 +14,6 @@ public class QuestSrc : MyScreen
 	public int indexDetail;
 
 	public string[] linesDetail = new string[0];
-
-	public MyScreen lastScreen;
 
 	public static QuestSrc gI()
 	{
@@ -29,10 +28,7 @@ public class QuestSrc : MyScreen
 	{
 		indexMain = indexDetail = 0;
 		linesDetail = new string[0];
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		show();
 		requestInfoDetailQuest();
 	}
@@ -72,14 +68,8 @@ public class QuestSrc : MyScreen
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (!tap(55))
 		{
-			return;
-		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 55))
-		{
-			(lastScreen ?? GameScr.gI()).show();
 			return;
 		}
 		int y = 80;
@@ -91,6 +81,13 @@ public class QuestSrc : MyScreen
 				y += 28;
 				if (Canvas.isPoint(20, y, Canvas.w / 2 - 40, 26))
 				{
+					// A second tap on the shown step asks to take it (or hand it in); the answer
+					// (-53 2) changes its state.
+					if (i == indexMain && j == indexDetail)
+					{
+						GlobalService.gI().getQuest(2, main.idMainQuest, ((DetailQuest)main.listQuestDetail.elementAt(j)).id);
+						return;
+					}
 					indexMain = i;
 					indexDetail = j;
 					setInfoDetailQuest();
@@ -104,11 +101,7 @@ public class QuestSrc : MyScreen
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x203030);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.nhiemvu, Canvas.w / 2, 20, 2);
+		paintTop(g, 0x203030, MyTT.nhiemvu);
 		int y = 80;
 		for (int i = 0; i < listQuest.size(); i++)
 		{

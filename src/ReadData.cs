@@ -94,7 +94,8 @@ public class ReadData
 			timeEnd.addElement(float.Parse(part[1], CultureInfo.InvariantCulture));
 			lyricList.addElement(part[2]);
 		}
-		return this;
+		// No line is no lyric: DanceScr.paintLyrics reads the last line of any lyric it has.
+		return lyricList.size() > 0 ? this : null;
 	}
 
 	public MyVector GetCamera(byte[] data)

@@ -380,19 +380,6 @@ public class ReplayDanceScr
 			listRecord.addElement(key);
 		}
 
-		public static MyVector getRecord(int anim)
-		{
-			MyVector list = new MyVector();
-			for (int i = 0; i < listRecord.size(); i++)
-			{
-				if (((RecordKeyMain)listRecord.elementAt(i)).anim == anim)
-				{
-					list.addElement(listRecord.elementAt(i));
-				}
-			}
-			return list;
-		}
-
 		public static void clearRecord(int anim)
 		{
 			for (int i = listRecord.size() - 1; i >= 0; i--)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// asks the server (requestRotateRandomGift step 1); the result names the winning slot, where the
 /// wheel stops. commandAction: 0 leaves, 1 spins, 2 toggles auto spin.
 /// </summary>
-public class RotateItemScr : MyScreen
+public class RotateItemScr : BackScr
 {
 	public static RotateItemScr me;
 
@@ -27,8 +27,6 @@ public class RotateItemScr : MyScreen
 
 	public Image imgResult;
 
-	public MyScreen lastScreen;
-
 	public static RotateItemScr gI()
 	{
 		if (me == null)
@@ -46,10 +44,7 @@ public class RotateItemScr : MyScreen
 		imgResult = null;
 		isRotateItem = false;
 		RecoverButtonSpin();
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		show();
 	}
 
@@ -82,7 +77,7 @@ public class RotateItemScr : MyScreen
 		case 0:
 			isAuto = false;
 			isRotateItem = false;
-			(lastScreen ?? GameScr.gI()).show();
+			base.back();
 			break;
 		case 1:
 			if (isEnableSpin && !isRotateItem)
@@ -120,18 +115,18 @@ public class RotateItemScr : MyScreen
 		}
 	}
 
+	public override void back()
+	{
+		commandAction(0);
+	}
+
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (!tap(70))
 		{
 			return;
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
-		{
-			commandAction(0);
-		}
-		else if (Canvas.isPoint(Canvas.w / 2 - 250, Canvas.h - 100, 240, 70))
+		if (Canvas.isPoint(Canvas.w / 2 - 250, Canvas.h - 100, 240, 70))
 		{
 			commandAction(1);
 		}
@@ -143,11 +138,7 @@ public class RotateItemScr : MyScreen
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x301818);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.QuaySoMayMan, Canvas.w / 2, 20, 2);
+		paintTop(g, 0x301818, MyTT.QuaySoMayMan);
 		int n = (imgIcon != null) ? imgIcon.Length : 0;
 		for (int i = 0; i < n; i++)
 		{

@@ -5,7 +5,7 @@ using UnityEngine;
 /// takes the picture, back returns to the screen it came from. listEffect holds effect objects
 /// shown meanwhile; ClearAllEffect removes them.
 /// </summary>
-public class SeftfieScr : MyScreen
+public class SeftfieScr : BackScr
 {
 	public static SeftfieScr me;
 
@@ -14,8 +14,6 @@ public class SeftfieScr : MyScreen
 	public short action = -1;
 
 	public MyVector listEffect = new MyVector();
-
-	public MyScreen lastScreen;
 
 	public static SeftfieScr gI()
 	{
@@ -28,10 +26,7 @@ public class SeftfieScr : MyScreen
 
 	public void startSeftfie()
 	{
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		show();
 		isSeftfie = true;
 		if (Main.myCamera != null)
@@ -70,13 +65,13 @@ public class SeftfieScr : MyScreen
 		updateRotateAround(delta.x);
 	}
 
-	public void back()
+	public override void back()
 	{
 		if (Main.myCamera != null)
 		{
 			Main.myCamera.setCamera(CameraPlayer.Type_Map);
 		}
-		(lastScreen ?? GameScr.gI()).show();
+		base.back();
 	}
 
 	public override void update()
@@ -86,16 +81,7 @@ public class SeftfieScr : MyScreen
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
-		{
-			return;
-		}
-		if (Canvas.isPoint(0, 0, 120, 70))
-		{
-			Canvas.isPointerRelease = false;
-			back();
-		}
-		else if (Canvas.isPoint(Canvas.w / 2 - 60, Canvas.h - 130, 120, 120))
+		if (!tapBack(70) && Canvas.isPointerRelease && Canvas.isPoint(Canvas.w / 2 - 60, Canvas.h - 130, 120, 120))
 		{
 			Canvas.isPointerRelease = false;
 			ScreenshotManager.captureScreenshot();
@@ -104,9 +90,7 @@ public class SeftfieScr : MyScreen
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.load.paint(g);
-		Canvas.resetTrans(g);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		paintTop(g, -1, null);
 		Canvas.iPaint.paintButton(g, Canvas.w / 2, Canvas.h - 110, 0, "Selfie");
 	}
 }

@@ -2,7 +2,7 @@
 /// Choosing the part to play the lucky wheel for: the offered parts with their text, colour and
 /// price. Picking one asks the server for its wheel (requestRotateRandomGift step 0).
 /// </summary>
-public class SelectRotateItem : MyScreen
+public class SelectRotateItem : BackScr
 {
 	public static SelectRotateItem me;
 
@@ -15,8 +15,6 @@ public class SelectRotateItem : MyScreen
 	public string[] price = new string[0];
 
 	public int indexSelect;
-
-	public MyScreen lastScreen;
 
 	public static SelectRotateItem gI()
 	{
@@ -34,10 +32,7 @@ public class SelectRotateItem : MyScreen
 		this.colorName = colorName;
 		this.price = price;
 		indexSelect = 0;
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		show();
 	}
 
@@ -50,37 +45,20 @@ public class SelectRotateItem : MyScreen
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		int i = tap(70) ? boxAt(seriParts.Length, 20, 80, 0, 40, Canvas.w - 40, 38) : -1;
+		if (i >= 0 && indexSelect == i)
 		{
-			return;
+			GlobalService.gI().requestRotateRandomGift(0, seriParts[i].idPart);
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
+		if (i >= 0)
 		{
-			(lastScreen ?? GameScr.gI()).show();
-			return;
-		}
-		for (int i = 0; i < seriParts.Length; i++)
-		{
-			if (Canvas.isPoint(20, 80 + i * 40, Canvas.w - 40, 38))
-			{
-				if (indexSelect == i)
-				{
-					GlobalService.gI().requestRotateRandomGift(0, seriParts[i].idPart);
-				}
-				indexSelect = i;
-				return;
-			}
+			indexSelect = i;
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x301830);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.QuaySoMayMan, Canvas.w / 2, 20, 2);
+		paintTop(g, 0x301830, MyTT.QuaySoMayMan);
 		for (int i = 0; i < seriParts.Length; i++)
 		{
 			ItemPart part = GameData.getPart(seriParts[i].idPart);

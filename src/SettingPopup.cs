@@ -57,6 +57,14 @@ public class SettingPopup : Popup
 		nhacsan = dis.readByte();
 		realLevelGraphics = dis.readByte();
 		intEffDanceMap = dis.readByte();
+		// The privacy switches: the server is told of a change but never reports them back.
+		if (dis.available() >= 4)
+		{
+			indexPriv1 = dis.readByte();
+			indexPriv2 = dis.readByte();
+			indexPriv3 = dis.readByte();
+			indexPriv4 = dis.readByte();
+		}
 	}
 
 	public static void save()
@@ -66,6 +74,10 @@ public class SettingPopup : Popup
 		dos.writeByte((sbyte)nhacsan);
 		dos.writeByte((sbyte)realLevelGraphics);
 		dos.writeByte((sbyte)intEffDanceMap);
+		dos.writeByte((sbyte)indexPriv1);
+		dos.writeByte((sbyte)indexPriv2);
+		dos.writeByte((sbyte)indexPriv3);
+		dos.writeByte((sbyte)indexPriv4);
 		RMS.saveRMS("A3Dsetting", dos.getData());
 	}
 
@@ -131,10 +143,7 @@ public class SettingPopup : Popup
 		{
 			GlobalService.gI().sendPrivateSetting();
 		}
-		else
-		{
-			save();
-		}
+		save();
 	}
 
 	private int yRow(int i)

@@ -3,7 +3,7 @@
 /// picking an item are noted to the server (GlobalService.noteShop 0 and 1), which answers with
 /// the offer.
 /// </summary>
-public class ShopHouseItemKit : MyScreen
+public class ShopHouseItemKit : BackScr
 {
 	public static ShopHouseItemKit me;
 
@@ -45,46 +45,38 @@ public class ShopHouseItemKit : MyScreen
 		Canvas.load.update();
 	}
 
+	/// <summary>Back leaves the shop's park.</summary>
+	public override void back()
+	{
+		GameScr.gI().doJoin("exit");
+	}
+
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (!tap(55))
 		{
 			return;
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 55))
-		{
-			GameScr.gI().doJoin("exit");
-			return;
-		}
-		for (int i = 0; getTab(i) != null; i++)
-		{
-			if (Canvas.isPoint(20 + i * 160, 60, 155, 40))
-			{
-				selectTab(i);
-				return;
-			}
-		}
+		MyVector tabs = GameData.listShopTabInfo;
+		int t = boxAt((tabs != null) ? tabs.size() : 0, 20, 60, 160, 0, 155, 40);
 		ShopItemTab tab = getTab(indexTab);
-		for (int i = 0; tab != null && i < tab.listItem.size(); i++)
+		int i = (tab != null) ? boxAt(tab.listItem.size(), 20, 110, 0, 30, 600, 28) : -1;
+		if (t >= 0)
 		{
-			if (Canvas.isPoint(20, 110 + i * 30, 600, 28))
-			{
-				GlobalService.gI().noteShop(1, tab.IDshop, (short)tab.listItem.elementAt(i));
-				return;
-			}
+			selectTab(t);
+		}
+		else if (i >= 0)
+		{
+			GlobalService.gI().noteShop(1, tab.IDshop, (short)tab.listItem.elementAt(i));
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.load.paint(g);
-		Canvas.resetTrans(g);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		paintTop(g, -1, null);
 		for (int i = 0; getTab(i) != null; i++)
 		{
-			string name = getTab(i).NameShop;
-			Canvas.normal21.drawString(g, (i == indexTab) ? "[" + name + "]" : name, 100 + i * 160, 65, 2);
+			paintTab(g, getTab(i).NameShop, i == indexTab, 100 + i * 160);
 		}
 		ShopItemTab tab = getTab(indexTab);
 		for (int i = 0; tab != null && i < tab.listItem.size() && 110 + i * 30 < Canvas.h; i++)

@@ -2,7 +2,7 @@
 /// Clothes shop: the parts sold in shop typeShop (ItemPart.shop) for the player's gender. A part
 /// is bought with command -31 (its id); the reply adds the parts to the buyer.
 /// </summary>
-public class ShopScr : MyScreen
+public class ShopScr : BackScr
 {
 	public static ShopScr me;
 
@@ -87,39 +87,29 @@ public class ShopScr : MyScreen
 		Canvas.load.update();
 	}
 
+	/// <summary>Back leaves the shop's park.</summary>
+	public override void back()
+	{
+		GameScr.gI().doJoin("exit");
+	}
+
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		int i = tap(70) ? boxAt(listItem.size(), 20, 80, 0, 30, 500, 28) : -1;
+		if (i >= 0 && indexSelect == i)
 		{
-			return;
+			ItemPart part = (ItemPart)listItem.elementAt(i);
+			InfoPopup.startYesNo(MyTT.bancomuonmua + " " + part.name, new Command(MyTT.yes, new IActionBuy(part)));
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
+		if (i >= 0)
 		{
-			GameScr.gI().doJoin("exit");
-			return;
-		}
-		for (int i = 0; i < listItem.size(); i++)
-		{
-			if (Canvas.isPoint(20, 80 + i * 30, 500, 28))
-			{
-				if (indexSelect == i)
-				{
-					ItemPart part = (ItemPart)listItem.elementAt(i);
-					InfoPopup.startYesNo(MyTT.bancomuonmua + " " + part.name, new Command(MyTT.yes, new IActionBuy(part)));
-				}
-				indexSelect = i;
-				return;
-			}
+			indexSelect = i;
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.load.paint(g);
-		Canvas.resetTrans(g);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.cuahang, Canvas.w / 2, 20, 2);
+		paintTop(g, -1, MyTT.cuahang);
 		for (int i = 0; i < listItem.size() && 80 + i * 30 < Canvas.h; i++)
 		{
 			ItemPart part = (ItemPart)listItem.elementAt(i);

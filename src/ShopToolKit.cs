@@ -1,20 +1,12 @@
 /// <summary>
 /// Tool-kit shop: the support shop tabs the server marked as sold here
-/// (ItemKitDiag.listIDTabSell), bought like SuportShopScr's.
+/// (ItemKitDiag.listIDTabSell), shown and bought like SuportShopScr's.
 /// </summary>
-public class ShopToolKit : MyScreen
+public class ShopToolKit : SuportShopScr
 {
-	public static ShopToolKit me;
+	public static new ShopToolKit me;
 
-	public MyVector listTab = new MyVector();
-
-	public MyVector listShopId = new MyVector();
-
-	public int indexTab;
-
-	public MyScreen lastScreen;
-
-	public static ShopToolKit gI()
+	public static new ShopToolKit gI()
 	{
 		if (me == null)
 		{
@@ -35,37 +27,9 @@ public class ShopToolKit : MyScreen
 
 	public override void show()
 	{
-		SuportShopScr.findTabs(ItemKitDiag.gI().listIDTabSell, listTab, listShopId);
+		findTabs(ItemKitDiag.gI().listIDTabSell, listTab, listShopId);
 		indexTab = 0;
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		base.show();
-	}
-
-	public override void updateKey()
-	{
-		if (!Canvas.isPointerRelease)
-		{
-			return;
-		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 55))
-		{
-			(lastScreen ?? GameScr.gI()).show();
-			return;
-		}
-		SuportShopScr.updateKeyTabs(listTab, listShopId, ref indexTab);
-	}
-
-	public override void paint(MyGraphics g)
-	{
-		Canvas.resetTrans(g);
-		g.setColor(0x303030);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.cuahang, Canvas.w / 2, 20, 2);
-		SuportShopScr.paintTabs(g, listTab, indexTab, SuportShopScr.me);
 	}
 }

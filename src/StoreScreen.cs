@@ -3,13 +3,11 @@
 /// (GlobalService.openGift 1). What a gift gave (money, parts, materials, further gifts) is listed
 /// on this screen.
 /// </summary>
-public class StoreScreen : MyScreen
+public class StoreScreen : BackScr
 {
 	public static StoreScreen me;
 
 	public MyVector listResult = new MyVector();
-
-	public MyScreen lastScreen;
 
 	public static StoreScreen gI()
 	{
@@ -23,9 +21,8 @@ public class StoreScreen : MyScreen
 	private void addResult(string text)
 	{
 		listResult.addElement(text);
-		if (Canvas.currentScreen != this)
+		if (keepLast())
 		{
-			lastScreen = Canvas.currentScreen;
 			show();
 		}
 	}
@@ -62,23 +59,15 @@ public class StoreScreen : MyScreen
 		addResult(nameGift + ": " + MyTT.BanNhanDuoc + nameGiftGet);
 	}
 
-	public override void updateKey()
+	public override void back()
 	{
-		if (Canvas.isPointerRelease && Canvas.isPoint(0, 0, 120, 70))
-		{
-			Canvas.isPointerRelease = false;
-			listResult.removeAllElements();
-			(lastScreen ?? GameScr.gI()).show();
-		}
+		listResult.removeAllElements();
+		base.back();
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x302838);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.nhanqua, Canvas.w / 2, 20, 2);
+		paintTop(g, 0x302838, MyTT.nhanqua);
 		for (int i = 0; i < listResult.size() && 80 + i * 30 < Canvas.h; i++)
 		{
 			Canvas.normal21.drawString(g, (string)listResult.elementAt(i), 40, 80 + i * 30, 0);

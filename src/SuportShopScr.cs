@@ -3,7 +3,7 @@
 /// GlobalService.buySuportItem. listBlockItem holds the items whose stock is limited (id, count
 /// left). Also the tab lookup and buying shared by ShopToolKit, ItemKitDiag and FoodShopPopup.
 /// </summary>
-public class SuportShopScr : MyScreen
+public class SuportShopScr : BackScr
 {
 	public static SuportShopScr me;
 
@@ -15,8 +15,6 @@ public class SuportShopScr : MyScreen
 	public MyVector listShopId = new MyVector();
 
 	public int indexTab;
-
-	public MyScreen lastScreen;
 
 	public static SuportShopScr gI()
 	{
@@ -74,10 +72,7 @@ public class SuportShopScr : MyScreen
 			listShopId.addElement(idShop);
 		}
 		indexTab = 0;
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		show();
 	}
 
@@ -97,35 +92,30 @@ public class SuportShopScr : MyScreen
 	/// <summary>Tab row at the top, items below; a tapped item asks to be bought.</summary>
 	public static bool updateKeyTabs(MyVector tabs, MyVector shopIds, ref int indexTab)
 	{
-		for (int i = 0; i < tabs.size(); i++)
+		int tab = boxAt(tabs.size(), 20, 60, 130, 0, 125, 40);
+		if (tab >= 0)
 		{
-			if (Canvas.isPoint(20 + i * 130, 60, 125, 40))
-			{
-				indexTab = i;
-				return true;
-			}
+			indexTab = tab;
+			return true;
 		}
 		if (indexTab >= tabs.size())
 		{
 			return false;
 		}
 		MyVector items = ((SuportTabItem)tabs.elementAt(indexTab)).listItem;
-		for (int i = 0; i < items.size(); i++)
+		int i = boxAt(items.size(), 20, 110, 0, 30, 600, 28);
+		if (i >= 0)
 		{
-			if (Canvas.isPoint(20, 110 + i * 30, 600, 28))
-			{
-				askBuy((SuportItem)items.elementAt(i), (sbyte)shopIds.elementAt(indexTab));
-				return true;
-			}
+			askBuy((SuportItem)items.elementAt(i), (sbyte)shopIds.elementAt(indexTab));
 		}
-		return false;
+		return i >= 0;
 	}
 
 	public static void paintTabs(MyGraphics g, MyVector tabs, int indexTab, SuportShopScr blocks)
 	{
 		for (int i = 0; i < tabs.size(); i++)
 		{
-			Canvas.normal21.drawString(g, ((i == indexTab) ? "[" : string.Empty) + MyTT.cuahang + " " + ((SuportTabItem)tabs.elementAt(i)).idTab + ((i == indexTab) ? "]" : string.Empty), 80 + i * 130, 65, 2);
+			paintTab(g, MyTT.cuahang + " " + ((SuportTabItem)tabs.elementAt(i)).idTab, i == indexTab, 80 + i * 130);
 		}
 		if (indexTab >= tabs.size())
 		{
@@ -142,27 +132,17 @@ public class SuportShopScr : MyScreen
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (tap(55))
 		{
-			return;
+			updateKeyTabs(listTab, listShopId, ref indexTab);
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 55))
-		{
-			(lastScreen ?? GameScr.gI()).show();
-			return;
-		}
-		updateKeyTabs(listTab, listShopId, ref indexTab);
 	}
 
+	/// <summary>The limited stock shown is SuportShopScr's, also on ShopToolKit.</summary>
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x303030);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.cuahang, Canvas.w / 2, 20, 2);
-		paintTabs(g, listTab, indexTab, this);
+		paintTop(g, 0x303030, MyTT.cuahang);
+		paintTabs(g, listTab, indexTab, me);
 	}
 
 	public class IActionBuy : IAction

@@ -6,8 +6,6 @@ public class TField
 {
 	public const int TEXT_GAP_X = 4;
 
-	public const int INPUT_TYPE_ANY = 0;
-
 	public const int INPUT_TYPE_NUMERIC = 1;
 
 	public const int INPUT_TYPE_PASSWORD = 2;
@@ -92,11 +90,6 @@ public class TField
 		caretPos = text.Length;
 		keyInActiveState = 0;
 		setPaintedText();
-	}
-
-	public void clear()
-	{
-		setText(string.Empty);
 	}
 
 	/// <summary>

@@ -135,34 +135,14 @@ public class TextFieldPopup : Popup
 		{
 			tfs[i].update();
 		}
-		if (Canvas.isPointerClick)
+		int b = InfoPopup.tapButtons(ref focus, 2, xButton(0), xButton(1), yButton());
+		if (b == 0)
 		{
-			Canvas.isPointerClick = false;
-			focus = -1;
-			for (int i = 0; i < 2; i++)
-			{
-				if (Canvas.isPoint(xButton(i) - MyScreen.wButton / 2, yButton(), MyScreen.wButton, MyScreen.hButton))
-				{
-					focus = i;
-				}
-			}
+			doOK();
 		}
-		if (Canvas.isPointerRelease)
+		else if (b == 1)
 		{
-			Canvas.isPointerRelease = false;
-			int i = focus;
-			focus = -1;
-			if (i > -1 && Canvas.isPoint(xButton(i) - MyScreen.wButton / 2, yButton(), MyScreen.wButton, MyScreen.hButton))
-			{
-				if (i == 0)
-				{
-					doOK();
-				}
-				else
-				{
-					close();
-				}
-			}
+			close();
 		}
 	}
 

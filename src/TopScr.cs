@@ -2,15 +2,13 @@
 /// Server top lists. OpenScreen asks for the list of categories; picking a category asks for its
 /// players, which the handler adds to that ListTopPlayerInfo.
 /// </summary>
-public class TopScr : MyScreen
+public class TopScr : BackScr
 {
 	public static TopScr me;
 
 	public static MyVector listTopPlayer;
 
 	public int indexTab;
-
-	public MyScreen lastScreen;
 
 	public static TopScr gI()
 	{
@@ -23,10 +21,7 @@ public class TopScr : MyScreen
 
 	public void OpenScreen()
 	{
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		GlobalService.gI().getListTop(0);
 		show();
 	}
@@ -66,32 +61,15 @@ public class TopScr : MyScreen
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (tap(70) && listTopPlayer != null)
 		{
-			return;
-		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
-		{
-			(lastScreen ?? GameScr.gI()).show();
-			return;
-		}
-		for (int i = 0; listTopPlayer != null && i < listTopPlayer.size(); i++)
-		{
-			if (Canvas.isPoint(10, 80 + i * 45, 230, 42))
-			{
-				selectTab(i);
-			}
+			selectTab(boxAt(listTopPlayer.size(), 10, 80, 0, 45, 230, 42));
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x302040);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.topserver, Canvas.w / 2, 20, 2);
+		paintTop(g, 0x302040, MyTT.topserver);
 		if (listTopPlayer == null)
 		{
 			return;

@@ -3,7 +3,7 @@
 /// sends GlobalService.doUpdateRock (type 10) for the picked part; the result text is shown.
 /// Types below 4 only open the screen.
 /// </summary>
-public class UpdateDlg : MyScreen
+public class UpdateDlg : BackScr
 {
 	public static UpdateDlg me;
 
@@ -16,8 +16,6 @@ public class UpdateDlg : MyScreen
 	public int indexSelect;
 
 	public string textResult = string.Empty;
-
-	public MyScreen lastScreen;
 
 	public static UpdateDlg gI()
 	{
@@ -37,9 +35,8 @@ public class UpdateDlg : MyScreen
 		}
 		indexSelect = 0;
 		textResult = string.Empty;
-		if (Canvas.currentScreen != this)
+		if (keepLast())
 		{
-			lastScreen = Canvas.currentScreen;
 			show();
 		}
 	}
@@ -65,39 +62,25 @@ public class UpdateDlg : MyScreen
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
+		if (!tap(55))
 		{
 			return;
 		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 55))
-		{
-			(lastScreen ?? GameScr.gI()).show();
-			return;
-		}
+		int i = boxAt(listSeriPart.size(), 20, 80, 0, 30, Canvas.w / 2, 28);
 		if (Canvas.isPoint(Canvas.w - 220, Canvas.h - 90, 200, 70))
 		{
 			doUpgrade();
-			return;
 		}
-		for (int i = 0; i < listSeriPart.size(); i++)
+		else if (i >= 0)
 		{
-			if (Canvas.isPoint(20, 80 + i * 30, Canvas.w / 2, 28))
-			{
-				indexSelect = i;
-				textResult = string.Empty;
-				return;
-			}
+			indexSelect = i;
+			textResult = string.Empty;
 		}
 	}
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x282838);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
-		Canvas.text32.drawString(g, MyTT.NangCap, Canvas.w / 2, 20, 2);
+		paintTop(g, 0x282838, MyTT.NangCap);
 		for (int i = 0; i < listSeriPart.size() && 80 + i * 30 < Canvas.h; i++)
 		{
 			SeriPart seri = (SeriPart)listSeriPart.elementAt(i);
@@ -112,7 +95,5 @@ public class UpdateDlg : MyScreen
 	public class MaterialItem
 	{
 		public short id = -1;
-
-		public short count;
 	}
 }

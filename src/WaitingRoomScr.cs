@@ -186,6 +186,13 @@ public class WaitingRoomScr : MyScreen
 			doReady();
 			return;
 		}
+		if (Canvas.isPointerRelease && Canvas.isPoint(Canvas.w - 440, Canvas.h - 90, 200, 70))
+		{
+			// Asks for the players that may be invited (command 103, as its reply).
+			Canvas.isPointerRelease = false;
+			Session_ME.gI().sendMessage(new Message(103));
+			return;
+		}
 		updateKeyChatButton();
 		Canvas.load.updateKey();
 	}
@@ -214,6 +221,7 @@ public class WaitingRoomScr : MyScreen
 			y += 28;
 		}
 		Canvas.iPaint.paintButton(g, Canvas.w - 120, Canvas.h - 90, isReady ? 1 : 0, MyTT.Sansang);
+		Canvas.iPaint.paintButton(g, Canvas.w - 340, Canvas.h - 90, 0, MyTT.invite);
 	}
 
 	/// <summary>Accepting an invitation joins the inviter's room.</summary>

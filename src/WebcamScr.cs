@@ -5,7 +5,7 @@ using UnityEngine;
 /// scale it, and the catch button sends GlobalService.catchPet; the server answers with the
 /// result (onCatchPet: its text, and while the pet looks around, its lines).
 /// </summary>
-public class WebcamScr : MyScreen
+public class WebcamScr : BackScr
 {
 	public static WebcamScr me;
 
@@ -27,8 +27,6 @@ public class WebcamScr : MyScreen
 
 	public MyVector listText = new MyVector();
 
-	public MyScreen lastScreen;
-
 	public static WebcamScr gI()
 	{
 		if (me == null)
@@ -48,10 +46,7 @@ public class WebcamScr : MyScreen
 		scaleValue = 1f;
 		textCatch = string.Empty;
 		listText.removeAllElements();
-		if (Canvas.currentScreen != this)
-		{
-			lastScreen = Canvas.currentScreen;
-		}
+		keepLast();
 		show();
 	}
 
@@ -85,16 +80,7 @@ public class WebcamScr : MyScreen
 
 	public override void updateKey()
 	{
-		if (!Canvas.isPointerRelease)
-		{
-			return;
-		}
-		Canvas.isPointerRelease = false;
-		if (Canvas.isPoint(0, 0, 120, 70))
-		{
-			(lastScreen ?? GameScr.gI()).show();
-		}
-		else if (pet != null && Canvas.isPoint(Canvas.w / 2 - 100, Canvas.h - 100, 200, 70))
+		if (tap(70) && pet != null && Canvas.isPoint(Canvas.w / 2 - 100, Canvas.h - 100, 200, 70))
 		{
 			GlobalService.gI().catchPet(idInteract, 0, ARManager.isLoadAR, angle);
 		}
@@ -102,10 +88,7 @@ public class WebcamScr : MyScreen
 
 	public override void paint(MyGraphics g)
 	{
-		Canvas.resetTrans(g);
-		g.setColor(0x101010);
-		g.fillRect(0, 0, Canvas.w, Canvas.h);
-		Canvas.normal25.drawString(g, "< " + MyTT.trove, 10, 20, 0);
+		paintTop(g, 0x101010, null);
 		if (pet == null)
 		{
 			return;
