@@ -2,48 +2,23 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The data model (Avatar and the catalogue records) as GameData and the message handlers fill it.
 public class DataModelTests
 {
 	public DataModelTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "DataModelTests");
-		if (Directory.Exists(dir))
-		{
-			Directory.Delete(dir, true);
-		}
-		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", dir);
+		boot();
+		Directory.Delete(dataPath, true);
 		RMS.deleteAll();
-		Canvas.gamedata = new GameData();
-		if (LoadAssetFromBundle.main == null)
-		{
-			LoadAssetFromBundle.main = new GameObject().AddComponent<LoadAssetFromBundle>();
-		}
-		if (Camera.main == null)
-		{
-			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-		}
 		Canvas.avatar = null;
 		Canvas.currentScreen = null;
 		Load.listPlayer.removeAllElements();
 		GameData.objGender = new GameObject[2];
 		GameData.listPart = null;
-		GameData.listActionInfo = new MyVector();
 		GameData.listClothesPart.removeAllElements();
 		GameData.listFaceInfoPart.removeAllElements();
-	}
-
-	static Message Msg(int cmd, Action<DataOutputStream> w)
-	{
-		DataOutputStream d = new DataOutputStream();
-		w(d);
-		return new Message(cmd, d.getData());
-	}
-
-	static void On(int cmd, Action<DataOutputStream> w)
-	{
-		GlobalMessageHandler.gI().onMessage(Msg(cmd, w));
 	}
 
 	// Parts: 1 hat (zOrder 3, no model) with an effect slot and an empty one, a face and more info;
@@ -51,7 +26,7 @@ public class DataModelTests
 	// (zOrder 5) with a model; 9 skirt (zOrder 4, no model).
 	static void SendPartCatalogue()
 	{
-		On(-28, d =>
+		on(-28, d =>
 		{
 			d.writeShort(4);
 			Part(d, 1, " Hat ", 3, 0, 0, new sbyte[] { 2, 5, 6, 1, 2, 3, 4, 5, 0 });
@@ -82,7 +57,7 @@ public class DataModelTests
 
 	static void SendActionCatalogue(params (short id, sbyte type, string anim, sbyte loop)[] acts)
 	{
-		On(-14, d =>
+		on(-14, d =>
 		{
 			d.writeByte(12);
 			d.writeShort(acts.Length);
@@ -100,7 +75,7 @@ public class DataModelTests
 	{
 		SendPartCatalogue();
 		SendActionCatalogue((5, ActionInfo.Type_Anim, "wave", 1));
-		On(-14, d =>
+		on(-14, d =>
 		{
 			d.writeByte(16); d.writeShort(1);
 			d.writeShort(300); d.writeByte(2); d.writeShort(31); d.writeShort(32); d.writeUTF("Box"); d.writeUTF("opens"); d.writeUTF("open?");
@@ -144,7 +119,7 @@ public class DataModelTests
 	// Upgrade catalogue: part type 4 has a slot; stone 9 (type 1) gives particle 33 on it.
 	static void SendUpgradeCatalogue()
 	{
-		On(-14, d =>
+		on(-14, d =>
 		{
 			d.writeByte(26);
 			d.writeByte(1); d.writeByte(4);
@@ -161,9 +136,9 @@ public class DataModelTests
 		SendPartCatalogue();
 		SendUpgradeCatalogue();
 		// Clan icon 4: listed by the clan icon catalogue, its file sent by -15/21.
-		On(-14, d => { d.writeByte(21); d.writeShort(1); d.writeShort(4); d.writeShort(1); });
+		on(-14, d => { d.writeByte(21); d.writeShort(1); d.writeShort(4); d.writeShort(1); });
 		byte[] png = new Texture2D(2, 3).EncodeToPNG();
-		On(-15, d =>
+		on(-15, d =>
 		{
 			d.writeByte(21); d.writeShort(4); d.writeInt(png.Length);
 			foreach (byte b in png)
@@ -173,7 +148,7 @@ public class DataModelTests
 		});
 		LoginPopup.name = "me";
 		LoginPopup.pass = "pw";
-		On(-2, d =>
+		on(-2, d =>
 		{
 			d.writeByte(1); d.writeInt(42); d.writeUTF("Me");
 			d.writeInt(100); d.writeInt(200); d.writeInt(300);
@@ -198,9 +173,9 @@ public class DataModelTests
 		Assert.NotNull(me.playerObj);
 
 		// Money change: type 2 adds to money2; the optional balances then overwrite all three.
-		On(-11, d => { d.writeByte(2); d.writeInt(-50); d.writeShort(0); });
+		on(-11, d => { d.writeByte(2); d.writeInt(-50); d.writeShort(0); });
 		Assert.Equal(new[] { 100, 150, 300 }, new[] { me.money1, me.money2, me.money3 });
-		On(-11, d => { d.writeByte(3); d.writeInt(1); d.writeShort(0); d.writeInt(7); d.writeInt(8); d.writeInt(9); });
+		on(-11, d => { d.writeByte(3); d.writeInt(1); d.writeShort(0); d.writeInt(7); d.writeInt(8); d.writeInt(9); });
 		Assert.Equal(new[] { 7, 8, 9 }, new[] { me.money1, me.money2, me.money3 });
 	}
 
@@ -212,7 +187,7 @@ public class DataModelTests
 		{
 			GameData.writeFile(GameData.pathPartData + f + ".data", new byte[] { 1 });
 		}
-		On(-30, d =>
+		on(-30, d =>
 		{
 			d.writeInt(43); d.writeUTF("New"); d.writeByte(0);
 			d.writeByte(3);
@@ -240,7 +215,7 @@ public class DataModelTests
 
 		// -25: the skirt takes the dress's place (same zOrder) and the belt shows again.
 		Load.listPlayer.addElement(me);
-		On(-25, d => { d.writeInt(43); d.writeShort(9); });
+		on(-25, d => { d.writeInt(43); d.writeShort(9); });
 		me.update();
 		Assert.Null(me.getSeriByID(7));
 		Assert.NotNull(me.getSeriByID(9));
@@ -281,7 +256,7 @@ public class DataModelTests
 
 	static void MyActions(sbyte type, params (short id, short count)[] list)
 	{
-		On(-79, d =>
+		on(-79, d =>
 		{
 			d.writeByte(type); d.writeShort(list.Length);
 			foreach (var a in list)
@@ -315,14 +290,14 @@ public class DataModelTests
 		Assert.Equal("5:4 6:-99F 7:1", Owned());
 		MyActions(2, (6, 0));
 		Assert.Equal("5:4 7:1", Owned());
-		On(-79, d => d.writeByte(4));
+		on(-79, d => d.writeByte(4));
 		Assert.Null(Avatar.getListMyAction());
 	}
 
 	// Set 0 walks (stand 1, move 2, speed 3), set 1 swims (stand 30, move 31, speed 6); 77 is a selfie.
 	static void SendActionSets()
 	{
-		On(-15, d =>
+		on(-15, d =>
 		{
 			d.writeByte(1); d.writeByte(0);
 			d.writeShort(2); d.writeShort(1); d.writeShort(2); d.writeByte(3); d.writeShort(30); d.writeShort(31); d.writeByte(6);
@@ -339,8 +314,8 @@ public class DataModelTests
 		SendActionSets();
 		Assert.True(ActionManager.checkActionSelfie(77));
 		Assert.False(ActionManager.checkActionSelfie(5));
-		On(-15, d => { d.writeByte(1); d.writeByte(1); d.writeInt(42); d.writeByte(0); d.writeShort(1); });
-		On(-15, d => { d.writeByte(1); d.writeByte(3); d.writeInt(42); d.writeShort(150); d.writeShort(100); d.writeShort(50); });
+		on(-15, d => { d.writeByte(1); d.writeByte(1); d.writeInt(42); d.writeByte(0); d.writeShort(1); });
+		on(-15, d => { d.writeByte(1); d.writeByte(3); d.writeInt(42); d.writeShort(150); d.writeShort(100); d.writeShort(50); });
 		Avatar me = Canvas.avatar;
 		Assert.Equal(new object[] { (short)30, (short)31, Base.TYPE_SWIM, 6f }, new object[] { me.STAND_ACTION_CURRENT, me.MOVE_ACTION_CURRENT, me.TYPE_MOVE_STAND, me.v });
 		// A size given before the body exists applies when it is built.
@@ -352,7 +327,7 @@ public class DataModelTests
 	[Fact]
 	public void OwnedEmoticonTabs_ListTheirEmoticons()
 	{
-		On(-14, d =>
+		on(-14, d =>
 		{
 			d.writeByte(18); d.writeByte(2);
 			foreach (short tab in new short[] { 1, 2 })
@@ -366,7 +341,7 @@ public class DataModelTests
 			}
 		});
 		Canvas.avatar = new Avatar { ID = 42 };
-		On(-60, d => { d.writeShort(1); d.writeShort(2); d.writeByte(1); d.writeByte(4); });
+		on(-60, d => { d.writeShort(1); d.writeShort(2); d.writeByte(1); d.writeByte(4); });
 		Assert.Equal(new sbyte[] { 4 }, Avatar.idTitle);
 		Assert.Equal(2, Canvas.avatar.listEmotion.size());
 		Assert.Equal(new short[] { 20, 21 }, new[] { ((EmoInfo)Canvas.avatar.listEmotion.elementAt(0)).id, ((EmoInfo)Canvas.avatar.listEmotion.elementAt(1)).id });
@@ -378,7 +353,7 @@ public class DataModelTests
 	{
 		SendPartCatalogue();
 		Canvas.currentScreen = DownloadScr.gI();
-		On(-26, d => { d.writeByte(1); d.writeShort(70); d.writeInt(2); d.writeByte(7); d.writeByte(8); });
+		on(-26, d => { d.writeByte(1); d.writeShort(70); d.writeInt(2); d.writeByte(7); d.writeByte(8); });
 		Canvas.currentScreen = null;
 		Assert.Equal(new byte[] { 7, 8 }, Canvas.gamedata.ReadPartData("70", DownloadData.TYPE_CLOTHES));
 		RMS.update();

@@ -1,9 +1,15 @@
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The scene scripts run through the engine stand-in's frame loop, as the player runs them.
 public class SceneTests
 {
+	public SceneTests()
+	{
+		boot();
+	}
+
 	static T attach<T>(string name, params string[] children) where T : MonoBehaviour
 	{
 		GameObject obj = new GameObject(name);
@@ -17,14 +23,6 @@ public class SceneTests
 		T script = obj.AddComponent<T>();
 		Engine.Start();
 		return script;
-	}
-
-	static void frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			Engine.Frame();
-		}
 	}
 
 	[Fact]
