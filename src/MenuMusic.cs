@@ -56,6 +56,8 @@ public class MenuMusic : MenuMain
 		}
 		if (listMusic.size() == 0)
 		{
+			// No song: MyScreen.updateMusic reads an ID of -1 as nothing to load.
+			MyScreen.mu = new MusicInfo(-1);
 			MyScreen.isPlayMusic = false;
 			return;
 		}
