@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -19,30 +18,17 @@ public class NetworkTests : IDisposable
 
 	private static void setUp()
 	{
+		TestGame.boot();
 		if (httpPort == 0)
 		{
 			httpPort = freePort();
 			tcpPort = freePort();
 			Program.Start(httpPort, tcpPort, ReplyTable.Parse(Table));
-			WWW.serverOverride = "http://127.0.0.1:" + httpPort + "/";
-			if (Main.main == null)
-			{
-				Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(Path.GetTempPath(), "tnetwork-" + Environment.ProcessId));
-				GameObject cam = new GameObject("Main Camera");
-				cam.tag = "MainCamera";
-				cam.AddComponent<Camera>();
-				cam.AddComponent<Light>();
-				cam.AddComponent<CameraPlayer>();
-				new GameObject("Main").AddComponent<Main>();
-				Engine.Start();
-			}
 			MyTT.loadLangEng();
-			// Server-list answers still waiting from earlier runs go to this server too.
-			Canvas.IP = new[] { "127.0.0.1", "127.0.0.1" };
-			Canvas.PORT = new[] { tcpPort, tcpPort };
-			Thread.Sleep(200);
-			Net.update();
 		}
+		WWW.serverOverride = "http://127.0.0.1:" + httpPort + "/";
+		Canvas.IP = new[] { "127.0.0.1", "127.0.0.1" };
+		Canvas.PORT = new[] { tcpPort, tcpPort };
 		Session_ME.gI().close();
 		Session_ME.messageHandler = GlobalMessageHandler.gI();
 		GlobalMessageHandler.gI().miniGameMessageHandler = null;
@@ -53,7 +39,6 @@ public class NetworkTests : IDisposable
 	public void Dispose()
 	{
 		Session_ME.gI().close();
-		WWW.serverOverride = null;
 	}
 
 	private static int freePort()
