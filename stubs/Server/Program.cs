@@ -17,6 +17,7 @@ namespace GameServer
 		{
 			int httpPort = 19080;
 			int tcpPort = 19160;
+			int dataPort = -1;
 			string repliesPath = Path.Combine(AppContext.BaseDirectory, "replies.txt");
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -28,40 +29,54 @@ namespace GameServer
 				{
 					tcpPort = int.Parse(args[++i]);
 				}
+				else if (args[i] == "--data" && i + 1 < args.Length)
+				{
+					dataPort = int.Parse(args[++i]);
+				}
 				else if (args[i] == "--replies" && i + 1 < args.Length)
 				{
 					repliesPath = args[++i];
 				}
 				else
 				{
-					Console.Error.WriteLine("usage: Server [--http PORT] [--tcp PORT] [--replies FILE]");
+					Console.Error.WriteLine("usage: Server [--http PORT] [--tcp PORT] [--data PORT] [--replies FILE]");
 					return 2;
 				}
 			}
-			Start(httpPort, tcpPort, ReplyTable.Load(repliesPath));
-			Print("listening http://127.0.0.1:" + httpPort + "/ tcp 127.0.0.1:" + tcpPort + " replies " + repliesPath);
+			if (dataPort < 0)
+			{
+				dataPort = tcpPort + 1;
+			}
+			Start(httpPort, dataPort, tcpPort, ReplyTable.Load(repliesPath));
+			Print("listening http://127.0.0.1:" + httpPort + "/ data 127.0.0.1:" + dataPort + " game 127.0.0.1:" + tcpPort + " replies " + repliesPath);
 			Thread.Sleep(Timeout.Infinite);
 			return 0;
 		}
 
 		/// <summary>
-		/// Opens both ports and serves them on background threads (a host such as a test can run
-		/// the server in its own process this way).
+		/// Opens the HTTP port, the data server's port and the game server's port and serves them on
+		/// background threads (a host such as a test can run the server in its own process this way).
 		/// </summary>
-		public static void Start(int httpPort, int tcpPort, ReplyTable table)
+		public static void Start(int httpPort, int dataPort, int tcpPort, ReplyTable table)
 		{
 			HttpListener http = new HttpListener();
 			http.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
 			http.Start();
-			TcpListener tcp = new TcpListener(IPAddress.Loopback, tcpPort);
+			Listen(dataPort, table, "data");
+			Listen(tcpPort, table, "game");
+			Background(() => ServeHttp(http, httpPort, dataPort, tcpPort));
+		}
+
+		private static void Listen(int port, ReplyTable table, string section)
+		{
+			TcpListener tcp = new TcpListener(IPAddress.Loopback, port);
 			tcp.Start();
-			Background(() => ServeHttp(http, httpPort, tcpPort));
 			Background(() =>
 			{
 				while (true)
 				{
 					TcpClient client = tcp.AcceptTcpClient();
-					Background(() => ServeClient(client, table));
+					Background(() => ServeClient(client, table, section));
 				}
 			});
 		}
@@ -75,23 +90,23 @@ namespace GameServer
 
 		/// <summary>
 		/// The server list in the form Canvas.setIP reads: entries "ip-port-nameViet-nameEng-
-		/// statusLink" joined by "|"; entry 0 is the data server, entry 1 the game server. Both are
-		/// this server. Any path answers the list, except /status (the status link), which answers OK.
+		/// statusLink" joined by "|"; entry 0 is the data server, entry 1 the game server, each a
+		/// port of this server. Any path answers the list, except /status (the status link), which answers OK.
 		/// </summary>
-		public static string ServerList(int httpPort, int tcpPort)
+		public static string ServerList(int httpPort, int dataPort, int tcpPort)
 		{
-			string entry = "127.0.0.1-" + tcpPort + "-Local-Local-http://127.0.0.1:" + httpPort + "/status";
-			return entry + "|" + entry;
+			string rest = "-Local-Local-http://127.0.0.1:" + httpPort + "/status";
+			return "127.0.0.1-" + dataPort + rest + "|127.0.0.1-" + tcpPort + rest;
 		}
 
-		private static void ServeHttp(HttpListener http, int httpPort, int tcpPort)
+		private static void ServeHttp(HttpListener http, int httpPort, int dataPort, int tcpPort)
 		{
 			while (true)
 			{
 				HttpListenerContext ctx = http.GetContext();
 				string path = ctx.Request.Url.AbsolutePath;
 				Print("http GET " + path);
-				byte[] body = Encoding.UTF8.GetBytes(path == "/status" ? "OK" : ServerList(httpPort, tcpPort));
+				byte[] body = Encoding.UTF8.GetBytes(path == "/status" ? "OK" : ServerList(httpPort, dataPort, tcpPort));
 				ctx.Response.ContentType = "text/plain; charset=utf-8";
 				ctx.Response.ContentLength64 = body.Length;
 				ctx.Response.OutputStream.Write(body, 0, body.Length);
@@ -99,9 +114,9 @@ namespace GameServer
 			}
 		}
 
-		private static void ServeClient(TcpClient client, ReplyTable table)
+		private static void ServeClient(TcpClient client, ReplyTable table, string section)
 		{
-			string who = client.Client.RemoteEndPoint.ToString();
+			string who = section + " " + client.Client.RemoteEndPoint;
 			Print("connect " + who);
 			try
 			{
@@ -110,7 +125,7 @@ namespace GameServer
 				{
 					string sub = (payload.Length > 0) ? ((sbyte)payload[0]).ToString() : "-";
 					Print("recv cmd " + command + " sub " + sub + " len " + payload.Length + " " + Hex(payload));
-					foreach (Reply r in table.Find(command, payload))
+					foreach (Reply r in table.Find(command, payload, section))
 					{
 						byte[] frame = Frame.Encode(r.Command, r.Payload);
 						s.Write(frame, 0, frame.Length);

@@ -66,6 +66,11 @@ namespace GameServer
 		public sbyte Command;
 
 		public byte[] Payload;
+
+		/// <summary>
+		/// The port the row applies to ("data" or "game"), or null for both.
+		/// </summary>
+		public string Section;
 	}
 
 	/// <summary>
@@ -84,6 +89,7 @@ namespace GameServer
 		{
 			ReplyTable table = new ReplyTable();
 			string[] lines = text.Split('\n');
+			string section = null;
 			for (int i = 0; i < lines.Length; i++)
 			{
 				string line = lines[i].Trim();
@@ -91,9 +97,14 @@ namespace GameServer
 				{
 					continue;
 				}
+				if (line == "[data]" || line == "[game]")
+				{
+					section = line.Substring(1, 4);
+					continue;
+				}
 				try
 				{
-					table.AddRow(line);
+					table.AddRow(line, section);
 				}
 				catch (Exception e)
 				{
@@ -103,7 +114,7 @@ namespace GameServer
 			return table;
 		}
 
-		private void AddRow(string line)
+		private void AddRow(string line, string section)
 		{
 			int arrow = line.IndexOf("=>", StringComparison.Ordinal);
 			if (arrow < 0)
@@ -123,6 +134,7 @@ namespace GameServer
 			}
 			Reply reply = new Reply();
 			reply.Command = sbyte.Parse(tokens[0]);
+			reply.Section = section;
 			MemoryStream payload = new MemoryStream();
 			for (int i = 1; i < tokens.Count; i++)
 			{
@@ -143,16 +155,19 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The replies to a request: the rows naming its command and sub-command (its first payload
-		/// byte), else the rows naming its command alone, else none.
+		/// The replies to a request on a port ("data", "game"; null: rows of no section only): the
+		/// port's rows naming its command and sub-command (its first payload byte), else those
+		/// naming its command alone, else none.
 		/// </summary>
-		public List<Reply> Find(sbyte command, byte[] payload)
+		public List<Reply> Find(sbyte command, byte[] payload, string section = null)
 		{
-			if (payload.Length > 0 && rows.TryGetValue(Key(command, (sbyte)payload[0]), out List<Reply> list))
-			{
-				return list;
-			}
-			return rows.TryGetValue(Key(command, null), out list) ? list : new List<Reply>();
+			List<Reply> list = (payload.Length > 0) ? Rows(Key(command, (sbyte)payload[0]), section) : new List<Reply>();
+			return (list.Count > 0) ? list : Rows(Key(command, null), section);
+		}
+
+		private List<Reply> Rows(string key, string section)
+		{
+			return rows.TryGetValue(key, out List<Reply> list) ? list.FindAll(r => r.Section == null || r.Section == section) : new List<Reply>();
 		}
 
 		/// <summary>

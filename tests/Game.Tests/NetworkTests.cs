@@ -14,6 +14,8 @@ public class NetworkTests : IDisposable
 
 	private static int httpPort;
 
+	private static int dataPort;
+
 	private static int tcpPort;
 
 	private static void setUp()
@@ -22,8 +24,9 @@ public class NetworkTests : IDisposable
 		if (httpPort == 0)
 		{
 			httpPort = freePort();
+			dataPort = freePort();
 			tcpPort = freePort();
-			Program.Start(httpPort, tcpPort, ReplyTable.Parse(Table));
+			Program.Start(httpPort, dataPort, tcpPort, ReplyTable.Parse(Table));
 			MyTT.loadLangEng();
 		}
 		WWW.serverOverride = "http://127.0.0.1:" + httpPort + "/";
@@ -173,7 +176,7 @@ public class NetworkTests : IDisposable
 		Canvas.updateIP();
 		pump(() => Canvas.IP[0] == "127.0.0.1");
 		Assert.Equal(new[] { "127.0.0.1", "127.0.0.1" }, Canvas.IP);
-		Assert.Equal(new[] { tcpPort, tcpPort }, Canvas.PORT);
+		Assert.Equal(new[] { dataPort, tcpPort }, Canvas.PORT);
 		Assert.Equal(1, DownloadScr.listSV.size());
 		// setIP goes on to connect to the data server and ask for handler 0.
 		pump(() => GlobalMessageHandler.gI().miniGameMessageHandler == null);
