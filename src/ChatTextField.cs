@@ -74,6 +74,7 @@ public class ChatTextField
 		tfChat.setText(string.Empty);
 		tfChat.setFocus(true);
 		isShow = true;
+		Canvas.isPointerClick = false;
 		ipKeyboard.openKeyBoard(tfChat);
 	}
 

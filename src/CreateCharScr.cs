@@ -17,7 +17,7 @@ public class CreateCharScr : MyScreen
 
 	public bool isFailLoginFace;
 
-	public sbyte gender = GameData.BOY;
+	public sbyte gender = 1;
 
 	/// <summary>Name, day, month, year, gift code, real name, address, phone or e-mail, id card.</summary>
 	public TField[] tf = new TField[9];
@@ -154,7 +154,7 @@ public class CreateCharScr : MyScreen
 		int yB = 90 + rows.Length * 52;
 		if (Canvas.isPoint(Canvas.w / 2 - 60, yB, 300, 45))
 		{
-			gender = (sbyte)((gender == GameData.BOY) ? GameData.GIRL : GameData.BOY);
+			gender = (sbyte)((gender == 1) ? 2 : 1);
 		}
 		else if (Canvas.isPoint(Canvas.w / 2 - 250, yB + 60, 240, 60))
 		{
@@ -184,10 +184,11 @@ public class CreateCharScr : MyScreen
 			TField t = tf[rows[i]];
 			Canvas.normal25.drawString(g, labels[rows[i]], t.x - 20, t.y + 10, 1);
 			t.paint(g);
+			Canvas.resetTrans(g);
 		}
 		int yB = 90 + rows.Length * 52;
 		Canvas.normal25.drawString(g, MyTT.gioitinh, Canvas.w / 2 - 80, yB + 10, 1);
-		Canvas.normal25.drawString(g, "< " + ((gender == GameData.BOY) ? MyTT.boy : MyTT.girl) + " >", Canvas.w / 2 + 90, yB + 10, 2);
+		Canvas.normal25.drawString(g, "< " + ((gender == 1) ? MyTT.boy : MyTT.girl) + " >", Canvas.w / 2 + 90, yB + 10, 2);
 		Canvas.iPaint.paintButton(g, Canvas.w / 2 - 130, yB + 60, 0, MyTT.OK);
 		Canvas.iPaint.paintButton(g, Canvas.w / 2 + 130, yB + 60, 0, MyTT.dangnhap);
 		if (isFailLoginTeam || isFailLoginFace)

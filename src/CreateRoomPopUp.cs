@@ -114,6 +114,7 @@ public class CreateRoomPopUp : Popup
 		Canvas.normal25.drawString(g, MyTT.matkhau, Canvas.w / 2 - 240, tfPass.y + 15, 0);
 		tfName.paint(g);
 		tfPass.paint(g);
+		Canvas.resetTrans(g);
 		Canvas.normal25.drawString(g, MyTT.chedo + ": " + WaitingRoomScr.modeNhay[danceMode], Canvas.w / 2, Canvas.h / 2 + 40, 2);
 		Canvas.iPaint.paintButton(g, Canvas.w / 2 - 130, Canvas.h / 2 + 95, 0, MyTT.OK);
 		Canvas.iPaint.paintButton(g, Canvas.w / 2 + 130, Canvas.h / 2 + 95, 0, MyTT.huybo);

@@ -221,6 +221,7 @@ public class LoginPopup : Dialog
 		Canvas.normal25.drawString(g, MyTT.matkhau, x + 30, tfPass.y + 15, 0);
 		tfUser.paint(g);
 		tfPass.paint(g);
+		Canvas.resetTrans(g);
 		string[] captions = new string[] { MyTT.dangnhap, MyTT.register, MyTT.ChoiNhanh };
 		for (int i = 0; i < captions.Length; i++)
 		{

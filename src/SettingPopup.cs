@@ -10,8 +10,8 @@ public class SettingPopup : Popup
 
 	public static int nhacsan = 100;
 
-	/// <summary>0 lowest .. 4 highest.</summary>
-	public static int realLevelGraphics = 2;
+	/// <summary>1 lowest .. 5 highest.</summary>
+	public static int realLevelGraphics = 3;
 
 	/// <summary>1 turns the dance-map show effects on.</summary>
 	public static int intEffDanceMap = 1;
@@ -101,7 +101,7 @@ public class SettingPopup : Popup
 		case 1:
 			return nhacsan + "%";
 		case 2:
-			return new string[] { MyTT.ratthap, MyTT.thap, MyTT.trungbinh, MyTT.cao, MyTT.ratcao }[realLevelGraphics];
+			return new string[] { MyTT.ratthap, MyTT.thap, MyTT.trungbinh, MyTT.cao, MyTT.ratcao }[realLevelGraphics - 1];
 		case 3:
 			return (intEffDanceMap == 1) ? MyTT.Bat : MyTT.Tat;
 		}
@@ -121,7 +121,7 @@ public class SettingPopup : Popup
 			nhacsan = (nhacsan >= 100) ? 0 : (nhacsan + 25);
 			break;
 		case 2:
-			realLevelGraphics = (realLevelGraphics + 1) % 5;
+			realLevelGraphics = realLevelGraphics % 5 + 1;
 			break;
 		case 3:
 			intEffDanceMap = 1 - intEffDanceMap;
