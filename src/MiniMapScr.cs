@@ -30,6 +30,7 @@ public class MiniMapScr : MyScreen
 	{
 		isJoin = false;
 		base.show();
+		MsgPopup.end();
 		Main.myCamera.setCamera(CameraPlayer.Type_MiniMap);
 	}
 

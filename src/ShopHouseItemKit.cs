@@ -21,6 +21,7 @@ public class ShopHouseItemKit : BackScr
 	public override void show()
 	{
 		base.show();
+		MsgPopup.end();
 		selectTab(0);
 	}
 

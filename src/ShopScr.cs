@@ -48,6 +48,7 @@ public class ShopScr : BackScr
 		}
 		indexSelect = 0;
 		base.show();
+		MsgPopup.end();
 	}
 
 	public void doBuy(ItemPart part)
@@ -64,9 +65,11 @@ public class ShopScr : BackScr
 		{
 			return;
 		}
-		if (ava == Canvas.avatar)
+		// The price is taken from the money the (first) bought part is sold for.
+		ItemPart bought = (idParts.Length > 0) ? GameData.getPart(idParts[0]) : null;
+		if (ava == Canvas.avatar && bought != null)
 		{
-			ava.money1 -= value;
+			ava.AddMoney(bought.moneytype, -value);
 		}
 		for (int i = 0; i < idParts.Length; i++)
 		{
@@ -78,6 +81,7 @@ public class ShopScr : BackScr
 		}
 		if (ava == Canvas.avatar)
 		{
+			InventoryScr.isOpen = false;
 			InfoPopup.startOK((infos.Length > 0) ? string.Join("\n", infos) : MyTT.banDaMuaVatPhamThanhCong);
 		}
 	}
@@ -110,10 +114,12 @@ public class ShopScr : BackScr
 	public override void paint(MyGraphics g)
 	{
 		paintTop(g, -1, MyTT.cuahang);
+		// moneytype 1, 2 and 3 name money1, money2 and money3, and each its own slot of price.
+		string[] money = new string[] { MyTT.xu, MyTT.luong, MyTT.gem };
 		for (int i = 0; i < listItem.size() && 80 + i * 30 < Canvas.h; i++)
 		{
 			ItemPart part = (ItemPart)listItem.elementAt(i);
-			Canvas.normal21.drawString(g, ((i == indexSelect) ? "> " : string.Empty) + part.name + "  " + part.price[0], 30, 80 + i * 30, 0);
+			Canvas.normal21.drawString(g, ((i == indexSelect) ? "> " : string.Empty) + part.name + "  " + part.price[part.moneytype - 1] + " " + money[part.moneytype - 1], 30, 80 + i * 30, 0);
 		}
 	}
 
@@ -128,6 +134,7 @@ public class ShopScr : BackScr
 
 		public void perform()
 		{
+			InfoPopup.end();
 			gI().doBuy(part);
 		}
 	}
