@@ -35,6 +35,7 @@ public class StoreScreen : BackScr
 
 	public void onOpenGiftSuccess(short idGift)
 	{
+		InventoryScr.isOpen = false;
 		MyScreen.addQuickMsg(MyTT.opened);
 	}
 
@@ -85,6 +86,7 @@ public class StoreScreen : BackScr
 
 		public void perform()
 		{
+			InfoPopup.end();
 			GlobalService.gI().openGift(1, idGift);
 		}
 	}
