@@ -1,7 +1,7 @@
 /// <summary>
-/// The inventory (ParkService.openContain's answer): parts worn and owned, each with its text,
-/// and the items (typeItem 0 item, 1 NPC item, 2 timed gift). A tapped owned part is put on
-/// (GlobalService.doChangePart); a tapped item shows its text.
+/// The inventory (ParkService.openContain's answer): parts owned and (right) worn, each with its
+/// text, and the items (typeItem 0 item, 1 material, 2 timed gift). A tapped owned part is put on
+/// (GlobalService.doChangePart); a tapped gift asks its price to open; another item shows its text.
 /// </summary>
 public class InventoryScr : BackScr
 {
@@ -54,10 +54,38 @@ public class InventoryScr : BackScr
 		listPart = parts;
 		infoPart = infoParts;
 		listItem = items;
+		// Materials (typeItem 1) and gifts (2) come without names: their catalogues give them.
+		for (int i = 0; i < items.size(); i++)
+		{
+			ItemInventory item = (ItemInventory)items.elementAt(i);
+			materialUpdateInfo mat = (item.typeItem == 1) ? GameData.getMaterialUpdateInfo(item.IDInfo) : null;
+			DataGiftInfo gift = (item.typeItem == 2) ? GameData.getDataGiftInfo(item.IDInfo) : null;
+			if (mat != null)
+			{
+				item.name = mat.name;
+				item.info = mat.info;
+			}
+			else if (gift != null)
+			{
+				item.name = gift.name;
+			}
+		}
 		isOpen = true;
 		if (isRefeshInven)
 		{
 			isRefeshInven = false;
+			return;
+		}
+		keepLast();
+		show();
+	}
+
+	/// <summary>The inventory entry of the left menu: asks for the inventory unless it is held.</summary>
+	public void open()
+	{
+		if (!isOpen)
+		{
+			ParkService.gI().openContain(0);
 			return;
 		}
 		keepLast();
@@ -76,7 +104,7 @@ public class InventoryScr : BackScr
 			return;
 		}
 		int tab = boxAt(2, 150, 60, 200, 0, 190, 40);
-		int i = boxAt(count(), 20, 110, 0, 30, Canvas.w - 40, 28);
+		int i = boxAt(count(), 20, 110, 0, 30, Canvas.w / 2 - 40, 28);
 		if (tab >= 0)
 		{
 			indexTab = tab;
@@ -84,6 +112,11 @@ public class InventoryScr : BackScr
 		else if (i >= 0 && indexTab == 0)
 		{
 			GlobalService.gI().doChangePart(listPart[i].idPart);
+		}
+		else if (i >= 0 && ((ItemInventory)listItem.elementAt(i)).typeItem == 2)
+		{
+			// A gift: its price to open is asked for (answered to StoreScreen.onOpenGift).
+			GlobalService.gI().openGift(0, ((ItemInventory)listItem.elementAt(i)).ID);
 		}
 		else if (i >= 0)
 		{
@@ -111,6 +144,12 @@ public class InventoryScr : BackScr
 				text = item.name + "  x" + item.count + "  " + item.leftTime;
 			}
 			Canvas.normal21.drawString(g, text, 30, 110 + i * 30, 0);
+		}
+		// The worn parts beside the owned ones.
+		for (int i = 0; indexTab == 0 && i < listPartWear.Length && 110 + i * 30 < Canvas.h; i++)
+		{
+			ItemPart part = GameData.getPart(listPartWear[i].idPart);
+			Canvas.normal21.drawString(g, ((part != null) ? part.name : listPartWear[i].idPart.ToString()) + "  " + infoPartWear[i], Canvas.w / 2 + 30, 110 + i * 30, 0);
 		}
 	}
 }

@@ -1,6 +1,6 @@
 /// <summary>
-/// Left menu. Server entries for the current map come first, followed by 5 fixed rows: clan,
-/// profile, homepage, settings and leave-map.
+/// Left menu. Server entries for the current map come first, followed by 6 fixed rows: clan,
+/// profile, homepage, settings, leave-map and inventory.
 /// </summary>
 public class MenuLeft : MenuMain
 {
@@ -43,8 +43,8 @@ public class MenuLeft : MenuMain
 	public MenuLeft()
 	{
 		this.imgBg = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/Street/imgbgBlue", 2);
-		this.imgIcon = new Image[5][];
-		for (int i = 0; i < 5; i++)
+		this.imgIcon = new Image[6][];
+		for (int i = 0; i < 6; i++)
 		{
 			this.imgIcon[i] = new Image[2];
 			for (int j = 0; j < 2; j++)
@@ -67,8 +67,8 @@ public class MenuLeft : MenuMain
 		// Centres the panel under the left menu button.
 		this.x = ResGame.imgBtnMenu[MyScreen.indexMenuLeft].w / 2 - this.w / 2;
 		this.hCell = 85;
-		// The hit area for the fixed rows is 5 × 85 − 16 = 409 px.
-		this.hSub = this.hCell * 5 - 16;
+		// The hit area for the fixed rows is 6 × 85 − 16 = 494 px.
+		this.hSub = this.hCell * 6 - 16;
 	}
 
 	public static MenuLeft gI()
@@ -114,7 +114,7 @@ public class MenuLeft : MenuMain
 				// Row 0 is at the top of the hit area. Rows below numSVmenu are server entries,
 				// and the rest map to the fixed rows.
 				int num = (Canvas.py - (this.y + this.addCmY - 5)) / this.hCell;
-				if (num >= 0 && num < 5 + MenuLeft.numSVmenu)
+				if (num >= 0 && num < 6 + MenuLeft.numSVmenu)
 				{
 					this.index = num;
 				}
@@ -206,6 +206,9 @@ public class MenuLeft : MenuMain
 			GameScr.gI().isExit = true;
 			GlobalService.gI().doGetHandler(0);
 			break;
+		case 5:
+			InventoryScr.gI().open();
+			break;
 		}
 		// The clan and settings rows get a 1 s delay. Every other row uses the change-map delay.
 		if (this.index == 0 || this.index == 3)
@@ -227,8 +230,8 @@ public class MenuLeft : MenuMain
 		Canvas.resetTrans(g);
 		g.translate(0f, (float)MyScreen.cmYTopMenu);
 		// The background stretches over every row, and its bottom cap is drawn just below.
-		g.drawImageScale(this.imgBg[0], this.x, this.y, this.w, (5 + MenuLeft.numSVmenu) * this.hCell, 0);
-		g.drawImage(this.imgBg[1], (float)this.x, (float)(this.y + (5 + MenuLeft.numSVmenu) * this.hCell), 0);
+		g.drawImageScale(this.imgBg[0], this.x, this.y, this.w, (6 + MenuLeft.numSVmenu) * this.hCell, 0);
+		g.drawImage(this.imgBg[1], (float)this.x, (float)(this.y + (6 + MenuLeft.numSVmenu) * this.hCell), 0);
 		g.setColor(0);
 		if (MenuLeft.numSVmenu > 0)
 		{
@@ -239,7 +242,7 @@ public class MenuLeft : MenuMain
 			}
 		}
 		int num = this.index - MenuLeft.numSVmenu;
-		for (int j = 0; j < 5; j++)
+		for (int j = 0; j < 6; j++)
 		{
 			g.drawImage(this.imgIcon[j][(num != j) ? 0 : 1], (float)(this.x + this.w / 2), (float)(this.y + 10 + this.hCell / 2 + j * this.hCell + MenuLeft.numSVmenu * this.hCell), 3);
 		}
