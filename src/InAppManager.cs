@@ -31,8 +31,19 @@ public class InAppManager
 		callJava("InitInApp");
 	}
 
+	/// <summary>
+	/// Starts the store purchase of productId; the store answers with JavaCompletePurchase.
+	/// </summary>
+	public static void buyProduct(string productId)
+	{
+		InfoPopup.gI().start(MyTT.KiemTraMuaHangTrongStore, null);
+		callJava("BuyProduct", productId);
+	}
+
 	public static void JavaCompletePurchase(string data)
 	{
+		// The store answered: the check started by buyProduct is over.
+		InfoPopup.endWaitTime();
 		string productId = null;
 		string token = null;
 		int state = -1;

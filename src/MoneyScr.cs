@@ -1,6 +1,7 @@
 /// <summary>
 /// Money top-up offers in three lists (coins, gems, the third kind). getListMoney asks the server
-/// (command -48); its reply fills the lists and opens the screen. A tapped offer shows its text.
+/// (command -48); its reply fills the lists and opens the screen. A tapped offer starts its store
+/// purchase (InAppManager.buyProduct).
 /// </summary>
 public class MoneyScr : BackScr
 {
@@ -49,7 +50,8 @@ public class MoneyScr : BackScr
 		}
 		else if (i >= 0)
 		{
-			InfoPopup.startOK(((MoneyItem)list.elementAt(i)).msg);
+			// The offer's name is its store product.
+			InAppManager.buyProduct(((MoneyItem)list.elementAt(i)).name);
 		}
 	}
 
