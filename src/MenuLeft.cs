@@ -210,8 +210,8 @@ public class MenuLeft : MenuMain
 			InventoryScr.gI().open();
 			break;
 		}
-		// The clan and settings rows get a 1 s delay. Every other row uses the change-map delay.
-		if (this.index == 0 || this.index == 3)
+		// The clan, settings and inventory rows get a 1 s delay. Every other row uses the change-map delay.
+		if (this.index == 0 || this.index == 3 || this.index == 5)
 		{
 			Canvas.setDelay(1f);
 		}
