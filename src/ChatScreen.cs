@@ -51,7 +51,8 @@ public class ChatScreen : BackScr
 			listPlayer.addElement(p);
 		}
 		p.typeInvite = typeInvite;
-		p.listText.addElement((isMe ? Canvas.avatar.name : name) + ": " + text);
+		// Public lines come with their speaker already (MyScreen.onChatPublic).
+		p.listText.addElement(idPlayer == -12 ? text : (isMe ? Canvas.avatar.name : name) + ": " + text);
 		if (p.listText.size() > 50)
 		{
 			p.listText.removeElementAt(0);
@@ -86,9 +87,24 @@ public class ChatScreen : BackScr
 		}
 	}
 
+	/// <summary>A typed character opens the chat line for the shown conversation.</summary>
 	public override void keyPress(int keyCode)
 	{
-		back();
+		ChatTextField.gI().startChat(keyCode, this);
+	}
+
+	/// <summary>A player's conversation sends the line to that player and lists it as the own
+	/// line; the public one (and those of no player) chat publicly.</summary>
+	public override void sendChat(string text, string convertText)
+	{
+		ChatPlayer p = indexFocus < listPlayer.size() ? (ChatPlayer)listPlayer.elementAt(indexFocus) : null;
+		if (p == null || p.id <= 0)
+		{
+			base.sendChat(text, convertText);
+			return;
+		}
+		GlobalService.gI().doChatPrivate(p.id, text, convertText);
+		addPlayer(p.id, p.name, convertText, true, null, p.typeInvite);
 	}
 
 	public override void paint(MyGraphics g)

@@ -144,6 +144,16 @@ public class GlobalService : Cmd_Message
 		send();
 	}
 
+	/// <summary>A private message: the receiver, the text and the converted text (what the -24 reply carries).</summary>
+	public void doChatPrivate(int idTo, string text, string convertText)
+	{
+		init(-24);
+		writeInt(idTo);
+		writeUTF(text);
+		writeUTF(convertText);
+		send();
+	}
+
 	public void doChangePart(short id)
 	{
 		Out.printLine("doChangePart: " + id);

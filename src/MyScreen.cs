@@ -2053,8 +2053,14 @@ public class MyScreen : BaseScr, IChatable
         // The check uses the text as typed, so a message made only of emoticon keys is still sent.
         if (text.Trim().Length > 0)
         {
-            GlobalService.gI().doChatPublic(sendCheck, sendOrigin);
+            sendChat(sendCheck, sendOrigin);
         }
+    }
+
+    /// <summary>Sends a line from the chat line: publicly here; ChatScreen sends a player's conversation to that player.</summary>
+    public virtual void sendChat(string text, string convertText)
+    {
+        GlobalService.gI().doChatPublic(text, convertText);
     }
 
     public void paintContentChat(MyGraphics g, int x, int y, int w, int h)
