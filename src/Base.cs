@@ -1200,6 +1200,20 @@ public class Base : MyObject
 							lookRotation = posTo.angle;
 							posTo.direct = -1;
 						}
+						
+						// The own avatar at a seat or action item asks to sit (59, or the dynamic
+						// object's ask) and waits at posCur; GameScr.onSetAction seats it on the answer.
+						if(posTo != null && posTo.action != -1 && !posTo.isNPCInteract && ID == Canvas.avatar.ID) {
+							DynamicObject dynObj = isWaitActionInteract ? Load.getDynamicObj(IDObjInteract) : null;
+							if(dynObj != null)
+								dynObj.askDoActionInteract(IDChair, indexChair, lookRotation.eulerAngles.y, posTo.posCur);
+							else
+								ParkService.gI().setAction(IDChair, indexChair, lookRotation.eulerAngles.y, posTo.posCur);
+							isWaitChair = true;
+							xToWait = (int)posTo.posCur.x;
+							yToWait = (int)posTo.posCur.y;
+							posTo.action = -1;
+						}
 					}
 					
 					

@@ -84,4 +84,48 @@ public class ChatSeatTests
 		Assert.Single(s);
 		Assert.Equal("hi all", s[0].readUTF());
 	}
+
+	[Fact]
+	public void TheOwnAvatarWalkedToASeatAsksToSitAndSitsWhenTheServerConfirms()
+	{
+		GameObject sofa = new GameObject("sofa");
+		sofa.AddComponent<BoxCollider>().size = new Vector3(20f, 4f, 10f);
+		sofa.transform.position = new Vector3(30f, 0f, 0f);
+		ChairObj chair = new ChairObj(0, 2);
+		chair.action = Base.SIT;
+		chair.idObj = sofa.transform.GetInstanceID();
+		Load.listChairs.addElement(chair);
+		// The tap on the sofa (the ray cast can't hit without map art): the walk to its right side.
+		// Stand 1, walk 2 and sit 9, with their clips on the avatar's model.
+		Animation ani = Canvas.avatar.playerObj.animation ?? Canvas.avatar.playerObj.AddComponent<Animation>();
+		foreach (short id in new short[] { 1, 2, 9 })
+		{
+			GameData.listActionInfo.addElement(new ActionInfo { IDAction = id, IDAnim = "a" + id, loop = 1 });
+			ani.AddClip(new AnimationClip(), "a" + id);
+		}
+		// The walking speed (the move set's, which the catalogue gives).
+		Canvas.avatar.v = 3;
+		Load.setSofa(sofa, "sofa");
+		Assert.Empty(sent(59));
+		for (int i = 0; i < 200 && Canvas.avatar.action == Canvas.avatar.MOVE_ACTION_CURRENT; i++)
+		{
+			Canvas.avatar.update();
+		}
+		List<DataInputStream> s = sent(59);
+		Assert.Single(s);
+		// Seat 0, its first place (-1 on a two-place seat), facing the seat's 90 (a float cut to a
+		// short), at 46,0.
+		Assert.Equal(new[] { 0, -1 }, new int[] { s[0].readShort(), s[0].readShort() });
+		Assert.InRange(s[0].readShort(), 89, 90);
+		Assert.Equal(new[] { 46, 0 }, new int[] { s[0].readShort(), s[0].readShort() });
+		Assert.True(Canvas.avatar.isWaitChair);
+		Assert.Equal(46, Canvas.avatar.xToWait);
+		on(59, w => { w.writeInt(1); w.writeShort(0); w.writeShort(-1); w.writeShort(90); w.writeShort(46); w.writeShort(0); w.writeInt(-1); });
+		Assert.Equal(Base.SIT, Canvas.avatar.action);
+		Assert.Equal(0, Canvas.avatar.IDChair);
+		Assert.True(chair.isAble[0]);
+		Assert.False(Canvas.avatar.isWaitChair);
+		Canvas.avatar.update();
+		Assert.Empty(sent(59));
+	}
 }
