@@ -1,6 +1,7 @@
 /// <summary>
 /// A player's profile: name, levels, money, intro, health and effects, marriage, and the friend
-/// list. Back returns to the screen it was opened from (MenuLeft.oldScreen).
+/// list, with "Find friend" (a name asked, then sent with -9). Back returns to the screen it was
+/// opened from (MenuLeft.oldScreen).
 /// </summary>
 public class ProfileScr : BackScr
 {
@@ -167,6 +168,20 @@ public class ProfileScr : BackScr
 		back();
 	}
 
+	public override void updateKey()
+	{
+		if (tap(70) && isMyProfile && Canvas.isPoint(Canvas.w - 220, Canvas.h - 90, 200, 70))
+		{
+			TextFieldPopup.gI().start(MyTT.TimBan, new sbyte[] { 20 }, new string[] { MyTT.ten }, delegate(string[] name)
+			{
+				if (name[0].Trim() != string.Empty)
+				{
+					GlobalService.gI().searchFriend(name[0].Trim());
+				}
+			});
+		}
+	}
+
 	public override void paint(MyGraphics g)
 	{
 		paintTop(g, 0x203040, (avaTarget != null) ? avaTarget.name : null);
@@ -210,11 +225,15 @@ public class ProfileScr : BackScr
 		if (friendList != null && isMyProfile)
 		{
 			int yF = 80;
-			for (int i = 0; i < friendList.size() && yF < Canvas.h - 30; i++, yF += 25)
+			for (int i = 0; i < friendList.size() && yF < Canvas.h - 100; i++, yF += 25)
 			{
 				Friend f = (Friend)friendList.elementAt(i);
 				Canvas.normal21.drawString(g, f.name + (f.isOnline ? " *" : string.Empty), Canvas.w - 40, yF, 1);
 			}
+		}
+		if (isMyProfile)
+		{
+			Canvas.iPaint.paintButton(g, Canvas.w - 120, Canvas.h - 90, 0, MyTT.TimBan);
 		}
 	}
 }

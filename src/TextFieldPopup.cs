@@ -1,6 +1,7 @@
 /// <summary>
 /// An NPC's question with one text box per answer (nameAnswer[i] labels it, sizeText[i] caps its
-/// length). OK sends the answers to the server; cancel closes.
+/// length). OK sends the answers to the server, or hands them to onOK for the client's own
+/// question; cancel closes.
 /// </summary>
 public class TextFieldPopup : Popup
 {
@@ -18,6 +19,8 @@ public class TextFieldPopup : Popup
 
 	private int focus = -1;
 
+	private System.Action<string[]> onOK;
+
 	private const int W = 640;
 
 	private const int H_ROW = 90;
@@ -33,6 +36,7 @@ public class TextFieldPopup : Popup
 
 	public void start(string text, sbyte[] sizeText, int idNPC, sbyte type, string[] nameAnswer)
 	{
+		onOK = null;
 		this.idNPC = idNPC;
 		this.type = type;
 		this.nameAnswer = nameAnswer;
@@ -50,6 +54,13 @@ public class TextFieldPopup : Popup
 		}
 		focus = -1;
 		show();
+	}
+
+	/// <summary>The client's own question (title text, one box per label): OK hands the answers to onOK.</summary>
+	public void start(string text, sbyte[] sizeText, string[] nameAnswer, System.Action<string[]> onOK)
+	{
+		start(text, sizeText, -1, 0, nameAnswer);
+		this.onOK = onOK;
 	}
 
 	private int yTop;
@@ -94,6 +105,11 @@ public class TextFieldPopup : Popup
 			answers[i] = tfs[i].getText();
 		}
 		close();
+		if (onOK != null)
+		{
+			onOK(answers);
+			return;
+		}
 		GlobalService.gI().requestTextFieldPopup(idNPC, type, answers);
 	}
 

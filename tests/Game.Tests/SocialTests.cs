@@ -1,0 +1,54 @@
+using System;
+using Xunit;
+using static TestGame;
+
+// Friends, gifts and clans (issue 15): the requests the screens send, read off the loopback peer
+// as the server would get them, and the first commit's handlers fed with the replies.
+public class SocialTests
+{
+	public SocialTests()
+	{
+		boot();
+		Canvas.avatar = new Avatar();
+		Canvas.avatar.ID = 7;
+		Canvas.avatar.name = "me";
+		Canvas.currentScreen = null;
+	}
+
+	private static void tap(Action updateKey, int x, int y)
+	{
+		Canvas.px = x;
+		Canvas.py = y;
+		Canvas.isPointerRelease = true;
+		updateKey();
+	}
+
+	// Types s into the shown text box popup, then Enter (its OK).
+	private static void type(string s)
+	{
+		foreach (char c in s)
+		{
+			Canvas.currentPopup.keyPress(c);
+		}
+		Canvas.currentPopup.keyPress(-5);
+	}
+
+	[Fact]
+	public void FindFriend_OnTheOwnProfile_SendsTheTypedName_AndTheReplyAsksThatPlayer()
+	{
+		listen();
+		ProfileScr scr = ProfileScr.gI();
+		scr.GetProfileAvatar(Canvas.avatar, 0, 0, 0, 0, string.Empty, 0, 0, 0, 0, string.Empty);
+		tap(scr.updateKey, Canvas.w - 120, Canvas.h - 60);
+		Assert.Same(TextFieldPopup.me, Canvas.currentPopup);
+		type("  ");
+		Assert.Empty(sent(-9));
+		tap(scr.updateKey, Canvas.w - 120, Canvas.h - 60);
+		type(" bob");
+		Assert.Equal("bob", Assert.Single(sent(-9)).readUTF());
+		on(-9, w => { w.writeInt(8); w.writeUTF("bob"); });
+		Assert.Equal(8, Assert.Single(sent(-21)).readInt());
+		Assert.Same(InfoPopup.me, Canvas.currentPopup);
+		Assert.Contains("bob?", string.Join(" ", InfoPopup.me.texts));
+	}
+}
