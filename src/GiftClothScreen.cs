@@ -1,13 +1,19 @@
 /// <summary>
-/// Giving clothes to a friend (nameFriend); back returns to the screen it came from.
+/// Giving clothes to a player (idFriend, nameFriend): the parts listed as ShopScr lists them; a
+/// second tap on the selected one asks, and yes sends the gift (-43: receiver, part), whose reply
+/// ParkMessageHandler shows. Back returns to the screen it came from.
 /// </summary>
-public class GiftClothScreen : BackScr
+public class GiftClothScreen : ShopScr
 {
-	public static GiftClothScreen me;
+	public static new GiftClothScreen me;
+
+	public int idFriend;
 
 	public string nameFriend = string.Empty;
 
-	public static GiftClothScreen gI()
+	private ItemPart partGift;
+
+	public static new GiftClothScreen gI()
 	{
 		if (me == null)
 		{
@@ -16,14 +22,39 @@ public class GiftClothScreen : BackScr
 		return me;
 	}
 
+	public void start(int idFriend, string nameFriend)
+	{
+		this.idFriend = idFriend;
+		this.nameFriend = nameFriend;
+		show();
+	}
+
 	public override void show()
 	{
 		keepLast();
 		base.show();
 	}
 
-	public override void paint(MyGraphics g)
+	public override void back()
 	{
-		paintTop(g, 0x382030, MyTT.tangquacho + " " + nameFriend);
+		(lastScreen ?? GameScr.gI()).show();
+	}
+
+	public override string title()
+	{
+		return MyTT.tangquacho + nameFriend;
+	}
+
+	public override void pick(ItemPart part)
+	{
+		partGift = part;
+		InfoPopup.startYesNo(MyTT.tangquacho + nameFriend + ": " + part.name + "?", new Command(MyTT.yes, 0, this));
+	}
+
+	/// <summary>Yes on the question: the gift is sent.</summary>
+	public override void commandAction(int index)
+	{
+		InfoPopup.end();
+		ParkService.gI().sendGift(idFriend, partGift.ID);
 	}
 }

@@ -48,6 +48,21 @@ public class MenuChar : MenuMain
 		}
 	}
 
+	private class IActionGift : IAction
+	{
+		private Base ava;
+
+		public IActionGift(Base ava)
+		{
+			this.ava = ava;
+		}
+
+		public void perform()
+		{
+			GiftClothScreen.gI().start(ava.ID, ava.name);
+		}
+	}
+
 	private class IActionPetInfo : IAction
 	{
 		private Pet pet;
@@ -88,13 +103,14 @@ public class MenuChar : MenuMain
 	}
 
 	/// <summary>
-	/// A player: profile, a visit to their home, and GameScr's hit (0) and kiss (1).
+	/// A player: profile, a visit to their home, a gift, and GameScr's hit (0) and kiss (1).
 	/// </summary>
 	public void startAt(Base ava)
 	{
 		listCmd.removeAllElements();
 		listCmd.addElement(new Command(MyTT.thongtin, new IActionProfile(ava.ID)));
 		listCmd.addElement(new Command(MyTT.thamnhaban, new IActionVisitHome(ava.ID)));
+		listCmd.addElement(new Command(MyTT.tangquacho + ava.name, new IActionGift(ava)));
 		addActionCommand(Base.HIT, 0);
 		addActionCommand(Base.HON, 1);
 		open(ava.xTop, ava.yTop);

@@ -99,7 +99,7 @@ public class ShopScr : BackScr
 		if (i >= 0 && indexSelect == i)
 		{
 			ItemPart part = (ItemPart)listItem.elementAt(i);
-			InfoPopup.startYesNo(MyTT.bancomuonmua + " " + part.name, new Command(MyTT.yes, new IActionBuy(part)));
+			pick(part);
 		}
 		if (i >= 0)
 		{
@@ -107,9 +107,20 @@ public class ShopScr : BackScr
 		}
 	}
 
+	/// <summary>A second tap on the selected part: asks to buy it (GiftClothScreen: to give it).</summary>
+	public virtual void pick(ItemPart part)
+	{
+		InfoPopup.startYesNo(MyTT.bancomuonmua + " " + part.name, new Command(MyTT.yes, new IActionBuy(part)));
+	}
+
+	public virtual string title()
+	{
+		return MyTT.cuahang;
+	}
+
 	public override void paint(MyGraphics g)
 	{
-		paintTop(g, -1, MyTT.cuahang);
+		paintTop(g, -1, title());
 		for (int i = 0; i < listItem.size() && 80 + i * 30 < Canvas.h; i++)
 		{
 			ItemPart part = (ItemPart)listItem.elementAt(i);

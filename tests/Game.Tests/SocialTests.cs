@@ -51,4 +51,38 @@ public class SocialTests
 		Assert.Same(InfoPopup.me, Canvas.currentPopup);
 		Assert.Contains("bob?", string.Join(" ", InfoPopup.me.texts));
 	}
+
+	[Fact]
+	public void GiftFromThePlayerMenu_ListsTheShopsParts_SendsReceiverAndPart_AndTheReplyLowersTheMoney()
+	{
+		listen();
+		GameScr.gI().show();
+		Canvas.avatar.money1 = 1000;
+		ShopScr.setTypeShop(0);
+		GameData.listPart = new ItemPart[] { new ItemPart { ID = 5, name = "hat", gender = 2 }, new ItemPart { ID = 6, shop = 1, gender = 2 } };
+		Avatar bob = new Avatar();
+		bob.ID = 8;
+		bob.name = "bob";
+		MenuChar.gI().startAt(bob);
+		Command gift = (Command)MenuChar.me.listCmd.elementAt(2);
+		Assert.Equal(MyTT.tangquacho + "bob", gift.caption);
+		gift.perform();
+		GiftClothScreen scr = GiftClothScreen.gI();
+		Assert.Same(scr, Canvas.currentScreen);
+		Assert.Equal(1, scr.listItem.size());
+		tap(scr.updateKey, 30, 85);
+		InfoPopup.me.center.perform();
+		DataInputStream r = Assert.Single(sent(-43));
+		Assert.Equal(8, r.readInt());
+		Assert.Equal(5, r.readShort());
+		ParkMessageHandler.gI().onMessage(msg(-43, w =>
+		{
+			w.writeInt(7); w.writeUTF("me"); w.writeInt(8); w.writeUTF("bob"); w.writeInt(300); w.writeInt(0);
+			w.writeByte(1); w.writeShort(5); w.writeShort(7);
+		}));
+		Assert.Equal(700, Canvas.avatar.money1);
+		Assert.Contains("bob", InfoPopup.me.texts[0]);
+		tap(scr.updateKey, 10, 10);
+		Assert.Same(GameScr.gI(), Canvas.currentScreen);
+	}
 }
