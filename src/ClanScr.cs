@@ -1,6 +1,9 @@
 /// <summary>
 /// Clan (FAM) screen. Type 1 lists the server's clans, sorted by the filter (0 level, 1 coin,
-/// 2 gem, 3 cup); type 2 shows clanFocus with its members. Tapping a listed clan asks for it.
+/// 2 gem, 3 cup); type 2 shows clanFocus with its members. Tapping a listed clan asks for it. A
+/// row of buttons (right to left) sends GlobalService's clan requests, by sub-command: create (0)
+/// on the list; on a clan's page join (5), or on the player's own clan leave (6), close (9),
+/// donate (4, coins and gems asked) and clan chat (7, its text asked).
 /// </summary>
 public class ClanScr : BackScr
 {
@@ -113,9 +116,73 @@ public class ClanScr : BackScr
 		}
 	}
 
+	private sbyte[] buttons()
+	{
+		if (type == 1)
+		{
+			return new sbyte[] { 0 };
+		}
+		if (clanFocus == null)
+		{
+			return new sbyte[0];
+		}
+		return (clanFocus.idClan == Canvas.avatar.idClan) ? new sbyte[] { 6, 9, 4, 7 } : new sbyte[] { 5 };
+	}
+
+	private static string caption(sbyte sub)
+	{
+		string[] captions = new string[] { MyTT.createClan, null, null, null, MyTT.donggop, MyTT.joinClan, MyTT.roiclan, MyTT.chat, null, MyTT.huyclan };
+		return captions[sub];
+	}
+
+	/// <summary>A button, by its sub-command: donate and chat ask first (an empty answer sends
+	/// nothing); leave and close are confirmed when the server asks (their step 1).</summary>
+	public override void commandAction(int index)
+	{
+		if (index == 4)
+		{
+			TextFieldPopup.gI().start(MyTT.donggop, new sbyte[] { 9, 9 }, new string[] { MyTT.xu, MyTT.gem }, delegate(string[] s)
+			{
+				int coin;
+				int gem;
+				int.TryParse(s[0], out coin);
+				int.TryParse(s[1], out gem);
+				if (coin > 0 || gem > 0)
+				{
+					GlobalService.gI().addMoneyToClan(4, coin, gem);
+				}
+			});
+		}
+		else if (index == 7)
+		{
+			TextFieldPopup.gI().start(MyTT.chat, new sbyte[] { 100 }, new string[] { MyTT.chat }, delegate(string[] s)
+			{
+				if (s[0].Trim() != string.Empty)
+				{
+					GlobalService.gI().ChatClanGroup(7, s[0].Trim(), 0);
+				}
+			});
+		}
+		else
+		{
+			GlobalService.gI().requestClan((sbyte)index, 0, (clanFocus != null) ? clanFocus.idClan : (short)-1, 0);
+		}
+	}
+
 	public override void updateKey()
 	{
-		if (!tap(70) || type != 1)
+		if (!tap(70))
+		{
+			return;
+		}
+		sbyte[] b = buttons();
+		int k = boxAt(b.Length, Canvas.w - 220, Canvas.h - 90, -220, 0, 200, 70);
+		if (k >= 0)
+		{
+			commandAction(b[k]);
+			return;
+		}
+		if (type != 1)
 		{
 			return;
 		}
@@ -135,6 +202,11 @@ public class ClanScr : BackScr
 	{
 		bool isFocus = type == 2 && clanFocus != null;
 		paintTop(g, 0x283020, isFocus ? clanFocus.nameClan : MyTT.listClan);
+		sbyte[] b = buttons();
+		for (int i = 0; i < b.Length; i++)
+		{
+			Canvas.iPaint.paintButton(g, Canvas.w - 120 - i * 220, Canvas.h - 90, 0, caption(b[i]));
+		}
 		if (isFocus)
 		{
 			Canvas.normal21.drawString(g, MyTT.chuClan + ": " + clanFocus.nameOwner + "  " + MyTT.lvClan + ": " + clanFocus.level + "  " + MyTT.thanhvien + ": " + clanFocus.members, 20, 70, 0);

@@ -85,4 +85,49 @@ public class SocialTests
 		tap(scr.updateKey, 10, 10);
 		Assert.Same(GameScr.gI(), Canvas.currentScreen);
 	}
+
+	// The clan requests (-71) sent since the last look, each payload in hex.
+	private static string[] clanSent()
+	{
+		return sent(-71).ConvertAll(r => Convert.ToHexString((byte[])(Array)r.getRest())).ToArray();
+	}
+
+	[Fact]
+	public void ClanButtons_CreateOnTheList_JoinOnAnotherClan_LeaveAndCloseOnTheOwn_SendTheirRequests()
+	{
+		listen();
+		Canvas.avatar.idClan = -1;
+		ClanScr scr = ClanScr.gI();
+		scr.clearData();
+		scr.openScreen();
+		tap(scr.updateKey, Canvas.w - 120, Canvas.h - 60);
+		ClanScr.clanFocus = new Clan { idClan = 12 };
+		scr.type = 2;
+		tap(scr.updateKey, Canvas.w - 120, Canvas.h - 60);
+		Canvas.avatar.idClan = 12;
+		tap(scr.updateKey, Canvas.w - 120, Canvas.h - 60);
+		tap(scr.updateKey, Canvas.w - 340, Canvas.h - 60);
+		Assert.Equal(new string[] { "0000", "05000C", "0600", "0900" }, clanSent());
+	}
+
+	[Fact]
+	public void ClanDonateAndChat_AskTheirAmountAndText_AnEmptyAnswerSendsNothing()
+	{
+		listen();
+		Canvas.avatar.idClan = 12;
+		ClanScr scr = ClanScr.gI();
+		scr.openScreen();
+		ClanScr.clanFocus = new Clan { idClan = 12 };
+		scr.type = 2;
+		tap(scr.updateKey, Canvas.w - 560, Canvas.h - 60);
+		type("");
+		Assert.Empty(clanSent());
+		tap(scr.updateKey, Canvas.w - 560, Canvas.h - 60);
+		type("500");
+		tap(scr.updateKey, Canvas.w - 780, Canvas.h - 60);
+		type(" ");
+		tap(scr.updateKey, Canvas.w - 780, Canvas.h - 60);
+		type("hi all");
+		Assert.Equal(new string[] { "04000001F400000000", "070006686920616C6C00" }, clanSent());
+	}
 }
