@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Park requests, in GlobalService's style. Each request uses the command of the reply it asks
 /// for (join 50, move 54, action 57, set action 59, hit 61, interaction 72, dynamic object 73,
-/// play-action invite 79, wedding 81, friends -18/-21, gift -43, profile -37, inventory -35, emulator check
-/// -58). Positions go as shorts, truncated like GlobalService's.
+/// play-action invite 79, wedding 81, friends -18/-21, gift -43, profile -37, inventory -35,
+/// emulator check -58). Positions go as shorts, truncated like GlobalService's.
 /// </summary>
 public class ParkService : Cmd_Message
 {
