@@ -103,7 +103,7 @@ public class ShopScr : BackScr
 		if (i >= 0 && indexSelect == i)
 		{
 			ItemPart part = (ItemPart)listItem.elementAt(i);
-			InfoPopup.startYesNo(MyTT.bancomuonmua + " " + part.name, new Command(MyTT.yes, new IActionBuy(part)));
+			pick(part);
 		}
 		if (i >= 0)
 		{
@@ -111,9 +111,20 @@ public class ShopScr : BackScr
 		}
 	}
 
+	/// <summary>A second tap on the selected part: asks to buy it (GiftClothScreen: to give it).</summary>
+	public virtual void pick(ItemPart part)
+	{
+		InfoPopup.startYesNo(MyTT.bancomuonmua + " " + part.name, new Command(MyTT.yes, new IActionBuy(part)));
+	}
+
+	public virtual string title()
+	{
+		return MyTT.cuahang;
+	}
+
 	public override void paint(MyGraphics g)
 	{
-		paintTop(g, -1, MyTT.cuahang);
+		paintTop(g, -1, title());
 		// moneytype 1, 2 and 3 name money1, money2 and money3, and each its own slot of price.
 		string[] money = new string[] { MyTT.xu, MyTT.luong, MyTT.gem };
 		for (int i = 0; i < listItem.size() && 80 + i * 30 < Canvas.h; i++)
