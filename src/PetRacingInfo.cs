@@ -23,4 +23,6 @@ public class PetRacingInfo
 	public Vector3 posStart;
 	public Vector3 posEnd;
 	public float vStart;
+	/// <summary>How far along its course the pet has run in this race.</summary>
+	public float distRun;
 }

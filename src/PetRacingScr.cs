@@ -123,6 +123,10 @@ public class PetRacingScr : BackScr
 	{
 		isStart = true;
 		timeRace = 0f;
+		for (int i = 0; i < listPetInfo.size(); i++)
+		{
+			((PetRacingInfo)listPetInfo.elementAt(i)).distRun = 0f;
+		}
 		isShowTop = false;
 		show();
 	}
@@ -131,11 +135,25 @@ public class PetRacingScr : BackScr
 	public float getProgress(PetRacingInfo pet)
 	{
 		float dist = Vector3.Distance(pet.posStart, pet.posEnd);
-		if (dist <= 0f || pet.vStart <= 0f)
+		return (dist <= 0f) ? 1f : Mathf.Clamp01(pet.distRun / dist);
+	}
+
+	/// <summary>
+	/// The speed of the script step the pet has reached (a step starts at its posStart on the
+	/// course); before the first one, vStart.
+	/// </summary>
+	public float getSpeed(PetRacingInfo pet)
+	{
+		float v = pet.vStart;
+		for (int i = 0; i < pet.listScriptInfo.size(); i++)
 		{
-			return isStart ? 0f : 1f;
+			scriptRacing step = (scriptRacing)pet.listScriptInfo.elementAt(i);
+			if (pet.distRun >= Vector3.Distance(pet.posStart, step.posStart))
+			{
+				v = step.v;
+			}
 		}
-		return Mathf.Clamp01(timeRace * pet.vStart / dist);
+		return v;
 	}
 
 	public override void update()
@@ -145,12 +163,19 @@ public class PetRacingScr : BackScr
 			return;
 		}
 		timeRace += Time.deltaTime;
+		bool isEnd = true;
 		for (int i = 0; i < listPetInfo.size(); i++)
 		{
-			if (getProgress((PetRacingInfo)listPetInfo.elementAt(i)) < 1f)
+			PetRacingInfo pet = (PetRacingInfo)listPetInfo.elementAt(i);
+			if (getProgress(pet) < 1f)
 			{
-				return;
+				pet.distRun += getSpeed(pet) * Time.deltaTime;
+				isEnd = false;
 			}
+		}
+		if (!isEnd)
+		{
+			return;
 		}
 		isStart = false;
 		PetRacingInfo win = getPetRacingInfo(PetWin);
