@@ -63,6 +63,16 @@ public class MenuChar : MenuMain
 		}
 	}
 
+	/// <summary>The player's own profile, as the pet profile (feeding, the pet shop).</summary>
+	private class IActionFoodPet : IAction
+	{
+		public void perform()
+		{
+			ProfileScr.isFoodPet = true;
+			ParkService.gI().requestProfileAvatar(Canvas.avatar.ID);
+		}
+	}
+
 	private class IActionDynamic : IAction
 	{
 		private short idAction;
@@ -104,6 +114,10 @@ public class MenuChar : MenuMain
 	{
 		listCmd.removeAllElements();
 		listCmd.addElement(new Command(MyTT.thongtin, new IActionPetInfo(pet)));
+		if (pet.IDPlayer == Canvas.avatar.ID)
+		{
+			listCmd.addElement(new Command(MyTT.ChoAn, new IActionFoodPet()));
+		}
 		open(pet.xHip, pet.yHip - 80);
 	}
 

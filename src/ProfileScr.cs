@@ -1,6 +1,9 @@
 /// <summary>
 /// A player's profile: name, levels, money, intro, health and effects, marriage, and the friend
-/// list. Back returns to the screen it was opened from (MenuLeft.oldScreen).
+/// list. Back returns to the screen it was opened from (MenuLeft.oldScreen). Opened with isFoodPet
+/// (the pet menu's feed line) it is the pet profile instead: the profile's pet, the player's pets
+/// (the main one is called, another made main), the food held (fed after a question) and the pets
+/// and pet items on sale.
 /// </summary>
 public class ProfileScr : BackScr
 {
@@ -162,6 +165,117 @@ public class ProfileScr : BackScr
 		base.back();
 	}
 
+	/// <summary>
+	/// A pet profile line: type 0 changePet, 1 callPet, 2 useIemPet, 3 buyPet, 4 buyIemPet; with a
+	/// question, asked first.
+	/// </summary>
+	private class IActionPet : IAction
+	{
+		private int type;
+
+		private short id;
+
+		private string ask;
+
+		public IActionPet(int type, short id, string ask)
+		{
+			this.type = type;
+			this.id = id;
+			this.ask = ask;
+		}
+
+		public void perform()
+		{
+			if (ask != null)
+			{
+				InfoPopup.startYesNo(ask, new Command(MyTT.yes, new IActionPet(type, id, null)));
+				return;
+			}
+			InfoPopup.end();
+			switch (type)
+			{
+			case 0:
+				GlobalService.gI().changePet(id);
+				break;
+			case 1:
+				GlobalService.gI().callPet(Canvas.avatar.ID, id, Canvas.avatar.transform.eulerAngles.y, Canvas.avatar.transform.position);
+				break;
+			case 2:
+				GlobalService.gI().useIemPet(id, 1);
+				break;
+			case 3:
+				GlobalService.gI().buyPet(id);
+				break;
+			case 4:
+				GlobalService.gI().buyIemPet(id, 1);
+				break;
+			}
+		}
+	}
+
+	/// <summary>The pet profile's lines, from y 120, 32 apart.</summary>
+	public MyVector listPetCmd()
+	{
+		MyVector list = new MyVector();
+		for (int i = 0; i < PetManager.listPet.size(); i++)
+		{
+			Pet p = (Pet)PetManager.listPet.elementAt(i);
+			if (p.IDPlayer == Canvas.avatar.ID)
+			{
+				bool isMain = p.ID == Canvas.avatar.IDmainPet;
+				list.addElement(new Command((isMain ? "* " : string.Empty) + p.name + (isMain ? string.Empty : " - " + MyTT.sudung), new IActionPet(isMain ? 1 : 0, p.ID, null)));
+			}
+		}
+		for (int i = 0; i < PetManager.listItemMainChar.size(); i++)
+		{
+			PetItem item = (PetItem)PetManager.listItemMainChar.elementAt(i);
+			string name = getPetItemName(item.IDinfo);
+			list.addElement(new Command(MyTT.ChoAn + name + " x" + item.count, new IActionPet(2, item.ID, MyTT.BanMuonChoThuAn + name + "?")));
+		}
+		if (PetManager.listItemMainChar.size() == 0)
+		{
+			list.addElement(new Command(MyTT.BanKoCoThucAnChoPet, null));
+		}
+		for (int i = 0; i < PetManager.listPetInfo.size(); i++)
+		{
+			PetInfo info = (PetInfo)PetManager.listPetInfo.elementAt(i);
+			list.addElement(new Command(MyTT.buy + ": " + info.name + " " + info.Price, new IActionPet(3, info.IDInfo, MyTT.bancomuonmua + " " + info.name + "?")));
+		}
+		for (int i = 0; i < PetManager.listItemInfo.size(); i++)
+		{
+			PetItemInfo info = (PetItemInfo)PetManager.listItemInfo.elementAt(i);
+			list.addElement(new Command(MyTT.buy + ": " + info.name + " " + info.Price, new IActionPet(4, info.IDinfo, MyTT.bancomuonmua + " " + info.name + "?")));
+		}
+		return list;
+	}
+
+	private static string getPetItemName(short IDinfo)
+	{
+		for (int i = 0; i < PetManager.listItemInfo.size(); i++)
+		{
+			PetItemInfo info = (PetItemInfo)PetManager.listItemInfo.elementAt(i);
+			if (info.IDinfo == IDinfo)
+			{
+				return info.name;
+			}
+		}
+		return string.Empty + IDinfo;
+	}
+
+	public override void updateKey()
+	{
+		if (!tap(70) || !isFoodPet)
+		{
+			return;
+		}
+		MyVector list = listPetCmd();
+		int i = boxAt(list.size(), 20, 120, 0, 32, Canvas.w - 40, 30);
+		if (i >= 0)
+		{
+			((Command)list.elementAt(i)).perform();
+		}
+	}
+
 	public override void keyPress(int keyCode)
 	{
 		back();
@@ -172,6 +286,22 @@ public class ProfileScr : BackScr
 		paintTop(g, 0x203040, (avaTarget != null) ? avaTarget.name : null);
 		if (avaTarget == null)
 		{
+			return;
+		}
+		if (isFoodPet)
+		{
+			Pet pet = PetManager.petInfo;
+			PetInfo kind = (pet != null) ? PetManager.getPetInfo(pet.IDinfo) : null;
+			if (kind != null)
+			{
+				g.drawImage(kind.image(), 40f, 60f, 0);
+			}
+			Canvas.normal25.drawString(g, ((pet != null) ? pet.name : string.Empty) + "  " + PetManager.countPetUse + "/" + PetManager.countPetHome, 110, 80, 0);
+			MyVector list = listPetCmd();
+			for (int i = 0; i < list.size(); i++)
+			{
+				Canvas.normal21.drawString(g, ((Command)list.elementAt(i)).caption, 40, 120 + i * 32, 0);
+			}
 			return;
 		}
 		int y = 80;
