@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// A wedding ceremony: the couple, MC and map, and the server's script of steps. Each step puts
-/// the couple at its end positions, plays its chats at their times and lasts timeEndStep seconds.
+/// the couple at its end positions and its custom guests where it says, plays their actions, its
+/// chats and its items (dynamic objects, made at their times and kept until clearData) and lasts
+/// timeEndStep seconds.
 /// </summary>
 public class WeddingScr : MyScreen
 {
@@ -50,6 +52,16 @@ public class WeddingScr : MyScreen
 
 	public void clearData()
 	{
+		for (int i = 0; i < listWeddingInfo.size(); i++)
+		{
+			MyVector items = ((WeddingInfo)listWeddingInfo.elementAt(i)).listWeddingItemMap;
+			for (int j = 0; j < items.size(); j++)
+			{
+				WeddingItemMap item = (WeddingItemMap)items.elementAt(j);
+				Load.removeDynamicObj(item.idItemMap);
+				item.obj = null;
+			}
+		}
 		listMusiker = new MyVector();
 		listWeddingInfo = new MyVector();
 		curStep = -1;
@@ -66,8 +78,8 @@ public class WeddingScr : MyScreen
 	public void startWedding()
 	{
 		curStep = -1;
-		nextStep();
 		show();
+		nextStep();
 	}
 
 	private void nextStep()
@@ -81,6 +93,14 @@ public class WeddingScr : MyScreen
 		WeddingInfo info = (WeddingInfo)listWeddingInfo.elementAt(curStep);
 		placeAvatar(idGroom, info.posToGroom);
 		placeAvatar(idBride, info.posToBride);
+		playAction(idGroom, info.actionGroom, info.angleGroom);
+		playAction(idBride, info.actionBride, info.angleBride);
+		for (int i = 0; i < info.listWeddingCustomGuest.size(); i++)
+		{
+			WeddingCustomGuest guest = (WeddingCustomGuest)info.listWeddingCustomGuest.elementAt(i);
+			placeAvatar(guest.idGuest, guest.posGuest);
+			playAction(guest.idGuest, guest.actionGuest, guest.angleGuest);
+		}
 		for (int i = 0; i < info.listChatInfo.size(); i++)
 		{
 			((WeddingChatInfo)info.listChatInfo.elementAt(i)).isShow = false;
@@ -93,6 +113,15 @@ public class WeddingScr : MyScreen
 		if (ava != null && ava.transform != null && pos != Vector3.zero)
 		{
 			ava.transform.position = pos;
+		}
+	}
+
+	/// <summary>An action the catalogue knows (0 or an unknown one plays nothing).</summary>
+	private static void playAction(int id, short action, short angle)
+	{
+		if (GameData.getActionInfo(action) != null)
+		{
+			GameScr.gI().onAction(id, action, angle);
 		}
 	}
 
@@ -114,10 +143,31 @@ public class WeddingScr : MyScreen
 				MyScreen.onChatPublic(chat.idPlayer, chat.infoChat);
 			}
 		}
+		for (int i = 0; i < info.listWeddingItemMap.size(); i++)
+		{
+			WeddingItemMap item = (WeddingItemMap)info.listWeddingItemMap.elementAt(i);
+			DynamicObject dynamicObj = Load.getDynamicObj(item.idItemMap);
+			if (dynamicObj == null && timeStep >= item.timePlay)
+			{
+				dynamicObj = new DynamicObject(item.idItemMap, 0, item.idModel, 0, item.posItem);
+				Load.addDynamicObj(dynamicObj);
+			}
+			if (dynamicObj != null && item.obj == null && dynamicObj.modelObj != null)
+			{
+				item.obj = dynamicObj.modelObj;
+				item.obj.transform.eulerAngles = new Vector3(0f, item.angleItem, 0f);
+			}
+		}
 		if (timeStep >= info.timeEndStep)
 		{
 			nextStep();
 		}
+	}
+
+	public override void keyPress(int keyCode)
+	{
+		ChatTextField.gI().startChat(keyCode, this);
+		base.keyPress(keyCode);
 	}
 
 	public override void updateKey()
@@ -136,5 +186,6 @@ public class WeddingScr : MyScreen
 		Avatar bride = Load.getAvatar(idBride);
 		string names = ((groom != null) ? groom.name : string.Empty) + " & " + ((bride != null) ? bride.name : string.Empty);
 		Canvas.text32.drawString(g, names, Canvas.w / 2, 10, 2);
+		paintChatButton(g);
 	}
 }

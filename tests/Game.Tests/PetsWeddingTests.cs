@@ -19,6 +19,83 @@ public class PetsWeddingTests : System.IDisposable
 		InfoPopup.end();
 	}
 
+	static Avatar avatar(int id)
+	{
+		Avatar a = new Avatar { ID = id, gender = 1, name = "p" + id };
+		a.createBody();
+		Load.listPlayer.addElement(a);
+		return a;
+	}
+
+	// 81 type 1: groom 11 and bride 12, one 3 s step in which the groom plays action 30 at angle
+	// 45, item 7 (model 5) comes at 0.5 s, and guest 20 stands at (7,0,8) playing 30 at angle 90.
+	static void wedding()
+	{
+		on(81, d =>
+		{
+			d.writeByte(1);
+			d.writeInt(11);
+			d.writeInt(12);
+			d.writeShort(0);
+			d.writeShort(0);
+			d.writeInt(13);
+			d.writeByte(0);
+			d.writeByte(1);
+			d.writeShort(100);
+			d.write(new byte[3]);
+			foreach (int v in new int[] { 3, 30, 0, 45, 0, 0, 0, 0, 0, 0, 0, 4, 0, 6, 5, 0, 6, 0, 0, 0 })
+			{
+				d.writeShort(v);
+			}
+			d.writeByte(0);
+			d.write(new byte[11]);
+			d.writeByte(1);
+			d.writeInt(7);
+			foreach (int v in new int[] { 5, 0, 1, 2, 3, 5 })
+			{
+				d.writeShort(v);
+			}
+			d.write(new byte[4]);
+			d.writeByte(1);
+			d.writeInt(20);
+			foreach (int v in new int[] { 30, 90, 7, 0, 8 })
+			{
+				d.writeShort(v);
+			}
+		});
+	}
+
+	// A step places its custom guest and plays the couple's and the guest's actions; its item
+	// comes at its time as a dynamic object, and goes when the next script clears the last. The
+	// chat button is drawn, and typing opens the chat line.
+	[Fact]
+	public void weddingStepPlacesGuestsItemsAndActions()
+	{
+		Load.listPlayer.removeAllElements();
+		Load.listDynamicObj.removeAllElements();
+		GameData.listActionInfo.addElement(new ActionInfo { IDAction = 30, type = ActionInfo.Type_Anim });
+		Avatar groom = avatar(11);
+		avatar(12);
+		Avatar guest = avatar(20);
+		on(-1, d => d.writeByte(1));
+		wedding();
+		Assert.Equal(new Vector3(7, 0, 8), guest.transform.position);
+		PointMove g = (PointMove)groom.listMove.elementAt(groom.listMove.size() - 1);
+		PointMove m = (PointMove)guest.listMove.elementAt(guest.listMove.size() - 1);
+		Assert.Equal(new object[] { (short)30, (short)45, (short)30, (short)90 }, new object[] { g.action, g.angle, m.action, m.angle });
+		Assert.Null(Load.getDynamicObj(7));
+		frames(80);
+		Assert.Equal(5, Load.getDynamicObj(7).IDmodel);
+		Assert.Contains(Engine.drawn, c => c.texture != null && c.texture.EndsWith("bt_Chat_0"));
+		WeddingScr.me.keyPress('h');
+		Assert.True(ChatTextField.isShow);
+		ChatTextField.gI().close();
+		wedding();
+		Assert.Null(Load.getDynamicObj(7));
+		WeddingScr.isOnWedding = false;
+		WeddingScr.me = null;
+	}
+
 	static void tap(System.Action updateKey, int x, int y)
 	{
 		Canvas.px = x;
