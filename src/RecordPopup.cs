@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Voice chat recorder: a tap starts recording, a second tap (or 10 seconds) stops it and sends
-/// the recording (GlobalService.sendDataChatVoice, 8 kHz 8-bit samples); a tap outside while idle
-/// closes it. serverChatVoice says the server offers voice chat, isEnableVoice that voices play.
+/// Voice chat recorder: a tap starts recording from the device's microphone, a second tap (or 10
+/// seconds) stops it and sends the recording (GlobalService.sendDataChatVoice, 8 kHz signed 8-bit
+/// samples); a tap outside while idle closes it. serverChatVoice says the server offers voice
+/// chat, isEnableVoice that voices play.
 /// </summary>
 public class RecordPopup : Popup
 {
@@ -29,8 +30,11 @@ public class RecordPopup : Popup
 
 	public float timeRecord;
 
-	/// <summary>Samples captured by the device's recorder, if any; sent as they are.</summary>
+	/// <summary>The recording's samples, as sent.</summary>
 	public sbyte[] data = new sbyte[0];
+
+	/// <summary>The microphone's clip while recording.</summary>
+	public AudioClip clip;
 
 	public static RecordPopup gI()
 	{
@@ -56,6 +60,14 @@ public class RecordPopup : Popup
 	{
 		isRecord = false;
 		isDone = true;
+		Microphone.End(null);
+		float[] samples = new float[Mathf.Min(clip.samples, (int)(timeRecord * FREQUENCY))];
+		clip.GetData(samples, 0);
+		data = new sbyte[samples.Length];
+		for (int i = 0; i < samples.Length; i++)
+		{
+			data[i] = (sbyte)(samples[i] * 127f);
+		}
 		GlobalService.gI().sendDataChatVoice(type, idUser, FREQUENCY, (short)Mathf.CeilToInt(timeRecord), data);
 	}
 
@@ -93,6 +105,7 @@ public class RecordPopup : Popup
 		{
 			isRecord = true;
 			timeRecord = 0f;
+			clip = Microphone.Start(null, false, (int)MAX_TIME, FREQUENCY);
 		}
 	}
 

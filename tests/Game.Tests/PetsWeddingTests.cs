@@ -241,4 +241,37 @@ public class PetsWeddingTests : System.IDisposable
 		Assert.Same(InfoPopup.me, Canvas.currentPopup);
 		Assert.Contains("Milo", string.Join(" ", InfoPopup.me.texts));
 	}
+
+	// A voice message records from the microphone (the stand-in's is silent): the request (-81 2)
+	// carries one sample per 1/8000 s recorded, and the receiver lists a message of that size.
+	[Fact]
+	public void voiceMessageCarriesTheRecording()
+	{
+		listen();
+		RecordPopup.gI().startRecord(1, 1, "alice");
+		tap(RecordPopup.me.updateKey, Canvas.w / 2, Canvas.h / 2);
+		frames(100);
+		tap(RecordPopup.me.updateKey, Canvas.w / 2, Canvas.h / 2);
+		DataInputStream d = sent(-81)[0];
+		Assert.Equal(new object[] { (sbyte)2, (sbyte)1, 1, (short)8000 }, new object[] { d.readByte(), d.readByte(), d.readInt(), d.readShort() });
+		d.readShort();
+		int size = d.readInt();
+		Assert.Equal((int)(RecordPopup.me.timeRecord * 8000), size);
+		Assert.True(size > 0);
+		RecordPopup.me.close();
+		on(-81, w =>
+		{
+			w.writeByte(2);
+			w.writeInt(1);
+			w.writeByte(1);
+			w.writeInt(77);
+			w.writeUTF("alice");
+			w.writeInt(0);
+			w.writeUTF(string.Empty);
+			w.writeByte(0);
+			w.writeShort(0);
+			w.writeInt(size);
+		});
+		Assert.Equal(size, VoiceRecordManager.getVoiceRecord(77).sizeData);
+	}
 }
