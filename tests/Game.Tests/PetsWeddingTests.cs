@@ -9,6 +9,7 @@ public class PetsWeddingTests : System.IDisposable
 	public PetsWeddingTests()
 	{
 		boot();
+		MyTT.loadLangEng();
 		Canvas.avatar = new Avatar { ID = 1, name = "alice" };
 	}
 
@@ -17,6 +18,8 @@ public class PetsWeddingTests : System.IDisposable
 		PetRacingScr.isStart = false;
 		ProfileScr.isFoodPet = false;
 		InfoPopup.end();
+		LocationService.fix = null;
+		Input.location.Stop();
 	}
 
 	static Avatar avatar(int id)
@@ -273,5 +276,45 @@ public class PetsWeddingTests : System.IDisposable
 			w.writeInt(size);
 		});
 		Assert.Equal(size, VoiceRecordManager.getVoiceRecord(77).sizeData);
+	}
+
+	// -47 10 opens the compass on a gift 436 m east of the fix (when there is one); its screen
+	// runs after the 1 s a new screen waits.
+	static void compass()
+	{
+		on(-47, w =>
+		{
+			w.writeByte(10);
+			w.writeShort(12);
+			w.writeByte(0);
+			w.writeUTF("Find it");
+			w.writeUTF("Gift hunt");
+			w.writeBoolean(true);
+			w.writeShort(0);
+			w.writeShort(0);
+			w.writeByte(1);
+			w.writeInt(101);
+			w.writeByte(1);
+			w.writeShort(0);
+			w.writeUTF("Red gift");
+			w.writeUTF("21.0285");
+			w.writeUTF("105.8542");
+		});
+		frames(60);
+	}
+
+	// With the location off the compass asks for it; with it on, it shows the distance to the gift
+	// and sends the fix to the quest (-47 11, quest 12).
+	[Fact]
+	public void compassAsksForTheLocationOrShowsTheDistance()
+	{
+		compass();
+		Assert.Contains(Engine.drawn, c => c.text == MyTT.VuiLongBatDinhVi);
+		LocationService.fix = new LocationInfo { latitude = 21.0285f, longitude = 105.85f };
+		listen();
+		compass();
+		Assert.Contains(Engine.drawn, c => c.text != null && c.text.Contains(MyTT.KhoangCachDenDich + "436m"));
+		DataInputStream d = sent(-47)[0];
+		Assert.Equal(new object[] { (sbyte)11, (short)12, (sbyte)0, "21.0285", "105.85" }, new object[] { d.readByte(), d.readShort(), d.readByte(), d.readUTF(), d.readUTF() });
 	}
 }
