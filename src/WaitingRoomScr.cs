@@ -61,6 +61,11 @@ public class WaitingRoomScr : MyScreen
 		isDance = true;
 		isStartDance = false;
 		isReady = false;
+		// Back from a round: doEndGameNow's wait ends here.
+		if (isBackWaitingRoom)
+		{
+			MsgPopup.end();
+		}
 		isBackWaitingRoom = false;
 		MyScreen.isEnableChat = true;
 		if (InfoCurRoom != null)
@@ -85,15 +90,27 @@ public class WaitingRoomScr : MyScreen
 		// The round's mode and difficulty: LoadDataDance records indexDokho and lays out by DanceMode.
 		DanceScr.gI().DanceMode = newMode;
 		DanceScr.gI().indexDokho = level;
+		// The player dances only when named among the round's players (else a spectator).
+		Canvas.avatar.isPlay = System.Array.IndexOf(listPlayerId, Canvas.avatar.ID) >= 0;
 		DanceScr.gI().LoadDataDance((short)selectedMusic, data, msg, idMap, waitMap, listPlayerId);
 		DanceScr.gI().show();
 	}
 
+	/// <summary>Kicked by the host: back to the room list, or to the park from room 103 (as DanceScr.beKickByHost).</summary>
 	public void beKickByHost()
 	{
 		isDance = false;
 		isStartDance = false;
 		MsgPopup.startWaiting();
+		if (InfoCurRoom.IDRoom == 103)
+		{
+			FindRoomScreen.isBeKickByHost = false;
+			ParkService.gI().doJoin(Load.isBeachMap ? 21 : 17, -1, Vector3.zero);
+		}
+		else
+		{
+			DanceService.gI().getListRoom();
+		}
 	}
 
 	/// <summary>Asks to toggle ready (command 62, as its reply); the reply sets the state.</summary>
