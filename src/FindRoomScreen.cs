@@ -4,7 +4,8 @@ using UnityEngine;
 /// The dance hall's room list (reply 100), open rooms first. A tapped room is joined with the
 /// remembered password; Create opens CreateRoomPopUp, whose new room (reply 101) is joined at
 /// once, as is a quick-play arena room (106). isBeKickByHost marks a kick by the room's host
-/// until the next park join reports it.
+/// until the next park join reports it. The saved rounds (ReplayDanceScr) open from here, where a
+/// replay comes back to.
 /// </summary>
 public class FindRoomScreen : BackScr
 {
@@ -87,6 +88,10 @@ public class FindRoomScreen : BackScr
 		{
 			DanceService.gI().getListRoom();
 		}
+		else if (Canvas.isPoint(Canvas.w - 660, Canvas.h - 90, 200, 70))
+		{
+			ReplayDanceScr.gI().show();
+		}
 		else if (i >= 0)
 		{
 			joinRoom((RoomInfo)listRoom.elementAt(i), CreateRoomPopUp.rememPass);
@@ -105,5 +110,6 @@ public class FindRoomScreen : BackScr
 		}
 		Canvas.iPaint.paintButton(g, Canvas.w - 340, Canvas.h - 90, 0, "+ " + MyTT.phong);
 		Canvas.iPaint.paintButton(g, Canvas.w - 120, Canvas.h - 90, 0, MyTT.danhsach);
+		Canvas.iPaint.paintButton(g, Canvas.w - 560, Canvas.h - 90, 0, MyTT.DaLuuVanNhay);
 	}
 }

@@ -5,10 +5,13 @@ using UnityEngine;
 /// and START_DANCE message, the dancers and their clothes, each dancer's results, the local
 /// player's keys and touches (by music sample), the others' actions and the couple changes.
 /// saveRecordDance keeps it in RMS as "replayDance" + n, n counting up in "replayDanceNum".
+/// The screen lists the saved rounds (read back from RMS when shown); a tap replays one.
 /// </summary>
-public class ReplayDanceScr
+public class ReplayDanceScr : BackScr
 {
 	public static ReplayDanceScr me;
+
+	public MyVector listRecord = new MyVector();
 
 	public static ReplayDanceScr gI()
 	{
@@ -19,7 +22,7 @@ public class ReplayDanceScr
 		return me;
 	}
 
-	public void saveRecordDance(RecordDance record)
+	private static int numRecord()
 	{
 		int num = 0;
 		string saved = RMS.loadRMSString("replayDanceNum");
@@ -27,6 +30,53 @@ public class ReplayDanceScr
 		{
 			int.TryParse(saved, out num);
 		}
+		return num;
+	}
+
+	public override void show()
+	{
+		keepLast();
+		listRecord = new MyVector();
+		for (int i = 0; i < numRecord(); i++)
+		{
+			sbyte[] data = RMS.loadRMS("replayDance" + i);
+			if (data != null)
+			{
+				RecordDance record = new RecordDance();
+				record.read(new DataInputStream(data));
+				listRecord.addElement(record);
+			}
+		}
+		base.show();
+	}
+
+	public override void updateKey()
+	{
+		if (!tap(70))
+		{
+			return;
+		}
+		int i = boxAt(listRecord.size(), 20, 80, 0, 64, Canvas.w - 40, 60);
+		if (i >= 0)
+		{
+			DanceScr.gI().startReplay((RecordDance)listRecord.elementAt(i));
+		}
+	}
+
+	public override void paint(MyGraphics g)
+	{
+		paintTop(g, 0x281838, MyTT.DaLuuVanNhay);
+		for (int i = 0; i < listRecord.size() && 80 + i * 64 < Canvas.h - 60; i++)
+		{
+			RecordDance r = (RecordDance)listRecord.elementAt(i);
+			Canvas.normal21.drawString(g, r.musicName, 30, 80 + i * 64, 0);
+			Canvas.normal21.drawString(g, r.name, 30, 108 + i * 64, 0);
+		}
+	}
+
+	public void saveRecordDance(RecordDance record)
+	{
+		int num = numRecord();
 		DataOutputStream dos = new DataOutputStream();
 		record.write(dos);
 		RMS.saveRMS("replayDance" + num, dos.getData());
@@ -252,6 +302,96 @@ public class ReplayDanceScr
 			}
 			dos.writeUTF(infoFinish == null ? string.Empty : infoFinish);
 		}
+
+		private static RecordKeyMain readKey(DataInputStream dis)
+		{
+			return newKey(dis.readInt(), dis.readByte(), dis.readShort(), dis.readShort(), dis.readInt(), dis.readShort(), dis.readByte(), dis.readByte(), dis.readShort());
+		}
+
+		/// <summary>Reads back what write wrote.</summary>
+		public void read(DataInputStream dis)
+		{
+			name = dis.readUTF();
+			musicName = dis.readUTF();
+			idM = dis.readShort();
+			level = (byte)dis.readByte();
+			danceMapIndex = dis.readInt();
+			waitMapIndex = dis.readInt();
+			isBeachMap = dis.readBoolean();
+			DanceStyle = dis.readByte();
+			sbyte[] data = new sbyte[dis.readInt()];
+			dis.read(ref data);
+			arr = mSystem.convetToByte(data);
+			int command = dis.readInt();
+			data = new sbyte[dis.readInt()];
+			dis.read(ref data);
+			msg = new Message(command, data);
+			int n = dis.readByte();
+			idUser = new int[n];
+			genderUser = new sbyte[n];
+			nameUser = new string[n];
+			listPart = new MyVector[n];
+			listResut = new MyVector[n];
+			for (int i = 0; i < n; i++)
+			{
+				idUser[i] = dis.readInt();
+				genderUser[i] = dis.readByte();
+				nameUser[i] = dis.readUTF();
+				listPart[i] = new MyVector();
+				for (int j = dis.readShort(); j > 0; j--)
+				{
+					listPart[i].addElement(dis.readShort());
+				}
+				listResut[i] = new MyVector();
+				for (int j = dis.readShort(); j > 0; j--)
+				{
+					RecordKey k = new RecordKey();
+					k.IDuser = dis.readInt();
+					k.State = dis.readByte();
+					k.Key = dis.readShort();
+					k.score = dis.readInt();
+					k.numPerfect = dis.readShort();
+					k.scoreHeart = dis.readInt();
+					k.idBonusImg = dis.readShort();
+					k.numberBonus = dis.readShort();
+					k.typeBonus = dis.readByte();
+					listResut[i].addElement(k);
+				}
+			}
+			for (int j = dis.readInt(); j > 0; j--)
+			{
+				listKeyMainChar.addElement(readKey(dis));
+			}
+			for (int j = dis.readInt(); j > 0; j--)
+			{
+				addRecordAction(dis.readInt(), dis.readInt(), dis.readShort());
+			}
+			for (int j = dis.readByte(); j > 0; j--)
+			{
+				RecordCouple couple = new RecordCouple();
+				couple.read(dis);
+				listCoupleInfo.addElement(couple);
+			}
+			finishDetail = new ParkMessageHandler.DetailDanceInfo[dis.readByte()];
+			for (int i = 0; i < finishDetail.Length; i++)
+			{
+				ParkMessageHandler.DetailDanceInfo d = new ParkMessageHandler.DetailDanceInfo();
+				d.idUser = dis.readInt();
+				d.price = dis.readInt();
+				d.exp = dis.readInt();
+				d.xu = dis.readInt();
+				d.tropy = dis.readInt();
+				d.rankReputation = dis.readByte();
+				d.perfect = dis.readShort();
+				d.good = dis.readShort();
+				d.bad = dis.readShort();
+				d.miss = dis.readShort();
+				d.combo = dis.readShort();
+				d.scoreHeart = dis.readInt();
+				finishDetail[i] = d;
+			}
+			infoFinish = dis.readUTF();
+		}
 	}
 
 	/// <summary>
@@ -303,6 +443,24 @@ public class ReplayDanceScr
 			for (int i = 0; i < heartScore.Length; i++)
 			{
 				dos.writeInt(heartScore[i]);
+			}
+		}
+
+		public void read(DataInputStream dis)
+		{
+			for (int i = dis.readShort(); i > 0; i--)
+			{
+				addInviteDance(new Vector2(dis.readInt(), dis.readInt()));
+			}
+			idCoupleChange = new int[dis.readByte()];
+			for (int i = 0; i < idCoupleChange.Length; i++)
+			{
+				idCoupleChange[i] = dis.readInt();
+			}
+			heartScore = new int[dis.readByte()];
+			for (int i = 0; i < heartScore.Length; i++)
+			{
+				heartScore[i] = dis.readInt();
 			}
 		}
 	}

@@ -2,10 +2,11 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The results of a dance round: one row a dancer (rank, name, score, perfect/good/bad/miss,
-/// combo, exp, gold) and an add-friend button for dancers who are not friends yet. Closing it
-/// leaves the round: back to the waiting room, or out of a replay.
+/// combo, exp, gold) and an add-friend button for dancers who are not friends yet. The record
+/// button left of Close saves a live round for replay (DanceScr.saveRecord); the confirmation's
+/// OK comes back here. Closing it leaves the round: back to the waiting room, or out of a replay.
 /// </summary>
-public class ScoreScreenPopUp : Popup
+public class ScoreScreenPopUp : Popup, IAction
 {
 	public static ScoreScreenPopUp me = new ScoreScreenPopUp();
 
@@ -90,6 +91,26 @@ public class ScoreScreenPopUp : Popup
 			}
 		}
 		Canvas.iPaint.paintButton(g, x + w / 2, y + h - MyScreen.hButton - 15, 0, MyTT.dong);
+		if (canSave())
+		{
+			g.drawImage(ResGame.imgRecord[DanceScr.me.isSaveRecord ? 1 : 0], xSave(), y + h - MyScreen.hButton - 15, 0);
+		}
+	}
+
+	private bool canSave()
+	{
+		return DanceScr.me != null && !DanceScr.me.isREPLAY;
+	}
+
+	private int xSave()
+	{
+		return x + w / 2 - MyScreen.wButton / 2 - ResGame.imgRecord[0].w - 20;
+	}
+
+	/// <summary>The saved confirmation's OK: the results again.</summary>
+	public void perform()
+	{
+		show();
 	}
 
 	public override void updateKey()
@@ -110,6 +131,13 @@ public class ScoreScreenPopUp : Popup
 				MyScreen.addQuickMsg(MyTT.DaGuiyeuCauKetBan);
 				return;
 			}
+		}
+		if (canSave() && Canvas.isPoint(xSave(), y + h - MyScreen.hButton - 15, ResGame.imgRecord[0].w, ResGame.imgRecord[0].h))
+		{
+			Canvas.isPointerClick = false;
+			DanceScr.me.saveRecord();
+			InfoPopup.gI().center = new Command(MyTT.OK, this);
+			return;
 		}
 		if (Canvas.isPoint(x + w / 2 - MyScreen.wButton / 2, y + h - MyScreen.hButton - 15, MyScreen.wButton, MyScreen.hButton))
 		{
