@@ -56,7 +56,7 @@ public class DanceTests
 	// START_DANCE on map 1 of song 5 for ME and OTHER: 120 bpm, offset 500 ms, countdown at step 1,
 	// steps 10 and 11 of 8 beats with 4 keys each, step 11 the finish key; the message's rest
 	// gives step 10 the keys 1 2 3 4.
-	static DanceScr startDance(bool bubble = false)
+	internal static DanceScr startDance(bool bubble = false)
 	{
 		DataOutputStream blk = new DataOutputStream();
 		blk.writeShort(120);
@@ -249,7 +249,7 @@ public class DanceTests
 	// Plays a round: the bundles it loads (map 101, the clips) are blank files here and the song
 	// is a silent 20 s clip in place of its bundle; the server's "all loaded" (66, -1) starts it.
 	// The song's lyric file holds lyric.
-	static DanceScr play(bool bubble, string lyric)
+	internal static DanceScr play(bool bubble, string lyric)
 	{
 		File.WriteAllText(GameData.pathDataMusic + "5.lyric", lyric);
 		File.WriteAllBytes(GameData.pathDataPartical + "101.partical", new byte[] { 1 });
@@ -262,7 +262,6 @@ public class DanceTests
 		WaitingRoomScr.gI().newKieu = 0;
 		d.musik = new GameObject("song");
 		d.musik.AddComponent<AudioSource>().clip = AudioClip.Create("song", 44100 * 20, 1, 44100, false, false);
-		Canvas.avatar.isPlay = true;
 		for (int i = 0; i < 500 && d.curState != 1; i++)
 		{
 			Engine.Frame();
@@ -271,7 +270,7 @@ public class DanceTests
 		return d;
 	}
 
-	static void frameUntil(DanceScr d, float songTime)
+	internal static void frameUntil(DanceScr d, float songTime)
 	{
 		for (int i = 0; i < 1000 && d.musik.audio.time < songTime; i++)
 		{
@@ -279,7 +278,7 @@ public class DanceTests
 		}
 	}
 
-	static void tap(float x, float y)
+	internal static void tap(float x, float y)
 	{
 		Input.Tap(x, y);
 		Engine.Frame();

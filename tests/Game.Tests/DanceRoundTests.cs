@@ -1,0 +1,162 @@
+using UnityEngine;
+using Xunit;
+using static TestGame;
+using static DanceTests;
+
+// A dance round as the player joins it from the waiting room (issue 18): START_DANCE makes the
+// player a dancer when named, so the keys are graded and sent; the results lead back to the
+// waiting room, a kick to the room list; a saved round is listed and replayed. Taps go through
+// the stand-in's frame loop; requests are read on the loopback peer.
+public class DanceRoundTests
+{
+	const int ME = 7;
+	const int OTHER = 8;
+
+	// The dance tests' room (ME and OTHER, song 5, the park handler), here in room 101 of wait
+	// map 1, with the waiting room shown, no round saved and the loopback peer listening.
+	public DanceRoundTests()
+	{
+		new DanceTests();
+		listen();
+		WaitingRoomScr.InfoCurRoom = new RoomInfo { IDRoom = 101, IDBoard = 1, Type = 1 };
+		RMS.deleteKey("replayDanceNum");
+		WaitingRoomScr.gI().show();
+	}
+
+	// FINISH_INFO (69) of both dancers, and the results popup the round's end shows.
+	static ScoreScreenPopUp results()
+	{
+		on(69, w =>
+		{
+			w.writeByte(2);
+			foreach (int id in new[] { ME, OTHER })
+			{
+				w.writeInt(id); w.writeInt(id * 100); w.writeInt(10); w.writeInt(20); w.writeInt(0); w.writeByte(0);
+				for (int i = 0; i < 5; i++)
+				{
+					w.writeShort(i);
+				}
+			}
+			w.writeByte(0); w.writeUTF("Done");
+		});
+		ScoreScreenPopUp.me.show();
+		return ScoreScreenPopUp.me;
+	}
+
+	static void close(ScoreScreenPopUp p)
+	{
+		tap(p.x + p.w / 2, p.y + p.h - MyScreen.hButton);
+	}
+
+	[Fact]
+	public void NamedPlayerDancesAndTheGradeOfEnterOnTheBeatIsSent()
+	{
+		DanceScr d = play(false, "-\n");
+		Assert.True(Canvas.avatar.isPlay);
+		frameUntil(d, 2.6f);
+		for (int k = 1; k <= 4; k++)
+		{
+			tap(d.cmdButton[k].x, d.cmdButton[k].y);
+		}
+		frameUntil(d, 4.46f);
+		tap(d.cmdButton[0].x, d.cmdButton[0].y);
+		DataInputStream state = sent(65)[0];
+		Assert.Equal(0, state.readByte());
+		Assert.Equal(0, state.readShort());
+	}
+
+	[Fact]
+	public void PlayerNotNamedWatchesEvenAfterDancingARound()
+	{
+		Canvas.avatar.isPlay = true;
+		Canvas.avatar.ID = 9;
+		startDance();
+		Assert.False(Canvas.avatar.isPlay);
+	}
+
+	[Fact]
+	public void ClosedResultsGoBackToTheWaitingRoomWhereReadyIsSentAgain()
+	{
+		play(false, "-\n");
+		close(results());
+		Assert.Same(WaitingRoomScr.gI(), Canvas.currentScreen);
+		frames(40);
+		sent(62);
+		tap(Canvas.w - 120, Canvas.h - 60);
+		Assert.Single(sent(62));
+	}
+
+	[Theory]
+	[InlineData(101, 100)]
+	[InlineData(103, 50)]
+	public void KickInTheWaitingRoomGoesOnToTheRoomListOrFromRoom103ToThePark(short room, int request)
+	{
+		WaitingRoomScr.InfoCurRoom.IDRoom = room;
+		on(71, w => { });
+		Assert.Single(sent(request));
+	}
+
+	[Fact]
+	public void SavedRoundIsListedFromTheRoomListAndATapReplaysIt()
+	{
+		DanceScr d = play(false, "-\n");
+		frameUntil(d, 2.6f);
+		tap(d.cmdButton[1].x, d.cmdButton[1].y);
+		ScoreScreenPopUp p = results();
+		tap(p.x + p.w / 2 - MyScreen.wButton / 2 - 30, p.y + p.h - MyScreen.hButton);
+		Assert.Equal(MyTT.DaLuuVanNhay, InfoPopup.gI().texts[0]);
+		// The confirmation's OK comes back to the results.
+		InfoPopup.gI().center.perform();
+		Assert.Same(p, Canvas.currentPopup);
+		close(p);
+		FindRoomScreen.gI().show();
+		// A screen takes taps a second after it shows.
+		frames(60);
+		tap(Canvas.w - 560, Canvas.h - 60);
+		ReplayDanceScr r = ReplayDanceScr.me;
+		Assert.Same(r, Canvas.currentScreen);
+		ReplayDanceScr.RecordDance rec = (ReplayDanceScr.RecordDance)r.listRecord.elementAt(0);
+		Assert.Equal(new[] { ME, OTHER }, rec.idUser);
+		Assert.Equal(1, ((ReplayDanceScr.RecordKeyMain)rec.listKeyMainChar.elementAt(0)).keyState);
+		Assert.Equal(OTHER * 100, rec.finishDetail[1].price);
+		frames(60);
+		tap(100, 90);
+		Assert.Same(DanceScr.me, Canvas.currentScreen);
+		Assert.True(DanceScr.me.isREPLAY);
+		Assert.Equal(2, DanceScr.me.listDancer.size());
+	}
+
+	[Fact]
+	public void RecordReadsBackItsResultsActionsAndCouples()
+	{
+		ReplayDanceScr.RecordDance rec = new ReplayDanceScr.RecordDance();
+		rec.idUser = new[] { ME, OTHER };
+		rec.genderUser = new sbyte[] { 1, 2 };
+		rec.nameUser = new[] { "a", "b" };
+		rec.listPart = new[] { new MyVector(), new MyVector() };
+		rec.listPart[1].addElement((short)12);
+		rec.listResut = new[] { new MyVector(), new MyVector() };
+		rec.addResut(OTHER, 1, 3, 1500, 2, 30, -1, 0, 0);
+		rec.addPlayerLeave(OTHER, 44100);
+		ReplayDanceScr.RecordCouple couple = new ReplayDanceScr.RecordCouple();
+		couple.addInviteDance(new Vector2(ME, OTHER));
+		couple.idCoupleChange = new[] { OTHER, ME };
+		couple.heartScore = new[] { 5, 6 };
+		rec.addResutCouple(couple);
+		DataOutputStream dos = new DataOutputStream();
+		rec.write(dos);
+		ReplayDanceScr.RecordDance back = new ReplayDanceScr.RecordDance();
+		back.read(new DataInputStream(dos.getData()));
+		Assert.Equal((short)12, back.listPart[1].elementAt(0));
+		ReplayDanceScr.RecordKey k = (ReplayDanceScr.RecordKey)back.listResut[1].elementAt(0);
+		Assert.Equal(1500, k.score);
+		Assert.Equal(3, k.Key);
+		ReplayDanceScr.RecordAction a = (ReplayDanceScr.RecordAction)back.listRecordAction.elementAt(0);
+		Assert.Equal(-99, a.action);
+		Assert.Equal(44100, a.timeKey);
+		ReplayDanceScr.RecordCouple c = (ReplayDanceScr.RecordCouple)back.listCoupleInfo.elementAt(0);
+		Assert.Equal(new Vector2(ME, OTHER), (Vector2)c.idInviteDance.elementAt(0));
+		Assert.Equal(new[] { OTHER, ME }, c.idCoupleChange);
+		Assert.Equal(new[] { 5, 6 }, c.heartScore);
+	}
+}
