@@ -1,6 +1,7 @@
 /// <summary>
 /// Farm shop in the yard: a new plot, placed as a preview and bought at its cell (farm
-/// sub-command 3, type 5), and the trees, planted on the first empty plot (sub-command 3, type 1).
+/// sub-command 3, type 5), the trees, planted on the first empty plot (sub-command 3, type 1), and
+/// the warehouse (its product list).
 /// </summary>
 public class FarmShopScr : HouseShopScr
 {
@@ -39,15 +40,13 @@ public class FarmShopScr : HouseShopScr
 		clearSelectItem();
 		curItem = new CellFarm();
 		curItem.price = priceCellFarm;
-		curItem.loadObj();
-		curItem.setState(1);
-		isCloseBuyFarmItem = true;
+		startPlace();
 	}
 
 	/// <summary>Buys the previewed plot at its cell.</summary>
 	public void getItem()
 	{
-		if (curItem == null)
+		if (curItem == null || !canPay(priceCellFarm, priceCellFarmType))
 		{
 			return;
 		}
@@ -57,6 +56,10 @@ public class FarmShopScr : HouseShopScr
 
 	public void plantTree(TreeIFarmnfo tree)
 	{
+		if (!canPay(tree.price, 1))
+		{
+			return;
+		}
 		MyVector cells = HouseScr.gI().listTree;
 		for (int i = 0; i < cells.size(); i++)
 		{
@@ -87,6 +90,10 @@ public class FarmShopScr : HouseShopScr
 		{
 			selectCell();
 		}
+		else if (Canvas.isPoint(Canvas.w - 300, 80, 280, 28))
+		{
+			FarmService.gI().getStoreProduct();
+		}
 		else if (i >= 0)
 		{
 			plantTree(GameData.treeList[i]);
@@ -97,6 +104,7 @@ public class FarmShopScr : HouseShopScr
 	{
 		paintTop(g, -1, MyTT.lamvuon);
 		Canvas.normal21.drawString(g, MyTT.odat + "  " + priceCellFarm, 30, 80, 0);
+		Canvas.normal21.drawString(g, MyTT.KhoNongTrai, Canvas.w - 30, 80, 1);
 		for (int i = 0; GameData.treeList != null && i < GameData.treeList.Length && 110 + i * 30 < Canvas.h; i++)
 		{
 			Canvas.normal21.drawString(g, GameData.treeList[i].name + "  " + GameData.treeList[i].price, 30, 110 + i * 30, 0);

@@ -72,6 +72,10 @@ public class HouseScr : MyScreen
 	/// <summary>The room last found under an item being placed; bought walls and floors go there.</summary>
 	public int lastRoomSelect = -1;
 
+	private static Image[] imgEditHouse;
+
+	private static Image[] imgFarm;
+
 	public static HouseScr gI()
 	{
 		if (me == null)
@@ -102,6 +106,34 @@ public class HouseScr : MyScreen
 		}
 		Main.myCamera.setCamera(CameraPlayer.Type_Map);
 		setTopButton();
+	}
+
+	/// <summary>The owner also has the edit button in the rooms and the farm button in the yard.</summary>
+	public override void setTopButton()
+	{
+		base.setTopButton();
+		if (HouseOnwer == Canvas.avatar.ID)
+		{
+			if (imgFarm == null)
+			{
+				imgEditHouse = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/Home/bt_EditHouse_", 2);
+				imgFarm = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/Home/bt_Farm_", 2);
+			}
+			TopFunction f = new TopFunction();
+			f.imgIcon = (Area == 0) ? imgFarm : imgEditHouse;
+			f.type = (Area == 0) ? BT_FARM : BT_EDIT_HOUSE;
+			listTopButton.addElement(f);
+		}
+	}
+
+	public override void doPerformButton(int type)
+	{
+		if (type == BT_EDIT_HOUSE || type == BT_FARM)
+		{
+			((type == BT_FARM) ? FarmShopScr.gI() : HouseShopScr.gI()).show();
+			return;
+		}
+		base.doPerformButton(type);
 	}
 
 	public void restart()
@@ -581,7 +613,41 @@ public class HouseScr : MyScreen
 		base.updateKey();
 		updateKeyListButton();
 		updateKeyChatButton();
+		RaycastHit hit;
+		if (Canvas.isPointerRelease && !Canvas.isPointerMove && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 1000f) && tapObj(hit.collider.gameObject))
+		{
+			Canvas.isPointerRelease = false;
+		}
 		Canvas.load.updateKey();
+	}
+
+	/// <summary>
+	/// A tap on a plot ("treeItem") or a stable ("stableItem"), each named by its ID: a ripe plot is
+	/// harvested, one needing care is cared for, an empty one opens the owner's farm shop; a stable
+	/// shows its card. False for any other object.
+	/// </summary>
+	public bool tapObj(GameObject o)
+	{
+		if (o.tag == "stableItem")
+		{
+			HouseItem stable = getHouseItem(short.Parse(o.name));
+			StableInfoDiaLog.gI().showStableInfo(stable.name, stable.ID, stable.IDInfo, true);
+			return true;
+		}
+		if (o.tag != "treeItem")
+		{
+			return false;
+		}
+		CellFarm cell = getTree(sbyte.Parse(o.name));
+		if (cell.idTree == -1 && HouseOnwer == Canvas.avatar.ID)
+		{
+			FarmShopScr.gI().show();
+		}
+		else if (cell.idTree != -1 && (cell.status == 4 || cell.statusHeal != 1))
+		{
+			FarmService.gI().doTree((cell.status == 4) ? 2 : 6, (sbyte)cell.ID);
+		}
+		return true;
 	}
 
 	public override void paint(MyGraphics g)
@@ -590,10 +656,12 @@ public class HouseScr : MyScreen
 		for (int i = 0; i < listTree.size(); i++)
 		{
 			((HouseItem)listTree.elementAt(i)).paint(g);
+			((CellFarm)listTree.elementAt(i)).paintTime(g);
 		}
 		base.paint(g);
 		Canvas.resetTrans(g);
 		Canvas.normal25.drawString(g, nameOwner, Canvas.w / 2, 10, 2);
 		paintListButton(g);
+		paintChatButton(g);
 	}
 }

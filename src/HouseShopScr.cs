@@ -47,14 +47,34 @@ public class HouseShopScr : BackScr
 		curItem.h = curItem.dirH = info.h;
 		curItem.TYPE = info.TYPE;
 		curItem.TAB = info.TAB;
+		startPlace();
+	}
+
+	/// <summary>The picked item's preview on its cell, tinted by whether it fits there.</summary>
+	public void startPlace()
+	{
 		curItem.loadObj();
 		curItem.setState(1);
+		curItem.tempX = curItem.x;
+		curItem.tempY = curItem.y;
+		curItem.checkStateCurrentPos();
 		isCloseStoreShop = true;
+	}
+
+	/// <summary>False, with the first commit's refusal, when the price (money type 1 coins, 2 gems) can't be paid.</summary>
+	public static bool canPay(int price, int type)
+	{
+		if (price > ((type == 2) ? Canvas.avatar.money2 : Canvas.avatar.money1))
+		{
+			InfoPopup.startOK(MyTT.bankodutien);
+			return false;
+		}
+		return true;
 	}
 
 	public void askBuyItem()
 	{
-		if (curItem == null)
+		if (curItem == null || !canPay(curItem.price, 1))
 		{
 			return;
 		}
@@ -88,9 +108,36 @@ public class HouseShopScr : BackScr
 		isCloseStoreShop = false;
 	}
 
+	/// <summary>Over the house with the first commit's edit camera, panning within the house from its middle.</summary>
+	public override void show()
+	{
+		base.show();
+		HouseScr h = HouseScr.gI();
+		Main.myCamera.setCamera(CameraPlayer.Type_EditHouse);
+		if (h.grid != null)
+		{
+			int w = (int)(h.grid[0].Length * h.wCell);
+			int d = (int)(h.grid.Length * h.hCell);
+			Main.myCamera.setHouseCamera((int)h.xMap, (int)h.yMap, w, d, (int)h.wCell);
+			// The view turns to the middle of the house.
+			CameraPlayer.objDirect.transform.position = new Vector3(h.xMap - w / 2, 0f, h.yMap + d / 2);
+		}
+	}
+
 	public override void back()
 	{
 		HouseScr.gI().show();
+	}
+
+	/// <summary>The keypad's 2, 4, 6 and 8 move the preview a cell up, left, right or down on the screen.</summary>
+	public override void keyPress(int keyCode)
+	{
+		int dx = (keyCode == '6') ? 1 : ((keyCode == '4') ? -1 : 0);
+		int dy = (keyCode == '8') ? 1 : ((keyCode == '2') ? -1 : 0);
+		if (curItem != null && (dx != 0 || dy != 0))
+		{
+			curItem.setTempPosition(curItem.tempX + dx, curItem.tempY + dy);
+		}
 	}
 
 	public override void update()
