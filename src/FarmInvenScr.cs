@@ -1,6 +1,7 @@
 /// <summary>
 /// The farm store: products held (HouseScr.listProduct) against the store capacity. level is the
-/// store's upgrade level; an upgrade adds the difference of subCapacity to emptyCapacity.
+/// store's upgrade level; an upgrade adds the difference of subCapacity to emptyCapacity. A product
+/// is sold from here.
 /// </summary>
 public class FarmInvenScr : BackScr
 {
@@ -30,6 +31,17 @@ public class FarmInvenScr : BackScr
 	public override void back()
 	{
 		(lastScreen ?? HouseScr.gI()).show();
+	}
+
+	/// <summary>A tap on a product asks whether to sell all of it.</summary>
+	public override void updateKey()
+	{
+		MyVector list = HouseScr.gI().listProduct;
+		int i = tap(70) ? boxAt(list.size(), 40, 100, 0, 28, 600, 28) : -1;
+		if (i >= 0 && ((ProductItem)list.elementAt(i)).countProduct > 0)
+		{
+			InfoPopup.startRequestSellProduct((ProductItem)list.elementAt(i));
+		}
 	}
 
 	public override void paint(MyGraphics g)

@@ -60,6 +60,69 @@ public class FarmService : Cmd_Message
 		send();
 	}
 
+	private void farm(int sub, int type)
+	{
+		init(0);
+		writeByte(sub);
+		writeByte(type);
+	}
+
+	/// <summary>
+	/// Tree message (sub-command 3), type 2 harvests a ripe plot, type 6 cares for one (watering or
+	/// curing, as its status asks); each names the plot like its reply.
+	/// </summary>
+	public void doTree(int type, sbyte idCell)
+	{
+		farm(3, type);
+		writeByte(idCell);
+		send();
+	}
+
+	/// <summary>
+	/// Store (sub-command 5), type 3: selling count of a product, as a one-row list like its reply.
+	/// </summary>
+	public void sellProduct(short idProduct, int count)
+	{
+		farm(5, 3);
+		writeByte(1);
+		writeShort(idProduct);
+		writeInt(count);
+		send();
+	}
+
+	/// <summary>
+	/// Stable (sub-command 8), type 2: feeding a stable one food (its reply's stable and food list).
+	/// </summary>
+	public void feedStable(short idParent, short idFood)
+	{
+		farm(8, 2);
+		writeShort(idParent);
+		writeByte(1);
+		writeShort(idFood);
+		send();
+	}
+
+	/// <summary>
+	/// Stable (sub-command 8), type 3: harvesting a stable.
+	/// </summary>
+	public void harvestStable(short idParent)
+	{
+		farm(8, 3);
+		writeShort(idParent);
+		send();
+	}
+
+	/// <summary>
+	/// Stable (sub-command 8), type 6: buying a food for a stable.
+	/// </summary>
+	public void buyFood(short idParent, short idFood)
+	{
+		farm(8, 6);
+		writeShort(idParent);
+		writeShort(idFood);
+		send();
+	}
+
 	/// <summary>
 	/// Store (sub-command 5), type 6: raising the warehouse capacity, once confirmed.
 	/// </summary>

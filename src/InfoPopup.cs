@@ -152,6 +152,14 @@ public class InfoPopup : Popup
 		});
 	}
 
+	public static void startRequestSellProduct(ProductItem p)
+	{
+		ask(MyTT.BanMuonBan + p.name + " x" + p.countProduct, delegate
+		{
+			FarmService.gI().sellProduct(p.IDProduct, p.countProduct);
+		});
+	}
+
 	/// <summary>
 	/// "Upgrade the warehouse to level+1 holding capacity for price?" (money type 1 coins, else gems).
 	/// </summary>
