@@ -198,6 +198,7 @@ public class HouseShopScr : BackScr
 	{
 		public void perform()
 		{
+			InfoPopup.end();
 			gI().doBuy();
 		}
 	}
