@@ -1,6 +1,7 @@
 /// <summary>
 /// A stable's card: its name and the pets in it (StableManager.listStablePet with this stable as
-/// parent) with step, state and health. Whether the owner may heal or boost comes with the data.
+/// parent) with step, state and health, the food put in it, and buttons to feed it, buy it food
+/// and harvest it. Whether the owner may heal or boost comes with the data.
 /// </summary>
 public class StableInfoDiaLog : Dialog
 {
