@@ -55,8 +55,9 @@ public static class Player
 		return 0;
 	}
 
-	// The scene: the main camera (with the light the map code switches) and the object that
-	// holds the game's Main script.
+	// The scene: the main camera (with the light the map code switches), the object that holds
+	// the game's Main script, and the managers a scene holds, each on an object of its name (the
+	// ads SDK calls VServManager back by its object's name).
 	static void buildScene()
 	{
 		GameObject cam = new GameObject("Main Camera");
@@ -65,6 +66,10 @@ public static class Player
 		cam.AddComponent<Light>();
 		cam.AddComponent<CameraPlayer>();
 		new GameObject("Main").AddComponent<global::Main>();
+		foreach (Type t in new Type[] { typeof(ScreenshotManager), typeof(VServManager), typeof(VideoManager), typeof(ParticleManager) })
+		{
+			new GameObject(t.Name).AddComponent(t);
+		}
 	}
 
 	static bool run(string cmd, string rest)

@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+using Xunit;
+using static TestGame;
+
+// The host's part (Unity's scene and assets, the phone): jobs that the player's scene, the blank
+// assets and the Android stand-in carry, through the first commit's own code.
+public class HostTests : IDisposable
+{
+	static readonly Type[] managers = { typeof(ScreenshotManager), typeof(VServManager), typeof(VideoManager), typeof(ParticleManager) };
+
+	// The managers the player's scene holds, each on an object of its name, for this class only.
+	public HostTests()
+	{
+		boot();
+		foreach (Type t in managers)
+		{
+			new GameObject(t.Name).AddComponent(t);
+		}
+		Engine.Start();
+	}
+
+	public void Dispose()
+	{
+		foreach (Type t in managers)
+		{
+			UnityEngine.Object.Destroy(GameObject.Find(t.Name));
+		}
+		frames(1);
+	}
+
+	[Fact]
+	public void TheSelfieButtonTakesAPictureAndTheScreenComesBack()
+	{
+		MyScreen was = Canvas.currentScreen;
+		SeftfieScr.gI().show();
+		Canvas.clearDelay();
+		Input.Tap(640, 640);
+		frames(3);
+		Assert.True(ScreenshotManager.isSaveScreenshot);
+		Assert.Equal(Screen.width, ScreenshotManager.currentScreenShot.texture.width);
+		frames(200);
+		Assert.False(ScreenshotManager.isCapturing());
+		Assert.Contains(Engine.drawn, c => c.text == "Selfie");
+		Canvas.currentScreen = was;
+	}
+}
