@@ -63,7 +63,9 @@ namespace UnityEngine
 			return children.ToArray().GetEnumerator();
 		}
 
-		// A child by name, or a path "a/b" below this transform; a placeholder model makes it.
+		// A child by name, or a path "a/b" below this transform; a placeholder model makes it, but
+		// of a numbered series (names differing only in their ending number: posS0, posS1, ...) no
+		// more than two, so that a loop counting them ends.
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -78,7 +80,7 @@ namespace UnityEngine
 						break;
 					}
 				}
-				if (next == null && t.gameObject.blank)
+				if (next == null && t.gameObject.blank && t.series(part) < 2)
 				{
 					GameObject g = new GameObject(part, t.gameObject.isAsset);
 					g.blank = true;
@@ -92,6 +94,22 @@ namespace UnityEngine
 				t = next;
 			}
 			return t;
+		}
+
+		// How many children are of name's numbered series (none if name ends in no number).
+		int series(string name)
+		{
+			char[] digits = "0123456789".ToCharArray();
+			string stem = name.TrimEnd(digits);
+			int n = 0;
+			foreach (Transform c in children)
+			{
+				if (stem != name && c.name != stem && c.name.TrimEnd(digits) == stem)
+				{
+					n++;
+				}
+			}
+			return n;
 		}
 
 		public Transform FindChild(string name)

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -43,5 +45,18 @@ public class HostTests : IDisposable
 		Assert.False(ScreenshotManager.isCapturing());
 		Assert.Contains(Engine.drawn, c => c.text == "Selfie");
 		Canvas.currentScreen = was;
+	}
+
+	// A seat-bearing dynamic object (74, type 3) of a blank model counts its seats and is added.
+	[Fact]
+	public void ASeatBearingDynamicObjectCountsItsSeats()
+	{
+		Canvas.avatar = new Avatar();
+		File.WriteAllBytes(GameData.pathModelHouseItem + "50.modelHouse", new byte[] { 0 });
+		Task t = Task.Run(() => on(74, w => { w.writeInt(77); w.writeByte(3); w.writeShort(50); w.writeByte(0); w.writeShort(5); w.writeShort(0); w.writeShort(5); w.writeShort(1); w.writeUTF("Sit here?"); w.writeUTF("Join?"); w.writeBoolean(true); }));
+		Assert.True(t.Wait(10000));
+		DynamicObject d = (DynamicObject)Load.listDynamicObj.elementAt(Load.listDynamicObj.size() - 1);
+		Assert.Equal(2, Load.getChairObj(d.idChair).num);
+		Load.listDynamicObj.removeElement(d);
 	}
 }
