@@ -135,10 +135,25 @@ namespace UnityEngine
 			}
 		}
 
-		// Old Unity 4 shortcuts.
+		// Old Unity 4 shortcuts. A placeholder model asked for its animation or audio gets one: an
+		// Animation with no clips (a skeleton), an AudioSource with a silent clip of a song's
+		// length, 300 s (a song).
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Animation animation { get { return GetComponent<Animation>() ?? (blank ? AddComponent<Animation>() : null); } }
+
+		public AudioSource audio
+		{
+			get
+			{
+				AudioSource a = GetComponent<AudioSource>();
+				if (a == null && blank)
+				{
+					a = AddComponent<AudioSource>();
+					a.clip = AudioClip.Create(name, 300 * 44100, 2, 44100, false, false);
+				}
+				return a;
+			}
+		}
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		// Calls the named method taking the value on every script of this object.

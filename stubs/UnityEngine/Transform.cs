@@ -53,8 +53,16 @@ namespace UnityEngine
 
 		public int childCount { get { return children.Count; } }
 
+		// A placeholder model makes the children up to index, blank, each with a mesh renderer.
 		public Transform GetChild(int index)
 		{
+			while (gameObject.blank && children.Count <= index)
+			{
+				GameObject g = new GameObject("child" + children.Count, gameObject.isAsset);
+				g.blank = true;
+				g.AddComponent<MeshRenderer>();
+				g.transform.setParentRaw(this);
+			}
 			return children[index];
 		}
 

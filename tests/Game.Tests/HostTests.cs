@@ -59,4 +59,22 @@ public class HostTests : IDisposable
 		Assert.Equal(2, Load.getChairObj(d.idChair).num);
 		Load.listDynamicObj.removeElement(d);
 	}
+
+	// The skeletons as the bone bundles give them: an action's clip that no bundle holds is looked
+	// up on them without a throw (Base.updateAction then falls back to standing).
+	[Fact]
+	public void AClipNoBundleHoldsIsLookedUpOnTheBundleSkeletons()
+	{
+		foreach (string b in new[] { "gbone", "bbone" })
+		{
+			File.WriteAllBytes(GameData.pathDataAnim + b + ".anim", new byte[] { 1 });
+		}
+		GameData.objGender[0] = LoadAssetFromBundle.main.getObjectBytesNOW(-1, "gbone");
+		GameData.objGender[1] = LoadAssetFromBundle.main.getObjectBytesNOW(-1, "bbone");
+		Avatar a = new Avatar { ID = 50, gender = 1 };
+		a.createBody();
+		Canvas.gamedata.getAnimForAvatar(a.playerObj, "wave", 1);
+		Assert.Null(a.playerObj.animation.GetClip("wave"));
+		a.removeModel();
+	}
 }
