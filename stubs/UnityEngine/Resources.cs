@@ -5,11 +5,15 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	// No assets ship here: each load gives a blank placeholder of the asked type, named by its
-	// path (a 64x64 texture, an empty model, a silent clip, an empty text), the same one for the
-	// same path and type. Without a type the asset is taken for a model.
+	// path (a 64x64 texture but for the sizes below, an empty model, a silent clip, an empty
+	// text), the same one for the same path and type. Without a type the asset is taken for a model.
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+		// Textures the game lays a list out on: the park chat log wraps its lines to the tab's
+		// width less 40 px and drops entries past 200 px, so a 64-px tab would show none.
+		static readonly Dictionary<string, Vector2> sizes = new Dictionary<string, Vector2> { { "imgTabChat", new Vector2(400, 220) } };
 
 		public static Object Load(string path)
 		{
@@ -51,7 +55,9 @@ namespace UnityEngine
 			}
 			if (type == typeof(Texture) || type == typeof(Texture2D))
 			{
-				o = new Texture2D(64, 64);
+				Vector2 size;
+				sizes.TryGetValue(name.Substring(name.LastIndexOf('/') + 1), out size);
+				o = size == Vector2.zero ? new Texture2D(64, 64) : new Texture2D((int)size.x, (int)size.y);
 			}
 			else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
 			{

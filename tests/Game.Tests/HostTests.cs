@@ -77,4 +77,21 @@ public class HostTests : IDisposable
 		Assert.Null(a.playerObj.animation.GetClip("wave"));
 		a.removeModel();
 	}
+
+	// The park chat log (55) lists the lines on its tab.
+	[Fact]
+	public void TheParkChatLogListsTheLines()
+	{
+		MyScreen was = Canvas.currentScreen;
+		Canvas.currentScreen = GameScr.gI();
+		Avatar carol = new Avatar { ID = 3, name = "carol" };
+		Load.listPlayer.addElement(carol);
+		on(55, w => { w.writeInt(3); w.writeUTF("hey from carol"); w.writeUTF(string.Empty); });
+		on(55, w => { w.writeInt(3); w.writeUTF("and again"); w.writeUTF(string.Empty); });
+		frames(1);
+		Assert.Contains(Engine.drawn, d => d.text == "carol: hey from carol");
+		Assert.Contains(Engine.drawn, d => d.text == "carol: and again");
+		Load.listPlayer.removeElement(carol);
+		Canvas.currentScreen = was;
+	}
 }
