@@ -1,9 +1,17 @@
 // Stand-in for the Unity engine (not available here): only what the game's files call.
+using System.IO;
+
 namespace UnityEngine
 {
-	// No Java VM: calls do nothing and return the type's default.
+	// No Java VM: a phone with nothing behind the game's Java side. Calls do nothing and return
+	// the type's default, but for: the pictures folder (getDirectoryPicture), a folder under the
+	// data path; a store purchase (BuyProduct), answered unpaid, as the store's Java side answers,
+	// by UnitySendMessage to the scene object "Main" (JavaCompletePurchase with the purchase
+	// record, purchaseState 1). Only a test may set storePays to have it answered paid (0).
 	public class AndroidJavaObject : System.IDisposable
 	{
+		public static bool storePays;
+
 		public AndroidJavaObject(string className, params object[] args)
 		{
 		}
@@ -14,10 +22,19 @@ namespace UnityEngine
 
 		public void CallStatic(string methodName, params object[] args)
 		{
+			GameObject main = GameObject.Find("Main");
+			if (methodName == "BuyProduct" && main != null)
+			{
+				main.SendMessage("JavaCompletePurchase", "{\"productId\":\"" + args[0] + "\",\"purchaseToken\":\"token-" + args[0] + "\",\"purchaseState\":" + (storePays ? 0 : 1) + "}");
+			}
 		}
 
 		public T CallStatic<T>(string methodName, params object[] args)
 		{
+			if (methodName == "getDirectoryPicture")
+			{
+				return (T)(object)Path.Combine(Application.persistentDataPath, "Pictures");
+			}
 			return default(T);
 		}
 

@@ -6,8 +6,10 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		// A desktop player: the game then runs its PC branch (keys, no phone services).
-		public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
+		// The Android build the game is made for: its phone paths (ads, store, gallery, location)
+		// reach the Android stand-ins (AndroidJavaObject), which answer as a phone with nothing
+		// behind them.
+		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static bool runInBackground;
 		public static int targetFrameRate = -1;
 		public static ThreadPriority backgroundLoadingPriority = ThreadPriority.BelowNormal;

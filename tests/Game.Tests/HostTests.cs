@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -93,5 +94,21 @@ public class HostTests : IDisposable
 		Assert.Contains(Engine.drawn, d => d.text == "carol: and again");
 		Load.listPlayer.removeElement(carol);
 		Canvas.currentScreen = was;
+	}
+
+	// On the phone, the quest ad (-67 12) is asked of the ads SDK, which has no fill: its callback
+	// reaches VServManager by its object's name, and the server hears of the failed cache.
+	[Fact]
+	public void AQuestAdOnThePhoneEndsInNoFill()
+	{
+		Application.platform = RuntimePlatform.Android;
+		VServManager.resetRetryCachaAds();
+		listen();
+		on(-67, w => w.writeByte(12));
+		DataInputStream r = sent(-67).Single();
+		Assert.Equal(MyScreen.TYPE_INTERTITIAL_QUEST, r.readByte());
+		Assert.Equal(MyScreen.DIDFAILTOCACHE_ADMOB, r.readByte());
+		Assert.False(VServManager.isCacheAds);
+		VServManager.resetRetryCachaAds();
 	}
 }

@@ -47,6 +47,8 @@ public static class TestGame
 			ring.transform.parent = circle;
 		}
 		hangUp();
+		// The desktop branch: the player runs as the Android build; a test of a phone path sets it.
+		Application.platform = RuntimePlatform.WindowsPlayer;
 		// No connection trouble noted (Canvas offers a restart a few seconds after one).
 		Canvas.infoNetWork = string.Empty;
 		// A GameData of a fresh start: nothing to download, no login under way.
