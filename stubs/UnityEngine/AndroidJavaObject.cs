@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (not available here): only what the game's files call.
+using System.Collections;
 using System.IO;
 
 namespace UnityEngine
@@ -6,8 +7,8 @@ namespace UnityEngine
 	// No Java VM: a phone with nothing behind the game's Java side. Calls do nothing and return
 	// the type's default, but for: the pictures folder (getDirectoryPicture), a folder under the
 	// data path; a store purchase (BuyProduct), answered unpaid, as the store's Java side answers,
-	// by UnitySendMessage to the scene object "Main" (JavaCompletePurchase with the purchase
-	// record, purchaseState 1). Only a test may set storePays to have it answered paid (0).
+	// by UnitySendMessage to the scene object "Main" on a later frame (JavaCompletePurchase with
+	// the purchase record, purchaseState 1). Only a test may set storePays to have it answered paid (0).
 	public class AndroidJavaObject : System.IDisposable
 	{
 		public static bool storePays;
@@ -25,8 +26,14 @@ namespace UnityEngine
 			GameObject main = GameObject.Find("Main");
 			if (methodName == "BuyProduct" && main != null)
 			{
-				main.SendMessage("JavaCompletePurchase", "{\"productId\":\"" + args[0] + "\",\"purchaseToken\":\"token-" + args[0] + "\",\"purchaseState\":" + (storePays ? 0 : 1) + "}");
+				Engine.startCoroutine(main.GetComponent<MonoBehaviour>(), answer(main, "JavaCompletePurchase", "{\"productId\":\"" + args[0] + "\",\"purchaseToken\":\"token-" + args[0] + "\",\"purchaseState\":" + (storePays ? 0 : 1) + "}"));
 			}
+		}
+
+		static IEnumerator answer(GameObject target, string method, string value)
+		{
+			yield return null;
+			target.SendMessage(method, value);
 		}
 
 		public T CallStatic<T>(string methodName, params object[] args)

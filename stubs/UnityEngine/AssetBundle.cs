@@ -5,7 +5,8 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	// Bundle files can't be read here: any non-empty data makes a bundle whose assets are blank
-	// placeholders named as asked (see Resources); empty data makes none.
+	// placeholders named as asked (see Resources); empty data makes none. A clip bundle's model
+	// ("b@12", "g@12") carries its one blank clip, named as the game asks for it ("12").
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
@@ -34,6 +35,10 @@ namespace UnityEngine
 			if (!loaded.TryGetValue(key, out o) || o == null)
 			{
 				o = Resources.placeholder(name, type);
+				if (o is GameObject && name.Length > 2 && name[1] == '@')
+				{
+					((GameObject)o).AddComponent<Animation>().AddClip(new AnimationClip(), name.Substring(2));
+				}
 				loaded[key] = o;
 			}
 			return o;

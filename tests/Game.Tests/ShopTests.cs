@@ -156,11 +156,12 @@ public class ShopTests
 		on(-48, w => { w.writeByte(1); w.writeByte(3); w.writeUTF("gems10"); w.writeUTF(""); w.writeUTF("$1.99"); w.writeUTF("Gem pack"); w.writeUTF("Buy"); });
 		MoneyScr.gI().indexTab = 1;
 		frames(60);
+		listen();
 		tap(200, 125);
 		Assert.Same(InfoPopup.me, Canvas.currentPopup);
 		Assert.Equal(MyTT.KiemTraMuaHangTrongStore, string.Join(" ", InfoPopup.me.texts));
-		listen();
-		Main.main.JavaCompletePurchase("{\"productId\":\"gems10\",\"purchaseToken\":\"t\",\"purchaseState\":1}");
+		// The store (the phone stand-in) answers unpaid on a later frame.
+		frames(2);
 		Assert.Null(Canvas.currentPopup);
 		Assert.Empty(sent(-66));
 		Assert.Equal(0, InAppManager.listPurchase.size() + InAppManager.listWaitConsume.size());

@@ -38,14 +38,6 @@ public static class TestGame
 			new GameObject("Main").AddComponent<Main>();
 			Engine.Start();
 		}
-		// The dance ring model holds the ring a round hides until its dancer has loaded.
-		Transform circle = ((GameObject)Resources.Load("Avatar/circleDance")).transform;
-		if (circle.childCount == 0)
-		{
-			GameObject ring = new GameObject("ring");
-			ring.AddComponent<MeshRenderer>();
-			ring.transform.parent = circle;
-		}
 		hangUp();
 		// The desktop branch: the player runs as the Android build; a test of a phone path sets it.
 		Application.platform = RuntimePlatform.WindowsPlayer;
