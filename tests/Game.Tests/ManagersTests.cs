@@ -286,6 +286,7 @@ public class ManagersTests
 		foreach (string b in new[] { "gbone", "bbone" })
 		{
 			File.Delete(GameData.pathDataAnim + b + ".anim");
+			LoadAssetFromBundle.main.DeleteAsset(-1, b);
 		}
 		GameData.objGender[0] = GameData.objGender[1] = null;
 		GameData.needDownloadFullData = false;
