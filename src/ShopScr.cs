@@ -125,12 +125,14 @@ public class ShopScr : BackScr
 	public override void paint(MyGraphics g)
 	{
 		paintTop(g, -1, title());
-		// moneytype 1, 2 and 3 name money1, money2 and money3, and each its own slot of price.
+		// moneytype 1, 2 and 3 name money1, money2 and money3, and each its own slot of price; a
+		// part of another type shows its first price alone.
 		string[] money = new string[] { MyTT.xu, MyTT.luong, MyTT.gem };
 		for (int i = 0; i < listItem.size() && 80 + i * 30 < Canvas.h; i++)
 		{
 			ItemPart part = (ItemPart)listItem.elementAt(i);
-			Canvas.normal21.drawString(g, ((i == indexSelect) ? "> " : string.Empty) + part.name + "  " + part.price[part.moneytype - 1] + " " + money[part.moneytype - 1], 30, 80 + i * 30, 0);
+			string price = (part.moneytype >= 1 && part.moneytype <= 3) ? part.price[part.moneytype - 1] + " " + money[part.moneytype - 1] : part.price[0] + string.Empty;
+			Canvas.normal21.drawString(g, ((i == indexSelect) ? "> " : string.Empty) + part.name + "  " + price, 30, 80 + i * 30, 0);
 		}
 	}
 

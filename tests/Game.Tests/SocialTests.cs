@@ -70,6 +70,9 @@ public class SocialTests
 		GiftClothScreen scr = GiftClothScreen.gI();
 		Assert.Same(scr, Canvas.currentScreen);
 		Assert.Equal(1, scr.listItem.size());
+		// A part of no money type (0) is listed with its first price.
+		frames(1);
+		Assert.Contains(UnityEngine.Engine.drawn, d => d.text == "> hat  0");
 		tap(scr.updateKey, 30, 85);
 		InfoPopup.me.center.perform();
 		DataInputStream r = Assert.Single(sent(-43));
