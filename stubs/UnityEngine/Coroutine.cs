@@ -9,5 +9,6 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal object waitFor;
 		internal bool done;
+		internal int frame;
 	}
 }

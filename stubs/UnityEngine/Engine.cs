@@ -183,6 +183,7 @@ namespace UnityEngine
 			Coroutine c = new Coroutine();
 			c.owner = owner;
 			c.routine = routine;
+			c.frame = Time.frameCount;
 			step(c);
 			if (!c.done)
 			{
@@ -200,7 +201,8 @@ namespace UnityEngine
 				{
 					c.done = true;
 				}
-				else if (ready(c.waitFor))
+				// As in Unity, a coroutine started this frame goes on from the next frame.
+				else if (c.frame != Time.frameCount && ready(c.waitFor))
 				{
 					step(c);
 				}

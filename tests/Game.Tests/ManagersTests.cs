@@ -288,6 +288,7 @@ public class ManagersTests
 			File.Delete(GameData.pathDataAnim + b + ".anim");
 		}
 		GameData.objGender[0] = GameData.objGender[1] = null;
+		LoadAssetFromBundle.main.DeleteAllAsset(false);
 		GameData.needDownloadFullData = false;
 		DownloadScr.gI().show();
 		Canvas.gamedata.downloadNextObject();
