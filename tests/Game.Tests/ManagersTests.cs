@@ -289,7 +289,6 @@ public class ManagersTests
 			LoadAssetFromBundle.main.DeleteAsset(-1, b);
 		}
 		GameData.objGender[0] = GameData.objGender[1] = null;
-		LoadAssetFromBundle.main.DeleteAllAsset(false);
 		GameData.needDownloadFullData = false;
 		DownloadScr.gI().show();
 		Canvas.gamedata.downloadNextObject();
