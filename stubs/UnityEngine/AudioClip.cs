@@ -18,5 +18,12 @@ namespace UnityEngine
 		{
 			return true;
 		}
+
+		// The samples are not kept: silence.
+		public bool GetData(float[] data, int offsetSamples)
+		{
+			System.Array.Clear(data);
+			return true;
+		}
 	}
 }

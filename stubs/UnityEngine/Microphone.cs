@@ -13,15 +13,4 @@ namespace UnityEngine
 		{
 		}
 	}
-
-	// AudioClip.GetData, which only a recording is read with: the clip keeps no samples, so it
-	// gives silence. (Here beside the microphone, as an extension, so AudioClip.cs stays as it is.)
-	public static class AudioClipGetData
-	{
-		public static bool GetData(this AudioClip clip, float[] data, int offsetSamples)
-		{
-			System.Array.Clear(data);
-			return true;
-		}
-	}
 }
