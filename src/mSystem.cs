@@ -10,9 +10,15 @@ public class mSystem
 		return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 	}
 
+	private static System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+
+	/// <summary>
+	/// Whole seconds since the program started, from 1 (0 stands for "not yet" to its callers),
+	/// small enough for the float a plot keeps its time in; callers only compare it with itself.
+	/// </summary>
 	public static int currentTimeSecond()
 	{
-		return (int)(currentTimeMillis() / 1000);
+		return (int)(clock.ElapsedMilliseconds / 1000) + 1;
 	}
 
 	/// <summary>
