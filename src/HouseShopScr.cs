@@ -61,10 +61,13 @@ public class HouseShopScr : BackScr
 		isCloseStoreShop = true;
 	}
 
-	/// <summary>False, with the first commit's refusal, when the price (money type 1 coins, 2 gems) can't be paid.</summary>
+	/// <summary>
+	/// False, with the first commit's refusal, when the price can't be paid: money type 2 is the
+	/// dance money (money2), 3 gems (money3), others coins (money1), as the login reads them.
+	/// </summary>
 	public static bool canPay(int price, int type)
 	{
-		if (price > ((type == 2) ? Canvas.avatar.money2 : Canvas.avatar.money1))
+		if (price > ((type == 3) ? Canvas.avatar.money3 : (type == 2) ? Canvas.avatar.money2 : Canvas.avatar.money1))
 		{
 			InfoPopup.startOK(MyTT.bankodutien);
 			return false;
@@ -74,7 +77,7 @@ public class HouseShopScr : BackScr
 
 	public void askBuyItem()
 	{
-		if (curItem == null || !canPay(curItem.price, 1))
+		if (curItem == null || !canPay(curItem.price, GameData.getHouseItemInfo(curItem.IDInfo, curItem.KindInOut).moneyType))
 		{
 			return;
 		}
