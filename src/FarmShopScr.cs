@@ -1,7 +1,7 @@
 /// <summary>
 /// Farm shop in the yard: a new plot, placed as a preview and bought at its cell (farm
-/// sub-command 3, type 5), the trees, planted on the first empty plot (sub-command 3, type 1), and
-/// the warehouse (its product list).
+/// sub-command 3, type 5), the trees, planted on the empty plot tapped to open the shop, else on
+/// the first empty plot (sub-command 3, type 1), and the warehouse (its product list).
 /// </summary>
 public class FarmShopScr : HouseShopScr
 {
@@ -13,6 +13,9 @@ public class FarmShopScr : HouseShopScr
 		get { return isCloseStoreShop; }
 		set { isCloseStoreShop = value; }
 	}
+
+	/// <summary>The empty plot whose tap opened the shop; null when the farm button opened it.</summary>
+	public CellFarm cellTap;
 
 	public static new FarmShopScr gI()
 	{
@@ -64,7 +67,7 @@ public class FarmShopScr : HouseShopScr
 		for (int i = 0; i < cells.size(); i++)
 		{
 			CellFarm cell = (CellFarm)cells.elementAt(i);
-			if (cell.idTree == -1)
+			if (cell.idTree == -1 && (cellTap == null || cell == cellTap))
 			{
 				Message m = new Message(0);
 				m.writer().writeByte(3);
@@ -72,6 +75,7 @@ public class FarmShopScr : HouseShopScr
 				m.writer().writeByte(cell.ID);
 				m.writer().writeByte(tree.IDTree);
 				Session_ME.gI().sendMessage(m);
+				cellTap = null;
 				return;
 			}
 		}

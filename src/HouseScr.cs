@@ -130,6 +130,7 @@ public class HouseScr : MyScreen
 	{
 		if (type == BT_EDIT_HOUSE || type == BT_FARM)
 		{
+			FarmShopScr.gI().cellTap = null;
 			((type == BT_FARM) ? FarmShopScr.gI() : HouseShopScr.gI()).show();
 			return;
 		}
@@ -623,7 +624,7 @@ public class HouseScr : MyScreen
 
 	/// <summary>
 	/// A tap on a plot ("treeItem") or a stable ("stableItem"), each named by its ID: a ripe plot is
-	/// harvested, one needing care is cared for, an empty one opens the owner's farm shop; a stable
+	/// harvested, one needing care is cared for, an empty one opens the owner's farm shop to plant it; a stable
 	/// shows its card. False for any other object.
 	/// </summary>
 	public bool tapObj(GameObject o)
@@ -641,6 +642,7 @@ public class HouseScr : MyScreen
 		CellFarm cell = getTree(sbyte.Parse(o.name));
 		if (cell.idTree == -1 && HouseOnwer == Canvas.avatar.ID)
 		{
+			FarmShopScr.gI().cellTap = cell;
 			FarmShopScr.gI().show();
 		}
 		else if (cell.idTree != -1 && (cell.status == 4 || cell.statusHeal != 1))
