@@ -25,4 +25,7 @@ public class PetRacingInfo
 	public float vStart;
 	/// <summary>How far along its course the pet has run in this race.</summary>
 	public float distRun;
+	/// <summary>The script step the pet last reached (-1 none yet) and the seconds since.</summary>
+	public int step;
+	public float timeStep;
 }

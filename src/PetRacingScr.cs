@@ -125,7 +125,9 @@ public class PetRacingScr : BackScr
 		timeRace = 0f;
 		for (int i = 0; i < listPetInfo.size(); i++)
 		{
-			((PetRacingInfo)listPetInfo.elementAt(i)).distRun = 0f;
+			PetRacingInfo pet = (PetRacingInfo)listPetInfo.elementAt(i);
+			pet.distRun = 0f;
+			pet.step = -1;
 		}
 		isShowTop = false;
 		show();
@@ -140,20 +142,35 @@ public class PetRacingScr : BackScr
 
 	/// <summary>
 	/// The speed of the script step the pet has reached (a step starts at its posStart on the
-	/// course); before the first one, vStart.
+	/// course); before the first one, vStart. A step of speed 0 holds the pet for its timeAction,
+	/// then it goes on at the next step's speed, or vStart after the last.
 	/// </summary>
 	public float getSpeed(PetRacingInfo pet)
 	{
-		float v = pet.vStart;
-		for (int i = 0; i < pet.listScriptInfo.size(); i++)
+		MyVector list = pet.listScriptInfo;
+		int n = -1;
+		for (int i = 0; i < list.size(); i++)
 		{
-			scriptRacing step = (scriptRacing)pet.listScriptInfo.elementAt(i);
-			if (pet.distRun >= Vector3.Distance(pet.posStart, step.posStart))
+			if (pet.distRun >= Vector3.Distance(pet.posStart, ((scriptRacing)list.elementAt(i)).posStart))
 			{
-				v = step.v;
+				n = i;
 			}
 		}
-		return v;
+		if (n != pet.step)
+		{
+			pet.step = n;
+			pet.timeStep = 0f;
+		}
+		if (n < 0)
+		{
+			return pet.vStart;
+		}
+		scriptRacing step = (scriptRacing)list.elementAt(n);
+		if (step.v > 0f || pet.timeStep < step.timeAction)
+		{
+			return step.v;
+		}
+		return (n + 1 < list.size()) ? ((scriptRacing)list.elementAt(n + 1)).v : pet.vStart;
 	}
 
 	public override void update()
@@ -170,6 +187,7 @@ public class PetRacingScr : BackScr
 			if (getProgress(pet) < 1f)
 			{
 				pet.distRun += getSpeed(pet) * Time.deltaTime;
+				pet.timeStep += Time.deltaTime;
 				isEnd = false;
 			}
 		}
