@@ -100,6 +100,27 @@ public class FarmJobTests
 		Assert.Null(shop.curItem);
 	}
 
+	// An item priced in gems (money type 3) is refused while the gems are short, whatever the
+	// coins, and bought once they suffice, with no coins.
+	[Fact]
+	public void AnItemPricedInGemsIsPaidInGems()
+	{
+		listen();
+		join(1);
+		GameData.houseItemList[0].moneyType = 3;
+		Canvas.avatar.money3 = 299;
+		HouseShopScr shop = HouseShopScr.gI();
+		shop.show();
+		shop.selectItem(GameData.houseItemList[0]);
+		shop.askBuyItem();
+		Assert.Equal(MyTT.bankodutien, InfoPopup.gI().texts[0]);
+		Canvas.avatar.money1 = 0;
+		Canvas.avatar.money3 = 300;
+		shop.askBuyItem();
+		InfoPopup.gI().center.action.perform();
+		Assert.Equal(6, sent(0)[0].readByte());
+	}
+
 	// A plot the owner can't pay is refused with the first commit's text and nothing is sent.
 	[Fact]
 	public void APlotTooDearIsRefused()
@@ -132,6 +153,29 @@ public class FarmJobTests
 		Assert.Equal(new[] { 3, 6, 0 }, new int[] { r.readByte(), r.readByte(), r.readByte() });
 		h.tapObj(h.getTree(1).obj);
 		Assert.Same(FarmShopScr.me, Canvas.currentScreen);
+		// With plot 0 emptied too, the tree bought goes to the tapped plot 1 (3/1: plot, tree);
+		// from the farm button, to the first empty plot, 0.
+		farm(3, 2, 0);
+		FarmShopScr.me.plantTree(GameData.treeList[0]);
+		lastTopButton().doPerform();
+		FarmShopScr.me.plantTree(GameData.treeList[0]);
+		var s = sent(0);
+		Assert.Equal(new[] { 3, 1, 1, 2 }, new int[] { s[0].readByte(), s[0].readByte(), s[0].readByte(), s[0].readByte() });
+		Assert.Equal(new[] { 3, 1, 0, 2 }, new int[] { s[1].readByte(), s[1].readByte(), s[1].readByte(), s[1].readByte() });
+	}
+
+	// A plot boosted to 99 s of its 100 s life (3/7 mode 0) counts on by the second and ripens.
+	[Fact]
+	public void ABoostedPlotCountsOnAndRipens()
+	{
+		join(0);
+		farm(3, 7, 0, 0, 0, 0, 0, 99, 0);
+		frames(1);
+		Assert.Equal(3, HouseScr.me.getTree(0).status);
+		System.Threading.Thread.Sleep(1100);
+		frames(1);
+		Assert.InRange(HouseScr.me.getTree(0).timeLive, 100f, 101f);
+		Assert.Equal(4, HouseScr.me.getTree(0).status);
 	}
 
 	// The stable's card: feeding (8/2: stable, one food), buying food (8/6) and harvesting (8/3).

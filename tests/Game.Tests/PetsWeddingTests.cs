@@ -205,7 +205,8 @@ public class PetsWeddingTests : System.IDisposable
 	}
 
 	// A pet with vStart 0 runs on its script: 50/s for the first half, 25/s after (3 s), then
-	// the race ends with the result and the arena takes messages again.
+	// the race ends with the result and the arena takes messages again. In the next race a step
+	// of speed 0 halfway holds it for its 1 s action, then vStart (50/s) takes it in.
 	[Fact]
 	public void raceRunsOnTheScriptSpeedsAndEnds()
 	{
@@ -243,6 +244,13 @@ public class PetsWeddingTests : System.IDisposable
 		Assert.False(PetRacingScr.isStart);
 		Assert.Same(InfoPopup.me, Canvas.currentPopup);
 		Assert.Contains("Milo", string.Join(" ", InfoPopup.me.texts));
+		InfoPopup.end();
+		race(21, 5000, 5000, 0, 0, 50);
+		frames(150);
+		Assert.Equal(0.5f, r.getProgress(milo), 1);
+		frames(100);
+		Assert.False(PetRacingScr.isStart);
+		Assert.Same(InfoPopup.me, Canvas.currentPopup);
 	}
 
 	// A voice message records from the microphone (the stand-in's is silent): the request (-81 2)
