@@ -9,6 +9,9 @@ using UnityEngine;
 //   frames N       run N frames (each lasts Engine.frameTime, 20 ms, of real time at least)
 //   key CODE       press a key (a KeyCode name such as Return, or its number)
 //   touch X Y      tap screen pixel X,Y (from the top-left corner, as show prints)
+//   touch2 X1 Y1 X2 Y2 X1' Y1' X2' Y2' N
+//                  put two fingers down at X1,Y1 and X2,Y2, move them in a straight line to
+//                  X1',Y1' and X2',Y2' over N frames, then lift them
 //   text STRING    type STRING
 //   show           print what the last frame drew
 //   quit           end (so does the end of the input)
@@ -97,16 +100,25 @@ public static class Player
 			}
 			return true;
 		case "touch":
-			string[] xy = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			float x;
-			float y;
-			if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+			float[] xy = numbers(rest);
+			if (xy != null && xy.Length == 2)
 			{
-				Input.Tap(x, y);
+				Input.Tap(xy[0], xy[1]);
 			}
 			else
 			{
 				Console.Error.WriteLine("touch: X Y needed");
+			}
+			return true;
+		case "touch2":
+			float[] p = numbers(rest);
+			if (p != null && p.Length == 9 && p[8] >= 1)
+			{
+				Input.Move2(new Vector2[] { new Vector2(p[0], p[1]), new Vector2(p[2], p[3]) }, new Vector2[] { new Vector2(p[4], p[5]), new Vector2(p[6], p[7]) }, (int)p[8]);
+			}
+			else
+			{
+				Console.Error.WriteLine("touch2: X1 Y1 X2 Y2 X1' Y1' X2' Y2' FRAMES needed");
 			}
 			return true;
 		case "text":
@@ -121,6 +133,21 @@ public static class Player
 			Console.Error.WriteLine("unknown command: " + cmd);
 			return true;
 		}
+	}
+
+	// The numbers of a command's line, or null if one is no number.
+	static float[] numbers(string rest)
+	{
+		string[] w = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float[] v = new float[w.Length];
+		for (int i = 0; i < w.Length; i++)
+		{
+			if (!float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out v[i]))
+			{
+				return null;
+			}
+		}
+		return v;
 	}
 
 	static void frames(int n)

@@ -3,18 +3,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// No device: the host injects input with PressKey, Tap and Type. Each press lasts one frame
-	// (GetKey/GetKeyDown/GetMouseButtonDown, a Began touch, a KeyDown GUI event) and is released
-	// the next frame (GetMouseButtonUp, an Ended touch, a KeyUp GUI event); queued actions follow
-	// one another.
+	// No device: the host injects input with PressKey, Tap, Move2 and Type. Each press lasts one
+	// frame (GetKey/GetKeyDown/GetMouseButtonDown, Began touches, a KeyDown GUI event) and is
+	// released the next frame (GetMouseButtonUp, Ended touches, a KeyUp GUI event), or after the
+	// frames of a two-finger move; queued actions follow one another. The mouse follows the first
+	// finger.
 	public static class Input
 	{
 		class Action
 		{
 			public KeyCode key;
 			public string text;
-			public Vector2 point;
-			public bool isTouch;
+			public Vector2[] from, to;
+			public int steps, step;
 		}
 
 		static readonly Queue<Action> queue = new Queue<Action>();
@@ -41,7 +42,16 @@ namespace UnityEngine
 		// A tap at screen pixel (x, y), measured from the top-left corner like GUI coordinates.
 		public static void Tap(float x, float y)
 		{
-			queue.Enqueue(new Action { point = new Vector2(x, y), isTouch = true });
+			Vector2[] p = { new Vector2(x, y) };
+			queue.Enqueue(new Action { from = p, to = p });
+		}
+
+		// Two fingers put down at from[0] and from[1] (measured as a tap's point), moved in a
+		// straight line to to[0] and to[1] over the next `steps` frames (Moved, each with that
+		// frame's deltaPosition), then lifted.
+		public static void Move2(Vector2[] from, Vector2[] to, int steps)
+		{
+			queue.Enqueue(new Action { from = from, to = to, steps = steps });
 		}
 
 		// Typed text, all in one frame: per character a KeyDown and a KeyUp GUI event with its key
@@ -57,7 +67,12 @@ namespace UnityEngine
 			events.Clear();
 			mouseDown = mouseUp = false;
 			touchList = new Touch[0];
-			if (pressed != null)
+			if (pressed != null && pressed.step < pressed.steps)
+			{
+				pressed.step++;
+				touches(TouchPhase.Moved);
+			}
+			else if (pressed != null)
 			{
 				release(pressed);
 				pressed = null;
@@ -81,11 +96,10 @@ namespace UnityEngine
 				return;
 			}
 			pressed = a;
-			if (a.isTouch)
+			if (a.from != null)
 			{
-				mousePosition = new Vector3(a.point.x, Screen.height - a.point.y, 0f);
 				mouseDown = mouseHeld = true;
-				touchList = new Touch[] { touch(TouchPhase.Began) };
+				touches(TouchPhase.Began);
 			}
 			else
 			{
@@ -97,11 +111,11 @@ namespace UnityEngine
 
 		static void release(Action a)
 		{
-			if (a.isTouch)
+			if (a.from != null)
 			{
 				mouseUp = true;
 				mouseHeld = false;
-				touchList = new Touch[] { touch(TouchPhase.Ended) };
+				touches(TouchPhase.Ended);
 			}
 			else
 			{
@@ -110,10 +124,19 @@ namespace UnityEngine
 			}
 		}
 
-		static Touch touch(TouchPhase phase)
+		// The pressed action's touches at its step, from the bottom-left corner as Unity gives them;
+		// rawPosition is where each began.
+		static void touches(TouchPhase phase)
 		{
-			Vector2 p = mousePosition;
-			return new Touch { fingerId = 0, position = p, rawPosition = p, phase = phase, deltaTime = Time.deltaTime };
+			Action a = pressed;
+			touchList = new Touch[a.from.Length];
+			for (int i = 0; i < touchList.Length; i++)
+			{
+				Vector2 d = a.step > 0 ? (a.to[i] - a.from[i]) / a.steps : Vector2.zero;
+				Vector2 p = a.from[i] + d * a.step;
+				touchList[i] = new Touch { fingerId = i, position = new Vector2(p.x, Screen.height - p.y), rawPosition = new Vector2(a.from[i].x, Screen.height - a.from[i].y), deltaPosition = phase == TouchPhase.Moved ? new Vector2(d.x, -d.y) : Vector2.zero, phase = phase, deltaTime = Time.deltaTime };
+			}
+			mousePosition = touchList[0].position;
 		}
 
 		internal static List<Event> guiEvents()
