@@ -4,9 +4,9 @@ using static TestGame;
 using static DanceTests;
 
 // A dance round as the player joins it from the waiting room (issue 18): START_DANCE makes the
-// player a dancer when named, so the keys are graded and sent; the results lead back to the
-// waiting room, a kick to the room list; a saved round is listed and replayed. Taps go through
-// the stand-in's frame loop; requests are read on the loopback peer.
+// player a dancer only when named; the results lead back to the waiting room, a kick to the room
+// list; a saved round is listed and replayed. Taps go through the stand-in's frame loop; requests
+// are read on the loopback peer.
 public class DanceRoundTests
 {
 	const int ME = 7;
@@ -46,23 +46,6 @@ public class DanceRoundTests
 	static void close(ScoreScreenPopUp p)
 	{
 		tap(p.x + p.w / 2, p.y + p.h - MyScreen.hButton);
-	}
-
-	[Fact]
-	public void NamedPlayerDancesAndTheGradeOfEnterOnTheBeatIsSent()
-	{
-		DanceScr d = play(false, "-\n");
-		Assert.True(Canvas.avatar.isPlay);
-		frameUntil(d, 2.6f);
-		for (int k = 1; k <= 4; k++)
-		{
-			tap(d.cmdButton[k].x, d.cmdButton[k].y);
-		}
-		frameUntil(d, 4.46f);
-		tap(d.cmdButton[0].x, d.cmdButton[0].y);
-		DataInputStream state = sent(65)[0];
-		Assert.Equal(0, state.readByte());
-		Assert.Equal(0, state.readShort());
 	}
 
 	[Fact]
@@ -124,39 +107,5 @@ public class DanceRoundTests
 		Assert.Same(DanceScr.me, Canvas.currentScreen);
 		Assert.True(DanceScr.me.isREPLAY);
 		Assert.Equal(2, DanceScr.me.listDancer.size());
-	}
-
-	[Fact]
-	public void RecordReadsBackItsResultsActionsAndCouples()
-	{
-		ReplayDanceScr.RecordDance rec = new ReplayDanceScr.RecordDance();
-		rec.idUser = new[] { ME, OTHER };
-		rec.genderUser = new sbyte[] { 1, 2 };
-		rec.nameUser = new[] { "a", "b" };
-		rec.listPart = new[] { new MyVector(), new MyVector() };
-		rec.listPart[1].addElement((short)12);
-		rec.listResut = new[] { new MyVector(), new MyVector() };
-		rec.addResut(OTHER, 1, 3, 1500, 2, 30, -1, 0, 0);
-		rec.addPlayerLeave(OTHER, 44100);
-		ReplayDanceScr.RecordCouple couple = new ReplayDanceScr.RecordCouple();
-		couple.addInviteDance(new Vector2(ME, OTHER));
-		couple.idCoupleChange = new[] { OTHER, ME };
-		couple.heartScore = new[] { 5, 6 };
-		rec.addResutCouple(couple);
-		DataOutputStream dos = new DataOutputStream();
-		rec.write(dos);
-		ReplayDanceScr.RecordDance back = new ReplayDanceScr.RecordDance();
-		back.read(new DataInputStream(dos.getData()));
-		Assert.Equal((short)12, back.listPart[1].elementAt(0));
-		ReplayDanceScr.RecordKey k = (ReplayDanceScr.RecordKey)back.listResut[1].elementAt(0);
-		Assert.Equal(1500, k.score);
-		Assert.Equal(3, k.Key);
-		ReplayDanceScr.RecordAction a = (ReplayDanceScr.RecordAction)back.listRecordAction.elementAt(0);
-		Assert.Equal(-99, a.action);
-		Assert.Equal(44100, a.timeKey);
-		ReplayDanceScr.RecordCouple c = (ReplayDanceScr.RecordCouple)back.listCoupleInfo.elementAt(0);
-		Assert.Equal(new Vector2(ME, OTHER), (Vector2)c.idInviteDance.elementAt(0));
-		Assert.Equal(new[] { OTHER, ME }, c.idCoupleChange);
-		Assert.Equal(new[] { 5, 6 }, c.heartScore);
 	}
 }

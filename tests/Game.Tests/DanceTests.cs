@@ -288,7 +288,9 @@ public class DanceTests
 	[Fact]
 	public void KeysThenEnterOnTheBeatGradePerfect()
 	{
+		listen();
 		DanceScr d = play(false, "1.0|3.0|La la la\n");
+		Assert.True(Canvas.avatar.isPlay);
 		// Step 10's keys show from 2.5 s; a wrong arrow drops the keys entered so far.
 		frameUntil(d, 2.6f);
 		Assert.Contains(Engine.drawn, c => c.text == "La la la");
@@ -309,6 +311,10 @@ public class DanceTests
 		ReplayDanceScr.RecordKeyMain enter = (ReplayDanceScr.RecordKeyMain)d.myRecord.listKeyMainChar.elementAt(d.myRecord.listKeyMainChar.size() - 1);
 		Assert.Equal(0, enter.keyState);
 		Assert.Equal(0, enter.result);
+		// The grade is sent (65: the grade, the score).
+		DataInputStream state = sent(65)[0];
+		Assert.Equal(0, state.readByte());
+		Assert.Equal(0, state.readShort());
 		// The grade shows over the dancer.
 		Assert.Equal(0, ((EffectDance.EffectInfo)EffectDance.me.listEffect.elementAt(0)).type);
 	}

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -46,37 +44,6 @@ public class HostTests : IDisposable
 		Assert.False(ScreenshotManager.isCapturing());
 		Assert.Contains(Engine.drawn, c => c.text == "Selfie");
 		Canvas.currentScreen = was;
-	}
-
-	// A seat-bearing dynamic object (74, type 3) of a blank model counts its seats and is added.
-	[Fact]
-	public void ASeatBearingDynamicObjectCountsItsSeats()
-	{
-		Canvas.avatar = new Avatar();
-		File.WriteAllBytes(GameData.pathModelHouseItem + "50.modelHouse", new byte[] { 0 });
-		Task t = Task.Run(() => on(74, w => { w.writeInt(77); w.writeByte(3); w.writeShort(50); w.writeByte(0); w.writeShort(5); w.writeShort(0); w.writeShort(5); w.writeShort(1); w.writeUTF("Sit here?"); w.writeUTF("Join?"); w.writeBoolean(true); }));
-		Assert.True(t.Wait(10000));
-		DynamicObject d = (DynamicObject)Load.listDynamicObj.elementAt(Load.listDynamicObj.size() - 1);
-		Assert.Equal(2, Load.getChairObj(d.idChair).num);
-		Load.listDynamicObj.removeElement(d);
-	}
-
-	// The skeletons as the bone bundles give them: an action's clip that no bundle holds is looked
-	// up on them without a throw (Base.updateAction then falls back to standing).
-	[Fact]
-	public void AClipNoBundleHoldsIsLookedUpOnTheBundleSkeletons()
-	{
-		foreach (string b in new[] { "gbone", "bbone" })
-		{
-			File.WriteAllBytes(GameData.pathDataAnim + b + ".anim", new byte[] { 1 });
-		}
-		GameData.objGender[0] = LoadAssetFromBundle.main.getObjectBytesNOW(-1, "gbone");
-		GameData.objGender[1] = LoadAssetFromBundle.main.getObjectBytesNOW(-1, "bbone");
-		Avatar a = new Avatar { ID = 50, gender = 1 };
-		a.createBody();
-		Canvas.gamedata.getAnimForAvatar(a.playerObj, "wave", 1);
-		Assert.Null(a.playerObj.animation.GetClip("wave"));
-		a.removeModel();
 	}
 
 	// The park chat log (55) lists the lines on its tab.

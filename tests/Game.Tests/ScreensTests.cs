@@ -270,9 +270,13 @@ public class ScreensTests
 	{
 		GameScr.gI().show();
 		GameScr.gI().isExit = true;
+		// The city map ends the wait box GameScr opened, once its least time is over.
+		MsgPopup.startWaiting();
 		on(-1, w => w.writeByte(0));
+		frames(60);
 		MiniMapScr scr = MiniMapScr.gI();
 		Assert.Same(scr, Canvas.currentScreen);
+		Assert.False(MsgPopup.isOpen);
 		Assert.Equal(1, sent(-1, () => tap(scr.updateKey, Canvas.w / 2, 80 + 50 + 5))[0]);
 		on(-1, w => w.writeByte(1));
 		Assert.Equal(bytes(w => { w.writeShort(9); w.writeShort(-1); w.writeShort(0); w.writeShort(0); w.writeShort(0); }), sent(50, scr.update));

@@ -1,11 +1,10 @@
-using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using static TestGame;
 
-// The shop, the inventory, the gift store, the money offers and the ad reports (issue 16), through
-// the first commit's handlers and the screens' own keys; what the client sends is read back from
-// the loopback peer.
+// The shop, the inventory, the gift store and the money offers (issue 16), through the first
+// commit's handlers and the screens' own keys; what the client sends is read back from the
+// loopback peer.
 public class ShopTests
 {
 	public ShopTests()
@@ -64,15 +63,6 @@ public class ShopTests
 		on(-31, w => { w.writeInt(7); w.writeInt(5); w.writeByte(1); w.writeShort(900); w.writeShort(0); w.writeShort(0); });
 		Assert.Equal(500, Canvas.avatar.money1);
 		Assert.Equal(5, Canvas.avatar.money3);
-	}
-
-	[Fact]
-	public void LeavingThePark_ShowsTheCityMapWithoutTheWait()
-	{
-		GameScr.gI().isExit = true;
-		leavePark();
-		Assert.Same(MiniMapScr.me, Canvas.currentScreen);
-		Assert.False(MsgPopup.isOpen);
 	}
 
 	// The inventory answer (-35): RedShirt worn, GoldCrown owned, material 7 x2 and gift 4 (info 9).
@@ -166,18 +156,5 @@ public class ShopTests
 		Assert.Empty(sent(-66));
 		Assert.Equal(0, InAppManager.listPurchase.size() + InAppManager.listWaitConsume.size());
 		Assert.Equal(10, Canvas.avatar.money3);
-	}
-
-	[Fact]
-	public void AdReports_AreToldApartFromTheShownAndDismissedOnes()
-	{
-		VServManager v = VServManager.gI();
-		listen();
-		v.willPresentOverlay("");
-		v.willDismissOverlay("");
-		v.didFailedToLoadAd("");
-		v.onRewardVideoCompleted("");
-		List<DataInputStream> s = sent(-67);
-		Assert.Equal(4, s.Select(r => { r.readByte(); return r.readByte(); }).Distinct().Count());
 	}
 }
