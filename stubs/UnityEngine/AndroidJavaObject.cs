@@ -8,11 +8,9 @@ namespace UnityEngine
 	// the type's default, but for: the pictures folder (getDirectoryPicture), a folder under the
 	// data path; a store purchase (BuyProduct), answered unpaid, as the store's Java side answers,
 	// by UnitySendMessage to the scene object "Main" on a later frame (JavaCompletePurchase with
-	// the purchase record, purchaseState 1). Only a test may set storePays to have it answered paid (0).
+	// the purchase record, purchaseState 1).
 	public class AndroidJavaObject : System.IDisposable
 	{
-		public static bool storePays;
-
 		public AndroidJavaObject(string className, params object[] args)
 		{
 		}
@@ -26,7 +24,7 @@ namespace UnityEngine
 			GameObject main = GameObject.Find("Main");
 			if (methodName == "BuyProduct" && main != null)
 			{
-				Engine.startCoroutine(main.GetComponent<MonoBehaviour>(), answer(main, "JavaCompletePurchase", "{\"productId\":\"" + args[0] + "\",\"purchaseToken\":\"token-" + args[0] + "\",\"purchaseState\":" + (storePays ? 0 : 1) + "}"));
+				Engine.startCoroutine(main.GetComponent<MonoBehaviour>(), answer(main, "JavaCompletePurchase", "{\"productId\":\"" + args[0] + "\",\"purchaseToken\":\"token-" + args[0] + "\",\"purchaseState\":1}"));
 			}
 		}
 
