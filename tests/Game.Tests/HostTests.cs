@@ -78,4 +78,36 @@ public class HostTests : IDisposable
 		Assert.False(VServManager.isCacheAds);
 		VServManager.resetRetryCachaAds();
 	}
+
+	// Two fingers move the park camera (Main.checkTouch, the phone's way): both up lower it, one up
+	// and one down turn it round the avatar, a pinch widens the view (from 30 to past its soft
+	// limit of 35).
+	[Fact]
+	public void TwoFingersLowerTurnAndZoomTheParkCamera()
+	{
+		Canvas.avatar = new Avatar();
+		Canvas.avatar.createBody();
+		Canvas.currentScreen = GameScr.gI();
+		// A dance round's test may leave the controller off (the round turns it off).
+		Main.myCamera.enabled = true;
+		Main.myCamera.canRotateCamera = true;
+		Main.myCamera.setCamera(CameraPlayer.Type_Map);
+		Transform cam = Camera.main.transform;
+		Vector3 was = cam.position;
+		move(500, 500, 700, 500, 500, 300, 700, 300);
+		Assert.True(cam.position.y < was.y - 50);
+		was = cam.position;
+		move(500, 400, 700, 400, 500, 250, 700, 550);
+		Assert.Equal(was.y, cam.position.y, 2);
+		Assert.True(Vector3.Distance(was, cam.position) > 10);
+		move(400, 400, 800, 400, 580, 400, 620, 400);
+		Assert.True(Camera.main.fieldOfView > 35);
+		Canvas.avatar.removeModel();
+	}
+
+	static void move(float x1, float y1, float x2, float y2, float tx1, float ty1, float tx2, float ty2)
+	{
+		Input.Move2(new[] { new Vector2(x1, y1), new Vector2(x2, y2) }, new[] { new Vector2(tx1, ty1), new Vector2(tx2, ty2) }, 10);
+		frames(13);
+	}
 }
