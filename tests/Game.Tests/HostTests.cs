@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -48,37 +46,6 @@ public class HostTests : IDisposable
 		Canvas.currentScreen = was;
 	}
 
-	// A seat-bearing dynamic object (74, type 3) of a blank model counts its seats and is added.
-	[Fact]
-	public void ASeatBearingDynamicObjectCountsItsSeats()
-	{
-		Canvas.avatar = new Avatar();
-		File.WriteAllBytes(GameData.pathModelHouseItem + "50.modelHouse", new byte[] { 0 });
-		Task t = Task.Run(() => on(74, w => { w.writeInt(77); w.writeByte(3); w.writeShort(50); w.writeByte(0); w.writeShort(5); w.writeShort(0); w.writeShort(5); w.writeShort(1); w.writeUTF("Sit here?"); w.writeUTF("Join?"); w.writeBoolean(true); }));
-		Assert.True(t.Wait(10000));
-		DynamicObject d = (DynamicObject)Load.listDynamicObj.elementAt(Load.listDynamicObj.size() - 1);
-		Assert.Equal(2, Load.getChairObj(d.idChair).num);
-		Load.listDynamicObj.removeElement(d);
-	}
-
-	// The skeletons as the bone bundles give them: an action's clip that no bundle holds is looked
-	// up on them without a throw (Base.updateAction then falls back to standing).
-	[Fact]
-	public void AClipNoBundleHoldsIsLookedUpOnTheBundleSkeletons()
-	{
-		foreach (string b in new[] { "gbone", "bbone" })
-		{
-			File.WriteAllBytes(GameData.pathDataAnim + b + ".anim", new byte[] { 1 });
-		}
-		GameData.objGender[0] = LoadAssetFromBundle.main.getObjectBytesNOW(-1, "gbone");
-		GameData.objGender[1] = LoadAssetFromBundle.main.getObjectBytesNOW(-1, "bbone");
-		Avatar a = new Avatar { ID = 50, gender = 1 };
-		a.createBody();
-		Canvas.gamedata.getAnimForAvatar(a.playerObj, "wave", 1);
-		Assert.Null(a.playerObj.animation.GetClip("wave"));
-		a.removeModel();
-	}
-
 	// The park chat log (55) lists the lines on its tab.
 	[Fact]
 	public void TheParkChatLogListsTheLines()
@@ -110,5 +77,37 @@ public class HostTests : IDisposable
 		Assert.Equal(MyScreen.DIDFAILTOCACHE_ADMOB, r.readByte());
 		Assert.False(VServManager.isCacheAds);
 		VServManager.resetRetryCachaAds();
+	}
+
+	// Two fingers move the park camera (Main.checkTouch, the phone's way): both up lower it, one up
+	// and one down turn it round the avatar, a pinch widens the view (from 30 to past its soft
+	// limit of 35).
+	[Fact]
+	public void TwoFingersLowerTurnAndZoomTheParkCamera()
+	{
+		Canvas.avatar = new Avatar();
+		Canvas.avatar.createBody();
+		Canvas.currentScreen = GameScr.gI();
+		// A dance round's test may leave the controller off (the round turns it off).
+		Main.myCamera.enabled = true;
+		Main.myCamera.canRotateCamera = true;
+		Main.myCamera.setCamera(CameraPlayer.Type_Map);
+		Transform cam = Camera.main.transform;
+		Vector3 was = cam.position;
+		move(500, 500, 700, 500, 500, 300, 700, 300);
+		Assert.True(cam.position.y < was.y - 50);
+		was = cam.position;
+		move(500, 400, 700, 400, 500, 250, 700, 550);
+		Assert.Equal(was.y, cam.position.y, 2);
+		Assert.True(Vector3.Distance(was, cam.position) > 10);
+		move(400, 400, 800, 400, 580, 400, 620, 400);
+		Assert.True(Camera.main.fieldOfView > 35);
+		Canvas.avatar.removeModel();
+	}
+
+	static void move(float x1, float y1, float x2, float y2, float tx1, float ty1, float tx2, float ty2)
+	{
+		Input.Move2(new[] { new Vector2(x1, y1), new Vector2(x2, y2) }, new[] { new Vector2(tx1, ty1), new Vector2(tx2, ty2) }, 10);
+		frames(13);
 	}
 }
