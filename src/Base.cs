@@ -1201,9 +1201,9 @@ public class Base : MyObject
 							posTo.direct = -1;
 						}
 						
-						// The own avatar at a seat or action item asks to sit (59, or the dynamic
-						// object's ask) and waits at posCur; GameScr.onSetAction seats it on the answer.
-						if(posTo != null && posTo.action != -1 && !posTo.isNPCInteract && ID == Canvas.avatar.ID) {
+						// The own avatar at a seat or action item (not at another player: IDuser2) asks to
+						// sit (59, or the dynamic object's ask) and waits at posCur; GameScr.onSetAction seats it.
+						if(posTo != null && posTo.action != -1 && !posTo.isNPCInteract && posTo.IDuser2 == -1 && ID == Canvas.avatar.ID) {
 							DynamicObject dynObj = isWaitActionInteract ? Load.getDynamicObj(IDObjInteract) : null;
 							if(dynObj != null)
 								dynObj.askDoActionInteract(IDChair, indexChair, lookRotation.eulerAngles.y, posTo.posCur);

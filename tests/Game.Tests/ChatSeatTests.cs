@@ -5,7 +5,7 @@ using static TestGame;
 
 // Chat and seats (issue 14): lines typed on the message screen go to its conversation (a
 // player's privately, -24; the public one as 55), and the own avatar walked to a seat asks to sit
-// (59) and sits when the server confirms it.
+// (59) and sits when the server confirms it; walked to another player, it asks nothing (issue 23).
 public class ChatSeatTests
 {
 	public ChatSeatTests()
@@ -85,6 +85,37 @@ public class ChatSeatTests
 		Assert.Equal("hi all", s[0].readUTF());
 	}
 
+	// Stand 1, walk 2, sit 9 and kiss 12, with their clips on the avatar's model, and the walking
+	// speed (the move set's, which the catalogue gives); then the walk that go starts, to its end.
+	static void walk(System.Action go)
+	{
+		Animation ani = Canvas.avatar.playerObj.animation ?? Canvas.avatar.playerObj.AddComponent<Animation>();
+		foreach (short id in new short[] { 1, 2, 9, 12 })
+		{
+			GameData.listActionInfo.addElement(new ActionInfo { IDAction = id, IDAnim = "a" + id, loop = 1 });
+			ani.AddClip(new AnimationClip(), "a" + id);
+		}
+		Canvas.avatar.v = 3;
+		go();
+		Assert.Empty(sent(59));
+		for (int i = 0; i < 200 && Canvas.avatar.action == Canvas.avatar.MOVE_ACTION_CURRENT; i++)
+		{
+			Canvas.avatar.update();
+		}
+	}
+
+	[Fact]
+	public void TheOwnAvatarWalkedToAnotherPlayerForAnInteractionAsksNoSeat()
+	{
+		avatar(2, "bob").setPosition(new Vector3(30f, 0f, 0f));
+		// The server's interaction (72): alice kisses bob (12), who stands (1) at 30,0,0.
+		walk(() => on(72, w => { w.writeByte(1); w.writeInt(1); w.writeInt(2); w.writeByte(0); w.writeShort(30); w.writeShort(0); w.writeShort(0); w.writeShort(0); w.writeByte(0); w.writeShort(12); w.writeShort(1); }));
+		Assert.NotEqual(Canvas.avatar.MOVE_ACTION_CURRENT, Canvas.avatar.action);
+		Assert.Equal(2, Canvas.avatar.IDInteract);
+		Assert.Empty(sent(59));
+		Assert.False(Canvas.avatar.isWaitChair);
+	}
+
 	[Fact]
 	public void TheOwnAvatarWalkedToASeatAsksToSitAndSitsWhenTheServerConfirms()
 	{
@@ -96,21 +127,7 @@ public class ChatSeatTests
 		chair.idObj = sofa.transform.GetInstanceID();
 		Load.listChairs.addElement(chair);
 		// The tap on the sofa (the ray cast can't hit without map art): the walk to its right side.
-		// Stand 1, walk 2 and sit 9, with their clips on the avatar's model.
-		Animation ani = Canvas.avatar.playerObj.animation ?? Canvas.avatar.playerObj.AddComponent<Animation>();
-		foreach (short id in new short[] { 1, 2, 9 })
-		{
-			GameData.listActionInfo.addElement(new ActionInfo { IDAction = id, IDAnim = "a" + id, loop = 1 });
-			ani.AddClip(new AnimationClip(), "a" + id);
-		}
-		// The walking speed (the move set's, which the catalogue gives).
-		Canvas.avatar.v = 3;
-		Load.setSofa(sofa, "sofa");
-		Assert.Empty(sent(59));
-		for (int i = 0; i < 200 && Canvas.avatar.action == Canvas.avatar.MOVE_ACTION_CURRENT; i++)
-		{
-			Canvas.avatar.update();
-		}
+		walk(() => Load.setSofa(sofa, "sofa"));
 		List<DataInputStream> s = sent(59);
 		Assert.Single(s);
 		// Seat 0, its first place (-1 on a two-place seat), facing the seat's 90 (a float cut to a
