@@ -80,6 +80,7 @@ public class ChatScreen : BackScr
 
 	public override void updateKey()
 	{
+		updateKeyChatButton();
 		int i = tap(70) ? boxAt(listPlayer.size(), 10, 80, 0, 40, 250, 38) : -1;
 		if (i >= 0)
 		{
@@ -87,20 +88,24 @@ public class ChatScreen : BackScr
 		}
 	}
 
-	/// <summary>A typed character opens the chat line for the shown conversation.</summary>
+	/// <summary>A typed character (or the chat button) opens the chat line for the shown conversation.</summary>
 	public override void keyPress(int keyCode)
 	{
 		ChatTextField.gI().startChat(keyCode, this);
 	}
 
 	/// <summary>A player's conversation sends the line to that player and lists it as the own
-	/// line; the public one (and those of no player) chat publicly.</summary>
+	/// line; the public one (or none) chats publicly, the clan one goes to the clan (as ClanScr's
+	/// chat: its reply lists it) and the admin one sends nothing.</summary>
 	public override void sendChat(string text, string convertText)
 	{
 		ChatPlayer p = indexFocus < listPlayer.size() ? (ChatPlayer)listPlayer.elementAt(indexFocus) : null;
 		if (p == null || p.id <= 0)
 		{
-			base.sendChat(text, convertText);
+			if (p == null || p.id == -12)
+				base.sendChat(text, convertText);
+			else if (p.id == -11)
+				GlobalService.gI().ChatClanGroup(7, text, 0);
 			return;
 		}
 		GlobalService.gI().doChatPrivate(p.id, text, convertText);
@@ -124,6 +129,7 @@ public class ChatScreen : BackScr
 				Canvas.normal21.drawString(g, (string)p.listText.elementAt(i), 280, y, 0);
 			}
 		}
+		paintChatButton(g);
 	}
 
 	/// <summary>One conversation.</summary>

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Chat and seats (issue 14): lines typed on the message screen go to its conversation (a
-// player's privately, -24; the public one as 55), and the own avatar walked to a seat asks to sit
+// Chat and seats (issue 14): lines typed on the message screen (or opened by its chat button) go to
+// its conversation (a player's privately, -24; the public one as 55; the clan's as -71 7), and the own avatar walked to a seat asks to sit
 // (59) and sits when the server confirms it; walked to another player, it asks nothing (issue 23).
 public class ChatSeatTests
 {
@@ -69,6 +69,38 @@ public class ChatSeatTests
 		Canvas.onKeyPressed(-8);
 		Canvas.onKeyPressed(-5);
 		Assert.Empty(sent(-24));
+		// On the phone, a tap on the chat button (bottom right) opens the line, for bob too.
+		Canvas.px = Canvas.w - 40;
+		Canvas.py = Canvas.h - 40;
+		Canvas.isPointerClick = true;
+		ChatScreen.me.updateKey();
+		Canvas.isPointerRelease = true;
+		ChatScreen.me.updateKey();
+		Assert.True(ChatTextField.isShow);
+		type("bye");
+		Canvas.onKeyPressed(-5);
+		DataInputStream r = Assert.Single(sent(-24));
+		Assert.Equal(2, r.readInt());
+		Assert.Equal("bye", r.readUTF());
+	}
+
+	[Fact]
+	public void TheClanConversationChatsToTheClanAndTheAdminOneSendsNothing()
+	{
+		on(-71, w => { w.writeByte(7); w.writeUTF("carol"); w.writeUTF("hi fam"); w.writeByte(0); });
+		ChatScreen.gI().addPlayer(0, "admin", "a gift", false, null, 0);
+		ChatScreen.gI().start();
+		type("see you");
+		Canvas.onKeyPressed(-5);
+		DataInputStream r = Assert.Single(sent(-71));
+		Assert.Equal(7, r.readByte());
+		Assert.Equal("see you", r.readUTF());
+		Assert.Equal(0, r.readByte());
+		ChatScreen.me.indexFocus = 1;
+		type("thanks");
+		Canvas.onKeyPressed(-5);
+		Assert.Empty(sent(-71));
+		Assert.Empty(sent(55));
 	}
 
 	[Fact]
