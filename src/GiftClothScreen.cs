@@ -1,7 +1,8 @@
 /// <summary>
-/// Giving clothes to a player (idFriend, nameFriend): the parts listed as ShopScr lists them; a
-/// second tap on the selected one asks, and yes sends the gift (-43: receiver, part), whose reply
-/// ParkMessageHandler shows. Back returns to the screen it came from.
+/// Giving clothes to a player (idFriend, nameFriend): the parts listed as ShopScr lists them, for
+/// the receiver's gender (genderFriend); a second tap on the selected one asks, and yes sends the
+/// gift (-43: receiver, part), whose reply ParkMessageHandler shows. Back returns to the screen it
+/// came from.
 /// </summary>
 public class GiftClothScreen : ShopScr
 {
@@ -10,6 +11,8 @@ public class GiftClothScreen : ShopScr
 	public int idFriend;
 
 	public string nameFriend = string.Empty;
+
+	public sbyte genderFriend;
 
 	private ItemPart partGift;
 
@@ -22,10 +25,11 @@ public class GiftClothScreen : ShopScr
 		return me;
 	}
 
-	public void start(int idFriend, string nameFriend)
+	public void start(int idFriend, string nameFriend, sbyte genderFriend)
 	{
 		this.idFriend = idFriend;
 		this.nameFriend = nameFriend;
+		this.genderFriend = genderFriend;
 		show();
 	}
 
@@ -43,6 +47,12 @@ public class GiftClothScreen : ShopScr
 	public override string title()
 	{
 		return MyTT.tangquacho + nameFriend;
+	}
+
+	/// <summary>The receiver's parts are listed.</summary>
+	public override sbyte gender()
+	{
+		return genderFriend;
 	}
 
 	public override void pick(ItemPart part)

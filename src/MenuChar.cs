@@ -59,7 +59,7 @@ public class MenuChar : MenuMain
 
 		public void perform()
 		{
-			GiftClothScreen.gI().start(ava.ID, ava.name);
+			GiftClothScreen.gI().start(ava.ID, ava.name, ava.gender);
 		}
 	}
 

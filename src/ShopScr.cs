@@ -41,7 +41,7 @@ public class ShopScr : BackScr
 		for (int i = 0; GameData.listPart != null && i < GameData.listPart.Length; i++)
 		{
 			ItemPart part = GameData.listPart[i];
-			if (part.shop == typeShop && (Canvas.avatar == null || part.gender == Canvas.avatar.gender || part.gender == 2))
+			if (part.shop == typeShop && (Canvas.avatar == null || part.gender == gender() || part.gender == 2))
 			{
 				listItem.addElement(part);
 			}
@@ -120,6 +120,12 @@ public class ShopScr : BackScr
 	public virtual string title()
 	{
 		return MyTT.cuahang;
+	}
+
+	/// <summary>The gender whose parts are listed: the player's (GiftClothScreen: the receiver's).</summary>
+	public virtual sbyte gender()
+	{
+		return Canvas.avatar.gender;
 	}
 
 	public override void paint(MyGraphics g)

@@ -59,7 +59,9 @@ public class SocialTests
 		GameScr.gI().show();
 		Canvas.avatar.money1 = 1000;
 		ShopScr.setTypeShop(0);
-		GameData.listPart = new ItemPart[] { new ItemPart { ID = 5, name = "hat", gender = 2 }, new ItemPart { ID = 6, shop = 1, gender = 2 } };
+		// A boy gives to a girl: her dress is listed, his top hat is not.
+		GameData.listPart = new ItemPart[] { new ItemPart { ID = 5, name = "hat", gender = 2 }, new ItemPart { ID = 6, shop = 1, gender = 2 }, new ItemPart { ID = 7, name = "dress", gender = 0 }, new ItemPart { ID = 8, name = "top hat", gender = 1 } };
+		Canvas.avatar.gender = 1;
 		Avatar bob = new Avatar();
 		bob.ID = 8;
 		bob.name = "bob";
@@ -69,7 +71,8 @@ public class SocialTests
 		gift.perform();
 		GiftClothScreen scr = GiftClothScreen.gI();
 		Assert.Same(scr, Canvas.currentScreen);
-		Assert.Equal(1, scr.listItem.size());
+		Assert.Equal(2, scr.listItem.size());
+		Assert.Equal("dress", ((ItemPart)scr.listItem.elementAt(1)).name);
 		// A part of no money type (0) is listed with its first price.
 		frames(1);
 		Assert.Contains(UnityEngine.Engine.drawn, d => d.text == "> hat  0");
