@@ -113,6 +113,12 @@ public class WaitingRoomScr : MyScreen
 		}
 	}
 
+	/// <summary>Back (the button or the back key): out of the room as a kick goes.</summary>
+	public void back()
+	{
+		beKickByHost();
+	}
+
 	/// <summary>Asks to toggle ready (command 62, as its reply); the reply sets the state.</summary>
 	public void doReady()
 	{
@@ -197,6 +203,12 @@ public class WaitingRoomScr : MyScreen
 	public override void updateKey()
 	{
 		base.updateKey();
+		if (Canvas.isPointerRelease && Canvas.isPoint(5, 5, ResGame.imgBack[0].w, ResGame.imgBack[0].h))
+		{
+			Canvas.isPointerRelease = false;
+			back();
+			return;
+		}
 		if (Canvas.isPointerRelease && Canvas.isPoint(Canvas.w - 220, Canvas.h - 90, 200, 70))
 		{
 			Canvas.isPointerRelease = false;
@@ -219,6 +231,7 @@ public class WaitingRoomScr : MyScreen
 		Canvas.load.paint(g);
 		base.paint(g);
 		Canvas.resetTrans(g);
+		g.drawImage(ResGame.imgBack[0], 5f, 5);
 		if (InfoCurRoom != null)
 		{
 			Canvas.text32.drawString(g, MyTT.phong + " " + InfoCurRoom.IDBoard + ": " + InfoCurRoom.name, Canvas.w / 2, 10, 2);

@@ -96,6 +96,26 @@ public class DanceRoundTests
 		Assert.Single(sent(request));
 	}
 
+	// The back button (a tap) from room 101, the back key (Escape) from room 103.
+	[Theory]
+	[InlineData(101, 100, false)]
+	[InlineData(103, 50, true)]
+	public void BackButtonOrKeyInTheWaitingRoomGoesWhereAKickGoes(short room, int request, bool key)
+	{
+		WaitingRoomScr.InfoCurRoom.IDRoom = room;
+		frames(60);
+		if (key)
+		{
+			Input.PressKey(KeyCode.Escape);
+			frames(2);
+		}
+		else
+		{
+			tap(37, 37);
+		}
+		Assert.Single(sent(request));
+	}
+
 	[Fact]
 	public void SavedRoundIsListedFromTheRoomListAndATapReplaysIt()
 	{
