@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The dance hall's room list (reply 100), open rooms first. A tapped room is joined with the
-/// remembered password; Create opens CreateRoomPopUp, whose new room (reply 101) is joined at
-/// once, as is a quick-play arena room (106). isBeKickByHost marks a kick by the room's host
+/// The dance hall's room list (reply 100), open rooms first. A tapped room is joined, after asking
+/// for its password if it has one; Create opens CreateRoomPopUp, whose new room (reply 101) is
+/// joined at once, as is a quick-play arena room (106). isBeKickByHost marks a kick by the room's host
 /// until the next park join reports it. The saved rounds (ReplayDanceScr) open from here, where a
 /// replay comes back to.
 /// </summary>
@@ -94,7 +94,19 @@ public class FindRoomScreen : BackScr
 		}
 		else if (i >= 0)
 		{
-			joinRoom((RoomInfo)listRoom.elementAt(i), CreateRoomPopUp.rememPass);
+			RoomInfo r = (RoomInfo)listRoom.elementAt(i);
+			if (!r.isPass)
+			{
+				joinRoom(r, string.Empty);
+				return;
+			}
+			TextFieldPopup.gI().start(MyTT.matkhau, new sbyte[] { 10 }, new string[] { MyTT.matkhau }, delegate(string[] s)
+			{
+				if (s[0] != string.Empty)
+				{
+					joinRoom(r, s[0]);
+				}
+			});
 		}
 	}
 

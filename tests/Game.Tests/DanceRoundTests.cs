@@ -116,6 +116,30 @@ public class DanceRoundTests
 		Assert.Single(sent(request));
 	}
 
+	// A listed room with a password asks for it: an empty answer sends nothing; the join (50)
+	// carries what is typed, not the create popup's last password.
+	[Fact]
+	public void ListedPasswordRoomAsksForItsPasswordAndJoinsWithWhatIsTyped()
+	{
+		CreateRoomPopUp.rememPass = "old";
+		FindRoomScreen scr = FindRoomScreen.gI();
+		scr.listRoom = new MyVector();
+		scr.listRoom.addElement(new RoomInfo { IDRoom = 101, IDBoard = 2, isPass = true });
+		scr.show();
+		frames(60);
+		tap(100, 90);
+		Assert.Same(TextFieldPopup.gI(), Canvas.currentPopup);
+		Input.PressKey(KeyCode.Return);
+		frames(2);
+		tap(100, 90);
+		Input.Type("pw9");
+		Input.PressKey(KeyCode.Return);
+		frames(4);
+		DataInputStream join = Assert.Single(sent(50));
+		Assert.Equal(new[] { 101, 2, 0, 0, 0 }, new int[] { join.readShort(), join.readShort(), join.readShort(), join.readShort(), join.readShort() });
+		Assert.Equal("pw9", join.readUTF());
+	}
+
 	[Fact]
 	public void SavedRoundIsListedFromTheRoomListAndATapReplaysIt()
 	{

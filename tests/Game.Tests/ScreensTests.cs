@@ -68,7 +68,7 @@ public class ScreensTests
 		Assert.Equal(new short[] { 5, 4 }, new short[] { ((RoomInfo)scr.listRoom.elementAt(0)).IDBoard, ((RoomInfo)scr.listRoom.elementAt(1)).IDBoard });
 		CreateRoomPopUp.rememPass = "pw";
 		sbyte[] join = sent(50, () => tap(scr.updateKey, 30, 85));
-		Assert.Equal(bytes(w => { w.writeShort(3); w.writeShort(5); w.writeShort(0); w.writeShort(0); w.writeShort(0); w.writeUTF("pw"); }), join);
+		Assert.Equal(bytes(w => { w.writeShort(3); w.writeShort(5); w.writeShort(0); w.writeShort(0); w.writeShort(0); w.writeUTF(""); }), join);
 		Assert.Equal(5, WaitingRoomScr.InfoCurRoom.IDBoard);
 	}
 
