@@ -28,4 +28,6 @@ public class PetRacingInfo
 	/// <summary>The script step the pet last reached (-1 none yet) and the seconds since.</summary>
 	public int step;
 	public float timeStep;
+	/// <summary>The speed of the last script step above 0 the pet ran in this race (0 none yet).</summary>
+	public float vRun;
 }

@@ -128,6 +128,7 @@ public class PetRacingScr : BackScr
 			PetRacingInfo pet = (PetRacingInfo)listPetInfo.elementAt(i);
 			pet.distRun = 0f;
 			pet.step = -1;
+			pet.vRun = 0f;
 		}
 		isShowTop = false;
 		show();
@@ -143,7 +144,8 @@ public class PetRacingScr : BackScr
 	/// <summary>
 	/// The speed of the script step the pet has reached (a step starts at its posStart on the
 	/// course); before the first one, vStart. A step of speed 0 holds the pet for its timeAction,
-	/// then it goes on at the next step's speed, or vStart after the last.
+	/// then it goes on at the first later step's speed above 0, else vStart if above 0, else the
+	/// speed of the last step above 0 it ran (0 when it never has: a pet given no speed stands).
 	/// </summary>
 	public float getSpeed(PetRacingInfo pet)
 	{
@@ -166,11 +168,19 @@ public class PetRacingScr : BackScr
 			return pet.vStart;
 		}
 		scriptRacing step = (scriptRacing)list.elementAt(n);
+		pet.vRun = (step.v > 0f) ? step.v : pet.vRun;
 		if (step.v > 0f || pet.timeStep < step.timeAction)
 		{
 			return step.v;
 		}
-		return (n + 1 < list.size()) ? ((scriptRacing)list.elementAt(n + 1)).v : pet.vStart;
+		for (int i = n + 1; i < list.size(); i++)
+		{
+			if (((scriptRacing)list.elementAt(i)).v > 0f)
+			{
+				return ((scriptRacing)list.elementAt(i)).v;
+			}
+		}
+		return (pet.vStart > 0f) ? pet.vStart : pet.vRun;
 	}
 
 	public override void update()

@@ -206,7 +206,8 @@ public class PetsWeddingTests : System.IDisposable
 
 	// A pet with vStart 0 runs on its script: 50/s for the first half, 25/s after (3 s), then
 	// the race ends with the result and the arena takes messages again. In the next race a step
-	// of speed 0 halfway holds it for its 1 s action, then vStart (50/s) takes it in.
+	// of speed 0 halfway holds it for its 1 s action, then vStart (50/s) takes it in. In the last,
+	// with vStart 0 and two 0-speed steps ending the script, it goes on at the 50/s it last ran.
 	[Fact]
 	public void raceRunsOnTheScriptSpeedsAndEnds()
 	{
@@ -251,6 +252,10 @@ public class PetsWeddingTests : System.IDisposable
 		frames(100);
 		Assert.False(PetRacingScr.isStart);
 		Assert.Same(InfoPopup.me, Canvas.currentPopup);
+		InfoPopup.end();
+		race(21, 0, 5000, 0, 0, 50, 0, 60);
+		frames(300);
+		Assert.False(PetRacingScr.isStart);
 	}
 
 	// A voice message records from the microphone (the stand-in's is silent): the request (-81 2)
