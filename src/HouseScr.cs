@@ -108,7 +108,7 @@ public class HouseScr : MyScreen
 		setTopButton();
 	}
 
-	/// <summary>The owner also has the edit button in the rooms and the farm button in the yard.</summary>
+	/// <summary>The owner also has the edit button (the yard's or the rooms' items), and in the yard the farm button after it.</summary>
 	public override void setTopButton()
 	{
 		base.setTopButton();
@@ -120,9 +120,16 @@ public class HouseScr : MyScreen
 				imgFarm = ResGame.CreateArrayImage(MyTT.getPath() + "ResImg/Home/bt_Farm_", 2);
 			}
 			TopFunction f = new TopFunction();
-			f.imgIcon = (Area == 0) ? imgFarm : imgEditHouse;
-			f.type = (Area == 0) ? BT_FARM : BT_EDIT_HOUSE;
+			f.imgIcon = imgEditHouse;
+			f.type = BT_EDIT_HOUSE;
 			listTopButton.addElement(f);
+			if (Area == 0)
+			{
+				f = new TopFunction();
+				f.imgIcon = imgFarm;
+				f.type = BT_FARM;
+				listTopButton.addElement(f);
+			}
 		}
 	}
 

@@ -78,6 +78,26 @@ public class FarmJobTests
 		Assert.Equal(MyScreen.BT_TOPSV, lastTopButton().type);
 	}
 
+	// In the own yard the edit button, before the farm button, opens the shop of the yard's items,
+	// whose purchase is asked for as a yard item (4/1).
+	[Fact]
+	public void InTheYardTheEditButtonSellsTheYardsItems()
+	{
+		listen();
+		join(0);
+		TopFunction edit = (TopFunction)MyScreen.listTopButton.elementAt(MyScreen.listTopButton.size() - 2);
+		Assert.Equal(MyScreen.BT_EDIT_HOUSE, edit.type);
+		edit.doPerform();
+		HouseShopScr shop = HouseShopScr.gI();
+		Assert.Same(shop, Canvas.currentScreen);
+		Assert.Same(GameData.houseItemListOutSide, shop.getList());
+		shop.selectItem(GameData.houseItemListOutSide[0]);
+		shop.askBuyItem();
+		InfoPopup.gI().center.action.perform();
+		DataInputStream r = sent(0)[0];
+		Assert.Equal(new[] { 4, 1, 8 }, new int[] { r.readByte(), r.readByte(), r.readShort() });
+	}
+
 	// The bed previewed on the bed already at 0,0 doesn't fit; a cell down it does, and the
 	// purchase asked for after the OK names that cell (6/1: info, x, y, direction).
 	[Fact]
