@@ -41,7 +41,8 @@ public class ShopScr : BackScr
 		for (int i = 0; GameData.listPart != null && i < GameData.listPart.Length; i++)
 		{
 			ItemPart part = GameData.listPart[i];
-			if (part.shop == typeShop && (Canvas.avatar == null || part.gender == gender() || part.gender == 2))
+			// A part's gender is GameData.GIRL 0, BOY 1 or 2 for both; an avatar's is 1 boy, 2 girl.
+			if (part.shop == typeShop && (Canvas.avatar == null || part.gender == (gender() == 1 ? GameData.BOY : GameData.GIRL) || part.gender == 2))
 			{
 				listItem.addElement(part);
 			}

@@ -65,6 +65,7 @@ public class SocialTests
 		Avatar bob = new Avatar();
 		bob.ID = 8;
 		bob.name = "bob";
+		bob.gender = 2;
 		MenuChar.gI().startAt(bob);
 		Command gift = (Command)MenuChar.me.listCmd.elementAt(2);
 		Assert.Equal(MyTT.tangquacho + "bob", gift.caption);
