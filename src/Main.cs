@@ -355,7 +355,7 @@ public class Main : MonoBehaviour
 				else
 				{
 					// Quits without asking only after the download size check has completed. The
-					// dance screen ignores Escape; the waiting room goes back.
+					// dance screen ignores Escape; a dance room's waiting room goes back.
 					if (DownloadScr.me != null && Canvas.currentScreen == DownloadScr.me && DownloadScr.gI().isDownloadSizeComplete())
 					{
 						Out.Log("Escape !!!! Quit");
@@ -364,7 +364,7 @@ public class Main : MonoBehaviour
 					else if (DanceScr.me != null && Canvas.currentScreen == DanceScr.me)
 					{
 					}
-					else if (WaitingRoomScr.me != null && Canvas.currentScreen == WaitingRoomScr.me)
+					else if (WaitingRoomScr.me != null && Canvas.currentScreen == WaitingRoomScr.me && WaitingRoomScr.isDanceRoom())
 					{
 						WaitingRoomScr.me.back();
 					}

@@ -113,7 +113,13 @@ public class WaitingRoomScr : MyScreen
 		}
 	}
 
-	/// <summary>Back (the button or the back key): out of the room as a kick goes.</summary>
+	/// <summary>A dance room (100-199 in GameScr.onJoin); a wedding's waiting screen (200-499, or 500+) has no back.</summary>
+	public static bool isDanceRoom()
+	{
+		return GameScr.gI().roomID >= 100 && GameScr.gI().roomID < 200;
+	}
+
+	/// <summary>Back (the button or the back key, in a dance room only): out of the room as a kick goes.</summary>
 	public void back()
 	{
 		beKickByHost();
@@ -203,7 +209,7 @@ public class WaitingRoomScr : MyScreen
 	public override void updateKey()
 	{
 		base.updateKey();
-		if (Canvas.isPointerRelease && Canvas.isPoint(5, 5, ResGame.imgBack[0].w, ResGame.imgBack[0].h))
+		if (isDanceRoom() && Canvas.isPointerRelease && Canvas.isPoint(5, 5, ResGame.imgBack[0].w, ResGame.imgBack[0].h))
 		{
 			Canvas.isPointerRelease = false;
 			back();
@@ -231,7 +237,10 @@ public class WaitingRoomScr : MyScreen
 		Canvas.load.paint(g);
 		base.paint(g);
 		Canvas.resetTrans(g);
-		g.drawImage(ResGame.imgBack[0], 5f, 5);
+		if (isDanceRoom())
+		{
+			g.drawImage(ResGame.imgBack[0], 5f, 5);
+		}
 		if (InfoCurRoom != null)
 		{
 			Canvas.text32.drawString(g, MyTT.phong + " " + InfoCurRoom.IDBoard + ": " + InfoCurRoom.name, Canvas.w / 2, 10, 2);

@@ -13,12 +13,14 @@ public class DanceRoundTests
 	const int OTHER = 8;
 
 	// The dance tests' room (ME and OTHER, song 5, the park handler), here in room 101 of wait
-	// map 1, with the waiting room shown, no round saved and the loopback peer listening.
+	// map 1 (joined as GameScr.onJoin records it), with the waiting room shown, no round saved and
+	// the loopback peer listening.
 	public DanceRoundTests()
 	{
 		new DanceTests();
 		listen();
 		WaitingRoomScr.InfoCurRoom = new RoomInfo { IDRoom = 101, IDBoard = 1, Type = 1 };
+		GameScr.gI().roomID = 101;
 		RMS.deleteKey("replayDanceNum");
 		WaitingRoomScr.gI().show();
 	}
@@ -97,6 +99,21 @@ public class DanceRoundTests
 			tap(37, 37);
 		}
 		Assert.Single(sent(request));
+	}
+
+	// A wedding's waiting screen (room 200, the last dance room still in InfoCurRoom): no back
+	// button, a tap there sends nothing and Escape asks to quit (issue 28).
+	[Fact]
+	public void WeddingWaitingScreenHasNoBackAndEscapeAsksToQuit()
+	{
+		GameScr.gI().roomID = 200;
+		frames(60);
+		Assert.DoesNotContain(Engine.drawn, c => c.texture == "hd/ResImg/Home/bt_Back_0");
+		tap(37, 37);
+		Input.PressKey(KeyCode.Escape);
+		frames(2);
+		Assert.Equal(MyTT.BanMuonThoatGame, InfoPopup.gI().texts[0]);
+		Assert.Empty(sent(100));
 	}
 
 	// A listed room with a password asks for it: an empty answer sends nothing; the join (50)
