@@ -68,9 +68,14 @@ public class WaitingRoomScr : MyScreen
 		}
 		isBackWaitingRoom = false;
 		MyScreen.isEnableChat = true;
+		// InfoCurRoom keeps the last dance room joined: a wedding's waiting screen has no owner from it.
+		IDOwner = -1;
 		if (InfoCurRoom != null)
 		{
-			IDOwner = InfoCurRoom.IDOwner;
+			if (isDanceRoom())
+			{
+				IDOwner = InfoCurRoom.IDOwner;
+			}
 			newMode = Mathf.Clamp(InfoCurRoom.DanceMode, 0, 2);
 		}
 		base.show();
@@ -241,7 +246,7 @@ public class WaitingRoomScr : MyScreen
 		{
 			g.drawImage(ResGame.imgBack[0], 5f, 5);
 		}
-		if (InfoCurRoom != null)
+		if (InfoCurRoom != null && isDanceRoom())
 		{
 			Canvas.text32.drawString(g, MyTT.phong + " " + InfoCurRoom.IDBoard + ": " + InfoCurRoom.name, Canvas.w / 2, 10, 2);
 		}
@@ -261,6 +266,7 @@ public class WaitingRoomScr : MyScreen
 		}
 		Canvas.iPaint.paintButton(g, Canvas.w - 120, Canvas.h - 90, isReady ? 1 : 0, MyTT.Sansang);
 		Canvas.iPaint.paintButton(g, Canvas.w - 340, Canvas.h - 90, 0, MyTT.invite);
+		paintChatButton(g);
 	}
 
 	/// <summary>Accepting an invitation joins the inviter's room.</summary>

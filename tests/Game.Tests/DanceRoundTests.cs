@@ -116,6 +116,43 @@ public class DanceRoundTests
 		Assert.Empty(sent(100));
 	}
 
+	// The waiting screen draws the chat button above the ready button (MyScreen.paintChatButton);
+	// a tap on it opens the chat line: an empty line sends nothing, a line sends 55 (issue 34).
+	[Theory]
+	[InlineData(101)]
+	[InlineData(200)]
+	public void WaitingScreenDrawsTheChatButtonWhoseTapOpensTheLine(short room)
+	{
+		GameScr.gI().roomID = room;
+		frames(60);
+		Assert.Contains(Engine.drawn, c => c.texture == "hd/ResImg/Home/bt_Chat_0");
+		tap(Canvas.w - 45, Canvas.h - 185);
+		Input.PressKey(KeyCode.Return);
+		frames(2);
+		Assert.Empty(sent(55));
+		tap(Canvas.w - 45, Canvas.h - 185);
+		Input.Type("hi");
+		Input.PressKey(KeyCode.Return);
+		frames(2);
+		Assert.Equal("hi", Assert.Single(sent(55)).readUTF());
+	}
+
+	// The last dance room stays in InfoCurRoom: its name and owner show in a dance room only, not
+	// on a wedding's waiting screen after it (issue 34).
+	[Fact]
+	public void AfterADanceRoomAWeddingsWaitingScreenShowsNoRoomNameNorOwner()
+	{
+		WaitingRoomScr.InfoCurRoom = new RoomInfo { IDRoom = 101, IDBoard = 1, Type = 1, name = "Disco", IDOwner = OTHER };
+		WaitingRoomScr.gI().show();
+		frames(2);
+		Assert.Contains(Engine.drawn, c => c.text != null && c.text.EndsWith(": Disco"));
+		Assert.Contains(Engine.drawn, c => c.text != null && c.text.Contains(" *"));
+		GameScr.gI().roomID = 200;
+		WaitingRoomScr.gI().show();
+		frames(2);
+		Assert.DoesNotContain(Engine.drawn, c => c.text != null && (c.text.Contains("Disco") || c.text.Contains(" *")));
+	}
+
 	// A listed room with a password asks for it: an empty answer sends nothing; the join (50)
 	// carries what is typed, not the create popup's last password.
 	[Fact]
