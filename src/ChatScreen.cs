@@ -103,9 +103,13 @@ public class ChatScreen : BackScr
 		if (p == null || p.id <= 0)
 		{
 			if (p == null || p.id == -12)
+			{
 				base.sendChat(text, convertText);
+			}
 			else if (p.id == -11)
+			{
 				GlobalService.gI().ChatClanGroup(7, text, 0);
+			}
 			return;
 		}
 		GlobalService.gI().doChatPrivate(p.id, text, convertText);

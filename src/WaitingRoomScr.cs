@@ -69,13 +69,9 @@ public class WaitingRoomScr : MyScreen
 		isBackWaitingRoom = false;
 		MyScreen.isEnableChat = true;
 		// InfoCurRoom keeps the last dance room joined: a wedding's waiting screen has no owner from it.
-		IDOwner = -1;
+		IDOwner = (InfoCurRoom != null && isDanceRoom()) ? InfoCurRoom.IDOwner : -1;
 		if (InfoCurRoom != null)
 		{
-			if (isDanceRoom())
-			{
-				IDOwner = InfoCurRoom.IDOwner;
-			}
 			newMode = Mathf.Clamp(InfoCurRoom.DanceMode, 0, 2);
 		}
 		base.show();
