@@ -1355,7 +1355,7 @@ public class Base : MyObject
 					ActionInfo action2 = GameData.getActionInfo(point.action);
 					// Face-type actions only change the expression; the point's angle, action and
 					// position are ignored.
-					if(action2.type == ActionInfo.Type_Face) {
+					if(action2 != null && action2.type == ActionInfo.Type_Face) {
 						if(isPlayer2) {
 							if(action2.IDTextureBefore2 > 0) {
 								playFaceAni(action2.IDTextureBefore2);
