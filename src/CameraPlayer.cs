@@ -138,6 +138,7 @@ public class CameraPlayer : MonoBehaviour
                 }
                 break;
             case Type_EditHouse:
+                this.lastCamera = type;
                 break;
             case Type_Seftfie:
                 Camera.main.transform.parent = null;
@@ -612,6 +613,7 @@ public class CameraPlayer : MonoBehaviour
                     {
                         Debug.Log("isRelease");
                         Canvas.isPointerRelease = false;
+                        camEdit = -1;
                         if (isMoveCam > 0 && HelpScr.isHelpBegin && HelpScr.gI().currentStep == 8)
                         {
                             HelpScr.gI().doNextStepHelpBegin();
