@@ -363,10 +363,11 @@ public class Canvas
 				isKeyBoard = false;
 				initKeyBoard((int)ScaleGUI.HEIGHT,true);
 			}
-			if (isKeyBoard && rh==hKeyBoard)
+			if (hKeyBoard != 0 && rh==hKeyBoard)
 			{
 				isKeyBoard=false;
 				hKeyBoard=0;
+				rh=0;
 				if (ChatTextField.isShow)
 				{
 					ChatTextField.isShow=false;
