@@ -266,7 +266,7 @@ public partial class DanceScr : MyScreen
 			resultCurDance = CalDance(delta);
 			resultCurDance = GetNextAnimAndKeyDance(resultCurDance);
 		}
-		else if (musicTime < listAni[index].timebegin + tempo * (tempo * (float)listAni[index].beat) && musicTime > listAni[index].timebegin + tempo * (tempo * (float)listAni[index].beat - 3f))
+		else if (musicTime < listAni[index].timebegin + tempo * (float)listAni[index].beat && musicTime > listAni[index].timebegin + tempo * ((float)listAni[index].beat - 3f))
 		{
 			resultCurDance = 3;
 			resultCurDance = GetNextAnimAndKeyDance(resultCurDance);
@@ -550,6 +550,14 @@ public partial class DanceScr : MyScreen
 					scoreList[p].ScoreCouple = teamScores[2];
 					scoreList[p].ScoreHeartCouple = teamHearts[2];
 				}
+			}
+			if (changePos)
+			{
+				newIdCouple[2] = idCouple[4];
+				newIdCouple[3] = idCouple[5];
+				newIdCouple[4] = idCouple[2];
+				newIdCouple[5] = idCouple[3];
+				idCouple = newIdCouple;
 			}
 		}
 	}
