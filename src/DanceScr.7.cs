@@ -1274,7 +1274,7 @@ public partial class DanceScr : MyScreen
 		else
 		{
 			//not was touch
-			if (musicTime < listAni[index].timebegin + tempo * (tempo * listAni[index].beat) && musicTime > listAni[index].timebegin + tempo * (tempo * listAni[index].beat - 3))
+			if (musicTime < listAni[index].timebegin + tempo * (listAni[index].beat) && musicTime > listAni[index].timebegin + tempo * (listAni[index].beat - 3))
 			{
 				resultCurDance = 3;//xet ket qua la bad
 				resultCurDance = GetNextAnimAndKeyDance(resultCurDance);
