@@ -505,7 +505,10 @@ public partial class DanceScr : MyScreen
 				{
 					avatar.needLoadAva = false;
 					avatar.hideModel();
-					avatar.playerObj.transform.position = new Vector3(0f, 100f, 0f);
+					if (avatar.playerObj != null)
+					{
+						avatar.playerObj.transform.position = new Vector3(0f, 100f, 0f);
+					}
 				}
 			}
 		}
@@ -526,7 +529,7 @@ public partial class DanceScr : MyScreen
 			this.bpmMusic = 120;
 			this.nameSinger = string.Empty;
 		}
-		if (!GameData.getMusicInfo(this.idMusic).isDownload())
+		if (musicInfo != null && !musicInfo.isDownload())
 		{
 			this.musicNotDownload = true;
 		}
@@ -556,7 +559,7 @@ public partial class DanceScr : MyScreen
 				"-",
 				System.DateTime.Now.Year
 			});
-			int numDancer = this.listDancer.size();
+			int numDancer = idUser.Length;
 			this.myRecord.idUser = idUser;
 			this.myRecord.genderUser = new sbyte[numDancer];
 			this.myRecord.nameUser = new string[numDancer];
