@@ -479,9 +479,9 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							HouseItem houseItem3 = new HouseItem();
 							houseItem3.ID = msg.reader().readShort();
 							houseItem3.IDInfo = msg.reader().readShort();
-							houseItem3.KindInOut = 2;
-							// Inside store items are looked up with kind 1, while their KindInOut
-							// is still set to 2.
+							houseItem3.KindInOut = 1;
+							// Inside store items use kind 1 both as their KindInOut and for the
+							// info lookup.
 							HouseItemInfo houseItemInfo2 = GameData.getHouseItemInfo((short)houseItem3.IDInfo, 1);
 							if (houseItemInfo2 != null)
 							{
