@@ -2887,6 +2887,14 @@ public class GameData
             newVersion = getNewVersionCurrentObj((short)ID, DownloadObject.TYPE_CLOTHES);
         }
 
+        // A record written with no tag loaded is tagged with the current format from now on,
+        // before the prices are written, so the writer and the tag agree.
+        if (saveInfoAvatarPart == -1)
+        {
+            saveInfoAvatarPart = currentInfoVersion;
+            saveInfoVersion("InfoAvatarPart");
+        }
+
         DataOutputStream dos = new DataOutputStream();
         int length = list.Length;
         dos.writeShort((short)length);
@@ -3044,12 +3052,6 @@ public class GameData
 
         sbyte[] arr =  dos.getData();
         RMS.saveRMS(nameAvatarPart, arr);
-        // A record written with no tag loaded is tagged with the current format from now on.
-        if (saveInfoAvatarPart == -1)
-        {
-            saveInfoAvatarPart = currentInfoVersion;
-            saveInfoVersion("InfoAvatarPart");
-        }
     }
 
     private bool loadAvatarPart()
@@ -3230,7 +3232,12 @@ public class GameData
                         {
                             listDownloadObject.addElement(new DownloadObject(DownloadObject.TYPE_MUSIC_INFO, p.ID, p.version, p.versionInfo));
                             totalPartSmall++;
-                            p.versionInfo = getMusicInfo(p.ID).versionInfo;
+                            short versionInfo = -1;
+                            if (getMusicInfo(p.ID) != null)
+                            {
+                                versionInfo = getMusicInfo(p.ID).versionInfo;
+                            }
+                            p.versionInfo = versionInfo;
                         }
                     }
                 }
