@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -269,11 +270,15 @@ public class GlobalMessageHandler : IMessageHandler
 								part2.deleteParticle();
 								part2.listPartical.removeAllElements();
 								part2.particalUpgrade = null;
+								part2.listRock = null;
 								sbyte numP = msg.reader().readByte();
 								Out.Log("GHEP DA ITEM DANG MAC " + idPart2 + " " + numP);
 								for (int i = 0; i < numP; i++)
 								{
-									part2.particalUpgrade = new ParticalInfo[numP];
+									if (part2.particalUpgrade == null)
+									{
+										part2.particalUpgrade = new ParticalInfo[numP];
+									}
 									sbyte t = msg.reader().readByte();
 									short idDa2 = msg.reader().readShort();
 									Out.Log("GHEP DA ITEMBBB " + part2.idPart + " t " + t + " id " + idDa2);
@@ -282,7 +287,10 @@ public class GlobalMessageHandler : IMessageHandler
 										materialUpdateInfo material2 = GameData.getMaterialUpdateInfo(idDa2);
 										if (material2 != null)
 										{
-											part2.listRock = new MyVector();
+											if (part2.listRock == null)
+											{
+												part2.listRock = new MyVector();
+											}
 											part2.listRock.addElement(idDa2);
 											ItemPart legPart2 = GameData.getPart(part2.idPart);
 											if (legPart2 != null)
@@ -588,7 +596,7 @@ public class GlobalMessageHandler : IMessageHandler
 				if (msg.reader().available() > 0)
 				{
 					Canvas.avatar.setMoveStandAction((short)msg.reader().readByte());
-					Canvas.avatar.action = avatar2.STAND_ACTION_CURRENT;
+					Canvas.avatar.action = Canvas.avatar.STAND_ACTION_CURRENT;
 				}
 				if (msg.reader().available() > 0)
 				{
@@ -4524,8 +4532,8 @@ public class GlobalMessageHandler : IMessageHandler
 						item.typeItem = msg.reader().readByte();
 						item.IDimg = msg.reader().readShort();
 						item.nameItem = msg.reader().readUTF();
-						item.latitude = float.Parse(msg.reader().readUTF());
-						item.longtitude = float.Parse(msg.reader().readUTF());
+						item.latitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
+						item.longtitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
 						CompassScr.listLocationItem.addElement(item);
 					}
 					CompassScr.gI().Open(idNPC5, angle4, textNPC, textName, ableClose, delay, moveZoom);
@@ -4546,8 +4554,8 @@ public class GlobalMessageHandler : IMessageHandler
 								item.typeItem = msg.reader().readByte();
 								item.IDimg = msg.reader().readShort();
 								item.nameItem = msg.reader().readUTF();
-								item.latitude = float.Parse(msg.reader().readUTF());
-								item.longtitude = float.Parse(msg.reader().readUTF());
+								item.latitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
+								item.longtitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
 								// Type -1 deletes the item, and clears the current selection if it
 								// pointed to this item.
 								if (item.typeItem == -1)
@@ -4574,8 +4582,8 @@ public class GlobalMessageHandler : IMessageHandler
 							item2.typeItem = msg.reader().readByte();
 							item2.IDimg = msg.reader().readShort();
 							item2.nameItem = msg.reader().readUTF();
-							item2.latitude = float.Parse(msg.reader().readUTF());
-							item2.longtitude = float.Parse(msg.reader().readUTF());
+							item2.latitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
+							item2.longtitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
 							item2.loadItem();
 							CompassScr.listLocationItem.addElement(item2);
 						}
