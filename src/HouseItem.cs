@@ -513,9 +513,12 @@ public class HouseItem
         if ((tempX != -1 && tempY != -1) ||
             (savePos != HouseScr.Vector3NotFound && savePos.z != direction))
         {
-            if (HouseScr.gI().checkCanPutItem(this, tempX, tempY))
+            bool hasTemp = tempX != -1 && tempY != -1;
+            int cx = hasTemp ? tempX : x;
+            int cy = hasTemp ? tempY : y;
+            if (HouseScr.gI().checkCanPutItem(this, cx, cy))
             {
-                setPosition(tempX, tempY);
+                setPosition(cx, cy);
             }
             else
             {
