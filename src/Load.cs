@@ -824,7 +824,7 @@ public class Load
                 flag = true;
                 Load.clearLastPosMap();
             }
-            else if (!MiniMapScr.isFromMiniMap && Load.nameMap != string.Empty && child.gameObject.name == Load.nameMap)
+            else if (!flag && !MiniMapScr.isFromMiniMap && Load.nameMap != string.Empty && child.gameObject.name == Load.nameMap)
             {
                 Transform transform = child.gameObject.transform.FindChild("posJoin1");
                 // Without a posJoin1 child the plain posJoin is used, and BUS_STATE drops back to
