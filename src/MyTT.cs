@@ -777,9 +777,16 @@ public class MyTT
 	public static bool changeLange(int langeType)
 	{
 		Out.Log("### changeLange: " + langeType);
-		// Choosing the current language saves nothing and returns false. A true result means the
-		// new choice was written to storage.
-		if (MyTT.curLange == langeType)
+		// Choosing the language already chosen saves nothing and returns false. After start that
+		// is the saved choice rather than the language in use. A true result means the new choice
+		// was written to storage.
+		int current = MyTT.curLange;
+		sbyte[] saved = RMS.loadRMS("A3Dlanguage");
+		if (MyTT.isStartGame && saved != null)
+		{
+			current = new DataInputStream(saved).readInt();
+		}
+		if (current == langeType)
 		{
 			return false;
 		}
@@ -1292,8 +1299,8 @@ public class MyTT
 		MyTT.help69 = "Combo càng cao thì điểm nhận được càng tăng, số sao thể hiện mức tăng của điểm.";
 		MyTT.help70 = "Hãy cố gắng giử PERFECT liên tiếp để tăng combo và điểm nhận được.";
 		MyTT.help71 = "Bây giờ chúng ta chuyển sang kiểu nhảy 4K nhé!";
-		// These four are set to empty strings here and in the Spanish table. The English and
-		// Indonesian tables do not assign them.
+		// These four are set to empty strings here and in the Spanish and Indonesian tables. The
+		// English table does not assign them.
 		MyTT.help72 = string.Empty;
 		MyTT.help73 = string.Empty;
 		MyTT.help74 = string.Empty;
@@ -1807,9 +1814,8 @@ public class MyTT
 	}
 	
 	/// <summary>
-	/// Indonesian table, loaded for index 2 everywhere except the world server. It leaves out
-	/// help72 to help75, BanMuonRoiTruongDua, ChuaChonDaNangCap and ChuaChonItemNangCap. Those keep
-	/// the prior table's text or stay null.
+	/// Indonesian table, loaded for index 2 everywhere except the world server. Like the Vietnamese
+	/// table, it sets help72 to help75 to empty strings.
 	/// </summary>
 	public static void loadLangeIndo()
 	{
@@ -2267,11 +2273,18 @@ public class MyTT
 		MyTT.KoDuNguyenLieu = "Not enough raw materials!";
 		MyTT.CoLoiXayRa = "An error has occurred! Please try again.";
 		MyTT.Ghep = "Grafting";
+		MyTT.ChuaChonDaNangCap = "You have not selected an stone to upgrade!";
+		MyTT.ChuaChonItemNangCap = "You have not selected an item to upgrade!";
+		MyTT.BanMuonRoiTruongDua = "Apakah kamu ingin meninggalkan arena pet?";
+		MyTT.help72 = string.Empty;
+		MyTT.help73 = string.Empty;
+		MyTT.help74 = string.Empty;
+		MyTT.help75 = string.Empty;
 	}
 	
 	/// <summary>
-	/// Spanish table, loaded for index 2 only on the world server. It leaves out ChuaChonDaNangCap
-	/// and ChuaChonItemNangCap, which keep the prior table's text or stay null.
+	/// Spanish table, loaded for index 2 only on the world server. Like the Vietnamese table, it
+	/// sets help72 to help75 to empty strings.
 	/// </summary>
 	public static void loadLangeSpan()
 	{
@@ -2734,6 +2747,8 @@ public class MyTT
 		MyTT.KoDuNguyenLieu = "Not enough raw materials!";
 		MyTT.CoLoiXayRa = "An error has occurred! Please try again.";
 		MyTT.Ghep = "Grafting";
+		MyTT.ChuaChonDaNangCap = "You have not selected an stone to upgrade!";
+		MyTT.ChuaChonItemNangCap = "You have not selected an item to upgrade!";
 	}
 	
 	/// <summary>
