@@ -49,9 +49,9 @@ public class NameScript : MonoBehaviour {
 		iconClan = null;
 		iconRankClan = null;
 		if(objIconClan != null)
-		Destroy(objIconClan.GetComponent<SpriteRenderer>());
+		DestroyImmediate(objIconClan.GetComponent<SpriteRenderer>());
 		if(objIconRankClan != null)
-			Destroy(objIconRankClan.GetComponent<SpriteRenderer>());	
+			DestroyImmediate(objIconRankClan.GetComponent<SpriteRenderer>());	
 
 		if(objName != null)
 			objName.transform.localPosition = Vector3.zero;
@@ -75,17 +75,17 @@ public class NameScript : MonoBehaviour {
 	/// </summary>
 	public void UpdateImgIcon(){
 		if(objIconClan != null){
-			Destroy(objIconClan.GetComponent<SpriteRenderer>());
+			DestroyImmediate(objIconClan.GetComponent<SpriteRenderer>());
 		}
 		
 		if(objIconRankClan != null){
-			Destroy(objIconRankClan.GetComponent<SpriteRenderer>());
+			DestroyImmediate(objIconRankClan.GetComponent<SpriteRenderer>());
 		}
 		if(objRing != null) {
-			Destroy(objRing.GetComponent<SpriteRenderer>());
+			DestroyImmediate(objRing.GetComponent<SpriteRenderer>());
 		}
 		if(objVip != null) {
-			Destroy(objVip.GetComponent<SpriteRenderer>());
+			DestroyImmediate(objVip.GetComponent<SpriteRenderer>());
 		}
 		if(objName != null) {
 			objName.transform.localPosition = Vector3.zero;
@@ -101,6 +101,7 @@ public class NameScript : MonoBehaviour {
 			// Zero rotation keeps world-space renderer bounds aligned with the label axes, so
 			// bounds.size.x below is a true width.
 			this.transform.position = new Vector3(0, -100, 0);
+			lastPos = this.transform.position;
 			this.transform.eulerAngles = Vector3.zero;
 			// The childCount guard does not check names: the children "iconClan", "iconRing",
 			// "iconVip", "rankClan" and "nameOwner" must all exist.

@@ -78,6 +78,14 @@ namespace UnityEngine
 			Destroy(obj, 0f);
 		}
 
+		public static void DestroyImmediate(Object obj)
+		{
+			if (obj != null)
+			{
+				obj.OnDestroyed();
+			}
+		}
+
 		internal virtual void OnDestroyed()
 		{
 			destroyed = true;
