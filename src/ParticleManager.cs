@@ -156,7 +156,10 @@ public class ParticleManager : MonoBehaviour
 				gameObject.transform.rotation = transform.rotation;
 				gameObject.transform.localPosition = position;
 			}
-			gameObject.transform.position = transform.position;
+			else
+			{
+				gameObject.transform.position = transform.position;
+			}
 			// type doubles as the layer number, so it must be a valid layer (0..31).
 			gameObject.layer = type;
 			if (type == 8)
