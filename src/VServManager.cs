@@ -404,9 +404,11 @@ public class VServManager : MonoBehaviour
     public static void cacheInterstitials()
     {
         Out.Log("VMAX cacheInterstitials");
-        // closeInterstitials sets timeCatchAds to 0 before it is incremented here, so the count is
-        // 1 after this call.
+        // closeInterstitials sets timeCatchAds to 0, so the count is kept across it and then
+        // incremented here.
+        int attempts = timeCatchAds;
         closeInterstitials();
+        timeCatchAds = attempts;
 
         isCacheAds = false;
         timeCatchAds++;
