@@ -26,7 +26,7 @@ public class VideoManager : MonoBehaviour
 
 	public static VideoManager gI(){
 		if (me == null){
-			me = new VideoManager();
+			me = new GameObject("VideoManager").AddComponent<VideoManager>();
 		}
 		return me;
 	}
