@@ -4,10 +4,12 @@ public class paintTexture : MonoBehaviour {
    
      Texture2D mainTex;
 	 Color paintColor;
+	 Texture originalTex;
 	
 	
 	void Start () {
 		// Painting a copy leaves the shared texture asset untouched.
+		originalTex = renderer.material.mainTexture;
 		mainTex = Instantiate(renderer.material.mainTexture) as Texture2D;
 		renderer.material.mainTexture =mainTex;	
 		paintColor=getColor (0x9F7A2B);
@@ -45,6 +47,7 @@ public class paintTexture : MonoBehaviour {
 	
 	
 	public void clear(){
+		renderer.material.mainTexture = originalTex;
 		
 		mainTex = Instantiate(renderer.material.mainTexture) as Texture2D;
 		renderer.material.mainTexture =mainTex;	
