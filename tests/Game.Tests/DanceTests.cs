@@ -21,6 +21,7 @@ public class DanceTests
 		DanceScr.adminOffset = 0f;
 		DanceScr.DelayTouchTime = 0f;
 		DanceScr.isShowTime = false;
+		EffectDance.me = null;
 		Load.listPlayer.removeAllElements();
 		Canvas.avatar = dancer(ME);
 		dancer(OTHER);
@@ -56,8 +57,12 @@ public class DanceTests
 	// START_DANCE on map 1 of song 5 for ME and OTHER: 120 bpm, offset 500 ms, countdown at step 1,
 	// steps 10 and 11 of 8 beats with 4 keys each, step 11 the finish key; the message's rest
 	// gives step 10 the keys 1 2 3 4.
-	internal static DanceScr startDance(bool bubble = false)
+	internal static DanceScr startDance(bool bubble = false, params int[] dancers)
 	{
+		if (dancers.Length == 0)
+		{
+			dancers = new[] { ME, OTHER };
+		}
 		DataOutputStream blk = new DataOutputStream();
 		blk.writeShort(120);
 		blk.writeShort(500);
@@ -75,7 +80,12 @@ public class DanceTests
 		on(63, w =>
 		{
 			w.writeShort(1); w.writeInt(b.Length); w.write(ArrayCast.cast(b));
-			w.writeByte(2); w.writeInt(ME); w.writeInt(OTHER); w.writeByte(0);
+			w.writeByte(dancers.Length);
+			foreach (int id in dancers)
+			{
+				w.writeInt(id);
+			}
+			w.writeByte(0);
 			w.write(ArrayCast.cast(new sbyte[] { 4, 1, 2, 3, 4 }));
 			w.writeShort(-1); w.writeByte(0);
 			if (bubble)
@@ -106,6 +116,22 @@ public class DanceTests
 		Assert.Equal(new sbyte[] { 1, 2, 3, 4 }, d.listAni[0].keyboard);
 		Assert.False(d.listAni[0].isKeyFn);
 		Assert.True(d.listAni[1].isKeyFn);
+	}
+
+	// A song this client doesn't know, or a named dancer who isn't in the room, doesn't stop the
+	// round: the dancer missing is recorded as "Noname".
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void StartDanceOfAnUnknownSongOrADancerNotInTheRoomShowsTheRound(bool unknownSong)
+	{
+		if (unknownSong)
+		{
+			GameData.listMusicInfo.removeAllElements();
+		}
+		DanceScr d = unknownSong ? startDance() : startDance(false, ME, OTHER, 9);
+		Assert.Same(d, Canvas.currentScreen);
+		Assert.Equal(unknownSong ? 0 : 1, System.Array.FindAll(d.myRecord.nameUser, n => n == "Noname").Length);
 	}
 
 	[Theory]
@@ -317,6 +343,25 @@ public class DanceTests
 		Assert.Equal(0, state.readShort());
 		// The grade shows over the dancer.
 		Assert.Equal(0, ((EffectDance.EffectInfo)EffectDance.me.listEffect.elementAt(0)).type);
+	}
+
+	// Enter up to three beats before the step's last beat, with its keys entered in the key style,
+	// is a miss and moves on to the next step.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void EnterTooEarlyGradesAMissAndMovesOn(bool bubble)
+	{
+		DanceScr d = play(bubble, "-\n");
+		frameUntil(d, 2.6f);
+		for (int k = 1; k <= 4 && !bubble; k++)
+		{
+			tap(d.cmdButton[k].x, d.cmdButton[k].y);
+		}
+		frameUntil(d, 3.5f);
+		tap(d.cmdButton[0].x, d.cmdButton[0].y);
+		Assert.Equal(3, d.resultCurDance);
+		Assert.Equal(1, d.curAniPlayer);
 	}
 
 	[Fact]
