@@ -24,6 +24,29 @@ public class StartTests
 		enterPark();
 	}
 
+	// A login that names the character's stand set (set 1, idle action 30) stands it in that set's
+	// idle action.
+	[Fact]
+	public void LoginWithAStandSetStandsInThatSetsIdleAction()
+	{
+		ActionManager.listActionDefault = new MyVector();
+		ActionManager.listActionType = new MyVector();
+		for (short i = 0; i < 2; i++)
+		{
+			ActionManager.listActionDefault.addElement(new ActionDefault((short)(1 + 29 * i), 2, 1));
+			ActionManager.listActionType.addElement(new ActionType(i, 0));
+		}
+		on(-2, w =>
+		{
+			w.writeByte(1); w.writeInt(1); w.writeUTF("alice"); w.writeInt(1000); w.writeInt(100); w.writeInt(10);
+			w.writeShort(1); w.writeByte(0); w.writeShort(1); w.writeByte(0); w.writeByte(1); w.writeByte(0);
+			w.writeByte(1);
+		});
+		ActionManager.listActionDefault = new MyVector();
+		ActionManager.listActionType = new MyVector();
+		Assert.Equal(30, Canvas.avatar.action);
+	}
+
 	static void enterPark()
 	{
 		// Login reply: account login of character 1 "alice", balances, levels, boy, no parts.
