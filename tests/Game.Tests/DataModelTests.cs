@@ -179,6 +179,31 @@ public class DataModelTests
 		Assert.Equal(new[] { 7, 8, 9 }, new[] { me.money1, me.money2, me.money3 });
 	}
 
+	// A stone attached to the worn dress: the reply (-85/14) lists all the dress's effects, two
+	// stones 9 and particle 33, and each of them stays on it.
+	[Fact]
+	public void StoneAttachedToAWornPart_KeepsEveryEffectTheReplyLists()
+	{
+		SendPartCatalogue();
+		SendUpgradeCatalogue();
+		on(-2, d =>
+		{
+			d.writeByte(1); d.writeInt(42); d.writeUTF("Me");
+			d.writeInt(100); d.writeInt(200); d.writeInt(300);
+			d.writeShort(5); d.writeByte(10); d.writeShort(6); d.writeByte(20); d.writeByte(1);
+			d.writeByte(1); d.writeShort(7); d.writeByte(0);
+		});
+		on(-85, d =>
+		{
+			d.writeByte(14); d.writeByte(1); d.writeUTF(string.Empty); d.writeShort(9); d.writeByte(1);
+			d.writeShort(9); d.writeShort(7);
+			d.writeByte(3); d.writeByte(0); d.writeShort(9); d.writeByte(0); d.writeShort(9); d.writeByte(1); d.writeShort(33);
+		});
+		SeriPart dress = Canvas.avatar.getSeriByID(7);
+		Assert.Equal(new[] { 33, 33, 33 }, Array.ConvertAll(dress.particalUpgrade, p => (int)p.ID));
+		Assert.Equal(2, dress.listRock.size());
+	}
+
 	[Fact]
 	public void NewCharacter_BodyIsBuiltFromItsParts()
 	{
