@@ -66,8 +66,8 @@ public class GlobalMessageHandler : IMessageHandler
 			// lists the rewards received. Other values read nothing more.
 			case -88:
 			{
-				sbyte b3 = msg.reader().readByte();
-				if (b3 == 0)
+				sbyte subCmd = msg.reader().readByte();
+				if (subCmd == 0)
 				{
 					short idGift2 = msg.reader().readShort();
 					sbyte typeGift2 = msg.reader().readByte();
@@ -88,7 +88,7 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						string nameGift2 = msg.reader().readUTF();
 						sbyte count2 = msg.reader().readByte();
-						for (int n3 = 0; n3 < count2; n3++)
+						for (int i = 0; i < count2; i++)
 						{
 							sbyte typeGiftGet2 = msg.reader().readByte();
 							Out.printLine2("typeGiftGet: " + typeGiftGet2);
@@ -194,7 +194,7 @@ public class GlobalMessageHandler : IMessageHandler
 				if (type2 >= 10)
 				{
 					sbyte isSucces = msg.reader().readByte();
-					string text2 = msg.reader().readUTF();
+					string resultText = msg.reader().readUTF();
 					// A failed stone purchase (12 or 13) ends here; nothing follows the message
 					// text in that case.
 					if (isSucces == 0 && (type2 == 12 || type2 == 13))
@@ -207,7 +207,7 @@ public class GlobalMessageHandler : IMessageHandler
 					if (type2 == 10 || type2 == 11)
 					{
 						sbyte size = msg.reader().readByte();
-						for (int temp2 = 0; temp2 < size; temp2++)
+						for (int i = 0; i < size; i++)
 						{
 							short idMat = msg.reader().readShort();
 							sbyte count = msg.reader().readByte();
@@ -229,12 +229,12 @@ public class GlobalMessageHandler : IMessageHandler
 					else if (type2 == 12 || type2 == 13)
 					{
 						short count2 = msg.reader().readShort();
-						ItemInventory item2 = InventoryScr.gI().getItemInventoryByIDINfo(idMain, 1);
-						if (item2 != null)
+						ItemInventory heldStone = InventoryScr.gI().getItemInventoryByIDINfo(idMain, 1);
+						if (heldStone != null)
 						{
 							// Bought stones are added to the stack already held. If none is held,
 							// the inventory is reopened from the server so the new item shows up.
-							item2.count += count2;
+							heldStone.count += count2;
 						}
 						else
 						{
@@ -248,60 +248,60 @@ public class GlobalMessageHandler : IMessageHandler
 						short idDa = msg.reader().readShort();
 						short idPart2 = msg.reader().readShort();
 						Out.Log("GHEP DA ITEM " + idPart2 + " " + idDa);
-						ItemInventory item3 = InventoryScr.gI().getItemInventoryByIDINfo(idDa, 1);
-						if (item3 != null)
+						ItemInventory heldStone = InventoryScr.gI().getItemInventoryByIDINfo(idDa, 1);
+						if (heldStone != null)
 						{
 							// One stone is taken when attaching, clamped at 0. This happens before
 							// the success flag is checked.
-							item3.count--;
-							if (item3.count < 0)
+							heldStone.count--;
+							if (heldStone.count < 0)
 							{
-								item3.count = 0;
+								heldStone.count = 0;
 							}
 						}
 						if (isSucces == 1)
 						{
-							SeriPart part2 = Canvas.avatar.getSeriByID(idPart2);
-							if (part2 != null)
+							SeriPart wornPart = Canvas.avatar.getSeriByID(idPart2);
+							if (wornPart != null)
 							{
 								// On success, the worn part's effects are torn down and rebuilt
 								// from the list that follows.
-								part2.isGet = false;
-								part2.deleteParticle();
-								part2.listPartical.removeAllElements();
-								part2.particalUpgrade = null;
-								part2.listRock = null;
+								wornPart.isGet = false;
+								wornPart.deleteParticle();
+								wornPart.listPartical.removeAllElements();
+								wornPart.particalUpgrade = null;
+								wornPart.listRock = null;
 								sbyte numP = msg.reader().readByte();
 								Out.Log("GHEP DA ITEM DANG MAC " + idPart2 + " " + numP);
 								for (int i = 0; i < numP; i++)
 								{
-									if (part2.particalUpgrade == null)
+									if (wornPart.particalUpgrade == null)
 									{
-										part2.particalUpgrade = new ParticalInfo[numP];
+										wornPart.particalUpgrade = new ParticalInfo[numP];
 									}
 									sbyte t = msg.reader().readByte();
 									short idDa2 = msg.reader().readShort();
-									Out.Log("GHEP DA ITEMBBB " + part2.idPart + " t " + t + " id " + idDa2);
+									Out.Log("GHEP DA ITEMBBB " + wornPart.idPart + " t " + t + " id " + idDa2);
 									if (t == 0)
 									{
 										materialUpdateInfo material2 = GameData.getMaterialUpdateInfo(idDa2);
 										if (material2 != null)
 										{
-											if (part2.listRock == null)
+											if (wornPart.listRock == null)
 											{
-												part2.listRock = new MyVector();
+												wornPart.listRock = new MyVector();
 											}
-											part2.listRock.addElement(idDa2);
-											ItemPart legPart2 = GameData.getPart(part2.idPart);
+											wornPart.listRock.addElement(idDa2);
+											ItemPart legPart2 = GameData.getPart(wornPart.idPart);
 											if (legPart2 != null)
 											{
-												part2.particalUpgrade[i] = GameData.getUpdateParticleIBuyRock(idDa2, legPart2.zOrder);
+												wornPart.particalUpgrade[i] = GameData.getUpdateParticleIBuyRock(idDa2, legPart2.zOrder);
 											}
 										}
 									}
 									else if (t == 1)
 									{
-										part2.particalUpgrade[i] = GameData.getUpdateParticleInfo(idDa2);
+										wornPart.particalUpgrade[i] = GameData.getUpdateParticleInfo(idDa2);
 									}
 								}
 								// The open upgrade dialog keeps its own SeriPart entries, so the
@@ -311,9 +311,9 @@ public class GlobalMessageHandler : IMessageHandler
 									for (int m = 0; m < UpdateDlg.gI().listSeriPart.size(); m++)
 									{
 										SeriPart pp = (SeriPart)UpdateDlg.gI().listSeriPart.elementAt(m);
-										if (pp.idPart == part2.idPart)
+										if (pp.idPart == wornPart.idPart)
 										{
-											pp.particalUpgrade = part2.particalUpgrade;
+											pp.particalUpgrade = wornPart.particalUpgrade;
 										}
 									}
 								}
@@ -324,11 +324,11 @@ public class GlobalMessageHandler : IMessageHandler
 					// non-empty text goes to a plain popup.
 					if (Canvas.currentScreen == UpdateDlg.gI())
 					{
-						UpdateDlg.gI().onUpgradeItem(type2, isSucces, text2);
+						UpdateDlg.gI().onUpgradeItem(type2, isSucces, resultText);
 					}
-					else if (text2 != string.Empty)
+					else if (resultText != string.Empty)
 					{
-						InfoPopup.startOK(text2);
+						InfoPopup.startOK(resultText);
 					}
 				}
 				return;
