@@ -433,12 +433,12 @@ public class GlobalMessageHandler : IMessageHandler
 					MyFaceBook.currentToken = string.Empty;
 				}
 				Out.Log("type Login: " + LoginPopup.currentTypeLogin);
-				Avatar avatar2 = new Avatar();
-				avatar2.ID = msg.reader().readInt();
-				avatar2.name = msg.reader().readUTF();
+				Avatar loginAvatar = new Avatar();
+				loginAvatar.ID = msg.reader().readInt();
+				loginAvatar.name = msg.reader().readUTF();
 				// An empty name means the account has no character yet. The create-character flow
 				// runs, and nothing after the name is read.
-				if (avatar2.name.Equals(string.Empty))
+				if (loginAvatar.name.Equals(string.Empty))
 				{
 					// Optional flags. showDefaultInfo is only ever sent together with showInfoReg.
 					if (msg.reader().available() > 0)
@@ -453,7 +453,7 @@ public class GlobalMessageHandler : IMessageHandler
 					Out.Log("showInfoReg " + CreateCharScr.gI().showInfoReg);
 					// ID -1 means the credentials were rejected. The saved "avlogin" entry is
 					// deleted and the failure flag for that login type is set.
-					if (avatar2.ID == -1)
+					if (loginAvatar.ID == -1)
 					{
 						Out.Log("WRONG PASS!!!");
 						RMS.deleteKey("avlogin");
@@ -531,8 +531,8 @@ public class GlobalMessageHandler : IMessageHandler
 					Canvas.avatar = null;
 				}
 				Canvas.avatar = new Avatar();
-				Canvas.avatar.ID = avatar2.ID;
-				Canvas.avatar.name = avatar2.name;
+				Canvas.avatar.ID = loginAvatar.ID;
+				Canvas.avatar.name = loginAvatar.name;
 				Canvas.avatar.money1 = msg.reader().readInt();
 				Canvas.avatar.money2 = msg.reader().readInt();
 				Canvas.avatar.money3 = msg.reader().readInt();
@@ -544,22 +544,22 @@ public class GlobalMessageHandler : IMessageHandler
 				// Worn parts. When ReadParticleUpgrade is set, each part id is followed by its
 				// effect list.
 				sbyte numPart2 = msg.reader().readByte();
-				for (int num = 0; num < numPart2; num++)
+				for (int partIndex = 0; partIndex < numPart2; partIndex++)
 				{
 					short idPart = msg.reader().readShort();
 					Out.Log("-idPart: " + idPart);
 					ItemPart item = GameData.getPart(idPart);
 					if (item != null)
 					{
-						SeriPart part3 = new SeriPart(item.ID, item.zOrder);
-						part3.sub_Cmd = 1;
-						part3.isGet = false;
+						SeriPart seriPart = new SeriPart(item.ID, item.zOrder);
+						seriPart.sub_Cmd = 1;
+						seriPart.isGet = false;
 						if (SeriPart.ReadParticleUpgrade)
 						{
 							int numP = msg.reader().readByte();
 							if (numP > 0)
 							{
-								part3.particalUpgrade = new ParticalInfo[numP];
+								seriPart.particalUpgrade = new ParticalInfo[numP];
 								for (int i = 0; i < numP; i++)
 								{
 									sbyte t = msg.reader().readByte();
@@ -569,26 +569,26 @@ public class GlobalMessageHandler : IMessageHandler
 										materialUpdateInfo material = GameData.getMaterialUpdateInfo(idDa);
 										if (material != null)
 										{
-											if (part3.listRock == null)
+											if (seriPart.listRock == null)
 											{
-												part3.listRock = new MyVector();
+												seriPart.listRock = new MyVector();
 											}
-											part3.listRock.addElement(idDa);
-											ItemPart legPart = GameData.getPart(part3.idPart);
+											seriPart.listRock.addElement(idDa);
+											ItemPart legPart = GameData.getPart(seriPart.idPart);
 											if (legPart != null)
 											{
-												part3.particalUpgrade[i] = GameData.getUpdateParticleIBuyRock(idDa, legPart.zOrder);
+												seriPart.particalUpgrade[i] = GameData.getUpdateParticleIBuyRock(idDa, legPart.zOrder);
 											}
 										}
 									}
 									else if (t == 1)
 									{
-										part3.particalUpgrade[i] = GameData.getUpdateParticleInfo(idDa);
+										seriPart.particalUpgrade[i] = GameData.getUpdateParticleInfo(idDa);
 									}
 								}
 							}
 						}
-						Canvas.avatar.addSeriPartFromSv(part3);
+						Canvas.avatar.addSeriPartFromSv(seriPart);
 					}
 				}
 				// The stand action, clan, ring and VIP blocks are each optional and must stay in
@@ -669,13 +669,13 @@ public class GlobalMessageHandler : IMessageHandler
 				Canvas.avatar.gender = msg.reader().readByte();
 				Canvas.avatar.listPart = new MyVector();
 				sbyte size3 = msg.reader().readByte();
-				for (int num3 = 0; num3 < size3; num3++)
+				for (int i = 0; i < size3; i++)
 				{
 					short idPart3 = msg.reader().readShort();
-					SeriPart part4 = new SeriPart(idPart3);
-					part4.leftTime = msg.reader().readUTF();
-					part4.sub_Cmd = 1;
-					Canvas.avatar.addSeri(part4);
+					SeriPart seriPart = new SeriPart(idPart3);
+					seriPart.leftTime = msg.reader().readUTF();
+					seriPart.sub_Cmd = 1;
+					Canvas.avatar.addSeri(seriPart);
 				}
 				// The three balances are read here, before the optional colors, but are assigned
 				// only after createBody.
@@ -728,7 +728,7 @@ public class GlobalMessageHandler : IMessageHandler
 			{
 				// Server text. Type 0 (the default) is a modal popup, 1 queues a quick message, 2
 				// shows one at once, and 3 shows an auto-hiding popup.
-				string text4 = msg.reader().readUTF();
+				string serverText = msg.reader().readUTF();
 				sbyte type8 = 0;
 				if (msg.reader().available() > 0)
 				{
@@ -747,12 +747,12 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				if (type8 == 1)
 				{
-					MyScreen.addQuickMsg(text4, color);
+					MyScreen.addQuickMsg(serverText, color);
 					return;
 				}
 				if (type8 == 2)
 				{
-					MyScreen.addQuickMsgNow(text4, color);
+					MyScreen.addQuickMsgNow(serverText, color);
 					return;
 				}
 				if (type8 == 3)
@@ -769,7 +769,7 @@ public class GlobalMessageHandler : IMessageHandler
 						typeQuest2 = msg.reader().readByte();
 						btnText2 = msg.reader().readUTF();
 					}
-					AutoHidePopup.gI().start(idQuest2, typeQuest2, text4, btnText2, timeWait);
+					AutoHidePopup.gI().start(idQuest2, typeQuest2, serverText, btnText2, timeWait);
 					return;
 				}
 				// Before the modal popup, an open MsgPopup is closed and a fade overlay is
@@ -782,8 +782,8 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					Canvas.currentPopup = null;
 				}
-				InfoPopup.startOK(text4);
-				Out.printLine("SERVER_POPUP: " + text4);
+				InfoPopup.startOK(serverText);
+				Out.printLine("SERVER_POPUP: " + serverText);
 				return;
 			}
 			case -25:
@@ -1198,11 +1198,11 @@ public class GlobalMessageHandler : IMessageHandler
 					Canvas.currentDialog = null;
 				}
 				Out.printLine("GET_REQUEST_REGISTER");
-				string text3 = msg.reader().readUTF();
-				Out.printLine("content Request:" + text3);
+				string smsContent = msg.reader().readUTF();
+				Out.printLine("content Request:" + smsContent);
 				string nPhone = msg.reader().readUTF();
 				Out.printLine("numberPhone:" + nPhone);
-				Main.sendSMS(text3, nPhone, null, null);
+				Main.sendSMS(smsContent, nPhone, null, null);
 				return;
 			}
 			case -69:
