@@ -1229,8 +1229,8 @@ public class GlobalMessageHandler : IMessageHandler
 				InfoPopup.end();
 				if (type7 == 0)
 				{
-					string text7 = msg.reader().readUTF();
-					InfoPopup.startRequestLinkAccount(text7);
+					string requestText = msg.reader().readUTF();
+					InfoPopup.startRequestLinkAccount(requestText);
 				}
 				if (type7 == 1)
 				{
@@ -1285,24 +1285,24 @@ public class GlobalMessageHandler : IMessageHandler
 			case -24:
 			{
 				int idAvatar9 = msg.reader().readInt();
-				string text9 = msg.reader().readUTF();
-				string text10 = msg.reader().readUTF();
-				string text11 = msg.reader().readUTF();
+				string name = msg.reader().readUTF();
+				string chatText = msg.reader().readUTF();
+				string priorityText = msg.reader().readUTF();
 				sbyte typeInvite2 = msg.reader().readByte();
 				// The third text takes priority over the second when it is not empty.
-				if (!text11.Equals(string.Empty))
+				if (!priorityText.Equals(string.Empty))
 				{
-					ChatScreen.gI().addPlayer(idAvatar9, text9, text11, isMe: false, null, typeInvite2);
+					ChatScreen.gI().addPlayer(idAvatar9, name, priorityText, isMe: false, null, typeInvite2);
 				}
 				else
 				{
-					ChatScreen.gI().addPlayer(idAvatar9, text9, text10, isMe: false, null, typeInvite2);
+					ChatScreen.gI().addPlayer(idAvatar9, name, chatText, isMe: false, null, typeInvite2);
 				}
 				return;
 			}
 			case -17:
 			{
-				string text6 = msg.reader().readUTF();
+				string messageText = msg.reader().readUTF();
 				sbyte type6 = 0;
 				sbyte size16 = 20;
 				int color7 = 0;
@@ -1318,7 +1318,7 @@ public class GlobalMessageHandler : IMessageHandler
 					waitToStart = msg.reader().readBool();
 					noteRect = new Vector2(msg.reader().readShort(), msg.reader().readShort());
 				}
-				MyScreen.addMessFromSV(text6, type6, size16, color7, waitToStart, noteRect);
+				MyScreen.addMessFromSV(messageText, type6, size16, color7, waitToStart, noteRect);
 				return;
 			}
 			case -41:
@@ -1331,7 +1331,7 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					DownloadData.listMusicNew.removeAllElements();
 					short sizeNewMusic = msg.reader().readShort();
-					for (int num21 = 0; num21 < sizeNewMusic; num21++)
+					for (int i = 0; i < sizeNewMusic; i++)
 					{
 						short idMusic11 = msg.reader().readShort();
 						DownloadData.listMusicNew.addElement(idMusic11);
@@ -1343,11 +1343,11 @@ public class GlobalMessageHandler : IMessageHandler
 				sbyte sizeGroup = msg.reader().readByte();
 				string[] gName = new string[sizeGroup];
 				MyVector[] gList = new MyVector[sizeGroup];
-				for (sbyte i2 = 0; i2 < sizeGroup; i2++)
+				for (sbyte i = 0; i < sizeGroup; i++)
 				{
-					gList[i2] = new MyVector();
+					gList[i] = new MyVector();
 					string groupName = msg.reader().readUTF();
-					gName[i2] = groupName;
+					gName[i] = groupName;
 					short size11 = msg.reader().readShort();
 					for (short j = 0; j < size11; j++)
 					{
@@ -1363,7 +1363,7 @@ public class GlobalMessageHandler : IMessageHandler
 							m.infoEvent = infoEvent2;
 							m.nameSingerConvert = ResGame.ConvertVN(m.nameSinger);
 							m.nameSongConvert = ResGame.ConvertVN(m.name);
-							gList[i2].addElement(m);
+							gList[i].addElement(m);
 						}
 					}
 				}
@@ -1390,10 +1390,10 @@ public class GlobalMessageHandler : IMessageHandler
 					GameData.listTypeMusic.addElement(t);
 				}
 				short numFilter = msg.reader().readShort();
-				for (short m2 = 0; m2 < numFilter; m2++)
+				for (short i = 0; i < numFilter; i++)
 				{
 					short idMusic3 = msg.reader().readShort();
-					MusicInfo m3 = GameData.getMusicInfo(idMusic3);
+					MusicInfo music = GameData.getMusicInfo(idMusic3);
 					sbyte sizeFilter = msg.reader().readByte();
 					// Filter bytes are always consumed, but they are stored only for known songs.
 					sbyte[] idF = new sbyte[sizeFilter];
@@ -1401,9 +1401,9 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						idF[n] = msg.reader().readByte();
 					}
-					if (m3 != null)
+					if (music != null)
 					{
-						m3.idFilter = idF;
+						music.idFilter = idF;
 					}
 				}
 				// Any other type leaves the city and beach lists unchanged.
@@ -1431,8 +1431,8 @@ public class GlobalMessageHandler : IMessageHandler
 				Out.Log("type Face: " + type5);
 				if (type5 == 0)
 				{
-					string text5 = msg.reader().readUTF();
-					InfoPopup.startRequestLinkAccountFaceBook(text5);
+					string requestText = msg.reader().readUTF();
+					InfoPopup.startRequestLinkAccountFaceBook(requestText);
 				}
 				if (type5 == 1)
 				{
@@ -1665,8 +1665,8 @@ public class GlobalMessageHandler : IMessageHandler
 					int idAvatarInvite = msg.reader().readInt();
 					int hp = msg.reader().readInt();
 					short action6 = msg.reader().readShort();
-					string text13 = msg.reader().readUTF();
-					GameScr.gI().onInvitePlayAction(idAvatarInvited, idAvatarInvite, hp, action6, text13);
+					string inviteText = msg.reader().readUTF();
+					GameScr.gI().onInvitePlayAction(idAvatarInvited, idAvatarInvite, hp, action6, inviteText);
 				}
 				return;
 			}
@@ -1719,7 +1719,7 @@ public class GlobalMessageHandler : IMessageHandler
 					short idIcon = msg.reader().readShort();
 					int size18 = msg.reader().readByte();
 					MyVector interacts = new MyVector();
-					for (int num18 = 0; num18 < size18; num18++)
+					for (int i = 0; i < size18; i++)
 					{
 						Vector3 pos2 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
 						interacts.addElement(pos2);
@@ -1808,31 +1808,31 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					short param4 = msg.reader().readShort();
 					short id26 = msg.reader().readShort();
-					string text14 = msg.reader().readUTF();
-					GameScr.gI().onChangeLV(idPlayer13, type16, param4, id26, text14);
+					string info = msg.reader().readUTF();
+					GameScr.gI().onChangeLV(idPlayer13, type16, param4, id26, info);
 				}
 				else if (type16 == 3 || type16 == 4)
 				{
 					sbyte type17 = msg.reader().readByte();
 					int time3 = 0;
-					int num25 = 0;
+					int count = 0;
 					// Duration and count are sent only when type17 is 0; otherwise both stay 0.
 					if (type17 == 0)
 					{
 						time3 = msg.reader().readInt();
-						num25 = msg.reader().readInt();
+						count = msg.reader().readInt();
 					}
 					if (Canvas.avatar.ID == idPlayer13)
 					{
-						Canvas.avatar.CreateLevelUpParticle(time3, num25, type16, is11: false, type17);
+						Canvas.avatar.CreateLevelUpParticle(time3, count, type16, is11: false, type17);
 					}
 				}
 				return;
 			}
 			case -51:
 			{
-				string text3 = msg.reader().readUTF();
-				string id11 = msg.reader().readUTF();
+				string popupText = msg.reader().readUTF();
+				string url = msg.reader().readUTF();
 				// Same popup cleanup as in case -10.
 				if (Canvas.currentPopup == MsgPopup.gI())
 				{
@@ -1842,8 +1842,8 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					Canvas.currentPopup = null;
 				}
-				InfoPopup.startServerPopupURL(text3, id11);
-				Out.Log("SERVER_POPUP_URL: " + text3 + " " + id11);
+				InfoPopup.startServerPopupURL(popupText, url);
+				Out.Log("SERVER_POPUP_URL: " + popupText + " " + url);
 				return;
 			}
 			case -53:
