@@ -1855,14 +1855,14 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					sbyte sizeQuest3 = msg.reader().readByte();
 					QuestSrc.listQuest = new MyVector();
-					for (int num17 = 0; num17 < sizeQuest3; num17++)
+					for (int i = 0; i < sizeQuest3; i++)
 					{
 						MainQuest main = new MainQuest();
 						main.idMainQuest = msg.reader().readByte();
 						main.name = msg.reader().readUTF();
 						main.listQuestDetail = new MyVector();
 						short sizeSubQuest = msg.reader().readShort();
-						for (int num18 = 0; num18 < sizeSubQuest; num18++)
+						for (int j = 0; j < sizeSubQuest; j++)
 						{
 							DetailQuest dt = new DetailQuest();
 							dt.id = msg.reader().readShort();
@@ -1886,7 +1886,7 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte sizeReward = msg.reader().readByte();
 					Image[] imgIcon = new Image[sizeReward];
 					string[] descIcon = new string[sizeReward];
-					for (int num21 = 0; num21 < sizeReward; num21++)
+					for (int i = 0; i < sizeReward; i++)
 					{
 						sbyte type18 = msg.reader().readByte();
 						// Reward icon sources: 0-3 come from house icon data, 4 from part icons,
@@ -1901,33 +1901,33 @@ public class GlobalMessageHandler : IMessageHandler
 						{
 							short id18 = msg.reader().readShort();
 							byte[] dataIconHouse11 = Canvas.gamedata.getDataIconHouse(id18);
-							imgIcon[num21] = Image.createImage(dataIconHouse11);
-							descIcon[num21] = msg.reader().readUTF();
+							imgIcon[i] = Image.createImage(dataIconHouse11);
+							descIcon[i] = msg.reader().readUTF();
 							break;
 						}
 						case 4:
 						{
 							short id19 = msg.reader().readShort();
 							IconPartInfo icon2 = GameData.getIconPartInfo(id19);
-							imgIcon[num21] = icon2.image();
-							descIcon[num21] = msg.reader().readUTF();
+							imgIcon[i] = icon2.image();
+							descIcon[i] = msg.reader().readUTF();
 							break;
 						}
 						case 5:
 						{
 							short id16 = msg.reader().readShort();
 							ItemInventory item = GameData.getItemInventoryInfo(id16);
-							imgIcon[num21] = item.getImage();
-							descIcon[num21] = msg.reader().readUTF();
+							imgIcon[i] = item.getImage();
+							descIcon[i] = msg.reader().readUTF();
 							break;
 						}
 						}
 					}
 					// The detail is matched by both main-quest id and detail id. Only the first
 					// main quest with that id is searched.
-					for (int num22 = 0; num22 < QuestSrc.listQuest.size(); num22++)
+					for (int i = 0; i < QuestSrc.listQuest.size(); i++)
 					{
-						MainQuest p = (MainQuest)QuestSrc.listQuest.elementAt(num22);
+						MainQuest p = (MainQuest)QuestSrc.listQuest.elementAt(i);
 						if (idMain3 != p.idMainQuest)
 						{
 							continue;
@@ -1959,17 +1959,17 @@ public class GlobalMessageHandler : IMessageHandler
 					}
 					sbyte idMain = msg.reader().readByte();
 					short idDetail = msg.reader().readShort();
-					for (int num20 = 0; num20 < QuestSrc.listQuest.size(); num20++)
+					for (int i = 0; i < QuestSrc.listQuest.size(); i++)
 					{
-						MainQuest p2 = (MainQuest)QuestSrc.listQuest.elementAt(num20);
-						if (idMain != p2.idMainQuest)
+						MainQuest quest = (MainQuest)QuestSrc.listQuest.elementAt(i);
+						if (idMain != quest.idMainQuest)
 						{
 							continue;
 						}
-						for (int num19 = 0; num19 < p2.listQuestDetail.size(); num19++)
+						for (int j = 0; j < quest.listQuestDetail.size(); j++)
 						{
-							DetailQuest d2 = (DetailQuest)p2.listQuestDetail.elementAt(num19);
-							if (d2.id == idDetail)
+							DetailQuest detail = (DetailQuest)quest.listQuestDetail.elementAt(j);
+							if (detail.id == idDetail)
 							{
 								// The state byte is read only for the matching detail. 1 shows
 								// MyTT.bandanhannv with the quest name and sets process 1, 2 sets
@@ -1977,16 +1977,16 @@ public class GlobalMessageHandler : IMessageHandler
 								sbyte numOpen2 = msg.reader().readByte();
 								if (numOpen2 == 1)
 								{
-									InfoPopup.startOK(MyTT.bandanhannv + " " + d2.name + ".");
-									d2.process = 1;
+									InfoPopup.startOK(MyTT.bandanhannv + " " + detail.name + ".");
+									detail.process = 1;
 								}
 								else if (numOpen2 == 2)
 								{
-									d2.process = 3;
+									detail.process = 3;
 								}
 								else if (numOpen2 == 3)
 								{
-									d2.process = 0;
+									detail.process = 0;
 								}
 								GlobalService.gI().getQuest(1, idMain, idDetail);
 							}
@@ -2002,7 +2002,7 @@ public class GlobalMessageHandler : IMessageHandler
 				// them is optional and keeps the default mode and type.
 				sbyte sizeWin3 = msg.reader().readByte();
 				MyVector winMale = new MyVector();
-				for (int num16 = 0; num16 < sizeWin3; num16++)
+				for (int i = 0; i < sizeWin3; i++)
 				{
 					DanceScr.InfoAnimWinLose animWinMale = new DanceScr.InfoAnimWinLose();
 					animWinMale.mode = 0;
@@ -2013,7 +2013,7 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				sbyte sizeLose3 = msg.reader().readByte();
 				MyVector loseMale = new MyVector();
-				for (int num15 = 0; num15 < sizeLose3; num15++)
+				for (int i = 0; i < sizeLose3; i++)
 				{
 					DanceScr.InfoAnimWinLose animLoseMale = new DanceScr.InfoAnimWinLose();
 					animLoseMale.mode = 0;
@@ -2024,7 +2024,7 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				sbyte sizeWin4 = msg.reader().readByte();
 				MyVector winFemale = new MyVector();
-				for (int num14 = 0; num14 < sizeWin4; num14++)
+				for (int i = 0; i < sizeWin4; i++)
 				{
 					DanceScr.InfoAnimWinLose animWinFeMale = new DanceScr.InfoAnimWinLose();
 					animWinFeMale.mode = 1;
@@ -2035,20 +2035,20 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				sbyte sizeLose5 = msg.reader().readByte();
 				MyVector loseFemale = new MyVector();
-				for (int num13 = 0; num13 < sizeLose5; num13++)
+				for (int i = 0; i < sizeLose5; i++)
 				{
-					DanceScr.InfoAnimWinLose animWinFeMale2 = new DanceScr.InfoAnimWinLose();
-					animWinFeMale2.mode = 1;
-					animWinFeMale2.type = 1;
-					animWinFeMale2.IDAnim = msg.reader().readShort();
-					animWinFeMale2.perCentPlay = msg.reader().readShort();
-					loseFemale.addElement(animWinFeMale2);
+					DanceScr.InfoAnimWinLose animLoseFeMale = new DanceScr.InfoAnimWinLose();
+					animLoseFeMale.mode = 1;
+					animLoseFeMale.type = 1;
+					animLoseFeMale.IDAnim = msg.reader().readShort();
+					animLoseFeMale.perCentPlay = msg.reader().readShort();
+					loseFemale.addElement(animLoseFeMale);
 				}
 				MyVector animDrawn = new MyVector();
 				if (msg.reader().available() > 0)
 				{
 					short sizeDrawn = msg.reader().readShort();
-					for (int num11 = 0; num11 < sizeDrawn; num11++)
+					for (int i = 0; i < sizeDrawn; i++)
 					{
 						DanceScr.InfoAnimWinLose animInfoDrawn = new DanceScr.InfoAnimWinLose();
 						animInfoDrawn.IDAnim = msg.reader().readShort();
@@ -2066,15 +2066,15 @@ public class GlobalMessageHandler : IMessageHandler
 				sbyte length = msg.reader().readByte();
 				sbyte size17 = msg.reader().readByte();
 				MyVector items = new MyVector();
-				for (sbyte num10 = 0; num10 < size17; num10++)
+				for (sbyte i = 0; i < size17; i++)
 				{
-					ItemInventory item2 = new ItemInventory();
-					item2.ID = msg.reader().readShort();
-					item2.name = msg.reader().readUTF();
+					ItemInventory item = new ItemInventory();
+					item.ID = msg.reader().readShort();
+					item.name = msg.reader().readUTF();
 					// The icon id is set to the item id.
-					item2.IDIcon = item2.ID;
-					item2.getImage();
-					items.addElement(item2);
+					item.IDIcon = item.ID;
+					item.getImage();
+					items.addElement(item);
 				}
 				MenuNPC.gI().startAt(idNPC2, items, typeMenu, length);
 				return;
@@ -2139,10 +2139,10 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				case 1:
 				{
-					sbyte type2 = msg.reader().readByte();
-					Image[] imgIcon = new Image[type2];
-					Vector2[] listItem = new Vector2[type2];
-					for (sbyte j = 0; j < type2; j++)
+					sbyte sizeIcon = msg.reader().readByte();
+					Image[] imgIcon = new Image[sizeIcon];
+					Vector2[] listItem = new Vector2[sizeIcon];
+					for (sbyte j = 0; j < sizeIcon; j++)
 					{
 						sbyte idType2 = msg.reader().readByte();
 						short idItem = msg.reader().readShort();
@@ -2182,7 +2182,7 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					sbyte idItemCurse = msg.reader().readByte();
 					InfoPopup.endWaitTime();
-					string text8 = msg.reader().readUTF();
+					string resultText = msg.reader().readUTF();
 					// The reward icon is optional. Without it the result is shown with no image
 					// and item id 0.
 					if (msg.reader().available() > 0)
@@ -2209,16 +2209,16 @@ public class GlobalMessageHandler : IMessageHandler
 						}
 						case 5:
 						{
-							ItemInventory item2 = GameData.getItemInventoryInfo(idItemNote);
-							imgIcon2 = item2.getImage();
+							ItemInventory item = GameData.getItemInventoryInfo(idItemNote);
+							imgIcon2 = item.getImage();
 							break;
 						}
 						}
-						RotateItemScr.gI().showRotateGiftForPlayer(idItemCurse, text8, imgIcon2, idItemNote);
+						RotateItemScr.gI().showRotateGiftForPlayer(idItemCurse, resultText, imgIcon2, idItemNote);
 					}
 					else
 					{
-						RotateItemScr.gI().showRotateGiftForPlayer(idItemCurse, text8, null, 0);
+						RotateItemScr.gI().showRotateGiftForPlayer(idItemCurse, resultText, null, 0);
 					}
 					break;
 				}
@@ -2228,8 +2228,8 @@ public class GlobalMessageHandler : IMessageHandler
 					RotateItemScr.gI().RecoverButtonSpin();
 					RotateItemScr.gI().isRotateItem = false;
 					InfoPopup.endWaitTime();
-					string text6 = msg.reader().readUTF();
-					InfoPopup.startOK(text6);
+					string message = msg.reader().readUTF();
+					InfoPopup.startOK(message);
 					break;
 				}
 				case 4:
