@@ -2256,18 +2256,18 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte sizeTop = msg.reader().readByte();
 					sbyte[] id4 = new sbyte[sizeTop];
 					string[] name2 = new string[sizeTop];
-					for (short num7 = 0; num7 < sizeTop; num7++)
+					for (short i = 0; i < sizeTop; i++)
 					{
-						id4[num7] = msg.reader().readByte();
-						name2[num7] = msg.reader().readUTF();
+						id4[i] = msg.reader().readByte();
+						name2[i] = msg.reader().readUTF();
 					}
 					TopScr.gI().onListTop(id4, name2);
 				}
 				else if (TopScr.listTopPlayer != null)
 				{
-					for (int num12 = 0; num12 < TopScr.listTopPlayer.size(); num12++)
+					for (int topIndex = 0; topIndex < TopScr.listTopPlayer.size(); topIndex++)
 					{
-						ListTopPlayerInfo top = (ListTopPlayerInfo)TopScr.listTopPlayer.elementAt(num12);
+						ListTopPlayerInfo top = (ListTopPlayerInfo)TopScr.listTopPlayer.elementAt(topIndex);
 						if (top.ID != id21)
 						{
 							continue;
@@ -2368,12 +2368,12 @@ public class GlobalMessageHandler : IMessageHandler
 					idTabEmotion[j] = msg.reader().readShort();
 				}
 				sbyte size2_ = msg.reader().readByte();
-				sbyte[] id13 = new sbyte[size2_];
-				for (int num23 = 0; num23 < id13.Length; num23++)
+				sbyte[] idTitles = new sbyte[size2_];
+				for (int i = 0; i < idTitles.Length; i++)
 				{
-					id13[num23] = msg.reader().readByte();
+					idTitles[i] = msg.reader().readByte();
 				}
-				Avatar.idTitle = id13;
+				Avatar.idTitle = idTitles;
 				Canvas.avatar.idTabEmotion = idTabEmotion;
 				Canvas.avatar.updateListEmotion();
 				return;
@@ -2383,7 +2383,7 @@ public class GlobalMessageHandler : IMessageHandler
 				MyVector list = new MyVector();
 				sbyte size9 = msg.reader().readByte();
 				Out.Log("INFO_1ST " + size9);
-				for (int num9 = 0; num9 < size9; num9++)
+				for (int i = 0; i < size9; i++)
 				{
 					Load.oneSTinfo us = new Load.oneSTinfo();
 					us.IDmap = msg.reader().readShort();
@@ -2397,9 +2397,9 @@ public class GlobalMessageHandler : IMessageHandler
 					us.gender = msg.reader().readByte();
 					sbyte size22 = msg.reader().readByte();
 					us.listPart = new short[size22];
-					for (int num10 = 0; num10 < size22; num10++)
+					for (int j = 0; j < size22; j++)
 					{
-						us.listPart[num10] = msg.reader().readShort();
+						us.listPart[j] = msg.reader().readShort();
 					}
 					list.addElement(us);
 				}
@@ -2421,7 +2421,7 @@ public class GlobalMessageHandler : IMessageHandler
 					// the food popup, 1 the tool kit, 2 and 3 a shop scene.
 					ItemKitDiag.gI().listIDTabSell = new MyVector();
 					FoodShopPopup.gI().listIDTabSell = new MyVector();
-					for (int num24 = 0; num24 < numSell; num24++)
+					for (int i = 0; i < numSell; i++)
 					{
 						sbyte idTab = msg.reader().readByte();
 						ItemKitDiag.gI().listIDTabSell.addElement(idTab);
@@ -2486,8 +2486,8 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				else if (task == 2)
 				{
-					string text2 = msg.reader().readUTF();
-					InfoPopup.startOK(text2);
+					string message = msg.reader().readUTF();
+					InfoPopup.startOK(message);
 				}
 				return;
 			}
@@ -2502,16 +2502,16 @@ public class GlobalMessageHandler : IMessageHandler
 				// gems, and 5-6 to the third list; other ids are read and dropped.
 				if (size13 > 0)
 				{
-					for (int num4 = 0; num4 < size13; num4++)
+					for (int i = 0; i < size13; i++)
 					{
 						sbyte id9 = msg.reader().readByte();
 						string name2 = msg.reader().readUTF();
 						string time2 = msg.reader().readUTF();
 						string priceMoney2 = msg.reader().readUTF();
-						string info2 = msg.reader().readUTF();
+						string info = msg.reader().readUTF();
 						string msg2 = msg.reader().readUTF();
 						Out.Log("Money " + id9 + " " + name2 + " " + time2);
-						MoneyItem mon = new MoneyItem(id9, name2, time2, priceMoney2, info2, msg2);
+						MoneyItem mon = new MoneyItem(id9, name2, time2, priceMoney2, info, msg2);
 						if (id9 == 1 || id9 == 2)
 						{
 							listCoin.addElement(mon);
@@ -2536,10 +2536,10 @@ public class GlobalMessageHandler : IMessageHandler
 				// The purchase is consumed before any message is shown, and an empty message shows
 				// nothing.
 				InAppManager.consumeProduct(productId, info);
-				string msg3 = msg.reader().readUTF();
-				if (msg3 != string.Empty)
+				string message = msg.reader().readUTF();
+				if (message != string.Empty)
 				{
-					InfoPopup.startOK(msg3);
+					InfoPopup.startOK(message);
 				}
 				return;
 			}
@@ -2739,9 +2739,9 @@ public class GlobalMessageHandler : IMessageHandler
 				string textQuest2 = msg.reader().readUTF();
 				sbyte sizeMenu = msg.reader().readByte();
 				string[] menuSelect = new string[sizeMenu];
-				for (sbyte num26 = 0; num26 < sizeMenu; num26++)
+				for (sbyte i = 0; i < sizeMenu; i++)
 				{
-					menuSelect[num26] = msg.reader().readUTF();
+					menuSelect[i] = msg.reader().readUTF();
 				}
 				PopupQuestSv.startQuestCafe(idAvatarSend, type21, textQuest2, menuSelect);
 				return;
