@@ -2755,8 +2755,8 @@ public class GlobalMessageHandler : IMessageHandler
 				if (task == 0)
 				{
 					sbyte type = msg.reader().readByte();
-					string text2 = msg.reader().readUTF();
-					InfoPopup.createClan(text2, task, type);
+					string message = msg.reader().readUTF();
+					InfoPopup.createClan(message, task, type);
 				}
 				else if (task == 1)
 				{
@@ -2786,9 +2786,9 @@ public class GlobalMessageHandler : IMessageHandler
 					else
 					{
 						// A logo with no icon data falls back to the first frame of emotion 0.
-						EmotionInfo info = GameData.getEmotionInfo(0);
-						info.loadImage();
-						ClanScr.clanFocus.iconClan = info.img[0];
+						EmotionInfo emotion = GameData.getEmotionInfo(0);
+						emotion.loadImage();
+						ClanScr.clanFocus.iconClan = emotion.img[0];
 					}
 					ClanScr.clanFocus.nameClan = msg.reader().readUTF();
 					ClanScr.clanFocus.nameOwner = msg.reader().readUTF();
@@ -2849,12 +2849,12 @@ public class GlobalMessageHandler : IMessageHandler
 						Out.Log("loi du lieu clan");
 						break;
 					}
-					short idClan3 = msg.reader().readShort();
-					if (idClan3 == 0)
+					short clanCount = msg.reader().readShort();
+					if (clanCount == 0)
 					{
 						ClanScr.gI().isNoClanOnSv = true;
 					}
-					for (int num19 = 0; num19 < idClan3; num19++)
+					for (int i = 0; i < clanCount; i++)
 					{
 						Clan clan = new Clan();
 						clan.idClan = msg.reader().readShort();
@@ -2866,9 +2866,9 @@ public class GlobalMessageHandler : IMessageHandler
 						}
 						else
 						{
-							EmotionInfo info2 = GameData.getEmotionInfo(0);
-							info2.loadImage();
-							clan.iconClan = info2.img[0];
+							EmotionInfo emotion = GameData.getEmotionInfo(0);
+							emotion.loadImage();
+							clan.iconClan = emotion.img[0];
 						}
 						clan.nameOwner = msg.reader().readUTF();
 						clan.nameClan = msg.reader().readUTF();
@@ -2918,7 +2918,7 @@ public class GlobalMessageHandler : IMessageHandler
 					int idAvatarInvited = msg.reader().readInt();
 					int addCoin = msg.reader().readInt();
 					int addGem = msg.reader().readInt();
-					string text4 = msg.reader().readUTF();
+					string message = msg.reader().readUTF();
 					// The contribution is added to the clan totals, and to the player's own member
 					// row, only when the open clan is the player's.
 					if (ClanScr.clanFocus != null && ClanScr.clanFocus.idClan == Canvas.avatar.idClan)
@@ -2940,15 +2940,15 @@ public class GlobalMessageHandler : IMessageHandler
 							}
 						}
 					}
-					InfoPopup.startOK(text4);
+					InfoPopup.startOK(message);
 				}
 				else if (task == 6)
 				{
 					sbyte task3 = msg.reader().readByte();
 					if (task3 == 0)
 					{
-						string text6 = msg.reader().readUTF();
-						InfoPopup.confirmLeaveClan(text6);
+						string confirmText = msg.reader().readUTF();
+						InfoPopup.confirmLeaveClan(confirmText);
 					}
 					else if (task3 == 1)
 					{
@@ -2961,17 +2961,17 @@ public class GlobalMessageHandler : IMessageHandler
 				else if (task == 7)
 				{
 					string name3 = msg.reader().readUTF();
-					string info3 = msg.reader().readUTF();
+					string chatText = msg.reader().readUTF();
 					sbyte typeInvite = msg.reader().readByte();
-					if (!info3.Equals(string.Empty))
+					if (!chatText.Equals(string.Empty))
 					{
 						if (Canvas.avatar.name == name3)
 						{
-							ChatScreen.gI().addPlayer(-11, name3, info3, isMe: true, null, typeInvite);
+							ChatScreen.gI().addPlayer(-11, name3, chatText, isMe: true, null, typeInvite);
 						}
 						else
 						{
-							ChatScreen.gI().addPlayer(-11, name3, info3, isMe: false, null, typeInvite);
+							ChatScreen.gI().addPlayer(-11, name3, chatText, isMe: false, null, typeInvite);
 						}
 					}
 				}
@@ -3010,8 +3010,8 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte task2 = msg.reader().readByte();
 					if (task2 == 0)
 					{
-						string text7 = msg.reader().readUTF();
-						InfoPopup.confirmDestroyClan(text7);
+						string confirmText = msg.reader().readUTF();
+						InfoPopup.confirmDestroyClan(confirmText);
 						break;
 					}
 					if (task2 == 1)
