@@ -3086,12 +3086,12 @@ public class GlobalMessageHandler : IMessageHandler
 				if (Canvas.avatar != null && Canvas.avatar.ID == idAvatar5)
 				{
 					Canvas.avatar.removePartAll();
-					for (int num27 = 0; num27 < size19; num27++)
+					for (int i = 0; i < size19; i++)
 					{
-						ItemPart part5 = GameData.getPart(msg.reader().readShort());
-						if (part5 != null)
+						ItemPart itemPart = GameData.getPart(msg.reader().readShort());
+						if (itemPart != null)
 						{
-							SeriPart ser3 = new SeriPart(part5.ID, part5.zOrder);
+							SeriPart ser3 = new SeriPart(itemPart.ID, itemPart.zOrder);
 							ser3.sub_Cmd = 1;
 							ser3.isGet = false;
 							Canvas.avatar.addSeriPartFromSv(ser3);
@@ -3102,10 +3102,10 @@ public class GlobalMessageHandler : IMessageHandler
 						// The byte is skipped. The short after it plays a look-at-clothes action
 						// only while the avatar is standing idle and not waiting for an action.
 						msg.reader().readByte();
-						short num28 = msg.reader().readShort();
-						if (num28 > 0 && Canvas.avatar.action == Canvas.avatar.STAND_ACTION_CURRENT && !Canvas.avatar.isWaitForAction)
+						short lookAction = msg.reader().readShort();
+						if (lookAction > 0 && Canvas.avatar.action == Canvas.avatar.STAND_ACTION_CURRENT && !Canvas.avatar.isWaitForAction)
 						{
-							Canvas.avatar.playActionLookClothes(num28);
+							Canvas.avatar.playActionLookClothes(lookAction);
 						}
 					}
 					// The effect block is optional and is read only when ReadParticleUpgrade is
@@ -3115,16 +3115,16 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						break;
 					}
-					for (int num27 = 0; num27 < size19; num27++)
+					for (int i = 0; i < size19; i++)
 					{
-						short id27 = msg.reader().readShort();
-						int num29 = msg.reader().readByte();
-						SeriPart ser3 = Canvas.avatar.getSeriByID(id27);
+						short idPart = msg.reader().readShort();
+						int numP = msg.reader().readByte();
+						SeriPart ser3 = Canvas.avatar.getSeriByID(idPart);
 						if (ser3 != null)
 						{
-							ser3.particalUpgrade = new ParticalInfo[num29];
+							ser3.particalUpgrade = new ParticalInfo[numP];
 						}
-						for (int num12 = 0; num12 < num29; num12++)
+						for (int j = 0; j < numP; j++)
 						{
 							sbyte t = msg.reader().readByte();
 							short idDa3 = msg.reader().readShort();
@@ -3143,13 +3143,13 @@ public class GlobalMessageHandler : IMessageHandler
 										ItemPart legPart2 = GameData.getPart(ser3.idPart);
 										if (legPart2 != null)
 										{
-											ser3.particalUpgrade[num12] = GameData.getUpdateParticleIBuyRock(idDa3, legPart2.zOrder);
+											ser3.particalUpgrade[j] = GameData.getUpdateParticleIBuyRock(idDa3, legPart2.zOrder);
 										}
 									}
 								}
 								else if (t == 1)
 								{
-									ser3.particalUpgrade[num12] = GameData.getUpdateParticleInfo(idDa3);
+									ser3.particalUpgrade[j] = GameData.getUpdateParticleInfo(idDa3);
 								}
 							}
 						}
@@ -3163,12 +3163,12 @@ public class GlobalMessageHandler : IMessageHandler
 						break;
 					}
 					ava3.removePartAll();
-					for (int num23 = 0; num23 < size19; num23++)
+					for (int i = 0; i < size19; i++)
 					{
-						ItemPart part6 = GameData.getPart(msg.reader().readShort());
-						if (part6 != null)
+						ItemPart itemPart = GameData.getPart(msg.reader().readShort());
+						if (itemPart != null)
 						{
-							SeriPart ser2 = new SeriPart(part6.ID, part6.zOrder);
+							SeriPart ser2 = new SeriPart(itemPart.ID, itemPart.zOrder);
 							ser2.sub_Cmd = 1;
 							ser2.isGet = false;
 							ava3.addSeriPartFromSv(ser2);
@@ -3177,26 +3177,26 @@ public class GlobalMessageHandler : IMessageHandler
 					if (msg.reader().available() > 0)
 					{
 						msg.reader().readByte();
-						short num24 = msg.reader().readShort();
-						if (num24 > 0 && ava3.action == ava3.STAND_ACTION_CURRENT && !ava3.isWaitForAction)
+						short lookAction = msg.reader().readShort();
+						if (lookAction > 0 && ava3.action == ava3.STAND_ACTION_CURRENT && !ava3.isWaitForAction)
 						{
-							ava3.playActionLookClothes(num24);
+							ava3.playActionLookClothes(lookAction);
 						}
 					}
 					if (msg.reader().available() <= 0 || !SeriPart.ReadParticleUpgrade)
 					{
 						break;
 					}
-					for (int num23 = 0; num23 < size19; num23++)
+					for (int i = 0; i < size19; i++)
 					{
-						short id21 = msg.reader().readShort();
-						int num25 = msg.reader().readByte();
-						SeriPart ser2 = ava3.getSeriByID(id21);
+						short idPart = msg.reader().readShort();
+						int numP = msg.reader().readByte();
+						SeriPart ser2 = ava3.getSeriByID(idPart);
 						if (ser2 != null)
 						{
-							ser2.particalUpgrade = new ParticalInfo[num25];
+							ser2.particalUpgrade = new ParticalInfo[numP];
 						}
-						for (int j = 0; j < num25; j++)
+						for (int j = 0; j < numP; j++)
 						{
 							sbyte t2 = msg.reader().readByte();
 							short idDa2 = msg.reader().readShort();
@@ -3236,10 +3236,10 @@ public class GlobalMessageHandler : IMessageHandler
 				short size14 = msg.reader().readShort();
 				SeriPart[] avatarSPart = new SeriPart[size14];
 				string[] utf = new string[size14];
-				for (int num17 = 0; num17 < size14; num17++)
+				for (int i = 0; i < size14; i++)
 				{
-					avatarSPart[num17] = new SeriPart(msg.reader().readShort());
-					utf[num17] = msg.reader().readUTF();
+					avatarSPart[i] = new SeriPart(msg.reader().readShort());
+					utf[i] = msg.reader().readUTF();
 					if (!SeriPart.ReadParticleUpgrade)
 					{
 						continue;
@@ -3249,7 +3249,7 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						continue;
 					}
-					avatarSPart[num17].particalUpgrade = new ParticalInfo[numP];
+					avatarSPart[i].particalUpgrade = new ParticalInfo[numP];
 					for (int j = 0; j < numP; j++)
 					{
 						sbyte t = msg.reader().readByte();
@@ -3259,31 +3259,31 @@ public class GlobalMessageHandler : IMessageHandler
 							materialUpdateInfo material = GameData.getMaterialUpdateInfo(idDa);
 							if (material != null)
 							{
-								if (avatarSPart[num17].listRock == null)
+								if (avatarSPart[i].listRock == null)
 								{
-									avatarSPart[num17].listRock = new MyVector();
+									avatarSPart[i].listRock = new MyVector();
 								}
-								avatarSPart[num17].listRock.addElement(idDa);
-								ItemPart legPart = GameData.getPart(avatarSPart[num17].idPart);
+								avatarSPart[i].listRock.addElement(idDa);
+								ItemPart legPart = GameData.getPart(avatarSPart[i].idPart);
 								if (legPart != null)
 								{
-									avatarSPart[num17].particalUpgrade[j] = GameData.getUpdateParticleIBuyRock(idDa, legPart.zOrder);
+									avatarSPart[i].particalUpgrade[j] = GameData.getUpdateParticleIBuyRock(idDa, legPart.zOrder);
 								}
 							}
 						}
 						else if (t == 1)
 						{
-							avatarSPart[num17].particalUpgrade[j] = GameData.getUpdateParticleInfo(idDa);
+							avatarSPart[i].particalUpgrade[j] = GameData.getUpdateParticleInfo(idDa);
 						}
 					}
 				}
 				short sizePartN2 = msg.reader().readShort();
 				SeriPart[] partN = new SeriPart[sizePartN2];
 				string[] utfN2 = new string[sizePartN2];
-				for (int num30 = 0; num30 < sizePartN2; num30++)
+				for (int i = 0; i < sizePartN2; i++)
 				{
-					partN[num30] = new SeriPart(msg.reader().readShort());
-					utfN2[num30] = msg.reader().readUTF();
+					partN[i] = new SeriPart(msg.reader().readShort());
+					utfN2[i] = msg.reader().readUTF();
 					if (!SeriPart.ReadParticleUpgrade)
 					{
 						continue;
@@ -3293,7 +3293,7 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						continue;
 					}
-					partN[num30].particalUpgrade = new ParticalInfo[numP2];
+					partN[i].particalUpgrade = new ParticalInfo[numP2];
 					for (int n = 0; n < numP2; n++)
 					{
 						sbyte t3 = msg.reader().readByte();
@@ -3303,28 +3303,28 @@ public class GlobalMessageHandler : IMessageHandler
 							materialUpdateInfo material2 = GameData.getMaterialUpdateInfo(idDa3);
 							if (material2 != null)
 							{
-								if (partN[num30].listRock == null)
+								if (partN[i].listRock == null)
 								{
-									partN[num30].listRock = new MyVector();
+									partN[i].listRock = new MyVector();
 								}
-								partN[num30].listRock.addElement(idDa3);
-								ItemPart legPart2 = GameData.getPart(partN[num30].idPart);
+								partN[i].listRock.addElement(idDa3);
+								ItemPart legPart2 = GameData.getPart(partN[i].idPart);
 								if (legPart2 != null)
 								{
-									partN[num30].particalUpgrade[n] = GameData.getUpdateParticleIBuyRock(idDa3, legPart2.zOrder);
+									partN[i].particalUpgrade[n] = GameData.getUpdateParticleIBuyRock(idDa3, legPart2.zOrder);
 								}
 							}
 						}
 						else if (t3 == 1)
 						{
-							partN[num30].particalUpgrade[n] = GameData.getUpdateParticleInfo(idDa3);
+							partN[i].particalUpgrade[n] = GameData.getUpdateParticleInfo(idDa3);
 						}
 					}
 				}
 				Canvas.avatar.setDefaultCloth(avatarSPart, partN);
-				MyVector myVector = new MyVector();
+				MyVector items = new MyVector();
 				short size20 = msg.reader().readShort();
-				for (int num31 = 0; num31 < size20; num31++)
+				for (int i = 0; i < size20; i++)
 				{
 					ItemInventory item = new ItemInventory();
 					item.ID = msg.reader().readShort();
@@ -3343,49 +3343,49 @@ public class GlobalMessageHandler : IMessageHandler
 						item.askQuestion = itemInfo.askQuestion;
 						item.getImage();
 						item.typeItem = 0;
-						myVector.addElement(item);
+						items.addElement(item);
 					}
 				}
 				short sizeNPC2 = msg.reader().readShort();
-				for (int num32 = 0; num32 < sizeNPC2; num32++)
+				for (int i = 0; i < sizeNPC2; i++)
 				{
-					ItemInventory item2 = new ItemInventory();
-					item2.ID = msg.reader().readShort();
-					item2.IDInfo = msg.reader().readShort();
-					item2.count = msg.reader().readShort();
-					item2.leftTime = msg.reader().readUTF();
+					ItemInventory npcItem = new ItemInventory();
+					npcItem.ID = msg.reader().readShort();
+					npcItem.IDInfo = msg.reader().readShort();
+					npcItem.count = msg.reader().readShort();
+					npcItem.leftTime = msg.reader().readUTF();
 					// typeItem marks the source: 0 item, 1 NPC item, 2 timed item.
-					item2.typeItem = 1;
-					myVector.addElement(item2);
+					npcItem.typeItem = 1;
+					items.addElement(npcItem);
 				}
 				short sizeExcelItem = msg.reader().readShort();
-				for (int num33 = 0; num33 < sizeExcelItem; num33++)
+				for (int i = 0; i < sizeExcelItem; i++)
 				{
-					ItemInventory item3 = new ItemInventory();
-					item3.ID = msg.reader().readShort();
-					item3.IDInfo = msg.reader().readShort();
-					item3.typeItem = 2;
-					item3.status = msg.reader().readByte();
+					ItemInventory timedItem = new ItemInventory();
+					timedItem.ID = msg.reader().readShort();
+					timedItem.IDInfo = msg.reader().readShort();
+					timedItem.typeItem = 2;
+					timedItem.status = msg.reader().readByte();
 					// Status 0 carries a time text and the remaining open time. Status 1 carries
 					// the remaining time and the gem price to open now. Other values carry nothing
 					// more.
-					if (item3.status == 0)
+					if (timedItem.status == 0)
 					{
-						item3.leftTime = msg.reader().readUTF();
-						item3.timeLeftOpen = msg.reader().readInt();
+						timedItem.leftTime = msg.reader().readUTF();
+						timedItem.timeLeftOpen = msg.reader().readInt();
 					}
-					else if (item3.status == 1)
+					else if (timedItem.status == 1)
 					{
-						item3.timeLeftOpen = msg.reader().readInt();
-						item3.priceGemOpenQuick = msg.reader().readShort();
+						timedItem.timeLeftOpen = msg.reader().readInt();
+						timedItem.priceGemOpenQuick = msg.reader().readShort();
 					}
-					myVector.addElement(item3);
+					items.addElement(timedItem);
 				}
 				if (Canvas.currentScreen == ProfileScr.gI())
 				{
 					ProfileScr.gI().avaTarget.setDefaultCloth(avatarSPart, partN);
 				}
-				InventoryScr.gI().openContain(avatarSPart, utf, partN, utfN2, myVector);
+				InventoryScr.gI().openContain(avatarSPart, utf, partN, utfN2, items);
 				break;
 			}
 			case -52:
