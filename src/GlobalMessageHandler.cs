@@ -3447,12 +3447,12 @@ public class GlobalMessageHandler : IMessageHandler
 				sbyte myFarmPercentLevel = msg.reader().readByte();
 				short violaEuroLevel = msg.reader().readShort();
 				sbyte type13 = msg.reader().readByte();
-				string text8 = msg.reader().readString();
+				string info = msg.reader().readString();
 				int id26 = msg.reader().readInt();
 				if (ava2.playerObj == null)
 				{
 					sbyte numPart2 = msg.reader().readByte();
-					for (int num2 = 0; num2 < numPart2; num2++)
+					for (int i = 0; i < numPart2; i++)
 					{
 						SeriPart ser = new SeriPart(msg.reader().readShort());
 						ser.sub_Cmd = 1;
@@ -3498,7 +3498,7 @@ public class GlobalMessageHandler : IMessageHandler
 					// When the avatar already has a scene object, its part ids are read and
 					// discarded.
 					sbyte numP3 = msg.reader().readByte();
-					for (int num3 = 0; num3 < numP3; num3++)
+					for (int i = 0; i < numP3; i++)
 					{
 						msg.reader().readShort();
 					}
@@ -3529,7 +3529,7 @@ public class GlobalMessageHandler : IMessageHandler
 					ProfileScr.gI().listAffect = new MyVector();
 					ProfileScr.gI().sTitle = msg.reader().readUTF();
 					sbyte sizeHealthU = msg.reader().readByte();
-					for (sbyte i2 = 0; i2 < sizeHealthU; i2++)
+					for (sbyte i = 0; i < sizeHealthU; i++)
 					{
 						HealthInfo h = new HealthInfo();
 						short idImg = msg.reader().readShort();
@@ -3620,7 +3620,7 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					MenuLeft.oldScreen = Canvas.currentScreen;
 				}
-				ProfileScr.gI().GetProfileAvatar(ava2, myFarmLevel, myFarmPercentLevel, violaEuroLevel, type13, text8, id26, id27, total2, typeUser, starting);
+				ProfileScr.gI().GetProfileAvatar(ava2, myFarmLevel, myFarmPercentLevel, violaEuroLevel, type13, info, id26, id27, total2, typeUser, starting);
 				// The pet block is optional and is read after the profile is built. Pet fields
 				// follow only when the id is above 0.
 				if (msg.reader().available() > 0)
@@ -3820,7 +3820,7 @@ public class GlobalMessageHandler : IMessageHandler
 			{
 				int idNPC4 = msg.reader().readInt();
 				sbyte type20 = msg.reader().readByte();
-				string text9 = msg.reader().readUTF();
+				string promptText = msg.reader().readUTF();
 				sbyte sizeAnswer = msg.reader().readByte();
 				string[] nameAnswer = new string[sizeAnswer];
 				sbyte[] sizeText = new sbyte[sizeAnswer];
@@ -3829,7 +3829,7 @@ public class GlobalMessageHandler : IMessageHandler
 					nameAnswer[i] = msg.reader().readUTF();
 					sizeText[i] = msg.reader().readByte();
 				}
-				TextFieldPopup.gI().start(text9, sizeText, idNPC4, type20, nameAnswer);
+				TextFieldPopup.gI().start(promptText, sizeText, idNPC4, type20, nameAnswer);
 				return;
 			}
 			case -76:
@@ -4359,9 +4359,9 @@ public class GlobalMessageHandler : IMessageHandler
 					}
 					sbyte sizeTextInput = msg.reader().readByte();
 					string[] textInput = new string[sizeTextInput];
-					for (int j2 = 0; j2 < sizeTextInput; j2++)
+					for (int i = 0; i < sizeTextInput; i++)
 					{
-						textInput[j2] = msg.reader().readUTF();
+						textInput[i] = msg.reader().readUTF();
 					}
 					CustomInfoTabPopup.gI().start(1, IDrequest, title3, typeSelect, typeValue, minValue, typeInput2, nameSelect, idImg, type21, texture, textInput);
 				}
@@ -4520,8 +4520,8 @@ public class GlobalMessageHandler : IMessageHandler
 					// The old compass items are deleted before the list is replaced.
 					for (int i = 0; i < CompassScr.listLocationItem.size(); i++)
 					{
-						LocationItem item2 = (LocationItem)CompassScr.listLocationItem.elementAt(i);
-						item2.delete();
+						LocationItem oldItem = (LocationItem)CompassScr.listLocationItem.elementAt(i);
+						oldItem.delete();
 					}
 					CompassScr.listLocationItem.removeAllElements();
 					sbyte size2 = msg.reader().readByte();
@@ -4577,15 +4577,15 @@ public class GlobalMessageHandler : IMessageHandler
 						// An id not yet in the list is added as a new item.
 						if (!check)
 						{
-							LocationItem item2 = new LocationItem();
-							item2.IDitem = id;
-							item2.typeItem = msg.reader().readByte();
-							item2.IDimg = msg.reader().readShort();
-							item2.nameItem = msg.reader().readUTF();
-							item2.latitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
-							item2.longtitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
-							item2.loadItem();
-							CompassScr.listLocationItem.addElement(item2);
+							LocationItem newItem = new LocationItem();
+							newItem.IDitem = id;
+							newItem.typeItem = msg.reader().readByte();
+							newItem.IDimg = msg.reader().readShort();
+							newItem.nameItem = msg.reader().readUTF();
+							newItem.latitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
+							newItem.longtitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
+							newItem.loadItem();
+							CompassScr.listLocationItem.addElement(newItem);
 						}
 					}
 				}
@@ -5041,7 +5041,7 @@ public class GlobalMessageHandler : IMessageHandler
 						PetRacingScr.gI().listMoneyBet.removeAllElements();
 						PetRacingScr.gI().IDracing = msg.reader().readShort();
 						sbyte sizePet = msg.reader().readByte();
-						for (int num15 = 0; num15 < sizePet; num15++)
+						for (int i = 0; i < sizePet; i++)
 						{
 							PetRacingInfo pet = new PetRacingInfo();
 							pet.IDplayer = msg.reader().readInt();
@@ -5071,7 +5071,7 @@ public class GlobalMessageHandler : IMessageHandler
 						}
 						PetRacingScr.gI().TypeMoney = msg.reader().readByte();
 						sbyte sizeMoneyBet = msg.reader().readByte();
-						for (int num11 = 0; num11 < sizeMoneyBet; num11++)
+						for (int i = 0; i < sizeMoneyBet; i++)
 						{
 							int dataMoney = msg.reader().readInt();
 							PetRacingScr.gI().listMoneyBet.addElement(dataMoney);
@@ -5103,7 +5103,7 @@ public class GlobalMessageHandler : IMessageHandler
 					PetRacingScr.gI().clearInfo();
 					int sizePetR = msg.reader().readByte();
 					Out.Log("sizePetR " + sizePetR);
-					for (int num18 = 0; num18 < sizePetR; num18++)
+					for (int i = 0; i < sizePetR; i++)
 					{
 						short IDpet4 = msg.reader().readShort();
 						Vector3 posRepair = new Vector3(msg.reader().readShort(), 0f, msg.reader().readShort());
@@ -5122,7 +5122,7 @@ public class GlobalMessageHandler : IMessageHandler
 							pet2.vStart = vStart;
 						}
 						sbyte sizeScript = msg.reader().readByte();
-						for (int num17 = 0; num17 < sizeScript; num17++)
+						for (int j = 0; j < sizeScript; j++)
 						{
 							scriptRacing script2 = new scriptRacing();
 							script2.IDpet = IDpet4;
@@ -5158,10 +5158,10 @@ public class GlobalMessageHandler : IMessageHandler
 					PetRacingScr.gI().nameTopPet = msg.reader().readUTF();
 					PetRacingScr.gI().listTopPet.removeAllElements();
 					sbyte size18 = msg.reader().readByte();
-					for (int num10 = 0; num10 < size18; num10++)
+					for (int i = 0; i < size18; i++)
 					{
-						string info2 = msg.reader().readUTF();
-						PetRacingScr.gI().listTopPet.addElement(info2);
+						string topEntry = msg.reader().readUTF();
+						PetRacingScr.gI().listTopPet.addElement(topEntry);
 					}
 					PetRacingScr.gI().showListTop();
 					return;
