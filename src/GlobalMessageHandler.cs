@@ -4157,37 +4157,37 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				else if (task == 2)
 				{
-					ActionGiftInfo info2 = new ActionGiftInfo();
-					info2.IDidol = msg.reader().readInt();
-					info2.action = msg.reader().readShort();
-					info2.Item = msg.reader().readShort();
-					info2.angleAction = msg.reader().readShort();
-					info2.posStart = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info2.posAction = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info2.posEnd = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info2.deleteWhenEnd = msg.reader().readBool();
-					info2.IDuser = msg.reader().readInt();
-					info2.name = msg.reader().readUTF();
-					info2.gender = msg.reader().readByte();
-					info2.typeMove = msg.reader().readByte();
+					ActionGiftInfo actionGift = new ActionGiftInfo();
+					actionGift.IDidol = msg.reader().readInt();
+					actionGift.action = msg.reader().readShort();
+					actionGift.Item = msg.reader().readShort();
+					actionGift.angleAction = msg.reader().readShort();
+					actionGift.posStart = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					actionGift.posAction = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					actionGift.posEnd = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					actionGift.deleteWhenEnd = msg.reader().readBool();
+					actionGift.IDuser = msg.reader().readInt();
+					actionGift.name = msg.reader().readUTF();
+					actionGift.gender = msg.reader().readByte();
+					actionGift.typeMove = msg.reader().readByte();
 					int size5 = msg.reader().readByte();
-					info2.listPart = new MyVector();
+					actionGift.listPart = new MyVector();
 					for (int k = 0; k < size5; k++)
 					{
-						info2.listPart.addElement(msg.reader().readShort());
+						actionGift.listPart.addElement(msg.reader().readShort());
 					}
-					info2.IDclan = msg.reader().readShort();
-					info2.IDImgclan = msg.reader().readShort();
-					info2.IDImgRank = msg.reader().readShort();
-					info2.IDImgring = msg.reader().readShort();
-					info2.IDImgVip = msg.reader().readShort();
-					info2.nameColor = msg.reader().readInt();
-					info2.chatColor = msg.reader().readInt();
-					info2.type = msg.reader().readByte();
-					info2.action2 = msg.reader().readShort();
+					actionGift.IDclan = msg.reader().readShort();
+					actionGift.IDImgclan = msg.reader().readShort();
+					actionGift.IDImgRank = msg.reader().readShort();
+					actionGift.IDImgring = msg.reader().readShort();
+					actionGift.IDImgVip = msg.reader().readShort();
+					actionGift.nameColor = msg.reader().readInt();
+					actionGift.chatColor = msg.reader().readInt();
+					actionGift.type = msg.reader().readByte();
+					actionGift.action2 = msg.reader().readShort();
 					// The type that was sent is overwritten with 0.
-					info2.type = 0;
-					TopIdolManager.addActionGift(info2);
+					actionGift.type = 0;
+					TopIdolManager.addActionGift(actionGift);
 				}
 				else if (task == 3)
 				{
@@ -4205,30 +4205,30 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				else if (task == 5)
 				{
-					ActionGiftInfo info3 = new ActionGiftInfo();
-					info3.type = 10;
-					info3.IDuser = msg.reader().readInt();
-					info3.name = msg.reader().readUTF();
-					info3.gender = msg.reader().readByte();
-					info3.typeMove = msg.reader().readByte();
+					ActionGiftInfo actionGift = new ActionGiftInfo();
+					actionGift.type = 10;
+					actionGift.IDuser = msg.reader().readInt();
+					actionGift.name = msg.reader().readUTF();
+					actionGift.gender = msg.reader().readByte();
+					actionGift.typeMove = msg.reader().readByte();
 					int size6 = msg.reader().readByte();
-					info3.listPart = new MyVector();
+					actionGift.listPart = new MyVector();
 					for (int m = 0; m < size6; m++)
 					{
-						info3.listPart.addElement(msg.reader().readShort());
+						actionGift.listPart.addElement(msg.reader().readShort());
 					}
-					info3.IDclan = msg.reader().readShort();
-					info3.IDImgclan = msg.reader().readShort();
-					info3.IDImgRank = msg.reader().readShort();
-					info3.IDImgring = msg.reader().readShort();
-					info3.IDImgVip = msg.reader().readShort();
-					info3.nameColor = msg.reader().readInt();
-					info3.chatColor = msg.reader().readInt();
-					info3.IDidol = msg.reader().readInt();
-					info3.posStart = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info3.posAction = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info3.posEnd = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					TopIdolManager.addActionGift(info3);
+					actionGift.IDclan = msg.reader().readShort();
+					actionGift.IDImgclan = msg.reader().readShort();
+					actionGift.IDImgRank = msg.reader().readShort();
+					actionGift.IDImgring = msg.reader().readShort();
+					actionGift.IDImgVip = msg.reader().readShort();
+					actionGift.nameColor = msg.reader().readInt();
+					actionGift.chatColor = msg.reader().readInt();
+					actionGift.IDidol = msg.reader().readInt();
+					actionGift.posStart = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					actionGift.posAction = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					actionGift.posEnd = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					TopIdolManager.addActionGift(actionGift);
 				}
 				return;
 			}
