@@ -1000,7 +1000,7 @@ public class GlobalMessageHandler : IMessageHandler
 						int idAvatar3 = msg.reader().readInt();
 						// Sizes travel as shorts in hundredths, read as x, y, z. For example, 150
 						// gives a scale of 1.5 on that axis.
-						Vector3 size3 = new Vector3((float)msg.reader().readShort() / 100f, (float)msg.reader().readShort() / 100f, (float)msg.reader().readShort() / 100f);
+						Vector3 size3 = new Vector3(msg.reader().readShort() / 100f, msg.reader().readShort() / 100f, msg.reader().readShort() / 100f);
 						ActionManager.setSizePlayer(idAvatar3, size3);
 						return;
 					}
@@ -1035,7 +1035,7 @@ public class GlobalMessageHandler : IMessageHandler
 						for (int n = 0; n < size6; n++)
 						{
 							int idAvatar6 = msg.reader().readInt();
-							Vector3 size7 = new Vector3((float)msg.reader().readShort() / 100f, (float)msg.reader().readShort() / 100f, (float)msg.reader().readShort() / 100f);
+							Vector3 size7 = new Vector3(msg.reader().readShort() / 100f, msg.reader().readShort() / 100f, msg.reader().readShort() / 100f);
 							ActionManager.setSizePlayer(idAvatar6, size7);
 						}
 						return;
@@ -1471,7 +1471,7 @@ public class GlobalMessageHandler : IMessageHandler
 				int idAvatar7 = msg.reader().readInt();
 				// Positions arrive as whole-unit shorts, x then y then z. No scaling is applied,
 				// unlike the hundredths used for sizes in case -15.
-				Vector3 position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+				Vector3 position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				sbyte action = msg.reader().readByte();
 				short timeMove2 = msg.reader().readShort();
 				GameScr.gI().onMove(idAvatar7, position, action, timeMove2);
@@ -1534,7 +1534,7 @@ public class GlobalMessageHandler : IMessageHandler
 					ava4.addSeri(seri);
 				}
 				ava4.isJoin = true;
-				ava4.position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+				ava4.position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				ava4.setMoveStandAction(msg.reader().readShort());
 				ava4.action = ava4.STAND_ACTION_CURRENT;
 				ava4.setFirDirect(msg.reader().readShort());
@@ -1612,7 +1612,7 @@ public class GlobalMessageHandler : IMessageHandler
 				else
 				{
 					sbyte typeGift = msg.reader().readByte();
-					Vector3 position2 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position2 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					short angle2 = msg.reader().readShort();
 					sbyte type11 = msg.reader().readByte();
 					short action4 = msg.reader().readShort();
@@ -1626,7 +1626,7 @@ public class GlobalMessageHandler : IMessageHandler
 				int idPlayer11 = msg.reader().readInt();
 				int idgift = msg.reader().readInt();
 				sbyte type12 = msg.reader().readByte();
-				Vector3 position3 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+				Vector3 position3 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				short idEmo2 = msg.reader().readShort();
 				short action5 = msg.reader().readShort();
 				GameScr.gI().onActionInterract(idPlayer11, idgift, action5, position3, idEmo2);
@@ -1645,7 +1645,7 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					player = msg.reader().readShort();
 					gift = msg.reader().readShort();
-					pos = new Vector2((float)msg.reader().readShort(), (float)msg.reader().readShort());
+					pos = new Vector2(msg.reader().readShort(), msg.reader().readShort());
 				}
 				int h = -1;
 				if (msg.reader().available() > 0)
@@ -1676,7 +1676,7 @@ public class GlobalMessageHandler : IMessageHandler
 				sbyte type13 = msg.reader().readByte();
 				short idModel7 = msg.reader().readShort();
 				sbyte angle3 = msg.reader().readByte();
-				Vector3 position4 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+				Vector3 position4 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				// Dynamic objects. Type 3 adds interaction texts, 0 and 1 add nothing extra, and 2
 				// adds an emotion flag, an icon and a list of interaction points. Other types read
 				// nothing more and add no object.
@@ -1721,7 +1721,7 @@ public class GlobalMessageHandler : IMessageHandler
 					MyVector interacts = new MyVector();
 					for (int i = 0; i < size18; i++)
 					{
-						Vector3 pos2 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+						Vector3 pos2 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 						interacts.addElement(pos2);
 					}
 					DynamicObject dn7 = new DynamicObject(idNPC4, type13, idModel7, angle3, position4, isEmotion, idIcon, interacts);
@@ -1772,7 +1772,7 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				if (type15 == 100)
 				{
-					Vector3 position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					Load.moveDynamicObj(idNPC3, position);
 					return;
 				}
@@ -1793,7 +1793,7 @@ public class GlobalMessageHandler : IMessageHandler
 				// Optional position, defaulting to Vector3.zero.
 				if (msg.reader().available() > 0)
 				{
-					p = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					p = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				}
 				MyScreen.onWeather(type, idA, param, time, p);
 				return;
@@ -2393,7 +2393,7 @@ public class GlobalMessageHandler : IMessageHandler
 					us.action = msg.reader().readShort();
 					us.type = msg.reader().readByte();
 					us.IDTexture = msg.reader().readShort();
-					us.position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					us.position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					us.gender = msg.reader().readByte();
 					sbyte size22 = msg.reader().readByte();
 					us.listPart = new short[size22];
@@ -2628,8 +2628,8 @@ public class GlobalMessageHandler : IMessageHandler
 					float scale = msg.reader().readByte() / 100f;
 					short _axisY = msg.reader().readShort();
 					short angle = msg.reader().readShort();
-					Vector3 pos = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					Vector3 size10 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 pos = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					Vector3 size10 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					VideoManager.PlayVideo3D(typePlay, idVideoTV, url, scale, _axisY, angle, pos, size10);
 				}
 				return;
@@ -3661,8 +3661,8 @@ public class GlobalMessageHandler : IMessageHandler
 					int idNPC7 = msg.reader().readInt();
 					int idPlayer14 = msg.reader().readInt();
 					short idModel8 = msg.reader().readShort();
-					Vector3 position5 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					Vector3 size22 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position5 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					Vector3 size22 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					short action9 = msg.reader().readShort();
 					short idEmotion = msg.reader().readShort();
 					short animInteractNPC = msg.reader().readShort();
@@ -3679,8 +3679,8 @@ public class GlobalMessageHandler : IMessageHandler
 					int idNPC8 = msg.reader().readInt();
 					int idPlayer15 = msg.reader().readInt();
 					short actionNPC = msg.reader().readShort();
-					Vector3 positionNPC = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					Vector3 positionPlayer = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 positionNPC = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					Vector3 positionPlayer = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					short actInteractPlayer2 = msg.reader().readShort();
 					short timeInteract2 = msg.reader().readShort();
 					short deltTimeAutoExit2 = msg.reader().readShort();
@@ -4162,9 +4162,9 @@ public class GlobalMessageHandler : IMessageHandler
 					actionGift.action = msg.reader().readShort();
 					actionGift.Item = msg.reader().readShort();
 					actionGift.angleAction = msg.reader().readShort();
-					actionGift.posStart = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					actionGift.posAction = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					actionGift.posEnd = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					actionGift.posStart = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					actionGift.posAction = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					actionGift.posEnd = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					actionGift.deleteWhenEnd = msg.reader().readBool();
 					actionGift.IDuser = msg.reader().readInt();
 					actionGift.name = msg.reader().readUTF();
@@ -4225,9 +4225,9 @@ public class GlobalMessageHandler : IMessageHandler
 					actionGift.nameColor = msg.reader().readInt();
 					actionGift.chatColor = msg.reader().readInt();
 					actionGift.IDidol = msg.reader().readInt();
-					actionGift.posStart = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					actionGift.posAction = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					actionGift.posEnd = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					actionGift.posStart = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					actionGift.posAction = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					actionGift.posEnd = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					TopIdolManager.addActionGift(actionGift);
 				}
 				return;
@@ -4684,7 +4684,7 @@ public class GlobalMessageHandler : IMessageHandler
 						pet.ACT_STAND = msg.reader().readShort();
 						pet.ACT_MOVE = msg.reader().readShort();
 						pet.isUse = msg.reader().readBool();
-						pet.position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+						pet.position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 						// The first pet marked in use becomes the main pet, unless the server
 						// names a nonzero main pet after the list.
 						if (pet.isUse && idPetUse == 0)
@@ -4730,7 +4730,7 @@ public class GlobalMessageHandler : IMessageHandler
 					pet2.ACT_STAND = msg.reader().readShort();
 					pet2.ACT_MOVE = msg.reader().readShort();
 					pet2.isUse = msg.reader().readBool();
-					pet2.position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					pet2.position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					short idPetOld = msg.reader().readShort();
 					// The replaced pet is hidden for the player's own avatar and deleted for
 					// others. Main-pet status moves to the new pet.
@@ -4874,7 +4874,7 @@ public class GlobalMessageHandler : IMessageHandler
 					short idPet7 = msg.reader().readShort();
 					short actionP = msg.reader().readShort();
 					short action7 = msg.reader().readShort();
-					Vector3 position3 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position3 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					int idDynamic2 = msg.reader().readInt();
 					short idIteract = msg.reader().readShort();
 					PetManager.doActionPet(idPlayer6, idPet7, actionP, action7, position3, idDynamic2, idIteract);
@@ -4886,7 +4886,7 @@ public class GlobalMessageHandler : IMessageHandler
 					short idPet4 = msg.reader().readShort();
 					short actionP = msg.reader().readShort();
 					short action3 = msg.reader().readShort();
-					Vector3 position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					int idDynamic = msg.reader().readInt();
 					short idIteract = msg.reader().readShort();
 					PetManager.onSetActionPet(idPlayer5, idPet4, actionP, action3, position, idDynamic, idIteract);
@@ -4910,7 +4910,7 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						sbyte typeMoveP = msg.reader().readByte();
 						short action6 = msg.reader().readShort();
-						Vector3 p = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+						Vector3 p = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 						pet4.onMove(typeMoveP, action6, p);
 					}
 					break;
@@ -4953,7 +4953,7 @@ public class GlobalMessageHandler : IMessageHandler
 					short idPet2 = msg.reader().readShort();
 					short type3 = msg.reader().readShort();
 					short idAction = msg.reader().readShort();
-					Vector3 pos = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 pos = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					PetManager.onActionPet(idPlayer12, idPet2, type3, idAction, pos);
 					break;
 				}
@@ -5111,7 +5111,7 @@ public class GlobalMessageHandler : IMessageHandler
 						Vector3 posFinish = new Vector3(msg.reader().readShort(), 0f, msg.reader().readShort());
 						// Racing speeds are shorts in hundredths: 250 gives 2.5. Race positions
 						// carry only x and z; y is fixed at 0.
-						float vStart = (float)msg.reader().readShort() / 100f;
+						float vStart = msg.reader().readShort() / 100f;
 						PetRacingInfo pet2 = PetRacingScr.gI().getPetRacingInfo(IDpet4);
 						if (pet2 != null)
 						{
@@ -5126,7 +5126,7 @@ public class GlobalMessageHandler : IMessageHandler
 						{
 							scriptRacing script2 = new scriptRacing();
 							script2.IDpet = IDpet4;
-							script2.v = (float)msg.reader().readShort() / 100f;
+							script2.v = msg.reader().readShort() / 100f;
 							script2.action = msg.reader().readShort();
 							// timeAction is a byte in twentieths: 10 gives 0.5.
 							script2.timeAction = msg.reader().readByte() / 20f;
