@@ -3635,7 +3635,7 @@ public class GlobalMessageHandler : IMessageHandler
 						PetManager.petInfo.name = msg.reader().readUTF();
 						PetManager.petInfo.IDtexture = msg.reader().readShort();
 						PetManager.petInfo.IDParticle = msg.reader().readShort();
-						PetManager.petInfo.size = (float)(int)msg.reader().readByte() / 20f;
+						PetManager.petInfo.size = msg.reader().readByte() / 20f;
 						PetManager.petInfo.ACT_STAND = msg.reader().readShort();
 						Out.Log("PET PROFILE: " + idPetMain3 + " " + idPetInfo);
 					}
@@ -4141,7 +4141,7 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte size2 = msg.reader().readByte();
 					for (sbyte i = 0; i < size2; i++)
 					{
-						listPlayer.addElement((object)msg.reader().readInt());
+						listPlayer.addElement(msg.reader().readInt());
 					}
 					string name2 = msg.reader().readUTF();
 					sbyte size3 = msg.reader().readByte();
@@ -4678,8 +4678,8 @@ public class GlobalMessageHandler : IMessageHandler
 						pet.IDParticle = msg.reader().readShort();
 						// Pet size and speed travel as a signed byte in twentieths. For example,
 						// 30 gives 1.5 and 20 gives 1.0, so the range is -6.4 to 6.35.
-						pet.size = (float)(int)msg.reader().readByte() / 20f;
-						pet.v = (float)(int)msg.reader().readByte() / 20f;
+						pet.size = msg.reader().readByte() / 20f;
+						pet.v = msg.reader().readByte() / 20f;
 						pet.typeMove = msg.reader().readByte();
 						pet.ACT_STAND = msg.reader().readShort();
 						pet.ACT_MOVE = msg.reader().readShort();
@@ -4724,8 +4724,8 @@ public class GlobalMessageHandler : IMessageHandler
 					pet2.name = msg.reader().readUTF();
 					pet2.IDtexture = msg.reader().readShort();
 					pet2.IDParticle = msg.reader().readShort();
-					pet2.size = (float)(int)msg.reader().readByte() / 20f;
-					pet2.v = (float)(int)msg.reader().readByte() / 20f;
+					pet2.size = msg.reader().readByte() / 20f;
+					pet2.v = msg.reader().readByte() / 20f;
 					pet2.typeMove = msg.reader().readByte();
 					pet2.ACT_STAND = msg.reader().readShort();
 					pet2.ACT_MOVE = msg.reader().readShort();
@@ -4786,7 +4786,7 @@ public class GlobalMessageHandler : IMessageHandler
 					Pet pet = PetManager.getPet(id17, idPet4);
 					if (pet != null)
 					{
-						float size21 = (float)(int)msg.reader().readByte() / 20f;
+						float size21 = msg.reader().readByte() / 20f;
 						if (pet.size != size21)
 						{
 							if (pet.modelObj != null)
@@ -4795,7 +4795,7 @@ public class GlobalMessageHandler : IMessageHandler
 							}
 							pet.size = size21;
 						}
-						pet.v = (float)(int)msg.reader().readByte() / 20f;
+						pet.v = msg.reader().readByte() / 20f;
 						pet.typeMove = msg.reader().readByte();
 						// Clearing curAction makes a standing or moving pet restart with the new
 						// ACT_STAND and ACT_MOVE.
@@ -4980,7 +4980,7 @@ public class GlobalMessageHandler : IMessageHandler
 					pet3.name = msg.reader().readUTF();
 					pet3.IDtexture = msg.reader().readShort();
 					pet3.IDParticle = msg.reader().readShort();
-					pet3.size = (float)(int)msg.reader().readByte() / 20f;
+					pet3.size = msg.reader().readByte() / 20f;
 					pet3.ACT_STAND = msg.reader().readShort();
 					short idInteractA = msg.reader().readShort();
 					short actionA = msg.reader().readShort();
@@ -5050,7 +5050,7 @@ public class GlobalMessageHandler : IMessageHandler
 							pet.name = msg.reader().readUTF();
 							pet.IDtexture = msg.reader().readShort();
 							pet.IDParticle = msg.reader().readShort();
-							pet.size = (float)(int)msg.reader().readByte() / 20f;
+							pet.size = msg.reader().readByte() / 20f;
 							pet.Thang = msg.reader().readByte();
 							pet.TyLe = msg.reader().readByte();
 							pet.PhongDo = msg.reader().readByte();
