@@ -4461,7 +4461,7 @@ public class GlobalMessageHandler : IMessageHandler
 								data3 = Canvas.gamedata.getDataTexturePar(idImg);
 								if (data3 == null)
 								{
-									Canvas.gamedata.removeVersionMissingBundle(-8, idImg + string.Empty);
+									Canvas.gamedata.removeVersionMissingBundle(DownloadData.TYPE_TEX_PAR, idImg + string.Empty);
 								}
 							}
 							else if (typeImg == 2)
@@ -4469,7 +4469,7 @@ public class GlobalMessageHandler : IMessageHandler
 								data3 = Canvas.gamedata.getDataIconHouse(idImg);
 								if (data3 == null)
 								{
-									Canvas.gamedata.removeVersionMissingBundle(-5, idImg + string.Empty);
+									Canvas.gamedata.removeVersionMissingBundle(DownloadData.TYPE_HOUSE_ICON, idImg + string.Empty);
 								}
 							}
 							if (data3 != null)
