@@ -3979,12 +3979,12 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte size23 = msg.reader().readByte();
 					// Up to four icon ids in fixed order: clan, rank, ring, VIP. An id of 0 or
 					// less clears that icon.
-					for (sbyte task2 = 0; task2 < size23; task2++)
+					for (sbyte iconSlot = 0; iconSlot < size23; iconSlot++)
 					{
 						short idConvert = msg.reader().readShort();
 						if (idConvert > 0)
 						{
-							switch (task2)
+							switch (iconSlot)
 							{
 							case 0:
 							{
@@ -4020,7 +4020,7 @@ public class GlobalMessageHandler : IMessageHandler
 						}
 						else
 						{
-							switch (task2)
+							switch (iconSlot)
 							{
 							case 0:
 								exAva.imgClan = null;
@@ -4250,7 +4250,7 @@ public class GlobalMessageHandler : IMessageHandler
 					break;
 				}
 				sbyte sizeData2 = msg.reader().readByte();
-				for (int task = 0; task < sizeData2; task++)
+				for (int i = 0; i < sizeData2; i++)
 				{
 					sbyte typeCaptcha = msg.reader().readByte();
 					sbyte id26 = msg.reader().readByte();
