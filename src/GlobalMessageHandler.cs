@@ -3049,7 +3049,7 @@ public class GlobalMessageHandler : IMessageHandler
 					break;
 				case 2:
 				{
-					sbyte check = cmd2 = msg.reader().readByte();
+					sbyte check = msg.reader().readByte();
 					DanceScr.EMU_numPerEmu = check;
 					DanceScr.EMU_checkPer = true;
 					break;
