@@ -38,10 +38,9 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 			// sub-command and not 0.
 			if (msg.command == 0)
 			{
-				sbyte b = msg.reader().readByte();
-				msg.command = (int)b;
-				int command = msg.command;
-				switch (command)
+				sbyte subCmd = msg.reader().readByte();
+				msg.command = subCmd;
+				switch (msg.command)
 				{
 				case -54:
 				{
@@ -50,9 +49,9 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 				}
 				case 3:
 				{
-					sbyte b2 = msg.reader().readByte();
-					Out.Log("ON TREE_MSG " + b2);
-					if (b2 == 1)
+					sbyte treeCmd = msg.reader().readByte();
+					Out.Log("ON TREE_MSG " + treeCmd);
+					if (treeCmd == 1)
 					{
 						sbyte idcell = msg.reader().readByte();
 						sbyte idTree = msg.reader().readByte();
@@ -65,7 +64,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 						}
 						HouseScr.gI().onPlantTree(idcell, idTree, value);
 					}
-					else if (b2 == 2)
+					else if (treeCmd == 2)
 					{
 						sbyte idCell = msg.reader().readByte();
 						short x = -1;
@@ -79,15 +78,15 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 						}
 						HouseScr.gI().onHarvestTree(idCell, x, y);
 					}
-					else if (b2 == 3)
+					else if (treeCmd == 3)
 					{
-						sbyte idCell2 = msg.reader().readByte();
-						short x2 = msg.reader().readShort();
-						short y2 = msg.reader().readShort();
+						sbyte idCell = msg.reader().readByte();
+						short x = msg.reader().readShort();
+						short y = msg.reader().readShort();
 						short direction = msg.reader().readShort();
-						HouseScr.gI().onMoveTree(idCell2, x2, y2, direction);
+						HouseScr.gI().onMoveTree(idCell, x, y, direction);
 					}
-					else if (b2 == 5)
+					else if (treeCmd == 5)
 					{
 						CellFarm cellFarm = new CellFarm();
 						cellFarm.x = msg.reader().readShort();
@@ -114,16 +113,16 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							HouseShopScr.priceCellFarmType
 						}));
 					}
-					else if (b2 == 6)
+					else if (treeCmd == 6)
 					{
-						int num = (int)msg.reader().readByte();
-						Out.Log("ON status heal tree: " + num);
+						int cellCount = msg.reader().readByte();
+						Out.Log("ON status heal tree: " + cellCount);
 						int i = 0;
-						while (i < num)
+						while (i < cellCount)
 						{
-							sbyte idcell2 = msg.reader().readByte();
+							sbyte idCell = msg.reader().readByte();
 							sbyte bufferType = msg.reader().readByte();
-							CellFarm tree = HouseScr.gI().getTree(idcell2);
+							CellFarm tree = HouseScr.gI().getTree(idCell);
 							// Status updates for cells that are not currently loaded are read and
 							// then skipped, which keeps the stream aligned.
 							if (tree != null)
@@ -133,22 +132,22 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							i++;
 						}
 					}
-					else if (b2 == 7)
+					else if (treeCmd == 7)
 					{
-						sbyte b3 = msg.reader().readByte();
-						sbyte idCell3 = msg.reader().readByte();
+						sbyte mode = msg.reader().readByte();
+						sbyte idCell = msg.reader().readByte();
 						int time = msg.reader().readInt();
 						sbyte itemNext = msg.reader().readByte();
 						// Mode 0 applies the boost directly. Mode 1 carries an extra time string
 						// and asks the player to confirm through a popup.
-						if (b3 == 0)
+						if (mode == 0)
 						{
-							HouseScr.gI().onPlusTree(idCell3, time, itemNext);
+							HouseScr.gI().onPlusTree(idCell, time, itemNext);
 						}
-						else if (b3 == 1)
+						else if (mode == 1)
 						{
 							string timeSring = msg.reader().readUTF();
-							global::InfoPopup.startRequestHealBuffTree(idCell3, timeSring);
+							global::InfoPopup.startRequestHealBuffTree(idCell, timeSring);
 						}
 					}
 					break;
