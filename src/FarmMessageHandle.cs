@@ -154,85 +154,85 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 				}
 				case 4:
 				{
-					sbyte b4 = msg.reader().readByte();
-					if (b4 == 1)
+					sbyte itemCmd = msg.reader().readByte();
+					if (itemCmd == 1)
 					{
-						short iD = msg.reader().readShort();
-						short iDInfo = msg.reader().readShort();
-						short x3 = msg.reader().readShort();
-						short y3 = msg.reader().readShort();
-						short direction2 = msg.reader().readShort();
+						short idItem = msg.reader().readShort();
+						short idInfo = msg.reader().readShort();
+						short x = msg.reader().readShort();
+						short y = msg.reader().readShort();
+						short direction = msg.reader().readShort();
 						// Command 4 passes kind 2 and command 6 passes kind 1. These are the same
 						// KindInOut values this file uses for the outside and inside store lists.
 						// When buying for the current house, the owner is the house owner with an
 						// empty name.
-						HouseScr.gI().onBuyItem(iD, iDInfo, x3, y3, direction2, 2, HouseScr.gI().HouseOnwer, string.Empty);
+						HouseScr.gI().onBuyItem(idItem, idInfo, x, y, direction, HouseItemInfo.KIND_OUTSIDE, HouseScr.gI().HouseOnwer, string.Empty);
 					}
-					else if (b4 == 2)
+					else if (itemCmd == 2)
 					{
 						short id = msg.reader().readShort();
 						int indexMenuSelect = msg.reader().readInt();
 						HouseScr.gI().onSellItem(id, indexMenuSelect);
 					}
-					else if (b4 == 3)
+					else if (itemCmd == 3)
 					{
-						short iD2 = msg.reader().readShort();
-						short x4 = msg.reader().readShort();
-						short y4 = msg.reader().readShort();
-						short direction3 = msg.reader().readShort();
-						HouseScr.gI().onMoveItem(iD2, x4, y4, direction3);
+						short idItem = msg.reader().readShort();
+						short x = msg.reader().readShort();
+						short y = msg.reader().readShort();
+						short direction = msg.reader().readShort();
+						HouseScr.gI().onMoveItem(idItem, x, y, direction);
 					}
-					else if (b4 == 4)
+					else if (itemCmd == 4)
 					{
-						short iD3 = msg.reader().readShort();
-						short iDInfo2 = msg.reader().readShort();
-						short x5 = msg.reader().readShort();
-						short y5 = msg.reader().readShort();
-						short direction4 = msg.reader().readShort();
+						short idItem = msg.reader().readShort();
+						short idInfo = msg.reader().readShort();
+						short x = msg.reader().readShort();
+						short y = msg.reader().readShort();
+						short direction = msg.reader().readShort();
 						int ownerId = msg.reader().readInt();
 						string ownerName = msg.reader().readUTF();
-						HouseScr.gI().onBuyItem(iD3, iDInfo2, x5, y5, direction4, 2, ownerId, ownerName);
+						HouseScr.gI().onBuyItem(idItem, idInfo, x, y, direction, HouseItemInfo.KIND_OUTSIDE, ownerId, ownerName);
 					}
 					break;
 				}
 				case 6:
 				{
-					sbyte b5 = msg.reader().readByte();
-					if (b5 == 1)
+					sbyte itemCmd = msg.reader().readByte();
+					if (itemCmd == 1)
 					{
-						short iD4 = msg.reader().readShort();
-						short iDInfo3 = msg.reader().readShort();
-						short x6 = msg.reader().readShort();
-						short y6 = msg.reader().readShort();
-						short direction5 = msg.reader().readShort();
-						HouseScr.gI().onBuyItem(iD4, iDInfo3, x6, y6, direction5, 1, HouseScr.gI().HouseOnwer, string.Empty);
+						short idItem = msg.reader().readShort();
+						short idInfo = msg.reader().readShort();
+						short x = msg.reader().readShort();
+						short y = msg.reader().readShort();
+						short direction = msg.reader().readShort();
+						HouseScr.gI().onBuyItem(idItem, idInfo, x, y, direction, HouseItemInfo.KIND_INSIDE, HouseScr.gI().HouseOnwer, string.Empty);
 					}
-					else if (b5 == 2)
+					else if (itemCmd == 2)
 					{
-						short id2 = msg.reader().readShort();
-						int indexMenuSelect2 = msg.reader().readInt();
-						HouseScr.gI().onSellItem(id2, indexMenuSelect2);
+						short id = msg.reader().readShort();
+						int indexMenuSelect = msg.reader().readInt();
+						HouseScr.gI().onSellItem(id, indexMenuSelect);
 					}
-					else if (b5 == 3)
+					else if (itemCmd == 3)
 					{
-						short iD5 = msg.reader().readShort();
-						short x7 = msg.reader().readShort();
-						short y7 = msg.reader().readShort();
-						short direction6 = msg.reader().readShort();
-						HouseScr.gI().onMoveItem(iD5, x7, y7, direction6);
+						short idItem = msg.reader().readShort();
+						short x = msg.reader().readShort();
+						short y = msg.reader().readShort();
+						short direction = msg.reader().readShort();
+						HouseScr.gI().onMoveItem(idItem, x, y, direction);
 					}
-					else if (b5 == 4)
+					else if (itemCmd == 4)
 					{
-						short iD6 = msg.reader().readShort();
-						short iDInfo4 = msg.reader().readShort();
-						short x8 = msg.reader().readShort();
-						short y8 = msg.reader().readShort();
-						short direction7 = msg.reader().readShort();
-						int ownerId2 = msg.reader().readInt();
-						string ownerName2 = msg.reader().readUTF();
-						HouseScr.gI().onBuyItem(iD6, iDInfo4, x8, y8, direction7, 1, ownerId2, ownerName2);
+						short idItem = msg.reader().readShort();
+						short idInfo = msg.reader().readShort();
+						short x = msg.reader().readShort();
+						short y = msg.reader().readShort();
+						short direction = msg.reader().readShort();
+						int ownerId = msg.reader().readInt();
+						string ownerName = msg.reader().readUTF();
+						HouseScr.gI().onBuyItem(idItem, idInfo, x, y, direction, HouseItemInfo.KIND_INSIDE, ownerId, ownerName);
 					}
-					else if (b5 == 5)
+					else if (itemCmd == 5)
 					{
 						short idw = msg.reader().readShort();
 						sbyte type = msg.reader().readByte();
