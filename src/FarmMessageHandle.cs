@@ -242,17 +242,17 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 				}
 				case 5:
 				{
-					sbyte b6 = msg.reader().readByte();
-					if (b6 == 1)
+					sbyte storeCmd = msg.reader().readByte();
+					if (storeCmd == 1)
 					{
-						short num2 = msg.reader().readShort();
-						MyVector myVector = new MyVector();
-						for (int j = 0; j < (int)num2; j++)
+						short productCount = msg.reader().readShort();
+						MyVector products = new MyVector();
+						for (int j = 0; j < productCount; j++)
 						{
 							ProductItem productItem = new ProductItem();
 							productItem.IDProduct = msg.reader().readShort();
 							productItem.countProduct = msg.reader().readInt();
-							ProductInfo productInfo = GameData.getProductInfo((short)productItem.IDProduct);
+							ProductInfo productInfo = GameData.getProductInfo(productItem.IDProduct);
 							if (productInfo != null)
 							{
 								productItem.name = productInfo.name;
@@ -260,36 +260,36 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 								productItem.price = productInfo.price;
 								productItem.Tab = productInfo.Tab;
 							}
-							myVector.addElement(productItem);
+							products.addElement(productItem);
 						}
-						int num3 = msg.reader().readInt();
+						int totalProduct = msg.reader().readInt();
 						int emptyCapacity = msg.reader().readInt();
 						short subCapacity = msg.reader().readShort();
-						HouseScr.gI().onStoreProductList(myVector, num3, emptyCapacity, subCapacity);
+						HouseScr.gI().onStoreProductList(products, totalProduct, emptyCapacity, subCapacity);
 					}
-					else if (b6 == 2)
+					else if (storeCmd == 2)
 					{
-						sbyte b7 = msg.reader().readByte();
-						Out.printLine("sizeCellTree store " + b7);
-						MyVector myVector2 = new MyVector();
-						for (short num4 = 0; num4 < (short)b7; num4 += 1)
+						sbyte treeCount = msg.reader().readByte();
+						Out.printLine("sizeCellTree store " + treeCount);
+						MyVector trees = new MyVector();
+						for (short i = 0; i < treeCount; i += 1)
 						{
-							CellFarm cellFarm2 = new CellFarm();
-							cellFarm2.ID = msg.reader().readByte();
-							myVector2.addElement(cellFarm2);
+							CellFarm cellFarm = new CellFarm();
+							cellFarm.ID = msg.reader().readByte();
+							trees.addElement(cellFarm);
 						}
-						short num5 = msg.reader().readShort();
-						Out.printLine("sizeItem store outside " + num5);
-						MyVector myVector3 = new MyVector();
-						for (short num6 = 0; num6 < num5; num6 += 1)
+						short itemCount = msg.reader().readShort();
+						Out.printLine("sizeItem store outside " + itemCount);
+						MyVector items = new MyVector();
+						for (short i = 0; i < itemCount; i += 1)
 						{
 							HouseItem houseItem = new HouseItem();
 							houseItem.ID = msg.reader().readShort();
 							houseItem.IDInfo = msg.reader().readShort();
 							// Outside store items use kind 2 both as their KindInOut and for the
 							// info lookup. Fields stay at their defaults when the info is unknown.
-							houseItem.KindInOut = 2;
-							HouseItemInfo houseItemInfo = GameData.getHouseItemInfo((short)houseItem.IDInfo, 2);
+							houseItem.KindInOut = HouseItemInfo.KIND_OUTSIDE;
+							HouseItemInfo houseItemInfo = GameData.getHouseItemInfo(houseItem.IDInfo, HouseItemInfo.KIND_OUTSIDE);
 							if (houseItemInfo != null)
 							{
 								houseItem.name = houseItemInfo.name;
@@ -306,51 +306,51 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 								houseItem.TAB = houseItemInfo.TAB;
 								houseItem.actionInteract = houseItemInfo.action;
 							}
-							myVector3.addElement(houseItem);
+							items.addElement(houseItem);
 						}
 						if (msg.reader().available() > 0)
 						{
 							// The stable food list is only rebuilt when this trailing block is
 							// present. Without it, the previous contents stay in place.
 							StableManager.listStableFood.removeAllElements();
-							short num7 = msg.reader().readShort();
-							Out.Log("size stableFood store outside " + num7);
-							for (short num8 = 0; num8 < num7; num8 += 1)
+							short foodCount = msg.reader().readShort();
+							Out.Log("size stableFood store outside " + foodCount);
+							for (short i = 0; i < foodCount; i += 1)
 							{
-								HouseItem houseItem2 = new HouseItem();
+								HouseItem food = new HouseItem();
 								// Stable food uses the same short as both ID and IDInfo. Its price
 								// arrives as a short here, while other house item prices come from
 								// GameData.
-								houseItem2.ID = (houseItem2.IDInfo = msg.reader().readShort());
-								houseItem2.price = msg.reader().readShort();
-								houseItem2.KindInOut = 2;
-								houseItem2.TAB = 101;
-								HouseItemInfo stableFoodInfo = StableManager.getStableFoodInfo(houseItem2.IDInfo);
+								food.ID = (food.IDInfo = msg.reader().readShort());
+								food.price = msg.reader().readShort();
+								food.KindInOut = HouseItemInfo.KIND_OUTSIDE;
+								food.TAB = HouseItemInfo.STABLE_FOOD;
+								HouseItemInfo stableFoodInfo = StableManager.getStableFoodInfo(food.IDInfo);
 								if (stableFoodInfo != null)
 								{
-									houseItem2.name = stableFoodInfo.name;
-									houseItem2.IDIcon = stableFoodInfo.IDIcon;
+									food.name = stableFoodInfo.name;
+									food.IDIcon = stableFoodInfo.IDIcon;
 								}
-								StableManager.listStableFood.addElement(houseItem2);
+								StableManager.listStableFood.addElement(food);
 							}
 						}
-						HouseScr.gI().onStoreItemListOutSide(myVector2, myVector3);
+						HouseScr.gI().onStoreItemListOutSide(trees, items);
 					}
-					else if (b6 == 3)
+					else if (storeCmd == 3)
 					{
-						sbyte b8 = msg.reader().readByte();
-						MyVector myVector4 = new MyVector();
-						for (int k = 0; k < (int)b8; k++)
+						sbyte productCount = msg.reader().readByte();
+						MyVector soldProducts = new MyVector();
+						for (int k = 0; k < productCount; k++)
 						{
-							int type2 = (int)msg.reader().readShort();
-							int witch = msg.reader().readInt();
-							UnityEngine.Vector2 o = new UnityEngine.Vector2((float)type2, (float)witch);
-							myVector4.addElement(o);
+							int idProduct = msg.reader().readShort();
+							int countSold = msg.reader().readInt();
+							UnityEngine.Vector2 soldProduct = new UnityEngine.Vector2(idProduct, countSold);
+							soldProducts.addElement(soldProduct);
 						}
-						int ownerId3 = msg.reader().readInt();
-						HouseScr.gI().onSellProduct(myVector4, ownerId3);
+						int ownerId = msg.reader().readInt();
+						HouseScr.gI().onSellProduct(soldProducts, ownerId);
 					}
-					else if (b6 == 5)
+					else if (storeCmd == 5)
 					{
 						sbyte b9 = msg.reader().readByte();
 						if (b9 == 1)
@@ -396,7 +396,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							HouseScr.gI().onGetItemInStore(idItem, iDInfo5, x9, y9, direction8);
 						}
 					}
-					else if (b6 == 4)
+					else if (storeCmd == 4)
 					{
 						sbyte b10 = msg.reader().readByte();
 						if (b10 == 1)
@@ -410,7 +410,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							HouseScr.gI().onPutItemToStore(iD7);
 						}
 					}
-					else if (b6 == 6)
+					else if (storeCmd == 6)
 					{
 						sbyte b11 = msg.reader().readByte();
 						if (b11 == 0)
@@ -450,7 +450,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							HouseScr.gI().subCapacity = num11;
 						}
 					}
-					else if (b6 == 7)
+					else if (storeCmd == 7)
 					{
 						short num12 = msg.reader().readShort();
 						short num13 = msg.reader().readShort();
