@@ -352,88 +352,88 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 					}
 					else if (storeCmd == 5)
 					{
-						sbyte b9 = msg.reader().readByte();
-						if (b9 == 1)
+						sbyte treeOrItem = msg.reader().readByte();
+						if (treeOrItem == 1)
 						{
-							CellFarm cellFarm3 = new CellFarm();
-							cellFarm3.ID = msg.reader().readByte();
-							cellFarm3.x = msg.reader().readShort();
-							cellFarm3.y = msg.reader().readShort();
-							cellFarm3.direction = msg.reader().readShort();
-							cellFarm3.idTree = msg.reader().readByte();
+							CellFarm cellFarm = new CellFarm();
+							cellFarm.ID = msg.reader().readByte();
+							cellFarm.x = msg.reader().readShort();
+							cellFarm.y = msg.reader().readShort();
+							cellFarm.direction = msg.reader().readShort();
+							cellFarm.idTree = msg.reader().readByte();
 							// An idTree of -1 marks an empty cell. In that case no live-time int
 							// follows in the stream, so reading one here would misalign every
 							// later field.
-							if (cellFarm3.idTree != -1)
+							if (cellFarm.idTree != -1)
 							{
-								cellFarm3.setTimeLive(msg.reader().readInt());
-								TreeIFarmnfo treeInfo = GameData.getTreeInfo((sbyte)cellFarm3.idTree);
+								cellFarm.setTimeLive(msg.reader().readInt());
+								TreeIFarmnfo treeInfo = GameData.getTreeInfo(cellFarm.idTree);
 								if (treeInfo != null)
 								{
-									cellFarm3.name = treeInfo.name;
-									cellFarm3.IDProduct = treeInfo.IDProduct;
-									cellFarm3.productCount = treeInfo.productCount;
-									cellFarm3.IDModel = treeInfo.IDModel;
-									cellFarm3.IDIcon = treeInfo.IDIcon;
-									cellFarm3.price = treeInfo.price;
-									cellFarm3.lifeTime = treeInfo.lifeTime;
+									cellFarm.name = treeInfo.name;
+									cellFarm.IDProduct = treeInfo.IDProduct;
+									cellFarm.productCount = treeInfo.productCount;
+									cellFarm.IDModel = treeInfo.IDModel;
+									cellFarm.IDIcon = treeInfo.IDIcon;
+									cellFarm.price = treeInfo.price;
+									cellFarm.lifeTime = treeInfo.lifeTime;
 								}
 							}
-							HouseScr.gI().onGetTreeInStore(cellFarm3);
+							HouseScr.gI().onGetTreeInStore(cellFarm);
 						}
-						else if (b9 == 2)
+						else if (treeOrItem == 2)
 						{
 							short idItem = msg.reader().readShort();
-							short iDInfo5 = msg.reader().readShort();
-							short x9 = msg.reader().readShort();
-							short y9 = msg.reader().readShort();
+							short idInfo = msg.reader().readShort();
+							short x = msg.reader().readShort();
+							short y = msg.reader().readShort();
 							// The direction is optional and defaults to 0.
-							short direction8 = 0;
+							short direction = 0;
 							if (msg.reader().available() > 0)
 							{
-								direction8 = msg.reader().readShort();
+								direction = msg.reader().readShort();
 							}
-							HouseScr.gI().onGetItemInStore(idItem, iDInfo5, x9, y9, direction8);
+							HouseScr.gI().onGetItemInStore(idItem, idInfo, x, y, direction);
 						}
 					}
 					else if (storeCmd == 4)
 					{
-						sbyte b10 = msg.reader().readByte();
-						if (b10 == 1)
+						sbyte treeOrItem = msg.reader().readByte();
+						if (treeOrItem == 1)
 						{
 							sbyte idTree = msg.reader().readByte();
 							HouseScr.gI().onPutTreeToStore(idTree);
 						}
-						else if (b10 == 2)
+						else if (treeOrItem == 2)
 						{
-							short iD7 = msg.reader().readShort();
-							HouseScr.gI().onPutItemToStore(iD7);
+							short idItem = msg.reader().readShort();
+							HouseScr.gI().onPutItemToStore(idItem);
 						}
 					}
 					else if (storeCmd == 6)
 					{
-						sbyte b11 = msg.reader().readByte();
-						if (b11 == 0)
+						sbyte upgradeStep = msg.reader().readByte();
+						if (upgradeStep == 0)
 						{
 							sbyte money_type = msg.reader().readByte();
 							int price = msg.reader().readInt();
 							int capacity = msg.reader().readInt();
 							InfoPopup.startRequestUpFarmCapacity(FarmInvenScr.level, capacity, money_type, price);
 						}
-						else if (b11 == 1)
+						else if (upgradeStep == 1)
 						{
-							sbyte b12 = msg.reader().readByte();
-							int num10 = msg.reader().readInt();
-							int num11 = msg.reader().readInt();
-							if (b12 == 1)
+							sbyte moneyType = msg.reader().readByte();
+							int price = msg.reader().readInt();
+							int newSubCapacity = msg.reader().readInt();
+							if (moneyType == 1)
 							{
 								// Money type 1 reduces money1 and type 2 reduces money2. Any other
 								// type takes no money, but the upgrade still applies.
-								Canvas.avatar.money1 -= num10;
+								Canvas.avatar.money1 -= price;
 							}
-							else if (b12 == 2)
+							else if (moneyType == 2)
 							{
-								Canvas.avatar.money2 -= num10;
+								Canvas.avatar.money2 -= price;
 							}
 							// The product store is requested again so the product list reflects
 							// the new capacity.
@@ -443,17 +443,17 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							// emptyCapacity 20 and new value 150, emptyCapacity becomes 70 and
 							// subCapacity becomes 150. This must run before subCapacity is
 							// overwritten, and the same update is mirrored on HouseScr.
-							FarmInvenScr.emptyCapacity += num11 - FarmInvenScr.subCapacity;
-							FarmInvenScr.subCapacity = num11;
+							FarmInvenScr.emptyCapacity += newSubCapacity - FarmInvenScr.subCapacity;
+							FarmInvenScr.subCapacity = newSubCapacity;
 							FarmInvenScr.level++;
-							HouseScr.gI().emptyCapacity += num11 - HouseScr.gI().subCapacity;
-							HouseScr.gI().subCapacity = num11;
+							HouseScr.gI().emptyCapacity += newSubCapacity - HouseScr.gI().subCapacity;
+							HouseScr.gI().subCapacity = newSubCapacity;
 						}
 					}
 					else if (storeCmd == 7)
 					{
-						short num12 = msg.reader().readShort();
-						short num13 = msg.reader().readShort();
+						short numItem = msg.reader().readShort();
+						short numTree = msg.reader().readShort();
 						// The item and tree space fields are optional and default to 0.
 						short itemSpace = 0;
 						short treeSpace = 0;
@@ -462,7 +462,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							itemSpace = msg.reader().readShort();
 							treeSpace = msg.reader().readShort();
 						}
-						HouseScr.gI().getSpaceOutSide(num12, num13, itemSpace, treeSpace);
+						HouseScr.gI().getSpaceOutSide(numItem, numTree, itemSpace, treeSpace);
 					}
 					break;
 				}
