@@ -468,58 +468,58 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 				}
 				case 7:
 				{
-					sbyte b13 = msg.reader().readByte();
-					if (b13 == 2)
+					sbyte storeCmd = msg.reader().readByte();
+					if (storeCmd == 2)
 					{
-						short num14 = msg.reader().readShort();
-						MyVector myVector5 = new MyVector();
-						for (int l = 0; l < (int)num14; l++)
+						short itemCount = msg.reader().readShort();
+						MyVector items = new MyVector();
+						for (int l = 0; l < itemCount; l++)
 						{
-							HouseItem houseItem3 = new HouseItem();
-							houseItem3.ID = msg.reader().readShort();
-							houseItem3.IDInfo = msg.reader().readShort();
-							houseItem3.KindInOut = 1;
+							HouseItem houseItem = new HouseItem();
+							houseItem.ID = msg.reader().readShort();
+							houseItem.IDInfo = msg.reader().readShort();
+							houseItem.KindInOut = HouseItemInfo.KIND_INSIDE;
 							// Inside store items use kind 1 both as their KindInOut and for the
 							// info lookup.
-							HouseItemInfo houseItemInfo2 = GameData.getHouseItemInfo((short)houseItem3.IDInfo, 1);
-							if (houseItemInfo2 != null)
+							HouseItemInfo houseItemInfo = GameData.getHouseItemInfo(houseItem.IDInfo, HouseItemInfo.KIND_INSIDE);
+							if (houseItemInfo != null)
 							{
-								houseItem3.name = houseItemInfo2.name;
-								houseItem3.IDModel = houseItemInfo2.IDModel;
-								houseItem3.IDIcon = houseItemInfo2.IDIcon;
-								houseItem3.price = houseItemInfo2.price;
-								houseItem3.price2 = houseItemInfo2.price2;
-								houseItem3.w = houseItemInfo2.w;
-								houseItem3.h = houseItemInfo2.h;
-								houseItem3.dirW = houseItemInfo2.w;
-								houseItem3.dirH = houseItemInfo2.h;
-								houseItem3.TYPE = houseItemInfo2.TYPE;
-								houseItem3.TAB = houseItemInfo2.TAB;
-								houseItem3.actionInteract = houseItemInfo2.action;
+								houseItem.name = houseItemInfo.name;
+								houseItem.IDModel = houseItemInfo.IDModel;
+								houseItem.IDIcon = houseItemInfo.IDIcon;
+								houseItem.price = houseItemInfo.price;
+								houseItem.price2 = houseItemInfo.price2;
+								houseItem.w = houseItemInfo.w;
+								houseItem.h = houseItemInfo.h;
+								houseItem.dirW = houseItemInfo.w;
+								houseItem.dirH = houseItemInfo.h;
+								houseItem.TYPE = houseItemInfo.TYPE;
+								houseItem.TAB = houseItemInfo.TAB;
+								houseItem.actionInteract = houseItemInfo.action;
 							}
-							myVector5.addElement(houseItem3);
+							items.addElement(houseItem);
 						}
-						HouseScr.gI().onStoreItemListInSide(myVector5);
+						HouseScr.gI().onStoreItemListInSide(items);
 					}
-					if (b13 == 5)
+					if (storeCmd == 5)
 					{
-						short idItem2 = msg.reader().readShort();
-						short iDInfo6 = msg.reader().readShort();
-						short x10 = msg.reader().readShort();
-						short y10 = msg.reader().readShort();
-						short direction9 = 0;
+						short idItem = msg.reader().readShort();
+						short idInfo = msg.reader().readShort();
+						short x = msg.reader().readShort();
+						short y = msg.reader().readShort();
+						short direction = 0;
 						if (msg.reader().available() > 0)
 						{
-							direction9 = msg.reader().readShort();
+							direction = msg.reader().readShort();
 						}
-						HouseScr.gI().onGetItemInStore(idItem2, iDInfo6, x10, y10, direction9);
+						HouseScr.gI().onGetItemInStore(idItem, idInfo, x, y, direction);
 					}
-					else if (b13 == 4)
+					else if (storeCmd == 4)
 					{
-						short iD8 = msg.reader().readShort();
-						HouseScr.gI().onPutItemToStore(iD8);
+						short idItem = msg.reader().readShort();
+						HouseScr.gI().onPutItemToStore(idItem);
 					}
-					else if (b13 == 7)
+					else if (storeCmd == 7)
 					{
 						short itemsSpace = msg.reader().readShort();
 						short treesSpace = msg.reader().readShort();
