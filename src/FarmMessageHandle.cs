@@ -529,18 +529,18 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 				}
 				case 8:
 				{
-					sbyte b14 = msg.reader().readByte();
-					Out.Log("-------- ON STABLE " + b14);
-					switch (b14)
+					sbyte stableCmd = msg.reader().readByte();
+					Out.Log("-------- ON STABLE " + stableCmd);
+					switch (stableCmd)
 					{
 					case 0:
 					{
 						// Sub-command 0 sends the full pet list, so existing pets are removed
 						// before the new ones are added.
 						StableManager.deleteAll();
-						short num15 = msg.reader().readShort();
-						Out.Log("STABLE SIZE PET " + num15);
-						for (short num16 = 0; num16 < num15; num16 += 1)
+						short petCount = msg.reader().readShort();
+						Out.Log("STABLE SIZE PET " + petCount);
+						for (short i = 0; i < petCount; i += 1)
 						{
 							StablePet stablePet = new StablePet();
 							stablePet.IDparent = msg.reader().readShort();
@@ -573,95 +573,95 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 					}
 					case 1:
 					{
-						short num17 = msg.reader().readShort();
-						short num18 = msg.reader().readShort();
-						bool flag = false;
+						short idParent = msg.reader().readShort();
+						short idPet = msg.reader().readShort();
+						bool isNewPet = false;
 						// A pet already known is updated in place and only has its state changed.
 						// A new pet gets its model loaded and is appended, and the info dialog is
 						// refreshed only when it is open on the same stable.
-						StablePet stablePet2 = StableManager.getPet(num17, num18);
-						if (stablePet2 == null)
+						StablePet stablePet = StableManager.getPet(idParent, idPet);
+						if (stablePet == null)
 						{
-							stablePet2 = new StablePet();
-							stablePet2.IDparent = num17;
-							stablePet2.ID = num18;
-							flag = true;
+							stablePet = new StablePet();
+							stablePet.IDparent = idParent;
+							stablePet.ID = idPet;
+							isNewPet = true;
 						}
-						stablePet2.noParent = false;
-						stablePet2.step = msg.reader().readByte();
-						stablePet2.state = msg.reader().readByte();
-						stablePet2.statusHeal = msg.reader().readByte();
-						stablePet2.curTimeHarvest = msg.reader().readInt();
-						stablePet2.timeExpiration = msg.reader().readInt();
-						if (flag)
+						stablePet.noParent = false;
+						stablePet.step = msg.reader().readByte();
+						stablePet.state = msg.reader().readByte();
+						stablePet.statusHeal = msg.reader().readByte();
+						stablePet.curTimeHarvest = msg.reader().readInt();
+						stablePet.timeExpiration = msg.reader().readInt();
+						if (isNewPet)
 						{
-							stablePet2.loadModel();
-							StableManager.listStablePet.addElement(stablePet2);
-							if (Canvas.currentDialog == StableInfoDiaLog.me && StableInfoDiaLog.gI().IDstable == num17)
+							stablePet.loadModel();
+							StableManager.listStablePet.addElement(stablePet);
+							if (Canvas.currentDialog == StableInfoDiaLog.me && StableInfoDiaLog.gI().IDstable == idParent)
 							{
 								StableInfoDiaLog.gI().showStableInfo(StableInfoDiaLog.gI().nameStable, StableInfoDiaLog.gI().IDstable, StableInfoDiaLog.gI().IDinfo, false);
 							}
 						}
 						else
 						{
-							stablePet2.changeState();
+							stablePet.changeState();
 						}
 						break;
 					}
 					case 2:
 					{
-						short iDParent = msg.reader().readShort();
-						int num19 = (int)msg.reader().readByte();
-						for (int m = 0; m < num19; m++)
+						short idParent = msg.reader().readShort();
+						int foodCount = msg.reader().readByte();
+						for (int m = 0; m < foodCount; m++)
 						{
-							short iD9 = msg.reader().readShort();
-							StableManager.addFood(iDParent, iD9);
+							short idFood = msg.reader().readShort();
+							StableManager.addFood(idParent, idFood);
 						}
 						break;
 					}
 					case 3:
 					{
-						short iD10 = msg.reader().readShort();
-						int num20 = (int)msg.reader().readByte();
-						for (int n = 0; n < num20; n++)
+						short idParent = msg.reader().readShort();
+						int productCount = msg.reader().readByte();
+						for (int n = 0; n < productCount; n++)
 						{
 							short iDPart = msg.reader().readShort();
 							short count = msg.reader().readShort();
-							StableManager.harvest(iD10, iDPart, count);
+							StableManager.harvest(idParent, iDPart, count);
 						}
 						break;
 					}
 					case 4:
 					{
-						sbyte b15 = msg.reader().readByte();
-						short iDParent2 = msg.reader().readShort();
-						short iD11 = msg.reader().readShort();
-						sbyte b16 = msg.reader().readByte();
+						sbyte mode = msg.reader().readByte();
+						short idParent = msg.reader().readShort();
+						short idPet = msg.reader().readShort();
+						sbyte statusHeal = msg.reader().readByte();
 						// Mode 0 applies the heal status directly. Any other mode reads a time
 						// string and opens the heal-buff request popup instead.
-						if (b15 == 0)
+						if (mode == 0)
 						{
-							StableManager.changeHealStatus(iDParent2, iD11, b16);
+							StableManager.changeHealStatus(idParent, idPet, statusHeal);
 						}
 						else
 						{
-							string time2 = msg.reader().readUTF();
-							global::InfoPopup.startRequestHealBuff(iDParent2, iD11, time2);
+							string time = msg.reader().readUTF();
+							global::InfoPopup.startRequestHealBuff(idParent, idPet, time);
 						}
 						break;
 					}
 					case 5:
 					{
 						short idPet = msg.reader().readShort();
-						short iDParent3 = msg.reader().readShort();
-						StableManager.deletePet(idPet, iDParent3);
+						short idParent = msg.reader().readShort();
+						StableManager.deletePet(idPet, idParent);
 						break;
 					}
 					case 6:
 					{
-						short iDParent4 = msg.reader().readShort();
+						short idParent = msg.reader().readShort();
 						short idFood = msg.reader().readShort();
-						StableManager.onBuyFood(iDParent4, idFood);
+						StableManager.onBuyFood(idParent, idFood);
 						break;
 					}
 					}
