@@ -679,45 +679,45 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 					// house data is cleared before the new lists are filled.
 					global::MsgPopup.startLoading();
 					sbyte area = msg.reader().readByte();
-					int num21 = msg.reader().readInt();
+					int idOwner = msg.reader().readInt();
 					string nameOwner = msg.reader().readUTF();
 					sbyte houseType = msg.reader().readByte();
 					HouseScr.gI().clearAllData();
-					Out.printLine("on getInfoHouse area " + area + " houseType " + houseType + " IDOwner " + num21 + " nameOwner " + nameOwner);
-					MyVector myVector = new MyVector();
-					sbyte b17 = msg.reader().readByte();
-					Out.printLine("Size Player " + b17);
-					for (int num22 = 0; num22 < (int)b17; num22++)
+					Out.printLine("on getInfoHouse area " + area + " houseType " + houseType + " IDOwner " + idOwner + " nameOwner " + nameOwner);
+					MyVector players = new MyVector();
+					sbyte playerCount = msg.reader().readByte();
+					Out.printLine("Size Player " + playerCount);
+					for (int i = 0; i < playerCount; i++)
 					{
 						Avatar avatar = new Avatar();
 						avatar.ID = msg.reader().readInt();
 						avatar.name = msg.reader().readUTF();
-						sbyte b18 = msg.reader().readByte();
-						for (int num23 = 0; num23 < (int)b18; num23++)
+						sbyte partCount = msg.reader().readByte();
+						for (int j = 0; j < partCount; j++)
 						{
-							short num24 = msg.reader().readShort();
-							SeriPart seriPart = new SeriPart(num24);
+							short idPart = msg.reader().readShort();
+							SeriPart seriPart = new SeriPart(idPart);
 							seriPart.sub_Cmd = 1;
 							// This flag decides whether particle bytes are present for each part.
 							// It must match what the server writes, or every field after it is
 							// read from the wrong offset.
 							if (SeriPart.ReadParticleUpgrade)
 							{
-								int num25 = (int)msg.reader().readByte();
-								if (num25 > 0)
+								int particleCount = msg.reader().readByte();
+								if (particleCount > 0)
 								{
-									seriPart.particalUpgrade = new ParticalInfo[num25];
-									for (int l = 0; l < num25; l++)
+									seriPart.particalUpgrade = new ParticalInfo[particleCount];
+									for (int l = 0; l < particleCount; l++)
 									{
-										sbyte b19 = msg.reader().readByte();
+										sbyte kind = msg.reader().readByte();
 										short idicon = msg.reader().readShort();
 										// Kind 0 adds a rock only when its material info exists,
 										// and fills the slot only when the part is known. Kind 1
 										// fills the slot directly. Any other kind, or a failed
 										// lookup, leaves that array slot null.
-										if (b19 == 0)
+										if (kind == 0)
 										{
-											materialUpdateInfo materialUpdateInfo = GameData.getMaterialUpdateInfo((short)idicon);
+											materialUpdateInfo materialUpdateInfo = GameData.getMaterialUpdateInfo(idicon);
 											if (materialUpdateInfo != null)
 											{
 												if (seriPart.listRock == null)
@@ -732,9 +732,9 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 												}
 											}
 										}
-										else if (b19 == 1)
+										else if (kind == 1)
 										{
-											seriPart.particalUpgrade[l] = GameData.getUpdateParticleInfo((short)idicon);
+											seriPart.particalUpgrade[l] = GameData.getUpdateParticleInfo(idicon);
 										}
 									}
 								}
@@ -750,7 +750,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 						avatar.action = avatar.STAND_ACTION_CURRENT;
 						avatar.setFirDirect((int)msg.reader().readShort());
 						avatar.gender = msg.reader().readByte();
-						myVector.addElement(avatar);
+						players.addElement(avatar);
 					}
 					MyVector myVector2 = new MyVector();
 					MyVector myVector3 = new MyVector();
@@ -891,38 +891,38 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 					if (msg.reader().available() > 0)
 					{
 						// This optional block holds one record per player, in the same order as
-						// the player list read above. It reuses the player count b17, so the two
+						// the player list read above. It reuses playerCount, so the two
 						// lists must stay the same length.
-						for (int num34 = 0; num34 < (int)b17; num34++)
+						for (int i = 0; i < playerCount; i++)
 						{
-							Avatar avatar2 = (Avatar)myVector.elementAt(num34);
+							Avatar avatar2 = (Avatar)players.elementAt(i);
 							avatar2.idClan = msg.reader().readShort();
 							avatar2.idImgClan = msg.reader().readShort();
-							short num35 = msg.reader().readShort();
+							short idImgRank = msg.reader().readShort();
 							// The clan image and rank are only set when the avatar is in a clan. A
 							// rank of -1, or a ring or VIP id of 0 or less, leaves that image
 							// unset.
 							if (avatar2.idClan != -1)
 							{
-								IconPartInfo iconClanInfo = GameData.getIconClanInfo((short)avatar2.idImgClan);
+								IconPartInfo iconClanInfo = GameData.getIconClanInfo(avatar2.idImgClan);
 								if (iconClanInfo != null)
 								{
 									avatar2.imgClan = iconClanInfo.image();
 								}
-								if (num35 != -1)
+								if (idImgRank != -1)
 								{
-									avatar2.imgRankClan = ResGame.getImgOnNameChar((int)num35);
+									avatar2.imgRankClan = ResGame.getImgOnNameChar(idImgRank);
 								}
 							}
-							short num36 = msg.reader().readShort();
-							if (num36 > 0)
+							short idImgRing = msg.reader().readShort();
+							if (idImgRing > 0)
 							{
-								avatar2.imgWeddingRing = ResGame.getImgOnNameChar((int)num36);
+								avatar2.imgWeddingRing = ResGame.getImgOnNameChar(idImgRing);
 							}
-							short num37 = msg.reader().readShort();
-							if (num37 > 0)
+							short idImgVip = msg.reader().readShort();
+							if (idImgVip > 0)
 							{
-								avatar2.imgVip = ResGame.getImgOnNameChar((int)num37);
+								avatar2.imgVip = ResGame.getImgOnNameChar(idImgVip);
 							}
 							// The name and chat colours are optional for each player and are
 							// checked again before each player's record.
@@ -941,7 +941,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 					{
 						Load.clearListDynamicObj();
 					}
-					HouseScr.gI().onJoin((int)area, num21, nameOwner, houseType, myVector, myVector2, myVector3, myVector4);
+					HouseScr.gI().onJoin((int)area, idOwner, nameOwner, houseType, players, myVector2, myVector3, myVector4);
 					break;
 				}
 				case 105:
