@@ -752,12 +752,12 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 						avatar.gender = msg.reader().readByte();
 						players.addElement(avatar);
 					}
-					MyVector myVector2 = new MyVector();
-					MyVector myVector3 = new MyVector();
-					MyVector myVector4 = new MyVector();
-					short num26 = msg.reader().readShort();
-					Out.printLine("Size item " + num26);
-					for (int num27 = 0; num27 < (int)num26; num27++)
+					MyVector cells = new MyVector();
+					MyVector rooms = new MyVector();
+					MyVector items = new MyVector();
+					short itemCount = msg.reader().readShort();
+					Out.printLine("Size item " + itemCount);
+					for (int i = 0; i < itemCount; i++)
 					{
 						HouseItem houseItem = new HouseItem();
 						houseItem.ID = msg.reader().readShort();
@@ -765,16 +765,16 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 						houseItem.x = msg.reader().readShort();
 						houseItem.y = msg.reader().readShort();
 						houseItem.direction = msg.reader().readShort();
-						sbyte b20 = 2;
+						sbyte kind = HouseItemInfo.KIND_OUTSIDE;
 						// An area above 0 uses item kind 1 and fills the room list. Area 0 uses
 						// kind 2 and reads trees and the plot price. A negative area still uses
 						// kind 2, but neither of those extra blocks is read.
-						if ((int)area > 0)
+						if (area > 0)
 						{
-							b20 = 1;
+							kind = HouseItemInfo.KIND_INSIDE;
 						}
-						houseItem.KindInOut = b20;
-						HouseItemInfo houseItemInfo3 = GameData.getHouseItemInfo((short)houseItem.IDInfo, (sbyte)b20);
+						houseItem.KindInOut = kind;
+						HouseItemInfo houseItemInfo3 = GameData.getHouseItemInfo(houseItem.IDInfo, kind);
 						if (houseItemInfo3 != null)
 						{
 							houseItem.name = houseItemInfo3.name;
@@ -790,13 +790,13 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							houseItem.TAB = houseItemInfo3.TAB;
 							houseItem.actionInteract = houseItemInfo3.action;
 						}
-						myVector4.addElement(houseItem);
+						items.addElement(houseItem);
 					}
 					if (area == 0)
 					{
-						sbyte b21 = msg.reader().readByte();
-						Out.printLine("Size tree " + b21);
-						for (int num28 = 0; num28 < (int)b21; num28++)
+						sbyte treeCount = msg.reader().readByte();
+						Out.printLine("Size tree " + treeCount);
+						for (int i = 0; i < treeCount; i++)
 						{
 							CellFarm cellFarm = new CellFarm();
 							cellFarm.x = msg.reader().readShort();
@@ -806,8 +806,8 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							cellFarm.setTimeLive(msg.reader().readInt());
 							// Cell IDs are not sent. They are the position in this list, so the
 							// trees are numbered 0 to n-1 in arrival order.
-							cellFarm.ID = (short)num28;
-							TreeIFarmnfo treeInfo2 = GameData.getTreeInfo((sbyte)cellFarm.idTree);
+							cellFarm.ID = (short)i;
+							TreeIFarmnfo treeInfo2 = GameData.getTreeInfo(cellFarm.idTree);
 							if (treeInfo2 != null)
 							{
 								cellFarm.name = treeInfo2.name;
@@ -818,7 +818,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 								cellFarm.price = treeInfo2.price;
 								cellFarm.lifeTime = treeInfo2.lifeTime;
 							}
-							myVector2.addElement(cellFarm);
+							cells.addElement(cellFarm);
 						}
 						HouseShopScr.priceCellFarm = msg.reader().readInt();
 						HouseShopScr.priceCellFarmType = msg.reader().readByte();
@@ -830,28 +830,28 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							HouseShopScr.priceCellFarmType
 						}));
 					}
-					else if ((int)area > 0)
+					else if (area > 0)
 					{
-						sbyte b22 = msg.reader().readByte();
-						Out.printLine("Size Room " + b22);
-						for (int num29 = 0; num29 < (int)b22; num29++)
+						sbyte roomCount = msg.reader().readByte();
+						Out.printLine("Size Room " + roomCount);
+						for (int i = 0; i < roomCount; i++)
 						{
-							UnityEngine.Vector2 o = new UnityEngine.Vector2((float)msg.reader().readShort(), (float)msg.reader().readShort());
-							Out.Log("rom " + num29 + " " + o);
-							myVector3.addElement(o);
+							UnityEngine.Vector2 room = new UnityEngine.Vector2((float)msg.reader().readShort(), (float)msg.reader().readShort());
+							Out.Log("rom " + i + " " + room);
+							rooms.addElement(room);
 						}
 					}
 					// Dynamic objects are cleared before parsing. If the message reports none, the
 					// list is cleared again below rather than being set to an empty vector.
 					Load.clearListDynamicObj();
-					sbyte b23 = msg.reader().readByte();
-					MyVector myVector5 = new MyVector();
-					Out.Log("numDynamicObj " + b23);
-					for (int num30 = 0; num30 < (int)b23; num30++)
+					sbyte dynamicObjCount = msg.reader().readByte();
+					MyVector dynamicObjs = new MyVector();
+					Out.Log("numDynamicObj " + dynamicObjCount);
+					for (int i = 0; i < dynamicObjCount; i++)
 					{
 						int id = msg.reader().readInt();
 						sbyte type = msg.reader().readByte();
-						short num31 = msg.reader().readShort();
+						short idModel = msg.reader().readShort();
 						sbyte dir = msg.reader().readByte();
 						UnityEngine.Vector3 position = new UnityEngine.Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
 						// Type 3 carries an action id and two strings. Types 0 and 1 carry nothing
@@ -859,33 +859,33 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 						// other type adds no object and reads no further bytes.
 						if (type == 3)
 						{
-							short iD = msg.reader().readShort();
+							short actionInteract = msg.reader().readShort();
 							string askInfo = msg.reader().readUTF();
 							string inviteInfo = msg.reader().readUTF();
-							DynamicObject dynamicObject = new DynamicObject(id, type, num31, dir, position);
-							dynamicObject.actionInteract = iD;
+							DynamicObject dynamicObject = new DynamicObject(id, type, idModel, dir, position);
+							dynamicObject.actionInteract = actionInteract;
 							dynamicObject.askInfo = askInfo;
 							dynamicObject.inviteInfo = inviteInfo;
-							myVector5.addElement(dynamicObject);
+							dynamicObjs.addElement(dynamicObject);
 						}
 						else if (type == 0 || type == 1)
 						{
-							DynamicObject item = new DynamicObject(id, type, num31, dir, position);
-							myVector5.addElement(item);
+							DynamicObject dynamicObject = new DynamicObject(id, type, idModel, dir, position);
+							dynamicObjs.addElement(dynamicObject);
 						}
 						else if (type == 2)
 						{
 							bool looping = msg.reader().readBool();
 							short timeAnimation = msg.reader().readShort();
-							int num32 = (int)msg.reader().readByte();
-							MyVector myVector6 = new MyVector();
-							for (int num33 = 0; num33 < num32; num33++)
+							int pointCount = msg.reader().readByte();
+							MyVector points = new MyVector();
+							for (int j = 0; j < pointCount; j++)
 							{
-								UnityEngine.Vector3 item2 = new UnityEngine.Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-								myVector6.addElement(item2);
+								UnityEngine.Vector3 point = new UnityEngine.Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+								points.addElement(point);
 							}
-							DynamicObject item3 = new DynamicObject(id, type, num31, dir, position, looping, timeAnimation, myVector6);
-							myVector5.addElement(item3);
+							DynamicObject dynamicObject = new DynamicObject(id, type, idModel, dir, position, looping, timeAnimation, points);
+							dynamicObjs.addElement(dynamicObject);
 						}
 					}
 					if (msg.reader().available() > 0)
@@ -933,15 +933,15 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							}
 						}
 					}
-					if (b23 > 0)
+					if (dynamicObjCount > 0)
 					{
-						Load.setListDynamicObj(myVector5);
+						Load.setListDynamicObj(dynamicObjs);
 					}
 					else
 					{
 						Load.clearListDynamicObj();
 					}
-					HouseScr.gI().onJoin((int)area, idOwner, nameOwner, houseType, players, myVector2, myVector3, myVector4);
+					HouseScr.gI().onJoin(area, idOwner, nameOwner, houseType, players, cells, rooms, items);
 					break;
 				}
 				case 105:
