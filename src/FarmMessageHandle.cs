@@ -949,58 +949,58 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 					Out.printLine("JOIN_BY_ID");
 					sbyte idHouse = msg.reader().readByte();
 					short idPlayer = msg.reader().readShort();
-					ParkService.gI().doJoin((int)idHouse, (int)idPlayer, new UnityEngine.Vector3(0f, 0f, 0f));
+					ParkService.gI().doJoin(idHouse, idPlayer, new UnityEngine.Vector3(0f, 0f, 0f));
 					break;
 				}
 				case 60:
 				{
 					Out.printLine("CHANGE_AREA");
-					sbyte b24 = msg.reader().readByte();
-					sbyte[] array = new sbyte[(int)b24];
-					for (int num38 = 0; num38 < (int)b24; num38++)
+					sbyte areaCount = msg.reader().readByte();
+					sbyte[] areas = new sbyte[areaCount];
+					for (int i = 0; i < areaCount; i++)
 					{
 						// Each byte is stored as 2 minus its value, so 0 becomes 2, 1 stays 1 and
 						// 2 becomes 0.
-						array[num38] = (sbyte)(2 - msg.reader().readByte());
+						areas[i] = (sbyte)(2 - msg.reader().readByte());
 					}
-					SelectSection.gI().Start(array);
+					SelectSection.gI().Start(areas);
 					break;
 				}
 				case -21:
 				{
 					Out.Log("Get request add friend");
-					int num39 = msg.reader().readInt();
-					string text = msg.reader().readUTF();
-					Avatar avatar3 = Load.getAvatar(num39);
+					int idSender = msg.reader().readInt();
+					string nameSender = msg.reader().readUTF();
+					Avatar avatar = Load.getAvatar(idSender);
 					// If the sender is a loaded avatar other than the local player, a menu entry
 					// is added to it. If the sender is not loaded, a popup is shown. A request
 					// naming the local player's own loaded avatar does nothing.
-					if (avatar3 != null && Canvas.avatar.ID != num39)
+					if (avatar != null && Canvas.avatar.ID != idSender)
 					{
-						avatar3.subMenu.addElementMenu(2, 0, avatar3.ID);
+						avatar.subMenu.addElementMenu(2, 0, avatar.ID);
 					}
-					else if (avatar3 == null)
+					else if (avatar == null)
 					{
-						global::InfoPopup.startRequestAddFriend(num39, text);
+						global::InfoPopup.startRequestAddFriend(idSender, nameSender);
 					}
 					break;
 				}
 				case -19:
 				{
 					Out.Log("Get request add friend");
-					int num40 = msg.reader().readInt();
-					string text2 = msg.reader().readUTF();
-					global::InfoPopup.startOK(text2 + MyTT.dongyketbanvoiban);
+					int idFriend = msg.reader().readInt();
+					string nameFriend = msg.reader().readUTF();
+					global::InfoPopup.startOK(nameFriend + MyTT.dongyketbanvoiban);
 					// After the accept notice, the friend list is requested again from the server.
 					ParkService.gI().requestFriendList();
 					break;
 				}
 				case -18:
 				{
-					short num41 = msg.reader().readShort();
-					Out.Log("Get friendlist: " + num41);
-					MyVector myVector7 = new MyVector();
-					for (int num42 = 0; num42 < (int)num41; num42++)
+					short friendCount = msg.reader().readShort();
+					Out.Log("Get friendlist: " + friendCount);
+					MyVector friends = new MyVector();
+					for (int i = 0; i < friendCount; i++)
 					{
 						Friend friend = new Friend();
 						friend.id = msg.reader().readInt();
@@ -1008,9 +1008,9 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 						friend.sex = msg.reader().readByte();
 						friend.isOnline = msg.reader().readBoolean();
 						friend.idStatus = msg.reader().readShort();
-						myVector7.addElement(friend);
+						friends.addElement(friend);
 					}
-					ProfileScr.gI().getFriendList(myVector7);
+					ProfileScr.gI().getFriendList(friends);
 					break;
 				}
 				case 71:
@@ -1030,30 +1030,30 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 				}
 				case -38:
 				{
-					string s = msg.reader().readUTF();
-					sbyte type2 = msg.reader().readByte();
+					string intro = msg.reader().readUTF();
+					sbyte type = msg.reader().readByte();
 					short timeAlive = msg.reader().readShort();
-					ProfileScr.gI().sIntro = s;
+					ProfileScr.gI().sIntro = intro;
 					// The intro text wraps at 370 on the player's own profile and at 410 on other
 					// players' profiles.
 					if (ProfileScr.gI().isMyProfile)
 					{
-						ProfileScr.gI().textIntro = ProfileScr.EditText(370, s);
+						ProfileScr.gI().textIntro = ProfileScr.EditText(370, intro);
 					}
 					else
 					{
-						ProfileScr.gI().textIntro = ProfileScr.EditText(410, s);
+						ProfileScr.gI().textIntro = ProfileScr.EditText(410, intro);
 					}
-					ProfileScr.gI().setInfoDefault((int)ProfileScr.me.textIntro.height, (int)timeAlive, (int)type2);
+					ProfileScr.gI().setInfoDefault((int)ProfileScr.me.textIntro.height, timeAlive, type);
 					break;
 				}
 				case -24:
 				{
-					int ownerId4 = msg.reader().readInt();
-					string ownerName3 = msg.reader().readUTF();
-					string text3 = msg.reader().readUTF();
+					int ownerId = msg.reader().readInt();
+					string ownerName = msg.reader().readUTF();
+					string text = msg.reader().readUTF();
 					sbyte isSpeakKind = msg.reader().readByte();
-					ChatScreen.gI().addPlayer(ownerId4, ownerName3, text3, false, null, isSpeakKind);
+					ChatScreen.gI().addPlayer(ownerId, ownerName, text, false, null, isSpeakKind);
 					break;
 				}
 				case -12:
@@ -1069,10 +1069,10 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 				case -42:
 				{
 					sbyte invitekind = msg.reader().readByte();
-					sbyte area2 = msg.reader().readByte();
+					sbyte area = msg.reader().readByte();
 					int idHost = msg.reader().readInt();
 					string nameHost = msg.reader().readUTF();
-					GameScr.gI().InviteToHome(invitekind, area2, idHost, nameHost);
+					GameScr.gI().InviteToHome(invitekind, area, idHost, nameHost);
 					break;
 				}
 				case -43:
