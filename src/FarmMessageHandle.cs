@@ -1077,60 +1077,60 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 				}
 				case -43:
 				{
-					int iD12 = msg.reader().readInt();
-					string name = msg.reader().readUTF();
-					int iD13 = msg.reader().readInt();
-					string name2 = msg.reader().readUTF();
+					int idSender = msg.reader().readInt();
+					string nameSender = msg.reader().readUTF();
+					int idReceiver = msg.reader().readInt();
+					string nameReceiver = msg.reader().readUTF();
 					int moneyGift = msg.reader().readInt();
 					int expGift = msg.reader().readInt();
-					sbyte b25 = msg.reader().readByte();
-					short[] array2 = new short[(int)b25];
-					short[] array3 = new short[(int)b25];
-					for (int num43 = 0; num43 < (int)b25; num43++)
+					sbyte giftCount = msg.reader().readByte();
+					short[] idParts = new short[giftCount];
+					short[] durations = new short[giftCount];
+					for (int i = 0; i < giftCount; i++)
 					{
-						array2[num43] = msg.reader().readShort();
-						array3[num43] = msg.reader().readShort();
+						idParts[i] = msg.reader().readShort();
+						durations[i] = msg.reader().readShort();
 					}
-					ItemPart part2 = GameData.getPart((short)array2[0]);
+					ItemPart part = GameData.getPart(idParts[0]);
 					// Only the sender and the receiver react. The sender's two money fields are
 					// reduced by the two amounts read, and any other player ignores the message.
-					if (Canvas.avatar.ID == iD12)
+					if (Canvas.avatar.ID == idSender)
 					{
-						global::InfoPopup.startOK(MyTT.tangquacho + name2 + " " + MyTT.thanhcong + ".");
+						global::InfoPopup.startOK(MyTT.tangquacho + nameReceiver + " " + MyTT.thanhcong + ".");
 						Canvas.avatar.money1 -= moneyGift;
 						Canvas.avatar.money2 -= expGift;
 					}
-					else if (Canvas.avatar.ID == iD13)
+					else if (Canvas.avatar.ID == idReceiver)
 					{
-						string text4 = string.Empty;
-						Out.Log(" aaaaa: " + array3[0]);
+						string durationText = string.Empty;
+						Out.Log(" aaaaa: " + durations[0]);
 						// The first duration value picks the text: -1, 7 and 30 each select a
 						// fixed string, and any other value leaves it empty.
-						int num44 = (int)array3[0];
-						if (num44 != -1)
+						int duration = durations[0];
+						if (duration != -1)
 						{
-							if (num44 != 7)
+							if (duration != 7)
 							{
-								if (num44 == 30)
+								if (duration == 30)
 								{
-									text4 = MyTT.thang1;
+									durationText = MyTT.thang1;
 								}
 							}
 							else
 							{
-								text4 = MyTT.tuan1;
+								durationText = MyTT.tuan1;
 							}
 						}
 						else
 						{
-							text4 = MyTT.vinhvien;
+							durationText = MyTT.vinhvien;
 						}
-						ChatScreen.gI().addPlayer(0, "admin", name + " " + MyTT.tangchoban + " " + part2.name + ". " + MyTT.thoihan + ": " + text4, false, null, 0);
+						ChatScreen.gI().addPlayer(0, "admin", nameSender + " " + MyTT.tangchoban + " " + part.name + ". " + MyTT.thoihan + ": " + durationText, false, null, 0);
 						// The chat line is always posted from id 0. The popup is skipped while the
 						// dance screen is current.
 						if (Canvas.currentScreen != DanceScr.me)
 						{
-							global::InfoPopup.startOK(name + " " + MyTT.tangchoban + " " + part2.name + ". " + MyTT.thoihan + ": " + text4);
+							global::InfoPopup.startOK(nameSender + " " + MyTT.tangchoban + " " + part.name + ". " + MyTT.thoihan + ": " + durationText);
 						}
 					}
 					break;
