@@ -774,21 +774,21 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							kind = HouseItemInfo.KIND_INSIDE;
 						}
 						houseItem.KindInOut = kind;
-						HouseItemInfo houseItemInfo3 = GameData.getHouseItemInfo(houseItem.IDInfo, kind);
-						if (houseItemInfo3 != null)
+						HouseItemInfo houseItemInfo = GameData.getHouseItemInfo(houseItem.IDInfo, kind);
+						if (houseItemInfo != null)
 						{
-							houseItem.name = houseItemInfo3.name;
-							houseItem.IDModel = houseItemInfo3.IDModel;
-							houseItem.IDIcon = houseItemInfo3.IDIcon;
-							houseItem.price = houseItemInfo3.price;
-							houseItem.price2 = houseItemInfo3.price2;
-							houseItem.w = houseItemInfo3.w;
-							houseItem.h = houseItemInfo3.h;
-							houseItem.dirW = houseItemInfo3.w;
-							houseItem.dirH = houseItemInfo3.h;
-							houseItem.TYPE = houseItemInfo3.TYPE;
-							houseItem.TAB = houseItemInfo3.TAB;
-							houseItem.actionInteract = houseItemInfo3.action;
+							houseItem.name = houseItemInfo.name;
+							houseItem.IDModel = houseItemInfo.IDModel;
+							houseItem.IDIcon = houseItemInfo.IDIcon;
+							houseItem.price = houseItemInfo.price;
+							houseItem.price2 = houseItemInfo.price2;
+							houseItem.w = houseItemInfo.w;
+							houseItem.h = houseItemInfo.h;
+							houseItem.dirW = houseItemInfo.w;
+							houseItem.dirH = houseItemInfo.h;
+							houseItem.TYPE = houseItemInfo.TYPE;
+							houseItem.TAB = houseItemInfo.TAB;
+							houseItem.actionInteract = houseItemInfo.action;
 						}
 						items.addElement(houseItem);
 					}
@@ -807,16 +807,16 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 							// Cell IDs are not sent. They are the position in this list, so the
 							// trees are numbered 0 to n-1 in arrival order.
 							cellFarm.ID = (short)i;
-							TreeIFarmnfo treeInfo2 = GameData.getTreeInfo(cellFarm.idTree);
-							if (treeInfo2 != null)
+							TreeIFarmnfo treeInfo = GameData.getTreeInfo(cellFarm.idTree);
+							if (treeInfo != null)
 							{
-								cellFarm.name = treeInfo2.name;
-								cellFarm.IDProduct = treeInfo2.IDProduct;
-								cellFarm.productCount = treeInfo2.productCount;
-								cellFarm.IDModel = treeInfo2.IDModel;
-								cellFarm.IDIcon = treeInfo2.IDIcon;
-								cellFarm.price = treeInfo2.price;
-								cellFarm.lifeTime = treeInfo2.lifeTime;
+								cellFarm.name = treeInfo.name;
+								cellFarm.IDProduct = treeInfo.IDProduct;
+								cellFarm.productCount = treeInfo.productCount;
+								cellFarm.IDModel = treeInfo.IDModel;
+								cellFarm.IDIcon = treeInfo.IDIcon;
+								cellFarm.price = treeInfo.price;
+								cellFarm.lifeTime = treeInfo.lifeTime;
 							}
 							cells.addElement(cellFarm);
 						}
@@ -895,41 +895,41 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 						// lists must stay the same length.
 						for (int i = 0; i < playerCount; i++)
 						{
-							Avatar avatar2 = (Avatar)players.elementAt(i);
-							avatar2.idClan = msg.reader().readShort();
-							avatar2.idImgClan = msg.reader().readShort();
+							Avatar avatar = (Avatar)players.elementAt(i);
+							avatar.idClan = msg.reader().readShort();
+							avatar.idImgClan = msg.reader().readShort();
 							short idImgRank = msg.reader().readShort();
 							// The clan image and rank are only set when the avatar is in a clan. A
 							// rank of -1, or a ring or VIP id of 0 or less, leaves that image
 							// unset.
-							if (avatar2.idClan != -1)
+							if (avatar.idClan != -1)
 							{
-								IconPartInfo iconClanInfo = GameData.getIconClanInfo(avatar2.idImgClan);
+								IconPartInfo iconClanInfo = GameData.getIconClanInfo(avatar.idImgClan);
 								if (iconClanInfo != null)
 								{
-									avatar2.imgClan = iconClanInfo.image();
+									avatar.imgClan = iconClanInfo.image();
 								}
 								if (idImgRank != -1)
 								{
-									avatar2.imgRankClan = ResGame.getImgOnNameChar(idImgRank);
+									avatar.imgRankClan = ResGame.getImgOnNameChar(idImgRank);
 								}
 							}
 							short idImgRing = msg.reader().readShort();
 							if (idImgRing > 0)
 							{
-								avatar2.imgWeddingRing = ResGame.getImgOnNameChar(idImgRing);
+								avatar.imgWeddingRing = ResGame.getImgOnNameChar(idImgRing);
 							}
 							short idImgVip = msg.reader().readShort();
 							if (idImgVip > 0)
 							{
-								avatar2.imgVip = ResGame.getImgOnNameChar(idImgVip);
+								avatar.imgVip = ResGame.getImgOnNameChar(idImgVip);
 							}
 							// The name and chat colours are optional for each player and are
 							// checked again before each player's record.
 							if (msg.reader().available() > 0)
 							{
-								avatar2.nameColor = msg.reader().readInt();
-								avatar2.chatColor = msg.reader().readInt();
+								avatar.nameColor = msg.reader().readInt();
+								avatar.chatColor = msg.reader().readInt();
 							}
 						}
 					}
