@@ -1044,7 +1044,7 @@ public class FarmMessageHandle : IMiniGameMsgHandler
 					{
 						ProfileScr.gI().textIntro = ProfileScr.EditText(410, intro);
 					}
-					ProfileScr.gI().setInfoDefault((int)ProfileScr.me.textIntro.height, timeAlive, type);
+					ProfileScr.gI().setInfoDefault(ProfileScr.me.textIntro.height, timeAlive, type);
 					break;
 				}
 				case -24:
