@@ -75,11 +75,11 @@ public class GlobalService : Cmd_Message
 	{
 		init(-4);
 		// The count is narrowed to short, so a list longer than 32767 would wrap.
-		short num = (short)listDownload.size();
-		writeShort(num);
-		for (short num2 = 0; num2 < num; num2 = (short)(num2 + 1))
+		short numDownload = (short)listDownload.size();
+		writeShort(numDownload);
+		for (short i = 0; i < numDownload; i = (short)(i + 1))
 		{
-			DownloadObject downloadObject = (DownloadObject)listDownload.elementAt(num2);
+			DownloadObject downloadObject = (DownloadObject)listDownload.elementAt(i);
 			writeByte(downloadObject.type);
 			// Type 11 entries are named by file name and every other type by a short ID, so the
 			// receiver must branch on the type byte the same way.
@@ -908,8 +908,8 @@ public class GlobalService : Cmd_Message
 		}
 		else
 		{
-			sbyte b = (sbyte)text.Length;
-			writeByte(b);
+			sbyte numText = (sbyte)text.Length;
+			writeByte(numText);
 			for (int i = 0; i < text.Length; i++)
 			{
 				writeUTF(text[i]);
@@ -922,8 +922,8 @@ public class GlobalService : Cmd_Message
 	{
 		init(-76);
 		writeByte(idShop);
-		sbyte b = (sbyte)list.size();
-		writeByte(b);
+		sbyte numItem = (sbyte)list.size();
+		writeByte(numItem);
 		for (int i = 0; i < list.size(); i++)
 		{
 			SuportItem suportItem = (SuportItem)list.elementAt(i);
@@ -1059,16 +1059,16 @@ public class GlobalService : Cmd_Message
 		// Slots whose id is -1 are empty and are skipped. The count goes out before the ids, so it
 		// is worked out in a first pass. With ids 5, -1, 8 the count is 2, followed by 5 and 8.
 		// Both loops must use the same test, or the count and the ids disagree.
-		sbyte b = 0;
+		sbyte numSubMat = 0;
 		for (int i = 0; i < listSubMat.Length; i++)
 		{
 			if (listSubMat[i].id != -1)
 			{
-				b++;
+				numSubMat++;
 			}
 		}
-		writeByte(b);
-		Out.printLine("doUpdateRock: " + type + " " + id + " " + typeMoney + " " + b);
+		writeByte(numSubMat);
+		Out.printLine("doUpdateRock: " + type + " " + id + " " + typeMoney + " " + numSubMat);
 		for (int j = 0; j < listSubMat.Length; j++)
 		{
 			if (listSubMat[j].id != -1)
@@ -1172,24 +1172,24 @@ public class GlobalService : Cmd_Message
 		writeBoolean(Input.location.isEnabledByUser);
 		// The Unity location status is mapped to 1 to 4. The value stays 0 only if the status
 		// matches none of them.
-		sbyte b = 0;
+		sbyte locationStatus = 0;
 		if (Input.location.status == LocationServiceStatus.Initializing)
 		{
-			b = 1;
+			locationStatus = 1;
 		}
 		if (Input.location.status == LocationServiceStatus.Running)
 		{
-			b = 2;
+			locationStatus = 2;
 		}
 		if (Input.location.status == LocationServiceStatus.Stopped)
 		{
-			b = 3;
+			locationStatus = 3;
 		}
 		if (Input.location.status == LocationServiceStatus.Failed)
 		{
-			b = 4;
+			locationStatus = 4;
 		}
-		writeByte(b);
+		writeByte(locationStatus);
 		writeByte(LocationSV.mockLocation);
 		send();
 	}
