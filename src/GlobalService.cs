@@ -81,9 +81,9 @@ public class GlobalService : Cmd_Message
 		{
 			DownloadObject downloadObject = (DownloadObject)listDownload.elementAt(i);
 			writeByte(downloadObject.type);
-			// Type 11 entries are named by file name and every other type by a short ID, so the
-			// receiver must branch on the type byte the same way.
-			if (downloadObject.type == 11)
+			// TYPE_ANIM (11) entries are named by file name and every other type by a short ID, so
+			// the receiver must branch on the type byte the same way.
+			if (downloadObject.type == DownloadObject.TYPE_ANIM)
 			{
 				writeUTF(downloadObject.fileName);
 			}
@@ -724,7 +724,7 @@ public class GlobalService : Cmd_Message
 
 	public void deliverFood(int idReceivePlayer, sbyte type, sbyte step)
 	{
-		Debug.Log((object)("deliverFood " + idReceivePlayer + "   type: " + type + "   step: " + step));
+		Debug.Log("deliverFood " + idReceivePlayer + "   type: " + type + "   step: " + step);
 		init(-65);
 		writeByte(type);
 		writeInt(idReceivePlayer);
@@ -742,7 +742,7 @@ public class GlobalService : Cmd_Message
 
 	public void sendInfoDeliverFood(Vector3 posMove, short angle)
 	{
-		Debug.Log((object)("sendInfoDeliverFood " + posMove + " angle " + angle));
+		Debug.Log("sendInfoDeliverFood " + posMove + " angle " + angle);
 		init(-65);
 		writeByte(3);
 		// Coordinates are sent as whole shorts with the fraction dropped toward zero, so 12.7
@@ -851,7 +851,7 @@ public class GlobalService : Cmd_Message
 
 	public void sendInfoNPCInteract(int IDuser, Vector3 posMove, short angle, short actionChar)
 	{
-		Debug.Log((object)("sendInfoNPCInteract " + IDuser + " posMove " + posMove + " angle " + angle + " actionChar " + actionChar));
+		Debug.Log("sendInfoNPCInteract " + IDuser + " posMove " + posMove + " angle " + angle + " actionChar " + actionChar);
 		init(80);
 		writeByte(1);
 		writeInt(IDuser);
@@ -865,7 +865,7 @@ public class GlobalService : Cmd_Message
 
 	public void setNPCInteract(int IDuser, Vector3 posTo, short angleFrom, short angleTo, short actionFrom, short actionTo, short actionInteract)
 	{
-		Debug.Log((object)("setNPCInteract " + IDuser + " actionInteract " + actionInteract));
+		Debug.Log("setNPCInteract " + IDuser + " actionInteract " + actionInteract);
 		init(80);
 		writeByte(2);
 		writeInt(IDuser);
