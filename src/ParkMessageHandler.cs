@@ -77,13 +77,13 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 				// nothing else is read.
 				if (boardId == -1)
 				{
-					string st = msg.reader().readUTF();
-					InfoPopup.startOK(st);
+					string reason = msg.reader().readUTF();
+					InfoPopup.startOK(reason);
 					return;
 				}
-				Vector3 vect = new Vector3((float)(int)msg.reader().readShort(), (float)(int)msg.reader().readShort(), (float)(int)msg.reader().readShort());
+				Vector3 posJoin = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
 				sbyte numPlayer = msg.reader().readByte();
-				Out.Log("---- AVATAR_JOIN_PARK: " + roomId + "   " + boardId + " numPlayer: " + numPlayer + " " + vect);
+				Out.Log("---- AVATAR_JOIN_PARK: " + roomId + "   " + boardId + " numPlayer: " + numPlayer + " " + posJoin);
 				// This compares against the room held before onJoin runs, so the loading popup
 				// appears only when moving to another room.
 				if (GameScr.gI().roomID != roomId)
@@ -154,7 +154,7 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 					avatar.idImgClan = msg.reader().readShort();
 					// The rank field is read even for avatars without a clan (idClan -1), because
 					// the wire always carries it.
-					short nameChar = msg.reader().readShort();
+					short rankClanIcon = msg.reader().readShort();
 					if (avatar.idClan != -1)
 					{
 						IconPartInfo iconClanInfo = GameData.getIconClanInfo(avatar.idImgClan);
@@ -162,22 +162,22 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 						{
 							avatar.imgClan = iconClanInfo.image();
 						}
-						if (nameChar != -1)
+						if (rankClanIcon != -1)
 						{
-							avatar.imgRankClan = ResGame.getImgOnNameChar(nameChar);
+							avatar.imgRankClan = ResGame.getImgOnNameChar(rankClanIcon);
 						}
 					}
-					short nameChar2 = msg.reader().readShort();
+					short weddingRingIcon = msg.reader().readShort();
 					// Ring and VIP icons treat zero or negative as "none", while the clan check
 					// above uses -1.
-					if (nameChar2 > 0)
+					if (weddingRingIcon > 0)
 					{
-						avatar.imgWeddingRing = ResGame.getImgOnNameChar(nameChar2);
+						avatar.imgWeddingRing = ResGame.getImgOnNameChar(weddingRingIcon);
 					}
-					short nameChar3 = msg.reader().readShort();
-					if (nameChar3 > 0)
+					short vipIcon = msg.reader().readShort();
+					if (vipIcon > 0)
 					{
-						avatar.imgVip = ResGame.getImgOnNameChar(nameChar3);
+						avatar.imgVip = ResGame.getImgOnNameChar(vipIcon);
 					}
 					if (msg.reader().available() > 0)
 					{
@@ -192,9 +192,9 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 				{
 					Load.clearListDynamicObj();
 				}
-				sbyte dyObj = msg.reader().readByte();
+				sbyte numDynamicObj = msg.reader().readByte();
 				MyVector listDynamicObj = new MyVector();
-				for (int l = 0; l < dyObj; l++)
+				for (int l = 0; l < numDynamicObj; l++)
 				{
 					int idObj = msg.reader().readInt();
 					sbyte typeObj = msg.reader().readByte();
@@ -207,20 +207,20 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 					if (typeObj == 3)
 					{
 						short action = msg.reader().readShort();
-						string info = msg.reader().readUTF();
-						string invitedpl = msg.reader().readUTF();
+						string askInfo = msg.reader().readUTF();
+						string inviteInfo = msg.reader().readUTF();
 						DynamicObject dynamicObject = new DynamicObject(idObj, typeObj, idModel, dyState, position)
 						{
 							actionInteract = action,
-							askInfo = info,
-							inviteInfo = invitedpl
+							askInfo = askInfo,
+							inviteInfo = inviteInfo
 						};
 						listDynamicObj.addElement(dynamicObject);
 					}
 					else if (typeObj == 0 || typeObj == 1)
 					{
-						DynamicObject obj = new DynamicObject(idObj, typeObj, idModel, dyState, position);
-						listDynamicObj.addElement(obj);
+						DynamicObject dynamicObject = new DynamicObject(idObj, typeObj, idModel, dyState, position);
+						listDynamicObj.addElement(dynamicObject);
 					}
 					else if (typeObj == 2)
 					{
@@ -230,29 +230,29 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 						MyVector upPoints = new MyVector();
 						for (int m = 0; m < numUpPoint; m++)
 						{
-							Vector3 value = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-							upPoints.addElement(value);
+							Vector3 upPoint = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+							upPoints.addElement(upPoint);
 						}
-						DynamicObject obj2 = new DynamicObject(idObj, typeObj, idModel, dyState, position, wind, modelWater, upPoints);
-						listDynamicObj.addElement(obj2);
+						DynamicObject dynamicObject = new DynamicObject(idObj, typeObj, idModel, dyState, position, wind, modelWater, upPoints);
+						listDynamicObj.addElement(dynamicObject);
 					}
 				}
-				sbyte numCode = 0;
-				bool on = false;
-				bool on1 = false;
-				bool on2 = false;
+				sbyte typeMap = 0;
+				bool isBeachMap = false;
+				bool isBusMap = false;
+				bool isRotateMap = false;
 				short thienTieuHold = 0;
 				// This trailer is read only for rooms with id 500 or above and only when bytes
 				// remain. Otherwise zero and false are passed to onJoin.
 				if (roomId >= 500 && msg.reader().available() > 0)
 				{
-					numCode = msg.reader().readByte();
-					on = msg.reader().readBool();
-					on1 = msg.reader().readBool();
-					on2 = msg.reader().readBool();
+					typeMap = msg.reader().readByte();
+					isBeachMap = msg.reader().readBool();
+					isBusMap = msg.reader().readBool();
+					isRotateMap = msg.reader().readBool();
 					thienTieuHold = msg.reader().readShort();
 				}
-				if (dyObj > 0)
+				if (numDynamicObj > 0)
 				{
 					Load.setListDynamicObj(listDynamicObj);
 				}
@@ -260,7 +260,7 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 				{
 					Load.clearListDynamicObj();
 				}
-				GameScr.gI().onJoin(roomId, boardId, listAvatar, vect, numCode, on, on1, on2, thienTieuHold);
+				GameScr.gI().onJoin(roomId, boardId, listAvatar, posJoin, typeMap, isBeachMap, isBusMap, isRotateMap, thienTieuHold);
 				// The flag is set by command 71 and consumed by the next join whatever the room.
 				// The notice is shown only when that room is 17 or 21.
 				if (FindRoomScreen.isBeKickByHost)
