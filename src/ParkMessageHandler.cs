@@ -517,17 +517,17 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 			{
 				int playerID = msg.reader().readInt();
 				string nameRequest = msg.reader().readUTF();
-				short idRoom2 = msg.reader().readShort();
-				short idBoard2 = msg.reader().readShort();
-				string boardName2 = msg.reader().readUTF();
+				short idRoom = msg.reader().readShort();
+				short idBoard = msg.reader().readShort();
+				string boardName = msg.reader().readUTF();
 				RoomInfo roomInfo = new RoomInfo();
-				roomInfo.IDRoom = idRoom2;
-				roomInfo.IDBoard = idBoard2;
+				roomInfo.IDRoom = idRoom;
+				roomInfo.IDBoard = idBoard;
 				roomInfo.IDOwner = msg.reader().readInt();
 				roomInfo.nameOwner = msg.reader().readUTF();
 				roomInfo.name = msg.reader().readUTF();
 				roomInfo.Type = msg.reader().readByte();
-				WaitingRoomScr.gI().onRequestPlayerToBoard(playerID, nameRequest, idRoom2, idBoard2, boardName2, roomInfo);
+				WaitingRoomScr.gI().onRequestPlayerToBoard(playerID, nameRequest, idRoom, idBoard, boardName, roomInfo);
 				return;
 			}
 			case 70:
@@ -583,7 +583,7 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 			{
 				Out.Log("Get request add friend");
 				int idRequest = msg.reader().readInt();
-				string nameRequest2 = msg.reader().readUTF();
+				string nameRequest = msg.reader().readUTF();
 				Avatar avatar = Load.getAvatar(idRequest);
 				// A request from an avatar loaded in the zone goes into its submenu. An unknown
 				// sender gets a popup. A loaded avatar with the player's own id gets nothing.
@@ -593,7 +593,7 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 				}
 				else if (avatar == null)
 				{
-					InfoPopup.startRequestAddFriend(idRequest, nameRequest2);
+					InfoPopup.startRequestAddFriend(idRequest, nameRequest);
 				}
 				return;
 			}
@@ -751,7 +751,7 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 			case -51:
 			{
 				string title = msg.reader().readUTF();
-				string noidung2 = msg.reader().readUTF();
+				string noidung = msg.reader().readUTF();
 				// The loading and fade popups are closed first so the server popup becomes the
 				// current one.
 				if (Canvas.currentPopup == MsgPopup.gI())
@@ -762,8 +762,8 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 				{
 					Canvas.currentPopup = null;
 				}
-				InfoPopup.startServerPopupURL(title, noidung2);
-				Out.Log("SERVER_POPUP_URL: " + noidung2);
+				InfoPopup.startServerPopupURL(title, noidung);
+				Out.Log("SERVER_POPUP_URL: " + noidung);
 				return;
 			}
 			case 76:
@@ -777,9 +777,9 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 				Out.Log("on COUBLE_DANCE " + type);
 				if (type == 1)
 				{
-					int idPlayer2 = msg.reader().readInt();
+					int idFrom = msg.reader().readInt();
 					int idReporter = msg.reader().readInt();
-					DanceScr.gI().onInviteDance(idPlayer2, idReporter);
+					DanceScr.gI().onInviteDance(idFrom, idReporter);
 				}
 				else if (type == 2)
 				{
