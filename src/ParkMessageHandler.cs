@@ -708,7 +708,7 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 				sbyte numItem = msg.reader().readByte();
 				short[] listPartId = new short[numItem];
 				short[] listExpire = new short[numItem];
-				for (int i = 0; i < (int)numItem; i++)
+				for (int i = 0; i < numItem; i++)
 				{
 					listPartId[i] = msg.reader().readShort();
 					listExpire[i] = msg.reader().readShort();
@@ -862,7 +862,7 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 						weddingInfo.actionFollow = msg.reader().readShort();
 						sbyte numCamera = msg.reader().readByte();
 						weddingInfo.listCameraID = new MyVector();
-						for (int j = 0; j < (int)numCamera; j++)
+						for (int j = 0; j < numCamera; j++)
 						{
 							weddingInfo.listCameraID.addElement(msg.reader().readShort());
 						}
@@ -876,7 +876,7 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 							WeddingChatInfo weddingChatInfo = new WeddingChatInfo();
 							weddingChatInfo.idPlayer = msg.reader().readInt();
 							// Times arrive in tenths, so a wire value of 25 becomes 2.5f.
-							weddingChatInfo.timeChat = (float)(int)msg.reader().readShort() / 10f;
+							weddingChatInfo.timeChat = (float)msg.reader().readShort() / 10f;
 							weddingChatInfo.actionFace = msg.reader().readShort();
 							weddingChatInfo.infoChat = msg.reader().readUTF();
 							weddingInfo.listChatInfo.addElement(weddingChatInfo);
@@ -890,7 +890,7 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 							weddingItemMap.idModel = msg.reader().readShort();
 							weddingItemMap.angleItem = msg.reader().readShort();
 							weddingItemMap.posItem = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-							weddingItemMap.timePlay = (float)(int)msg.reader().readShort() / 10f;
+							weddingItemMap.timePlay = (float)msg.reader().readShort() / 10f;
 							weddingInfo.listWeddingItemMap.addElement(weddingItemMap);
 						}
 						weddingInfo.isFreeActionGuest = msg.reader().readBool();
