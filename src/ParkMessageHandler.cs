@@ -905,8 +905,8 @@ public class ParkMessageHandler : IMiniGameMsgHandler
 						weddingInfo.listRandomPosMapObj = new MyVector();
 						for (int j = 0; j < numRandomPos; j++)
 						{
-							Vector2 value = new Vector2((float)msg.reader().readShort(), (float)msg.reader().readShort());
-							weddingInfo.listRandomPosMapObj.addElement(value);
+							Vector2 randomPos = new Vector2((float)msg.reader().readShort(), (float)msg.reader().readShort());
+							weddingInfo.listRandomPosMapObj.addElement(randomPos);
 						}
 						int numCustomGuest = msg.reader().readByte();
 						weddingInfo.listWeddingCustomGuest = new MyVector();
