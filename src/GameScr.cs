@@ -575,10 +575,10 @@ public class GameScr : MyScreen
                 {
                     for (int i = 0; i < DanceScr.gI().listDancer.size(); i++)
                     {
-                        Avatar avatar2 = (Avatar)DanceScr.gI().listDancer.elementAt(i);
-                        if (avatar2.ID == avatar.ID)
+                        Avatar dancer = (Avatar)DanceScr.gI().listDancer.elementAt(i);
+                        if (dancer.ID == avatar.ID)
                         {
-                            avatar2.desTroyCircleDance();
+                            dancer.desTroyCircleDance();
                             DanceScr.gI().onPlayerLeave(idUser);
                         }
                     }
@@ -934,8 +934,8 @@ public class GameScr : MyScreen
         }
 
         Avatar avatar = Load.getAvatar(idFrom);
-        Avatar avatar2 = Load.getAvatar(idTo);
-        if (avatar == null || avatar2 == null)
+        Avatar avaTo = Load.getAvatar(idTo);
+        if (avatar == null || avaTo == null)
         {
             return;
         }
@@ -1002,19 +1002,19 @@ public class GameScr : MyScreen
         avatar.isWaitForAction = true;
         avatar.TimeInteract = 0f;
         avatar.action = avatar.lastAction;
-        avatar2.lastAction = -1;
-        if (setActionTo > 0 && setActionTo != avatar2.STAND_ACTION_CURRENT && avatar2.action != avatar2.MOVE_ACTION_CURRENT)
+        avaTo.lastAction = -1;
+        if (setActionTo > 0 && setActionTo != avaTo.STAND_ACTION_CURRENT && avaTo.action != avaTo.MOVE_ACTION_CURRENT)
         {
-            avatar2.lastAction = setActionTo;
+            avaTo.lastAction = setActionTo;
         }
-        avatar2.resetMove();
-        avatar2.removeAction();
-        avatar2.isWaitForAction = true;
-        avatar2.TimeInteract = 0f;
+        avaTo.resetMove();
+        avaTo.removeAction();
+        avaTo.isWaitForAction = true;
+        avaTo.TimeInteract = 0f;
         // The target takes setActionTo and is placed at pos_interact, facing angle.
-        avatar2.action = setActionTo;
-        avatar2.setPosition(pos_interact);
-        avatar2.setRotateAngle((int)angle);
+        avaTo.action = setActionTo;
+        avaTo.setPosition(pos_interact);
+        avaTo.setRotateAngle((int)angle);
         if (idTo == Canvas.avatar.ID)
         {
             Canvas.avatar.IDInteract = idFrom;
@@ -1025,60 +1025,60 @@ public class GameScr : MyScreen
             Canvas.avatar.isFromInteract = true;
             // Both avatars are already on the same chair, so there is no walk. The hit is sent at
             // once with the given position and angle.
-            if (avatar.IDChair != -1 && avatar.IDChair == avatar2.IDChair)
+            if (avatar.IDChair != -1 && avatar.IDChair == avaTo.IDChair)
             {
                 ParkService.gI().doHitTo(idTo, action, pos_interact, angle);
                 return;
             }
             // The default stand point is disInteract (10) units in front of the target. A target
             // at (0,0,0) facing +z gives (0,0,10).
-            Vector3 vector = pos_interact + avatar2.transform.forward.normalized * this.disInteract;
+            Vector3 standPos = pos_interact + avaTo.transform.forward.normalized * this.disInteract;
             if (actionInfo.type == ActionInfo.Type_TT_Stand)
             {
-                Vector3 vector2 = pos_interact;
-                vector2.y = Canvas.avatar.transform.position.y;
-                if (Canvas.avatar.transform.position != vector2)
+                Vector3 targetPos = pos_interact;
+                targetPos.y = Canvas.avatar.transform.position.y;
+                if (Canvas.avatar.transform.position != targetPos)
                 {
-                    vector = pos_interact - (pos_interact - Canvas.avatar.transform.position).normalized * this.disInteract;
+                    standPos = pos_interact - (pos_interact - Canvas.avatar.transform.position).normalized * this.disInteract;
                 }
             }
             // If the first choice is blocked, the points in front of, right of, left of and behind
             // the target are tried in that order, and the first walkable one is kept. If all four
             // are blocked, the blocked point is still used.
-            if (!Load.checkCanMove(vector))
+            if (!Load.checkCanMove(standPos))
             {
-                bool flag = false;
-                Vector3 vector3 = pos_interact + avatar2.transform.forward.normalized * this.disInteract;
-                if (Load.checkCanMove(vector3))
+                bool found = false;
+                Vector3 tryPos = pos_interact + avaTo.transform.forward.normalized * this.disInteract;
+                if (Load.checkCanMove(tryPos))
                 {
-                    vector = vector3;
-                    flag = true;
+                    standPos = tryPos;
+                    found = true;
                 }
-                if (!flag)
+                if (!found)
                 {
-                    vector3 = pos_interact + avatar2.transform.right.normalized * this.disInteract;
-                    if (Load.checkCanMove(vector3))
+                    tryPos = pos_interact + avaTo.transform.right.normalized * this.disInteract;
+                    if (Load.checkCanMove(tryPos))
                     {
-                        vector = vector3;
-                        flag = true;
+                        standPos = tryPos;
+                        found = true;
                     }
                 }
-                if (!flag)
+                if (!found)
                 {
-                    vector3 = pos_interact + -1f * avatar2.transform.right.normalized * this.disInteract;
-                    if (Load.checkCanMove(vector3))
+                    tryPos = pos_interact + -1f * avaTo.transform.right.normalized * this.disInteract;
+                    if (Load.checkCanMove(tryPos))
                     {
-                        vector = vector3;
-                        flag = true;
+                        standPos = tryPos;
+                        found = true;
                     }
                 }
-                if (!flag)
+                if (!found)
                 {
-                    vector3 = pos_interact + -1f * avatar2.transform.forward.normalized * this.disInteract;
-                    if (Load.checkCanMove(vector3))
+                    tryPos = pos_interact + -1f * avaTo.transform.forward.normalized * this.disInteract;
+                    if (Load.checkCanMove(tryPos))
                     {
-                        vector = vector3;
-                        flag = true;
+                        standPos = tryPos;
+                        found = true;
                     }
                 }
             }
@@ -1086,12 +1086,12 @@ public class GameScr : MyScreen
             // of the search above.
             if (action == ActionInfo.ACTION_SENDFOOD)
             {
-                vector = pos_interact + avatar2.transform.right.normalized * this.disInteract;
+                standPos = pos_interact + avaTo.transform.right.normalized * this.disInteract;
             }
-            ParkService.gI().doMove(vector, 1);
-            Canvas.avatar.setPosTo(vector.x, vector.z, -1);
+            ParkService.gI().doMove(standPos, 1);
+            Canvas.avatar.setPosTo(standPos.x, standPos.z, -1);
             Canvas.avatar.posTo.action = action;
-            Canvas.avatar.posTo.posExactly = new Vector2(vector.x, vector.z);
+            Canvas.avatar.posTo.posExactly = new Vector2(standPos.x, standPos.z);
             Canvas.avatar.posTo.IDuser2 = idTo;
             Canvas.avatar.posTo.angle_interact = angle;
             Canvas.avatar.posTo.Pos_Interact = pos_interact;
