@@ -1112,8 +1112,8 @@ public class GameScr : MyScreen
         if (avatar != null)
         {
             // The follow state is read once and reused below, including after clearFollow has run.
-            bool flag = avatar.isFollow;
-            if (flag)
+            bool wasFollowing = avatar.isFollow;
+            if (wasFollowing)
             {
                 avatar.clearFollow();
             }
@@ -1130,7 +1130,7 @@ public class GameScr : MyScreen
                 // For the local player the wait flag is kept here unless it was following. It is
                 // cleared further down only when the current action loops (loop 1) or the avatar
                 // was following.
-                if (idFrom != Canvas.avatar.ID || flag)
+                if (idFrom != Canvas.avatar.ID || wasFollowing)
                 {
                     avatar.isWaitForAction = false;
                     avatar.isControlByAction = false;
@@ -1141,7 +1141,7 @@ public class GameScr : MyScreen
                 avatar.isPlayer2 = false;
             }
             ActionInfo actionInfo = GameData.getActionInfo((short)avatar.action);
-            if ((actionInfo != null && actionInfo.loop == 1) || flag)
+            if ((actionInfo != null && actionInfo.loop == 1) || wasFollowing)
             {
                 if (avatar.isWaitForAction)
                 {
@@ -1187,74 +1187,74 @@ public class GameScr : MyScreen
                 }
             }
         }
-        Avatar avatar2 = Load.getAvatar(idTo);
-        if (avatar2 != null)
+        Avatar avaTo = Load.getAvatar(idTo);
+        if (avaTo != null)
         {
-            bool flag2 = avatar2.isFollow;
-            if (flag2)
+            bool toWasFollowing = avaTo.isFollow;
+            if (toWasFollowing)
             {
-                avatar2.clearFollow();
+                avaTo.clearFollow();
             }
             else
             {
-                if (avatar2.playerObj != null && !avatar2.isOnActionItem && !avatar2.isOnDynamicObj)
+                if (avaTo.playerObj != null && !avaTo.isOnActionItem && !avaTo.isOnDynamicObj)
                 {
-                    avatar2.playerObj.transform.parent = null;
+                    avaTo.playerObj.transform.parent = null;
                 }
-                avatar2.targetAva = null;
+                avaTo.targetAva = null;
             }
-            if (avatar2.isWaitForAction)
+            if (avaTo.isWaitForAction)
             {
-                if (idTo != Canvas.avatar.ID || flag2)
+                if (idTo != Canvas.avatar.ID || toWasFollowing)
                 {
-                    avatar2.isWaitForAction = false;
-                    avatar2.isControlByAction = false;
+                    avaTo.isWaitForAction = false;
+                    avaTo.isControlByAction = false;
                 }
             }
-            if (avatar2.IDInteract == idFrom)
+            if (avaTo.IDInteract == idFrom)
             {
-                avatar2.isPlayer2 = false;
+                avaTo.isPlayer2 = false;
             }
-            ActionInfo actionInfo2 = GameData.getActionInfo((short)avatar2.action);
-            if ((actionInfo2 != null && actionInfo2.loop == 1) || flag2)
+            ActionInfo actionInfoTo = GameData.getActionInfo((short)avaTo.action);
+            if ((actionInfoTo != null && actionInfoTo.loop == 1) || toWasFollowing)
             {
-                if (avatar2.isWaitForAction)
+                if (avaTo.isWaitForAction)
                 {
-                    avatar2.isWaitForAction = false;
-                    avatar2.isControlByAction = false;
+                    avaTo.isWaitForAction = false;
+                    avaTo.isControlByAction = false;
                 }
-                if (avatar2.lastAction != -1)
+                if (avaTo.lastAction != -1)
                 {
-                    avatar2.action = avatar2.lastAction;
-                    avatar2.lastAction = -1;
+                    avaTo.action = avaTo.lastAction;
+                    avaTo.lastAction = -1;
                 }
                 else
                 {
-                    if (avatar2.action != Base.SIT && avatar2.action != Base.NAM_GIUONG)
+                    if (avaTo.action != Base.SIT && avaTo.action != Base.NAM_GIUONG)
                     {
-                        avatar2.action = avatar2.STAND_ACTION_CURRENT;
+                        avaTo.action = avaTo.STAND_ACTION_CURRENT;
                     }
                 }
-                if (avatar2.lastAngle != -1f)
+                if (avaTo.lastAngle != -1f)
                 {
-                    if (avatar2.action != avatar2.STAND_ACTION_CURRENT)
+                    if (avaTo.action != avaTo.STAND_ACTION_CURRENT)
                     {
-                        avatar2.setRotateAngle(avatar2.lastAngle);
+                        avaTo.setRotateAngle(avaTo.lastAngle);
                     }
-                    avatar2.lastAngle = -1f;
+                    avaTo.lastAngle = -1f;
                 }
-                if (avatar2.lastPosition != Vector3.zero)
+                if (avaTo.lastPosition != Vector3.zero)
                 {
-                    if (avatar2.action != avatar2.STAND_ACTION_CURRENT)
+                    if (avaTo.action != avaTo.STAND_ACTION_CURRENT)
                     {
-                        avatar2.setPosition(avatar2.lastPosition);
+                        avaTo.setPosition(avaTo.lastPosition);
                     }
-                    avatar2.lastPosition = Vector3.zero;
+                    avaTo.lastPosition = Vector3.zero;
                 }
-                if (avatar2.SAVE_ID_MOVE_STAND != -1)
+                if (avaTo.SAVE_ID_MOVE_STAND != -1)
                 {
-                    avatar2.setMoveStandAction(avatar2.SAVE_ID_MOVE_STAND);
-                    avatar2.SAVE_ID_MOVE_STAND = -1;
+                    avaTo.setMoveStandAction(avaTo.SAVE_ID_MOVE_STAND);
+                    avaTo.SAVE_ID_MOVE_STAND = -1;
                 }
             }
         }
