@@ -1351,86 +1351,86 @@ public class GameScr : MyScreen
                 Canvas.avatar.setActionQuest(Canvas.avatar.subMenu.actionAnimLoop);
             }
         }
-        Avatar avatar2 = Load.getAvatar(idFrom);
-        Avatar avatar3 = Load.getAvatar(idTo);
-        if (avatar2 != null && avatar2.playerObj != null && avatar3 != null && avatar3.playerObj != null)
+        Avatar avaFrom = Load.getAvatar(idFrom);
+        Avatar avaTo = Load.getAvatar(idTo);
+        if (avaFrom != null && avaFrom.playerObj != null && avaTo != null && avaTo.playerObj != null)
         {
             // When both position and angle are zero, the placement comes from one of the pair: the
             // from avatar if its gender is 1, else the target. The other avatar is then set to
             // face it.
             if (pos_interact == Vector3.zero && angle == 0)
             {
-                if (avatar2.gender == 1)
+                if (avaFrom.gender == 1)
                 {
-                    pos_interact = avatar2.position;
-                    if (avatar2.FirstDirection != -1)
+                    pos_interact = avaFrom.position;
+                    if (avaFrom.FirstDirection != -1)
                     {
                         // Adding 180 turns to the opposite heading, and the sum is not wrapped.
                         // FirstDirection 90 gives 270, and a lookRotation y of 300 gives 480.
-                        angle = (short)(avatar2.FirstDirection + 180);
+                        angle = (short)(avaFrom.FirstDirection + 180);
                     }
                     else
                     {
-                        angle = (short)(avatar2.lookRotation.eulerAngles.y + 180f);
+                        angle = (short)(avaFrom.lookRotation.eulerAngles.y + 180f);
                     }
                 }
                 else
                 {
-                    pos_interact = avatar3.position;
-                    if (avatar3.FirstDirection != -1)
+                    pos_interact = avaTo.position;
+                    if (avaTo.FirstDirection != -1)
                     {
-                        angle = (short)(avatar3.FirstDirection + 180);
+                        angle = (short)(avaTo.FirstDirection + 180);
                     }
                     else
                     {
-                        angle = (short)(avatar3.lookRotation.eulerAngles.y + 180f);
+                        angle = (short)(avaTo.lookRotation.eulerAngles.y + 180f);
                     }
                 }
             }
             // The target's state is saved only if it was in a real action (above 0, not stand, not
             // move). A lastPosition of zero and a lastAngle of -1 are the "nothing saved" markers
             // that onClearInterract checks.
-            if (avatar3.action > 0 && avatar3.action != avatar3.STAND_ACTION_CURRENT && avatar3.action != avatar3.MOVE_ACTION_CURRENT)
+            if (avaTo.action > 0 && avaTo.action != avaTo.STAND_ACTION_CURRENT && avaTo.action != avaTo.MOVE_ACTION_CURRENT)
             {
-                avatar3.lastAction = avatar3.action;
-                avatar3.lastPosition = avatar3.transform.position;
-                avatar3.lastAngle = avatar3.lookRotation.eulerAngles.y;
+                avaTo.lastAction = avaTo.action;
+                avaTo.lastPosition = avaTo.transform.position;
+                avaTo.lastAngle = avaTo.lookRotation.eulerAngles.y;
             }
             else
             {
-                avatar3.lastAction = -1;
-                avatar3.lastPosition = Vector3.zero;
-                avatar3.lastAngle = -1f;
+                avaTo.lastAction = -1;
+                avaTo.lastPosition = Vector3.zero;
+                avaTo.lastAngle = -1f;
             }
-            avatar3.resetMove();
-            avatar3.removeAction();
-            avatar3.isWaitForAction = true;
-            avatar3.TimeInteract = 0f;
-            avatar3.setPosition(pos_interact);
+            avaTo.resetMove();
+            avaTo.removeAction();
+            avaTo.isWaitForAction = true;
+            avaTo.TimeInteract = 0f;
+            avaTo.setPosition(pos_interact);
             if (actionInfo.type != ActionInfo.Type_TT_Stand)
             {
-                avatar3.setRotateAngle((int)angle);
+                avaTo.setRotateAngle((int)angle);
             }
-            avatar3.action = action;
-            avatar3.isPlayer2 = true;
-            if (avatar2.action > 0 && avatar2.action != avatar2.STAND_ACTION_CURRENT && avatar2.action != avatar2.MOVE_ACTION_CURRENT)
+            avaTo.action = action;
+            avaTo.isPlayer2 = true;
+            if (avaFrom.action > 0 && avaFrom.action != avaFrom.STAND_ACTION_CURRENT && avaFrom.action != avaFrom.MOVE_ACTION_CURRENT)
             {
-                avatar2.lastAction = avatar2.action;
-                avatar2.lastPosition = avatar2.transform.position;
-                avatar2.lastAngle = avatar2.lookRotation.eulerAngles.y;
+                avaFrom.lastAction = avaFrom.action;
+                avaFrom.lastPosition = avaFrom.transform.position;
+                avaFrom.lastAngle = avaFrom.lookRotation.eulerAngles.y;
             }
             else
             {
-                avatar2.lastAction = -1;
-                avatar2.lastPosition = Vector3.zero;
-                avatar2.lastAngle = -1f;
+                avaFrom.lastAction = -1;
+                avaFrom.lastPosition = Vector3.zero;
+                avaFrom.lastAngle = -1f;
             }
-            avatar2.resetMove();
-            avatar2.removeAction();
-            avatar2.isWaitForAction = true;
-            avatar2.TimeInteract = 0f;
-            avatar2.action = action;
-            avatar2.isPlayer2 = false;
+            avaFrom.resetMove();
+            avaFrom.removeAction();
+            avaFrom.isWaitForAction = true;
+            avaFrom.TimeInteract = 0f;
+            avaFrom.action = action;
+            avaFrom.isPlayer2 = false;
             if (idTo == Canvas.avatar.ID)
             {
                 Canvas.avatar.IDInteract = idFrom;
@@ -1444,45 +1444,45 @@ public class GameScr : MyScreen
             }
             if (action == ActionInfo.ACTION_SENDFOOD)
             {
-                Vector3 position2 = pos_interact + avatar3.transform.right.normalized * this.disInteract;
-                position2.y = pos_interact.y;
-                avatar2.setPosition(position2);
+                Vector3 senderPos = pos_interact + avaTo.transform.right.normalized * this.disInteract;
+                senderPos.y = pos_interact.y;
+                avaFrom.setPosition(senderPos);
                 if (angle != -1)
                 {
-                    avatar3.setRotateAngle((int)angle);
+                    avaTo.setRotateAngle((int)angle);
                 }
                 else
                 {
-                    angle = (short)avatar3.lookRotation.eulerAngles.y;
+                    angle = (short)avaTo.lookRotation.eulerAngles.y;
                 }
                 // The sender turns 60 degrees less than the receiver. A receiver at 90 gives the
                 // sender 30.
-                avatar2.setRotateAngle((int)(angle - 60));
+                avaFrom.setRotateAngle((int)(angle - 60));
             }
             else
             {
                 if (actionInfo.type == ActionInfo.Type_TT_Giuong1 || actionInfo.type == ActionInfo.Type_TT_Giuong2)
                 {
-                    avatar2.setPosition(pos_interact);
+                    avaFrom.setPosition(pos_interact);
                 }
                 else
                 {
-                    Vector3 vector = pos_interact + avatar3.transform.forward.normalized * this.disInteract;
+                    Vector3 standPos = pos_interact + avaTo.transform.forward.normalized * this.disInteract;
                     if (actionInfo.type == ActionInfo.Type_TT_Stand)
                     {
-                        Vector3 vector2 = pos_interact;
-                        vector2.y = avatar2.transform.position.y;
-                        if (avatar2.playerObj.transform.position != vector2)
+                        Vector3 targetPos = pos_interact;
+                        targetPos.y = avaFrom.transform.position.y;
+                        if (avaFrom.playerObj.transform.position != targetPos)
                         {
-                            vector = pos_interact - (pos_interact - avatar2.playerObj.transform.position).normalized * this.disInteract;
+                            standPos = pos_interact - (pos_interact - avaFrom.playerObj.transform.position).normalized * this.disInteract;
                         }
                     }
-                    avatar2.setPosition(vector);
+                    avaFrom.setPosition(standPos);
                 }
             }
             if (actionInfo.type == ActionInfo.Type_TT_Giuong1 || actionInfo.type == ActionInfo.Type_TT_Giuong2)
             {
-                avatar2.setRotateAngle((int)angle);
+                avaFrom.setRotateAngle((int)angle);
             }
             else
             {
@@ -1490,25 +1490,25 @@ public class GameScr : MyScreen
                 {
                     // For Ghe types the pair faces opposite ways. When the target's gender is not
                     // 1, the two swap places, so the from avatar ends on pos_interact.
-                    if (avatar3.gender == 1)
+                    if (avaTo.gender == 1)
                     {
-                        avatar2.setRotateAngle((int)angle);
-                        avatar3.setRotateAngle(angle + 180);
+                        avaFrom.setRotateAngle((int)angle);
+                        avaTo.setRotateAngle(angle + 180);
                     }
                     else
                     {
-                        avatar3.setRotateAngle((int)angle);
-                        avatar3.setPosition(avatar2.transform.position);
-                        avatar2.setRotateAngle(angle + 180);
-                        avatar2.setPosition(pos_interact);
+                        avaTo.setRotateAngle((int)angle);
+                        avaTo.setPosition(avaFrom.transform.position);
+                        avaFrom.setRotateAngle(angle + 180);
+                        avaFrom.setPosition(pos_interact);
                     }
                 }
                 else
                 {
                     if (action != ActionInfo.ACTION_SENDFOOD)
                     {
-                        avatar2.setFirDirect(avatar3.transform.position);
-                        avatar3.setFirDirect(avatar2.transform.position);
+                        avaFrom.setFirDirect(avaTo.transform.position);
+                        avaTo.setFirDirect(avaFrom.transform.position);
                     }
                 }
             }
@@ -1516,27 +1516,27 @@ public class GameScr : MyScreen
             // target. Every other follow type makes the target follow the from avatar.
             if (actionInfo.type == ActionInfo.Type_Follow || actionInfo.type == ActionInfo.Type_Follow_Normal || actionInfo.type == ActionInfo.Type_Follow_Fly || actionInfo.type == ActionInfo.Type_Follow_Swim)
             {
-                if(actionInfo.type == ActionInfo.Type_Follow && avatar2.gender == 2)
+                if(actionInfo.type == ActionInfo.Type_Follow && avaFrom.gender == 2)
                 {
-                    avatar2.setFollowSomeOne(avatar3, action);
-                    avatar2.isPlayer2 = true;
-                    avatar3.setSomeOneFollow(avatar2, action);
-                    avatar3.isPlayer2 = false;
+                    avaFrom.setFollowSomeOne(avaTo, action);
+                    avaFrom.isPlayer2 = true;
+                    avaTo.setSomeOneFollow(avaFrom, action);
+                    avaTo.isPlayer2 = false;
                 }else
                 {
-                    avatar2.setSomeOneFollow(avatar3, action);
-                    avatar2.isPlayer2 = false;
-                    avatar3.setFollowSomeOne(avatar2, action);
-                    avatar3.isPlayer2 = true;
+                    avaFrom.setSomeOneFollow(avaTo, action);
+                    avaFrom.isPlayer2 = false;
+                    avaTo.setFollowSomeOne(avaFrom, action);
+                    avaTo.isPlayer2 = true;
                 }
             }
             // A from avatar that is not on an item or dynamic object takes the target's parent
             // transform, so it moves with whatever the target is attached to.
-            if (!avatar2.isOnActionItem && !avatar2.isOnDynamicObj && avatar2.playerObj.transform.parent == null && avatar3.playerObj.transform.parent != null)
+            if (!avaFrom.isOnActionItem && !avaFrom.isOnDynamicObj && avaFrom.playerObj.transform.parent == null && avaTo.playerObj.transform.parent != null)
             {
-                avatar2.playerObj.transform.parent = avatar3.playerObj.transform.parent;
+                avaFrom.playerObj.transform.parent = avaTo.playerObj.transform.parent;
             }
-            if (avatar2.ID == Canvas.avatar.ID || avatar3.ID == Canvas.avatar.ID)
+            if (avaFrom.ID == Canvas.avatar.ID || avaTo.ID == Canvas.avatar.ID)
             {
                 MsgPopup.end();
             }
@@ -1550,12 +1550,12 @@ public class GameScr : MyScreen
             {
                 if (actionInfo.IDAnim2 == string.Empty || actionInfo.IDAnim2 == "0")
                 {
-                    avatar2.isWaitForAction = false;
-                    avatar3.isWaitForAction = false;
+                    avaFrom.isWaitForAction = false;
+                    avaTo.isWaitForAction = false;
                 }
             }
-            Out.Log(idFrom + " IDChair " + avatar2.IDChair);
-            Out.Log(idTo + " IDChair " + avatar3.IDChair);
+            Out.Log(idFrom + " IDChair " + avaFrom.IDChair);
+            Out.Log(idTo + " IDChair " + avaTo.IDChair);
         }
     }
     public void onSetAction(int idUser, short idAc, short index, short angle, Vector2 posExactly, int idDynamicObj)
