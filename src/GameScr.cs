@@ -1737,12 +1737,12 @@ public class GameScr : MyScreen
                         // isWaitChair is set; otherwise the message changes nothing.
                         if (avatar.ID != Canvas.avatar.ID)
                         {
-                            PointMove pointMove2 = new PointMove();
-                            pointMove2.action = chairObj.action;
-                            pointMove2.angle = angle;
-                            pointMove2.posExactly = posExactly;
-                            pointMove2.parent = transform;
-                            avatar.listMove.addElement(pointMove2);
+                            PointMove itemSeatMove = new PointMove();
+                            itemSeatMove.action = chairObj.action;
+                            itemSeatMove.angle = angle;
+                            itemSeatMove.posExactly = posExactly;
+                            itemSeatMove.parent = transform;
+                            avatar.listMove.addElement(itemSeatMove);
                             avatar.IDChair = (short)idAc;
                             avatar.indexChair = index;
                             chairObj.setIndexAble((int)index, true);
@@ -1812,11 +1812,11 @@ public class GameScr : MyScreen
                     {
                         if (avatar.ID != Canvas.avatar.ID)
                         {
-                            PointMove pointMove3 = new PointMove();
-                            pointMove3.action = chairObj.action;
-                            pointMove3.angle = angle;
-                            pointMove3.posExactly = posExactly;
-                            avatar.listMove.addElement(pointMove3);
+                            PointMove chairSeatMove = new PointMove();
+                            chairSeatMove.action = chairObj.action;
+                            chairSeatMove.angle = angle;
+                            chairSeatMove.posExactly = posExactly;
+                            avatar.listMove.addElement(chairSeatMove);
                             avatar.action = chairObj.action;
                             avatar.IDChair = (short)idAc;
                             avatar.indexChair = index;
