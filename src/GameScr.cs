@@ -2051,30 +2051,30 @@ public class GameScr : MyScreen
         {
             return;
         }
-        Avatar avatar2 = Load.getAvatar(idPlayer);
+        Avatar player = Load.getAvatar(idPlayer);
         if (idPlayer == Canvas.avatar.ID)
         {
-            avatar2 = Canvas.avatar;
+            player = Canvas.avatar;
         }
-        if (avatar2 == null || avatar2.playerObj == null)
+        if (player == null || player.playerObj == null)
         {
             return;
         }
         PointMove pointMove = new PointMove();
         pointMove.action = actionNPC;
         pointMove.angle = angle;
-        pointMove.x = avatar2.transform.position.x;
-        pointMove.y = avatar2.transform.position.y;
-        pointMove.z = avatar2.transform.position.z;
+        pointMove.x = player.transform.position.x;
+        pointMove.y = player.transform.position.y;
+        pointMove.z = player.transform.position.z;
         // posExactly.x carries the player id here, not a coordinate.
         pointMove.posExactly.x = (float)idPlayer;
         avatar.listMove.addElement(pointMove);
-        avatar2.lastAction = avatar2.action;
-        avatar2.resetMove();
-        avatar2.removeAction();
-        avatar2.isWaitForAction = true;
-        avatar2.TimeInteract = 0f;
-        avatar2.action = avatar2.lastAction;
+        player.lastAction = player.action;
+        player.resetMove();
+        player.removeAction();
+        player.isWaitForAction = true;
+        player.TimeInteract = 0f;
+        player.action = player.lastAction;
     }
     public void getInfoNPCInteract(int IDuser, int IDuser2, sbyte direct, float distance, bool lockChar)
     {
@@ -2102,52 +2102,52 @@ public class GameScr : MyScreen
         Transform transform = avatar.transform;
         if (IDuser2 > 0)
         {
-            Avatar avatar2 = Load.getAvatar(IDuser2);
+            Avatar avaTarget = Load.getAvatar(IDuser2);
             if (IDuser2 == Canvas.avatar.ID)
             {
-                avatar2 = Canvas.avatar;
+                avaTarget = Canvas.avatar;
             }
-            if (avatar2 != null && avatar.transform != null)
+            if (avaTarget != null && avatar.transform != null)
             {
                 // The avatar turns toward IDuser2 first, so forward and right below are measured
                 // from that heading.
-                Quaternion rotation = Quaternion.LookRotation(avatar2.transform.position - transform.position, Vector3.up);
+                Quaternion rotation = Quaternion.LookRotation(avaTarget.transform.position - transform.position, Vector3.up);
                 transform.rotation = rotation;
             }
         }
-        Vector3 a = Vector3.zero;
+        Vector3 offset = Vector3.zero;
         // The offset is forward by default; direct 2 is backward, 3 right and 4 left. Distance 10
         // with direct 4 gives -right times 10. A distance of 0 or less gives no offset.
         if (distance > 0f)
         {
-            a = transform.forward.normalized * distance;
+            offset = transform.forward.normalized * distance;
             if (direct == 1)
             {
-                a = transform.forward.normalized * distance;
+                offset = transform.forward.normalized * distance;
             }
             else
             {
                 if (direct == 2)
                 {
-                    a = -1f * a;
+                    offset = -1f * offset;
                 }
                 else
                 {
                     if (direct == 3)
                     {
-                        a = transform.right.normalized * distance;
+                        offset = transform.right.normalized * distance;
                     }
                     else
                     {
                         if (direct == 4)
                         {
-                            a = -1f * transform.right.normalized * distance;
+                            offset = -1f * transform.right.normalized * distance;
                         }
                     }
                 }
             }
         }
-        Vector3 posFrom = transform.position + a;
+        Vector3 posFrom = transform.position + offset;
         short angleFrom = (short)transform.localEulerAngles.y;
         GlobalService.gI().sendInfoNPCInteract(IDuser2, posFrom, angleFrom, avatar.action);
     }
@@ -2187,38 +2187,38 @@ public class GameScr : MyScreen
         // idTo 0 means there is no second party; only the from avatar is set up.
         if (idTo != 0)
         {
-            Avatar avatar2 = Load.getAvatar(idTo);
+            Avatar avaTo = Load.getAvatar(idTo);
             if (idTo == Canvas.avatar.ID)
             {
-                avatar2 = Canvas.avatar;
+                avaTo = Canvas.avatar;
             }
-            if (avatar2 != null && avatar2.playerObj != null)
+            if (avaTo != null && avaTo.playerObj != null)
             {
                 if (saveInfoTo)
                 {
-                    if (avatar2.action > 0 && avatar2.action != avatar2.STAND_ACTION_CURRENT && avatar2.action != avatar2.MOVE_ACTION_CURRENT)
+                    if (avaTo.action > 0 && avaTo.action != avaTo.STAND_ACTION_CURRENT && avaTo.action != avaTo.MOVE_ACTION_CURRENT)
                     {
-                        avatar2.lastAction = avatar2.action;
+                        avaTo.lastAction = avaTo.action;
                     }
-                    avatar2.lastPosition = avatar2.transform.position;
-                    avatar2.lastAngle = avatar2.lookRotation.eulerAngles.y;
+                    avaTo.lastPosition = avaTo.transform.position;
+                    avaTo.lastAngle = avaTo.lookRotation.eulerAngles.y;
                 }
                 else
                 {
-                    avatar2.lastAction = -1;
-                    avatar2.lastPosition = Vector3.zero;
-                    avatar2.lastAngle = -1f;
+                    avaTo.lastAction = -1;
+                    avaTo.lastPosition = Vector3.zero;
+                    avaTo.lastAngle = -1f;
                 }
                 // A real end action (above 0, not stand, not move) replaces whatever lastAction
                 // was saved.
-                if (endActionTo > 0 && endActionTo != avatar2.STAND_ACTION_CURRENT && endActionTo != avatar2.MOVE_ACTION_CURRENT)
+                if (endActionTo > 0 && endActionTo != avaTo.STAND_ACTION_CURRENT && endActionTo != avaTo.MOVE_ACTION_CURRENT)
                 {
-                    avatar2.lastAction = endActionTo;
+                    avaTo.lastAction = endActionTo;
                 }
-                avatar2.resetMove();
-                avatar2.removeAction();
-                avatar2.isWaitForAction = true;
-                avatar2.TimeInteract = 0f;
+                avaTo.resetMove();
+                avaTo.removeAction();
+                avaTo.isWaitForAction = true;
+                avaTo.TimeInteract = 0f;
                 PointMove pointMove = new PointMove();
                 pointMove.isNPCInteract = true;
                 pointMove.setPosMove(posTo);
@@ -2228,7 +2228,7 @@ public class GameScr : MyScreen
                 {
                     pointMove.angle_interact = angleTo;
                 }
-                avatar2.listMove.addElement(pointMove);
+                avaTo.listMove.addElement(pointMove);
             }
         }
         if (saveInfoFrom)
@@ -2258,21 +2258,21 @@ public class GameScr : MyScreen
             avatar.isWaitForAction = true;
         }
         avatar.TimeInteract = 0f;
-        PointMove pointMove2 = new PointMove();
-        pointMove2.action = actionInteract;
-        pointMove2.setPosMove(posFrom);
-        pointMove2.typeMove = typeMoveFrom;
-        pointMove2.IDuser2 = idTo;
-        pointMove2.angle_interact = angleFrom;
-        pointMove2.Pos_Interact = posFrom;
-        pointMove2.Pos_Interact2 = posTo;
-        pointMove2.angle_interact = angleFrom;
-        pointMove2.angle_interact2 = angleTo;
-        pointMove2.endActionFrom = endActionFrom;
-        pointMove2.endActionTo = endActionTo;
-        pointMove2.IDFlyObj = IDFlyObj;
-        pointMove2.isNPCInteract = true;
-        avatar.listMove.addElement(pointMove2);
+        PointMove fromMove = new PointMove();
+        fromMove.action = actionInteract;
+        fromMove.setPosMove(posFrom);
+        fromMove.typeMove = typeMoveFrom;
+        fromMove.IDuser2 = idTo;
+        fromMove.angle_interact = angleFrom;
+        fromMove.Pos_Interact = posFrom;
+        fromMove.Pos_Interact2 = posTo;
+        fromMove.angle_interact = angleFrom;
+        fromMove.angle_interact2 = angleTo;
+        fromMove.endActionFrom = endActionFrom;
+        fromMove.endActionTo = endActionTo;
+        fromMove.IDFlyObj = IDFlyObj;
+        fromMove.isNPCInteract = true;
+        avatar.listMove.addElement(fromMove);
     }
     public void onActionInterractNPC(int idFrom, int idTo, short action, Vector3 posFrom, Vector3 posTo, short angleFrom, short angleTo, short endActionFrom, short endActionTo, short IDFlyObj)
     {
@@ -2316,39 +2316,39 @@ public class GameScr : MyScreen
             MsgPopup.end();
         }
         Avatar avatar = Load.getAvatar(idFrom);
-        Avatar avatar2 = Load.getAvatar(idTo);
+        Avatar avaTo = Load.getAvatar(idTo);
         // With a non-zero idTo and a missing target, the whole message is dropped. idTo 0 runs for
         // the from avatar alone.
         if ((int)idTo != 0)
         {
-            if (avatar2 == null || avatar2.playerObj == null)
+            if (avaTo == null || avaTo.playerObj == null)
             {
                 return;
             }
         }
         if (avatar != null && avatar.playerObj != null)
         {
-            if (avatar2 != null && avatar2.playerObj != null)
+            if (avaTo != null && avaTo.playerObj != null)
             {
-                if (endActionTo > 0 && endActionTo != avatar2.STAND_ACTION_CURRENT && endActionTo != avatar2.MOVE_ACTION_CURRENT)
+                if (endActionTo > 0 && endActionTo != avaTo.STAND_ACTION_CURRENT && endActionTo != avaTo.MOVE_ACTION_CURRENT)
                 {
-                    avatar2.lastAction = endActionTo;
+                    avaTo.lastAction = endActionTo;
                 }
-                avatar2.resetMove();
-                avatar2.removeAction();
-                avatar2.isWaitForAction = true;
-                avatar2.TimeInteract = 0f;
+                avaTo.resetMove();
+                avaTo.removeAction();
+                avaTo.isWaitForAction = true;
+                avaTo.TimeInteract = 0f;
                 // A zero position, or smoothing in progress, means no teleport.
-                if (posTo != Vector3.zero && !avatar2.isSetPositionSmoothFull)
+                if (posTo != Vector3.zero && !avaTo.isSetPositionSmoothFull)
                 {
-                    avatar2.setPosition(posTo);
+                    avaTo.setPosition(posTo);
                 }
                 if (angleTo != -1)
                 {
-                    avatar2.setRotateAngle((int)angleTo);
+                    avaTo.setRotateAngle((int)angleTo);
                 }
-                avatar2.action = action;
-                avatar2.isPlayer2 = true;
+                avaTo.action = action;
+                avaTo.isPlayer2 = true;
             }
             if (endActionFrom > 0 && endActionFrom != avatar.STAND_ACTION_CURRENT && endActionFrom != avatar.MOVE_ACTION_CURRENT)
             {
@@ -2380,36 +2380,36 @@ public class GameScr : MyScreen
                 if (idFrom == Canvas.avatar.ID)
                 {
                     Canvas.avatar.IDInteract = idTo;
-                    if (avatar2 != null && avatar2.isNPC())
+                    if (avaTo != null && avaTo.isNPC())
                     {
-                        avatar2.IDInteract = idFrom;
+                        avaTo.IDInteract = idFrom;
                     }
                 }
             }
-            if (avatar2 != null)
+            if (avaTo != null)
             {
                 if (actionInfo.type == ActionInfo.Type_Follow || actionInfo.type == ActionInfo.Type_Follow_Normal || actionInfo.type == ActionInfo.Type_Follow_Fly || actionInfo.type == ActionInfo.Type_Follow_Swim)
                 {
                     if (actionInfo.type == ActionInfo.Type_Follow && avatar.gender == 2)
                     {
-                        avatar.setFollowSomeOne(avatar2, action);
+                        avatar.setFollowSomeOne(avaTo, action);
                         avatar.isPlayer2 = true;
-                        avatar2.setSomeOneFollow(avatar, action);
-                        avatar2.isPlayer2 = false;
+                        avaTo.setSomeOneFollow(avatar, action);
+                        avaTo.isPlayer2 = false;
                     }
                     else
                     {
-                        avatar.setSomeOneFollow(avatar2, action);
+                        avatar.setSomeOneFollow(avaTo, action);
                         avatar.isPlayer2 = false;
-                        avatar2.setFollowSomeOne(avatar, action);
-                        avatar2.isPlayer2 = true;
+                        avaTo.setFollowSomeOne(avatar, action);
+                        avaTo.isPlayer2 = true;
                     }
                 }
             }
-            // The idTo check keeps avatar2 from being read when there is no target.
-            if (idTo != 0 && !avatar.isOnActionItem && !avatar.isOnDynamicObj && avatar.playerObj.transform.parent == null && avatar2.playerObj.transform.parent != null)
+            // The idTo check keeps avaTo from being read when there is no target.
+            if (idTo != 0 && !avatar.isOnActionItem && !avatar.isOnDynamicObj && avatar.playerObj.transform.parent == null && avaTo.playerObj.transform.parent != null)
             {
-                avatar.playerObj.transform.parent = avatar2.playerObj.transform.parent;
+                avatar.playerObj.transform.parent = avaTo.playerObj.transform.parent;
             }
             if (IDFlyObj > 0)
             {
@@ -2419,9 +2419,9 @@ public class GameScr : MyScreen
                 {
                     posFrom = avatar.transform.position;
                 }
-                if (avatar2 != null && posTo == Vector3.zero)
+                if (avaTo != null && posTo == Vector3.zero)
                 {
-                    posTo = avatar2.transform.position;
+                    posTo = avaTo.transform.position;
                 }
                 if (posFrom != Vector3.zero && posTo != Vector3.zero)
                 {
@@ -2429,9 +2429,9 @@ public class GameScr : MyScreen
                     if (gameObject != null)
                     {
                         avatar.lastAction = -1;
-                        if (avatar2 != null)
+                        if (avaTo != null)
                         {
-                            avatar2.lastAction = -1;
+                            avaTo.lastAction = -1;
                         }
                     }
                 }
