@@ -63,31 +63,31 @@ public class GameScr : MyScreen
         public void perform()
         {
             InfoPopup.end();
-            ChairObj chairobj = (ChairObj)Load.listChairs.elementAt((int)this.IDchair);
-            int num = chairobj.getIndexAbleItemHouse();
+            ChairObj chairobj = (ChairObj)Load.listChairs.elementAt(this.IDchair);
+            int seatIndex = chairobj.getIndexAbleItemHouse();
             // The seats next to the inviter win over getIndexAbleItemHouse. For indexChair 2, seat
             // 3 is tried first, then seat 1, and only if both fail is the getIndexAbleItemHouse
             // result kept.
-            if (chairobj.checkCanSit((int)(this.indexChair + 1)))
+            if (chairobj.checkCanSit(this.indexChair + 1))
             {
-                num = (int)(this.indexChair + 1);
+                seatIndex = this.indexChair + 1;
             }
             else
             {
-                if (chairobj.checkCanSit((int)(this.indexChair - 1)))
+                if (chairobj.checkCanSit(this.indexChair - 1))
                 {
-                    num = (int)(this.indexChair - 1);
+                    seatIndex = this.indexChair - 1;
                 }
             }
             // A result of 100 stops here with a popup, and no seat is taken.
-            if (num == 100)
+            if (seatIndex == 100)
             {
                 InfoPopup.startOK(MyTT.KhongConChoTrong);
                 return;
             }
             if (chairobj.isActionItem)
             {
-                Load.setActionItem(chairobj, chairobj.gameObj, true, this.IDInteract, this.IDinvite, num);
+                Load.setActionItem(chairobj, chairobj.gameObj, true, this.IDInteract, this.IDinvite, seatIndex);
             }
         }
     }
