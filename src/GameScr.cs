@@ -877,19 +877,19 @@ public class GameScr : MyScreen
     }
     public override void commandAction(int index)
     {
-        // The indexes match A_HIT (0) and A_HON (1). Nothing is sent when no player is focused.
+        // The indexes are A_HIT (0) and A_HON (1). Nothing is sent when no player is focused.
         switch (index)
         {
-            case 0:
+            case A_HIT:
                 if (Load.focusPlayer != null)
                 {
-                    ParkService.gI().doHitTo(Load.focusPlayer.ID, 0, Vector3.zero, -1);
+                    ParkService.gI().doHitTo(Load.focusPlayer.ID, A_HIT, Vector3.zero, -1);
                 }
                 break;
-            case 1:
+            case A_HON:
                 if (Load.focusPlayer != null)
                 {
-                    ParkService.gI().doHitTo(Load.focusPlayer.ID, 1, Vector3.zero, -1);
+                    ParkService.gI().doHitTo(Load.focusPlayer.ID, A_HON, Vector3.zero, -1);
                 }
                 break;
         }
