@@ -527,7 +527,7 @@ public class GameScr : MyScreen
                         avatar.setPosTo(posTo.x, posTo.z, -1);
                         if (avatar.posTo != null)
                         {
-                            avatar.posTo.posExactly = new Vector2((float)posTo.x, (float)posTo.z);
+                            avatar.posTo.posExactly = new Vector2(posTo.x, posTo.z);
                         }
                     }
                     else
@@ -614,7 +614,7 @@ public class GameScr : MyScreen
                 MyScreen.addDelayActionFeelling(idUser, action, angle);
                 return;
             }
-            ActionInfo actionInfo = GameData.getActionInfo((short)action);
+            ActionInfo actionInfo = GameData.getActionInfo(action);
             if (actionInfo.type == ActionInfo.Type_Quest)
             {
                 // For quest actions, angle carries a food part id for other players; -1 means none
@@ -850,7 +850,7 @@ public class GameScr : MyScreen
         Avatar avatar = Load.getAvatar(idUser);
         if (avatar != null)
         {
-            ItemPart part = GameData.getPart((short)idPart);
+            ItemPart part = GameData.getPart(idPart);
             if (part != null)
             {
                 avatar.addNewSeriPart(part);
@@ -944,7 +944,7 @@ public class GameScr : MyScreen
             MyScreen.addDelaySetInteract(idFrom, idTo, action, pos_interact, angle, setActionTo);
             return;
         }
-        ActionInfo actionInfo = GameData.getActionInfo((short)action);
+        ActionInfo actionInfo = GameData.getActionInfo(action);
         if (actionInfo != null)
         {
             Out.Log(string.Concat(new object[]
@@ -1014,7 +1014,7 @@ public class GameScr : MyScreen
         // The target takes setActionTo and is placed at pos_interact, facing angle.
         avaTo.action = setActionTo;
         avaTo.setPosition(pos_interact);
-        avaTo.setRotateAngle((int)angle);
+        avaTo.setRotateAngle(angle);
         if (idTo == Canvas.avatar.ID)
         {
             Canvas.avatar.IDInteract = idFrom;
@@ -1140,7 +1140,7 @@ public class GameScr : MyScreen
             {
                 avatar.isPlayer2 = false;
             }
-            ActionInfo actionInfo = GameData.getActionInfo((short)avatar.action);
+            ActionInfo actionInfo = GameData.getActionInfo(avatar.action);
             if ((actionInfo != null && actionInfo.loop == 1) || wasFollowing)
             {
                 if (avatar.isWaitForAction)
@@ -1215,7 +1215,7 @@ public class GameScr : MyScreen
             {
                 avaTo.isPlayer2 = false;
             }
-            ActionInfo actionInfoTo = GameData.getActionInfo((short)avaTo.action);
+            ActionInfo actionInfoTo = GameData.getActionInfo(avaTo.action);
             if ((actionInfoTo != null && actionInfoTo.loop == 1) || toWasFollowing)
             {
                 if (avaTo.isWaitForAction)
@@ -1291,7 +1291,7 @@ public class GameScr : MyScreen
             MyScreen.addDelayInteract(idFrom, idTo, action, pos_interact, angle);
             return;
         }
-        ActionInfo actionInfo = GameData.getActionInfo((short)action);
+        ActionInfo actionInfo = GameData.getActionInfo(action);
         if (idTo == Canvas.avatar.ID && Canvas.avatar.action != Base.SIT)
         {
             if (actionInfo.type == ActionInfo.Type_TT_Ghe1 || actionInfo.type == ActionInfo.Type_TT_Ghe2)
@@ -1409,7 +1409,7 @@ public class GameScr : MyScreen
             avaTo.setPosition(pos_interact);
             if (actionInfo.type != ActionInfo.Type_TT_Stand)
             {
-                avaTo.setRotateAngle((int)angle);
+                avaTo.setRotateAngle(angle);
             }
             avaTo.action = action;
             avaTo.isPlayer2 = true;
@@ -1449,7 +1449,7 @@ public class GameScr : MyScreen
                 avaFrom.setPosition(senderPos);
                 if (angle != -1)
                 {
-                    avaTo.setRotateAngle((int)angle);
+                    avaTo.setRotateAngle(angle);
                 }
                 else
                 {
@@ -1457,7 +1457,7 @@ public class GameScr : MyScreen
                 }
                 // The sender turns 60 degrees less than the receiver. A receiver at 90 gives the
                 // sender 30.
-                avaFrom.setRotateAngle((int)(angle - 60));
+                avaFrom.setRotateAngle(angle - 60);
             }
             else
             {
@@ -1482,7 +1482,7 @@ public class GameScr : MyScreen
             }
             if (actionInfo.type == ActionInfo.Type_TT_Giuong1 || actionInfo.type == ActionInfo.Type_TT_Giuong2)
             {
-                avaFrom.setRotateAngle((int)angle);
+                avaFrom.setRotateAngle(angle);
             }
             else
             {
@@ -1492,12 +1492,12 @@ public class GameScr : MyScreen
                     // 1, the two swap places, so the from avatar ends on pos_interact.
                     if (avaTo.gender == 1)
                     {
-                        avaFrom.setRotateAngle((int)angle);
+                        avaFrom.setRotateAngle(angle);
                         avaTo.setRotateAngle(angle + 180);
                     }
                     else
                     {
-                        avaTo.setRotateAngle((int)angle);
+                        avaTo.setRotateAngle(angle);
                         avaTo.setPosition(avaFrom.transform.position);
                         avaFrom.setRotateAngle(angle + 180);
                         avaFrom.setPosition(pos_interact);
@@ -2307,7 +2307,7 @@ public class GameScr : MyScreen
             MyScreen.addDelaySetInteract(idFrom, idTo, action, posFrom, posTo, angleFrom, angleTo, endActionFrom, endActionTo, IDFlyObj);
             return;
         }
-        ActionInfo actionInfo = GameData.getActionInfo((short)action);
+        ActionInfo actionInfo = GameData.getActionInfo(action);
         if (idFrom == Canvas.avatar.ID || idTo == Canvas.avatar.ID)
         {
             Canvas.setDelay();
@@ -2319,7 +2319,7 @@ public class GameScr : MyScreen
         Avatar avaTo = Load.getAvatar(idTo);
         // With a non-zero idTo and a missing target, the whole message is dropped. idTo 0 runs for
         // the from avatar alone.
-        if ((int)idTo != 0)
+        if (idTo != 0)
         {
             if (avaTo == null || avaTo.playerObj == null)
             {
@@ -2345,7 +2345,7 @@ public class GameScr : MyScreen
                 }
                 if (angleTo != -1)
                 {
-                    avaTo.setRotateAngle((int)angleTo);
+                    avaTo.setRotateAngle(angleTo);
                 }
                 avaTo.action = action;
                 avaTo.isPlayer2 = true;
@@ -2364,7 +2364,7 @@ public class GameScr : MyScreen
             }
             if (angleFrom != -1)
             {
-                avatar.setRotateAngle((int)angleFrom);
+                avatar.setRotateAngle(angleFrom);
             }
             avatar.action = action;
             if (idTo == Canvas.avatar.ID)
@@ -2425,7 +2425,7 @@ public class GameScr : MyScreen
                 }
                 if (posFrom != Vector3.zero && posTo != Vector3.zero)
                 {
-                    GameObject gameObject = this.addFlyObj((int)IDFlyObj, posFrom, posTo, idFrom, idTo, endActionFrom, endActionTo);
+                    GameObject gameObject = this.addFlyObj(IDFlyObj, posFrom, posTo, idFrom, idTo, endActionFrom, endActionTo);
                     if (gameObject != null)
                     {
                         avatar.lastAction = -1;
