@@ -1625,7 +1625,7 @@ public class GameScr : MyScreen
                 pointMove.angle = angle;
                 pointMove.posExactly = posExactly;
                 avatar.listMove.addElement(pointMove);
-                avatar.IDChair = (short)idAc;
+                avatar.IDChair = idAc;
                 avatar.indexChair = -1;
             }
             else
@@ -1675,7 +1675,7 @@ public class GameScr : MyScreen
         {
             // -1, or any index at or past the end of listChairs, is handled as a full stand-up
             // that clears chair, item, dynamic-object and food state.
-            if (idAc == -1 || (int)idAc >= Load.listChairs.size())
+            if (idAc == -1 || idAc >= Load.listChairs.size())
             {
                 avatar.action = avatar.STAND_ACTION_CURRENT;
                 if (avatar.ID == Canvas.avatar.ID)
@@ -1695,7 +1695,7 @@ public class GameScr : MyScreen
             }
             else
             {
-                ChairObj chairObj = (ChairObj)Load.listChairs.elementAt((int)idAc);
+                ChairObj chairObj = (ChairObj)Load.listChairs.elementAt(idAc);
                 if (chairObj == null)
                 {
                     return;
@@ -1718,12 +1718,12 @@ public class GameScr : MyScreen
                         {
                             Main.myCamera.resetMoveCamera();
                         }
-                        chairObj.setIndexAble((int)index, false);
+                        chairObj.setIndexAble(index, false);
                         Out.Log("222222222");
                     }
                     else
                     {
-                        Transform transform = chairObj.getPosSitObj((int)index);
+                        Transform transform = chairObj.getPosSitObj(index);
                         if (transform == null)
                         {
                             if (avatar.ID == Canvas.avatar.ID)
@@ -1743,9 +1743,9 @@ public class GameScr : MyScreen
                             itemSeatMove.posExactly = posExactly;
                             itemSeatMove.parent = transform;
                             avatar.listMove.addElement(itemSeatMove);
-                            avatar.IDChair = (short)idAc;
+                            avatar.IDChair = idAc;
                             avatar.indexChair = index;
-                            chairObj.setIndexAble((int)index, true);
+                            chairObj.setIndexAble(index, true);
                         }
                         else
                         {
@@ -1760,9 +1760,9 @@ public class GameScr : MyScreen
                                 avatar.playerObj.transform.localEulerAngles = Vector3.zero;
                                 avatar.lookRotation.eulerAngles = Vector3.zero;
                                 avatar.action = chairObj.action;
-                                avatar.IDChair = (short)idAc;
+                                avatar.IDChair = idAc;
                                 avatar.indexChair = index;
-                                chairObj.setIndexAble((int)index, true);
+                                chairObj.setIndexAble(index, true);
                                 avatar.isOnActionItem = true;
                                 if (chairObj.isDynamicObj)
                                 {
@@ -1786,7 +1786,7 @@ public class GameScr : MyScreen
                     }
                     // If the avatar is already in SIT, GHE_CAO or NAM_GIUONG, or angle is -1, this
                     // message stands it up instead of seating it again.
-                    if ((int)avatar.action == Base.SIT || (int)avatar.action == Base.GHE_CAO || avatar.action == Base.NAM_GIUONG || angle == -1)
+                    if (avatar.action == Base.SIT || avatar.action == Base.GHE_CAO || avatar.action == Base.NAM_GIUONG || angle == -1)
                     {
                         avatar.removePartFood();
                         avatar.setActionQuest(-1);
@@ -1798,7 +1798,7 @@ public class GameScr : MyScreen
                         }
                         avatar.action = avatar.STAND_ACTION_CURRENT;
                         avatar.currentAction = -1;
-                        chairObj.setIndexAble((int)index, false);
+                        chairObj.setIndexAble(index, false);
                         avatar.IDChair = -1;
                         avatar.IDObjInteract = -1;
                         avatar.isOnActionItem = false;
@@ -1818,24 +1818,24 @@ public class GameScr : MyScreen
                             chairSeatMove.posExactly = posExactly;
                             avatar.listMove.addElement(chairSeatMove);
                             avatar.action = chairObj.action;
-                            avatar.IDChair = (short)idAc;
+                            avatar.IDChair = idAc;
                             avatar.indexChair = index;
-                            chairObj.setIndexAble((int)index, true);
+                            chairObj.setIndexAble(index, true);
                         }
                         else
                         {
                             if (avatar.isWaitChair)
                             {
                                 avatar.action = chairObj.action;
-                                avatar.IDChair = (short)idAc;
+                                avatar.IDChair = idAc;
                                 avatar.indexChair = index;
-                                chairObj.setIndexAble((int)index, true);
+                                chairObj.setIndexAble(index, true);
                                 sbyte type = 2;
                                 // Sitting in room 8 on the park screen also asks for shop info
                                 // with type 2. "cafe" in doJoinFadeOut joins room 8.
                                 if (Canvas.currentScreen == GameScr.me && roomID == 8 && chairObj.action == Base.SIT)
                                 {
-                                    GlobalService.gI().getInfoShopSupItem(1, (sbyte)type, 0);
+                                    GlobalService.gI().getInfoShopSupItem(1, type, 0);
                                 }
                                 avatar.isWaitChair = false;
                             }
@@ -1873,7 +1873,7 @@ public class GameScr : MyScreen
                 Avatar avatar = Load.getAvatar(idUser);
                 if (avatar != null)
                 {
-                    avatar.subMenu.addElementMenu((sbyte)1, 0, avatar.ID);
+                    avatar.subMenu.addElementMenu(1, 0, avatar.ID);
                 }
                 else
                 {
@@ -2000,7 +2000,7 @@ public class GameScr : MyScreen
         {
             return;
         }
-        ChairObj chairObj = (ChairObj)Load.listChairs.elementAt((int)IDchair);
+        ChairObj chairObj = (ChairObj)Load.listChairs.elementAt(IDchair);
         if (chairObj == null || chairObj.gameObj == null || !chairObj.isActionItem)
         {
             return;
@@ -2515,7 +2515,7 @@ public class GameScr : MyScreen
             {
                 if (move)
                 {
-                    Load.setActionItem((ChairObj)chairObj, dynamicObj.modelObj, true, IDdynamicObj, -1, indexAbleItemHouse);
+                    Load.setActionItem(chairObj, dynamicObj.modelObj, true, IDdynamicObj, -1, indexAbleItemHouse);
                 }
                 else
                 {
@@ -2544,7 +2544,7 @@ public class GameScr : MyScreen
                 }
                 else
                 {
-                    onSetAction(idPlayer, (short)chairObj.ID, (short)indexAbleItemHouse, (short)avatar.lookRotation.eulerAngles.y, new Vector2(posSit.x, posSit.z), IDdynamicObj, false);
+                    onSetAction(idPlayer, chairObj.ID, (short)indexAbleItemHouse, (short)avatar.lookRotation.eulerAngles.y, new Vector2(posSit.x, posSit.z), IDdynamicObj, false);
                 }
             }
             // The wait target is cut to whole units, so 12.7 becomes 12.
