@@ -31,9 +31,9 @@ public class GameScr : MyScreen
     {
         private int idUser;
         private RoomInfo room;
-        public IActionAcceptToHome(int idUser1)
+        public IActionAcceptToHome(int idUser)
         {
-            this.idUser = idUser1;
+            this.idUser = idUser;
         }
         public void perform()
         {
@@ -53,12 +53,12 @@ public class GameScr : MyScreen
         private int IDInteract;
         private int IDchair;
         private short indexChair;
-        public IActionAccept2(int IDinvite1, int IDInteract1, int IDchair1, short indexChair1)
+        public IActionAccept2(int IDinvite, int IDInteract, int IDchair, short indexChair)
         {
-            this.IDinvite = IDinvite1;
-            this.IDInteract = IDInteract1;
-            this.IDchair = IDchair1;
-            this.indexChair = indexChair1;
+            this.IDinvite = IDinvite;
+            this.IDInteract = IDInteract;
+            this.IDchair = IDchair;
+            this.indexChair = indexChair;
         }
         public void perform()
         {
