@@ -1971,14 +1971,14 @@ public class GameScr : MyScreen
             }
             if (avatar.playerObj != null)
             {
-                string path2 = "Particle/lvUp";
+                string path = "Particle/lvUp";
                 if (typeLV == 2)
                 {
-                    path2 += 2;
+                    path += 2;
                 }
                 else
                 {
-                    path2 += 1;
+                    path += 1;
                 }
                 avatar.CreateLevelUpParticle(0, 0, typeLV, true, 0);
             }
@@ -2453,11 +2453,11 @@ public class GameScr : MyScreen
         GameObject gameObject = LoadAssetFromBundle.main.getObjectBytesNOW(-3, IDFlyObj + string.Empty);
         if (gameObject != null)
         {
-            FlyObjControl componentInChildren = gameObject.GetComponentInChildren<FlyObjControl>();
-            if (componentInChildren != null)
+            FlyObjControl flyObjControl = gameObject.GetComponentInChildren<FlyObjControl>();
+            if (flyObjControl != null)
             {
-                componentInChildren.setPos(posFrom, posTo);
-                componentInChildren.setAction(idFrom, idTo, endActionFrom, endActionTo);
+                flyObjControl.setPos(posFrom, posTo);
+                flyObjControl.setAction(idFrom, idTo, endActionFrom, endActionTo);
                 return gameObject;
             }
             UnityEngine.Object.Destroy(gameObject);
