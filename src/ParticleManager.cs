@@ -50,17 +50,17 @@ public class ParticleManager : MonoBehaviour
 		{
 			return;
 		}
-		foreach (sbyte[] array in info)
+		foreach (sbyte[] row in info)
 		{
-			if (array[0] > 0)
+			if (row[0] > 0)
 			{
-				iD = array[0];
-				iDImage = array[1];
-				style = array[2];
-				isRandomColor = array[3];
-				rotate = array[4];
-				size = array[5];
-				number = array[6];
+				iD = row[0];
+				iDImage = row[1];
+				style = row[2];
+				isRandomColor = row[3];
+				rotate = row[4];
+				size = row[5];
+				number = row[6];
 				loadParticle(charObj, type, iD, iDImage, style, isRandomColor, rotate, size, number);
 			}
 		}
@@ -74,117 +74,117 @@ public class ParticleManager : MonoBehaviour
 	public static void loadParticle(GameObject charObj, sbyte type, int ID, int IDImage, int style, int isRandomColor, int Rotate, int size, int number)
 	{
 		string particlePath = ParticleManager.particlePath + ID;
-		string text = string.Empty;
-		string text2 = string.Empty;
-		Transform transform = null;
-		Transform transform2 = null;
+		string boneName = string.Empty;
+		string boneNameRight = string.Empty;
+		Transform bone = null;
+		Transform boneRight = null;
 		Vector3 position = Vector3.zero;
 		switch (type)
 		{
 		case 1:
-			text = "head";
+			boneName = "head";
 			break;
 		case 2:
-			text = "head";
+			boneName = "head";
 			position = new Vector3(0f, 3f, -2f);
 			break;
 		case 3:
-			text = "spine2";
+			boneName = "spine2";
 			break;
 		case 4:
-			text = "hip";
+			boneName = "hip";
 			position = new Vector3(0f, -3f, 0f);
 			break;
 		case 5:
-			text = "Left_foot";
-			text2 = "Right_foot";
+			boneName = "Left_foot";
+			boneNameRight = "Right_foot";
 			break;
 		case 6:
-			text = "Left_Hand";
-			text2 = "Right_Hand";
+			boneName = "Left_Hand";
+			boneNameRight = "Right_Hand";
 			break;
 		case 7:
-			text = "spine3";
+			boneName = "spine3";
 			position = new Vector3(0f, 0f, -6f);
 			break;
 		case 8:
-			text = "neck";
+			boneName = "neck";
 			position = new Vector3(0f, -0.5f, 1f);
 			break;
 		case 9:
-			text = "Right_Hand";
+			boneName = "Right_Hand";
 			position = new Vector3(0f, -2f, 0f);
 			break;
 		case 10:
-			text = "joint1";
+			boneName = "joint1";
 			break;
 		case 20:
-			text = "root";
+			boneName = "root";
 			break;
 		default:
-			transform = charObj.transform;
+			bone = charObj.transform;
 			break;
 		}
 		Debug.Log("loadParticle type:" + type + " ID:" + ID + " IDImage:" + IDImage + " style:" + style + " color:" + isRandomColor + " Rotate:" + Rotate + " size:" + size + " number:" + number);
 		// Loads prefab Particle/<ID>. If it is missing, nothing is attached.
-		GameObject gameObject = loadObject(particlePath);
-		if (gameObject == null)
+		GameObject particle = loadObject(particlePath);
+		if (particle == null)
 		{
 			return;
 		}
-		if (text != string.Empty)
+		if (boneName != string.Empty)
 		{
 			// findBone returns charObj.transform when the bone is absent, so a missing bone falls
 			// back to the root.
-			transform = findBone(text, charObj.transform);
+			bone = findBone(boneName, charObj.transform);
 		}
-		if (text2 != string.Empty)
+		if (boneNameRight != string.Empty)
 		{
-			transform2 = findBone(text2, charObj.transform);
+			boneRight = findBone(boneNameRight, charObj.transform);
 		}
-		bool flag = false;
+		bool isWorldPos = false;
 		if (style < 0)
 		{
 			style *= -1;
-			flag = true;
+			isWorldPos = true;
 		}
-		if (transform != null)
+		if (bone != null)
 		{
-			if (!flag)
+			if (!isWorldPos)
 			{
-				gameObject.transform.parent = transform;
-				gameObject.transform.rotation = transform.rotation;
-				gameObject.transform.localPosition = position;
+				particle.transform.parent = bone;
+				particle.transform.rotation = bone.rotation;
+				particle.transform.localPosition = position;
 			}
 			else
 			{
-				gameObject.transform.position = transform.position;
+				particle.transform.position = bone.position;
 			}
 			// type doubles as the layer number, so it must be a valid layer (0..31).
-			gameObject.layer = type;
+			particle.layer = type;
 			if (type == 8)
 			{
 				// Neck effects are tilted 30 degrees about x, replacing the bone rotation.
-				gameObject.transform.localEulerAngles = new Vector3(30f, 0f, 0f);
+				particle.transform.localEulerAngles = new Vector3(30f, 0f, 0f);
 			}
-			getTexture(gameObject, IDImage);
-			setStyleParticle(gameObject, style, isRandomColor, Rotate, size, number);
+			getTexture(particle, IDImage);
+			setStyleParticle(particle, style, isRandomColor, Rotate, size, number);
 		}
-		if (transform2 != null)
+		if (boneRight != null)
 		{
 			// Cloned from the first copy after that copy is styled. Texture and style are still
 			// applied again.
-			GameObject gameObject2 = Object.Instantiate(gameObject) as GameObject;
-			if (!flag)
+			GameObject particleRight = Object.Instantiate(particle) as GameObject;
+			if (!isWorldPos)
 			{
-				gameObject2.transform.parent = transform2;
-				gameObject2.transform.rotation = transform2.rotation;
-				gameObject2.transform.localPosition = position;
+				particleRight.transform.parent = boneRight;
+				particleRight.transform.rotation = boneRight.rotation;
+				particleRight.transform.localPosition = position;
 			}
-			gameObject2.transform.position = transform2.position;
-			gameObject2.layer = type;
-			getTexture(gameObject2, IDImage);
-			setStyleParticle(gameObject2, style, isRandomColor, Rotate, size, number);
+			particleRight.transform.position = boneRight.position;
+			particleRight.layer = type;
+			getTexture(particleRight, IDImage);
+			setStyleParticle(particleRight, style, isRandomColor, Rotate, size, number);
 		}
 	}
 
@@ -208,8 +208,8 @@ public class ParticleManager : MonoBehaviour
 	/// </summary>
 	private static void setStyleParticle(GameObject objPar, int style, int isRandomColor, int isRotate, int size, int number)
 	{
-		ParticleEmitter component = objPar.GetComponent<ParticleEmitter>();
-		if (component == null)
+		ParticleEmitter emitter = objPar.GetComponent<ParticleEmitter>();
+		if (emitter == null)
 		{
 			return;
 		}
@@ -218,32 +218,32 @@ public class ParticleManager : MonoBehaviour
 			if (style > 50)
 			{
 				style -= 50;
-				component.useWorldSpace = true;
+				emitter.useWorldSpace = true;
 			}
 			switch (style)
 			{
-			case 1:
-				component.rndVelocity = new Vector3(3f, 3f, 3f);
+			case style_Big:
+				emitter.rndVelocity = new Vector3(3f, 3f, 3f);
 				break;
-			case 2:
-				component.worldVelocity = new Vector3(0f, 5f, 0f);
+			case style_Up:
+				emitter.worldVelocity = new Vector3(0f, 5f, 0f);
 				break;
-			case 3:
-				component.rndVelocity = new Vector3(3f, 1f, 3f);
-				component.worldVelocity = new Vector3(0f, 5f, 0f);
+			case style_UpRandom:
+				emitter.rndVelocity = new Vector3(3f, 1f, 3f);
+				emitter.worldVelocity = new Vector3(0f, 5f, 0f);
 				break;
-			case 4:
-				component.worldVelocity = new Vector3(0f, -5f, 0f);
+			case style_Down:
+				emitter.worldVelocity = new Vector3(0f, -5f, 0f);
 				break;
-			case 5:
-				component.rndVelocity = new Vector3(3f, 1f, 3f);
-				component.worldVelocity = new Vector3(0f, -5f, 0f);
+			case style_DownRandom:
+				emitter.rndVelocity = new Vector3(3f, 1f, 3f);
+				emitter.worldVelocity = new Vector3(0f, -5f, 0f);
 				break;
-			case 6:
-				component.rndVelocity = new Vector3(6f, 0f, 6f);
+			case style_LeftRight:
+				emitter.rndVelocity = new Vector3(6f, 0f, 6f);
 				break;
-			case 7:
-				component.rndVelocity = new Vector3(0f, 6f, 0f);
+			case style_UpDown:
+				emitter.rndVelocity = new Vector3(0f, 6f, 0f);
 				break;
 			}
 		}
@@ -253,7 +253,7 @@ public class ParticleManager : MonoBehaviour
 			{
 				// Requires a ParticleAnimator or this throws. Alpha 0.1 at both ends and 1 in
 				// between fades particles in and out.
-				Color[] array = new Color[5]
+				Color[] colors = new Color[5]
 				{
 					Color.magenta,
 					Color.green,
@@ -261,9 +261,9 @@ public class ParticleManager : MonoBehaviour
 					Color.blue,
 					Color.yellow
 				};
-				array[0].a = (array[4].a = 0.1f);
-				array[1].a = (array[2].a = (array[3].a = 1f));
-				objPar.GetComponent<ParticleAnimator>().colorAnimation = array;
+				colors[0].a = (colors[4].a = 0.1f);
+				colors[1].a = (colors[2].a = (colors[3].a = 1f));
+				objPar.GetComponent<ParticleAnimator>().colorAnimation = colors;
 			}
 			else if (isRandomColor > 1)
 			{
@@ -301,19 +301,19 @@ public class ParticleManager : MonoBehaviour
 		if (isRotate > 0)
 		{
 			// 10 degrees per unit, e.g. 3 gives 30.
-			component.rndAngularVelocity = isRotate * 10;
+			emitter.rndAngularVelocity = isRotate * 10;
 		}
 		if (size > 0)
 		{
 			// Integer halving, e.g. 5 gives min 2. Sizes of 1 or 2 keep min at 1.
-			component.maxSize = size;
+			emitter.maxSize = size;
 			if (size > 2)
 			{
-				component.minSize = size / 2;
+				emitter.minSize = size / 2;
 			}
 			else
 			{
-				component.minSize = 1f;
+				emitter.minSize = 1f;
 			}
 		}
 		if (number <= 0)
@@ -325,14 +325,14 @@ public class ParticleManager : MonoBehaviour
 		{
 			number = 20;
 		}
-		component.maxEmission = number;
+		emitter.maxEmission = number;
 		if (number > 2)
 		{
-			component.minEmission = number / 2;
+			emitter.minEmission = number / 2;
 		}
 		else
 		{
-			component.minEmission = 1f;
+			emitter.minEmission = 1f;
 		}
 	}
 
@@ -382,10 +382,10 @@ public class ParticleManager : MonoBehaviour
 		Debug.Log("loadObject " + path);
 		try
 		{
-			GameObject gameObject = Object.Instantiate(Resources.Load(path), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
-			if (gameObject != null)
+			GameObject instance = Object.Instantiate(Resources.Load(path), new Vector3(0f, 0f, 0f), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+			if (instance != null)
 			{
-				return gameObject;
+				return instance;
 			}
 		}
 		catch (System.Exception)
@@ -407,11 +407,11 @@ public class ParticleManager : MonoBehaviour
 			{
 				return item;
 			}
-			Transform transform = findBone2(name, item);
+			Transform found = findBone2(name, item);
 			// findBone2 returns its own argument on a miss, so the name is checked again.
-			if (transform.name == name || (name == "joint1" && transform.name.Contains(name)))
+			if (found.name == name || (name == "joint1" && found.name.Contains(name)))
 			{
-				return transform;
+				return found;
 			}
 		}
 		Debug.Log("Didnt find bone " + name);
@@ -426,10 +426,10 @@ public class ParticleManager : MonoBehaviour
 			{
 				return item;
 			}
-			Transform transform = findBone2(name, item);
-			if (transform.name == name || (name == "joint1" && transform.name.Contains(name)))
+			Transform found = findBone2(name, item);
+			if (found.name == name || (name == "joint1" && found.name.Contains(name)))
 			{
-				return transform;
+				return found;
 			}
 		}
 		return parent;
