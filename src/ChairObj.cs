@@ -30,7 +30,7 @@ public class ChairObj {
 		this.num = num;
 	}
 	
-	public ChairObj (sbyte id, int num1, int w, GameObject obj) {
+	public ChairObj (sbyte id, int defaultPlaces, int w, GameObject obj) {
 		ID = id;
 		this.w = w;
 		num = 0;
@@ -43,7 +43,7 @@ public class ChairObj {
 			bool isNext = true;
 			
 			// Counts consecutive "AnimObj/posS0", "posS1" and so on, stopping at the first missing
-			// index. With none found, num1 places are used instead.
+			// index. With none found, defaultPlaces is used instead.
 			while (isNext) {
 				Transform t = getPosSitObj(num);
 				if (t != null) {
@@ -63,7 +63,7 @@ public class ChairObj {
 			isActionItem = true;
 		}
 		else {
-			num = num1;
+			num = defaultPlaces;
 			isAble = new bool [num];
 			isActionItem = false;
 		}
