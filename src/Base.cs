@@ -608,7 +608,7 @@ public class Base : MyObject
 					}
 					
 					if(SAVE_ID_MOVE_STAND != -1) {
-						((Avatar)this).setMoveStandAction((short)SAVE_ID_MOVE_STAND);
+						((Avatar)this).setMoveStandAction(SAVE_ID_MOVE_STAND);
                         SAVE_ID_MOVE_STAND = -1;
 					}
 					
@@ -1246,7 +1246,7 @@ public class Base : MyObject
 								if(point.typeMove > -1 && point.typeMove != CUR_ID_MOVE_STAND) {
 									short oldAction = lastAction;
 									SAVE_ID_MOVE_STAND = CUR_ID_MOVE_STAND;
-									((Avatar)this).setMoveStandAction((short)point.typeMove);
+									((Avatar)this).setMoveStandAction(point.typeMove);
 									lastAction = oldAction;
 								}
 								
@@ -1273,7 +1273,7 @@ public class Base : MyObject
 							if(point.typeMove > -1 && point.typeMove != CUR_ID_MOVE_STAND) {
 								short oldAction = lastAction;
 								SAVE_ID_MOVE_STAND = CUR_ID_MOVE_STAND;
-								((Avatar)this).setMoveStandAction((short)point.typeMove);
+								((Avatar)this).setMoveStandAction(point.typeMove);
 								lastAction = oldAction;
 							}
 							
@@ -1348,7 +1348,7 @@ public class Base : MyObject
 					// coordinate.
 					if(isNPC() && point.action == ActionInfo.ACTION_SENDFOOD) {
                         int IDCust = (int)point.posExactly.x;
-						GameScr.gI().onActionInterract(ID, IDCust, point.action, new Vector3(point.x, point.y, point.z), (short)point.angle);
+						GameScr.gI().onActionInterract(ID, IDCust, point.action, new Vector3(point.x, point.y, point.z), point.angle);
 						return;
 					}
 					
@@ -1501,7 +1501,7 @@ public class Base : MyObject
 		
 		// Restores the set saved for an interaction walk.
 		if(SAVE_ID_MOVE_STAND != -1) {
-			setMoveStandAction((short)SAVE_ID_MOVE_STAND);
+			setMoveStandAction(SAVE_ID_MOVE_STAND);
             SAVE_ID_MOVE_STAND = -1;
 		}
 		
