@@ -484,43 +484,43 @@ public class Load
             return;
         }
 
-        Transform transform = Load.mapObject.transform.FindChild("sanObj");
-        Transform transform2 = Load.mapObject.transform.FindChild("tuongObj");
+        Transform floorObj = Load.mapObject.transform.FindChild("sanObj");
+        Transform wallObj = Load.mapObject.transform.FindChild("tuongObj");
 
-        if (transform != null || transform2 != null)
+        if (floorObj != null || wallObj != null)
         {
             
             for (int i = 0; i < infoHouse.size(); i++)
             {
-                Vector2 vector = (Vector2)infoHouse.elementAt(i);
-                if (vector.x > 0f && transform2 != null)
+                Vector2 textureIds = (Vector2)infoHouse.elementAt(i);
+                if (textureIds.x > 0f && wallObj != null)
                 {
-                    Transform transform3 = transform2.FindChild(i + 1 + string.Empty);
-                    if (transform3 != null)
+                    Transform wallRoom = wallObj.FindChild(i + 1 + string.Empty);
+                    if (wallRoom != null)
                     {
-                        Texture2D texture2D = this.loadTextureHouse(vector.x);
-                        if (texture2D != null)
+                        Texture2D wallTexture = this.loadTextureHouse(textureIds.x);
+                        if (wallTexture != null)
                         {
                             // GetComponentsInChildren includes the room node itself, so that node
                             // and every descendant need a renderer.
-                            Transform[] componentsInChildren = transform3.GetComponentsInChildren<Transform>();
+                            Transform[] componentsInChildren = wallRoom.GetComponentsInChildren<Transform>();
 							
                             for (int j = 0; j < componentsInChildren.Length; j++)
                             {
-                                componentsInChildren[j].gameObject.renderer.material.mainTexture = texture2D;
+                                componentsInChildren[j].gameObject.renderer.material.mainTexture = wallTexture;
                             }
                         }
                     }
                 }
-                if (vector.y > 0f && transform != null)
+                if (textureIds.y > 0f && floorObj != null)
                 {
-                    Transform transform4 = transform.FindChild(i + 1 + string.Empty);
-                    if (transform4 != null)
+                    Transform floorRoom = floorObj.FindChild(i + 1 + string.Empty);
+                    if (floorRoom != null)
                     {
-                        Texture2D texture2D2 = this.loadTextureHouse(vector.y);
-                        if (texture2D2 != null)
+                        Texture2D floorTexture = this.loadTextureHouse(textureIds.y);
+                        if (floorTexture != null)
                         {
-                            transform4.gameObject.renderer.material.mainTexture = texture2D2;
+                            floorRoom.gameObject.renderer.material.mainTexture = floorTexture;
                         }
                     }
                 }
@@ -539,36 +539,36 @@ public class Load
         {
             return;
         }
-        Transform transform = Load.mapObject.transform.FindChild("sanObj");
-        Transform transform2 = Load.mapObject.transform.FindChild("tuongObj");
-        if (transform != null || transform2 != null)
+        Transform floorObj = Load.mapObject.transform.FindChild("sanObj");
+        Transform wallObj = Load.mapObject.transform.FindChild("tuongObj");
+        if (floorObj != null || wallObj != null)
         {
 
-            if (infoH.x > 0f && transform2 != null)
+            if (infoH.x > 0f && wallObj != null)
             {
-                Transform transform3 = transform2.FindChild(room + string.Empty);
-                if (transform3 != null)
+                Transform wallRoom = wallObj.FindChild(room + string.Empty);
+                if (wallRoom != null)
                 {
-                    Texture2D texture2D = this.loadTextureHouse(infoH.x);
-                    if (texture2D != null)
+                    Texture2D wallTexture = this.loadTextureHouse(infoH.x);
+                    if (wallTexture != null)
                     {
-                        Transform[] componentsInChildren = transform3.GetComponentsInChildren<Transform>();
+                        Transform[] componentsInChildren = wallRoom.GetComponentsInChildren<Transform>();
                         for (int j = 0; j < componentsInChildren.Length; j++)
                         {
-                            componentsInChildren[j].gameObject.renderer.material.mainTexture = texture2D;
+                            componentsInChildren[j].gameObject.renderer.material.mainTexture = wallTexture;
                         }
                     }
                 }
             }
-            if (infoH.y > 0f && transform != null)
+            if (infoH.y > 0f && floorObj != null)
             {
-                Transform transform4 = transform.FindChild(room + string.Empty);
-                if (transform4 != null)
+                Transform floorRoom = floorObj.FindChild(room + string.Empty);
+                if (floorRoom != null)
                 {
-                    Texture2D texture2D2 = this.loadTextureHouse(infoH.y);
-                    if (texture2D2 != null)
+                    Texture2D floorTexture = this.loadTextureHouse(infoH.y);
+                    if (floorTexture != null)
                     {
-                        transform4.gameObject.renderer.material.mainTexture = texture2D2;
+                        floorRoom.gameObject.renderer.material.mainTexture = floorTexture;
                     }
                 }
             }
