@@ -651,8 +651,8 @@ public class Load
 
     private void setColisionMap(int index)
     {
-        int num = 0;
-        string text = string.Empty;
+        int idChair = 0;
+        string mapName = string.Empty;
         // Index ranges work as follows. 500..9000 are bundle maps with no gate name. Above 9000,
         // and 100..499, are houses named by HouseScr's Area 0..3. Below 100 the name comes from
         // NAME_MAP. Any other Area leaves the name empty.
@@ -669,29 +669,29 @@ public class Load
                         {
                             if (area == 3)
                             {
-                                text = Load.MAP_HOUSE_3;
+                                mapName = Load.MAP_HOUSE_3;
                             }
                         }
                         else
                         {
-                            text = Load.MAP_HOUSE_2;
+                            mapName = Load.MAP_HOUSE_2;
                         }
                     }
                     else
                     {
-                        text = Load.MAP_HOUSE_1;
+                        mapName = Load.MAP_HOUSE_1;
                     }
                 }
                 else
                 {
-                    text = Load.MAP_HOUSE_0;
+                    mapName = Load.MAP_HOUSE_0;
                 }
             }
         }
         else if (index < 100)
         {
             // NAME_MAP has 22 entries, so any map ID above 21 would throw here.
-            text = Load.NAME_MAP[index];
+            mapName = Load.NAME_MAP[index];
         }
         else
         {
@@ -704,38 +704,38 @@ public class Load
                     {
                         if (area == 3)
                         {
-                            text = Load.MAP_HOUSE_3;
+                            mapName = Load.MAP_HOUSE_3;
                         }
                     }
                     else
                     {
-                        text = Load.MAP_HOUSE_2;
+                        mapName = Load.MAP_HOUSE_2;
                     }
                 }
                 else
                 {
-                    text = Load.MAP_HOUSE_1;
+                    mapName = Load.MAP_HOUSE_1;
                 }
             }
             else
             {
-                text = Load.MAP_HOUSE_0;
+                mapName = Load.MAP_HOUSE_0;
             }
         }
         Out.printLine(string.Concat(new string[]
         {
             "setColisionMap:",
-            text,
+            mapName,
             ":",
             Load.nameMap,
             ":"
         }));
-        bool flag = false;
+        bool isJoinPosSet = false;
         // Half the loads of maps 4, 11, 13 and 17 (Range(0, 10) below 5) get BUS_STATE 1. That
         // picks the alternate posJoin1 arrival point and mirrors the sideways walk-off in
         // updateBus. Every other map, and the beginner tutorial, use 0.
-        int num2 = UnityEngine.Random.Range(0, 10);
-        if (num2 < 5)
+        int roll = UnityEngine.Random.Range(0, 10);
+        if (roll < 5)
         {
             if (index == 4 || index == 11 || index == 13 || index == 17)
             {
@@ -795,9 +795,9 @@ public class Load
                         // and beds, in child order. It starts at 0 after listChairs was cleared,
                         // so each ID equals the seat's position in listChairs. The sbyte cast
                         // keeps IDs distinct only up to 127.
-                        ChairObj chairObj = new ChairObj((sbyte)num, 1);
+                        ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
                         chairObj.name = child.gameObject.tag;
-                        num++;
+                        idChair++;
                         if (child.gameObject.tag == Load.CHAIR_2)
                         {
                             chairObj.action = Base.GHE_CAO;
@@ -821,22 +821,22 @@ public class Load
             {
                 Canvas.avatar.transform.position = Load.lastPos;
                 Load.JOIN_POS_CUR = Load.lastPos;
-                flag = true;
+                isJoinPosSet = true;
                 Load.clearLastPosMap();
             }
-            else if (!flag && !MiniMapScr.isFromMiniMap && Load.nameMap != string.Empty && child.gameObject.name == Load.nameMap)
+            else if (!isJoinPosSet && !MiniMapScr.isFromMiniMap && Load.nameMap != string.Empty && child.gameObject.name == Load.nameMap)
             {
-                Transform transform = child.gameObject.transform.FindChild("posJoin1");
+                Transform posJoin = child.gameObject.transform.FindChild("posJoin1");
                 // Without a posJoin1 child the plain posJoin is used, and BUS_STATE drops back to
                 // 0 so the bus walk-off is not mirrored.
-                if (Load.BUS_STATE == 0 || transform == null)
+                if (Load.BUS_STATE == 0 || posJoin == null)
                 {
-                    transform = child.gameObject.transform.FindChild(Load.POS_JOIN);
+                    posJoin = child.gameObject.transform.FindChild(Load.POS_JOIN);
                     Load.BUS_STATE = 0;
                 }
-                if(transform != null)
+                if(posJoin != null)
                 {
-                    Vector3 position = transform.position;
+                    Vector3 position = posJoin.position;
                     // Arrivals are spread over a 20 x 20 square. A posJoin at (100, y, 50) lands
                     // anywhere in x 90..110 and z 40..60.
                     float x = UnityEngine.Random.Range(position.x - 10f, position.x + 10f);
@@ -845,7 +845,7 @@ public class Load
                     position.z = z;
                     Canvas.avatar.transform.position = position;
                     Load.JOIN_POS_CUR = position;
-                    flag = true;
+                    isJoinPosSet = true;
                 }
             }
 
@@ -854,9 +854,9 @@ public class Load
                 for (int k = 0; k < child.childCount; k++)
                 {
                     Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 2);
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 2);
                     chairObj.name = child.gameObject.tag;
-                    num++;
+                    idChair++;
                     chairObj.action = Base.SIT;
                     chairObj.idObj = child3.GetInstanceID();
                     Load.listChairs.addElement(chairObj);
@@ -867,9 +867,9 @@ public class Load
                 for (int k = 0; k < child.childCount; k++)
                 {
                     Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 1);
-                    chairObj.name = child.gameObject.tag + " ID " + num;
-                    num++;
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
+                    chairObj.name = child.gameObject.tag + " ID " + idChair;
+                    idChair++;
                     chairObj.action = Base.NAM_GIUONG;
                     chairObj.idObj = child3.GetInstanceID();
                     Load.listChairs.addElement(chairObj);
@@ -901,17 +901,17 @@ public class Load
                 }
             }
         }
-        if (!flag)
+        if (!isJoinPosSet)
         {
-            Transform transform = Load.mapObject.transform.FindChild("posJoin1");
-            if (Load.BUS_STATE == 0 || transform == null)
+            Transform posJoin = Load.mapObject.transform.FindChild("posJoin1");
+            if (Load.BUS_STATE == 0 || posJoin == null)
             {
-                transform = Load.mapObject.transform.FindChild(Load.POS_JOIN);
+                posJoin = Load.mapObject.transform.FindChild(Load.POS_JOIN);
                 Load.BUS_STATE = 0;
             }
-            if (transform != null)
+            if (posJoin != null)
             {
-                Vector3 position = transform.gameObject.transform.position;
+                Vector3 position = posJoin.gameObject.transform.position;
                 float x = UnityEngine.Random.Range(position.x - 10f, position.x + 10f);
                 position.x = x;
                 float z = UnityEngine.Random.Range(position.z - 10f, position.z + 10f);
@@ -957,7 +957,7 @@ public class Load
         // This must stay after the loop, because the spawn lookup above reads the previous map's
         // name from nameMap. An empty NAME_MAP entry stores an empty name, which turns the gate
         // lookup off on the next load.
-        Load.nameMap = text;
+        Load.nameMap = mapName;
     }
 
     /// <summary>
