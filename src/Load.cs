@@ -967,24 +967,24 @@ public class Load
     /// </summary>
     private void setColisionMap(int index, bool isCreateChar)
     {
-        int num = 0;
-        string text = string.Empty;
+        int idChair = 0;
+        string mapName = string.Empty;
         if (index < 100)
         {
-            text = Load.NAME_MAP[index];
+            mapName = Load.NAME_MAP[index];
         }
         else
         {
             // Every house map here gets the single name MAP_HOUSE. BUS_STATE and the avatar
             // position are left untouched.
-            text = "MAP_HOUSE";
+            mapName = "MAP_HOUSE";
         }
         Load.OBJ_JOIN_WATER = null;
         Load.OBJ_JOIN_FLOOR = null;
         Out.printLine(string.Concat(new string[]
         {
             "setColisionMap:",
-            text,
+            mapName,
             ":",
             Load.nameMap,
             ":"
@@ -1015,9 +1015,9 @@ public class Load
                     if (child.gameObject.tag == Load.CHAIR_2 || child.gameObject.tag == "sofa")
                     {
                         child3.gameObject.AddComponent<BoxCollider>();
-                        ChairObj chairObj = new ChairObj((sbyte)num, 1);
+                        ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
                         chairObj.name = child.gameObject.tag;
-                        num++;
+                        idChair++;
                         if (child.gameObject.tag == Load.CHAIR_2)
                         {
                             chairObj.action = Base.GHE_CAO;
@@ -1037,9 +1037,9 @@ public class Load
                 for (int k = 0; k < child.childCount; k++)
                 {
                     Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 2);
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 2);
                     chairObj.name = child.gameObject.tag;
-                    num++;
+                    idChair++;
                     chairObj.action = Base.SIT;
                     chairObj.idObj = child3.GetInstanceID();
                     Load.listChairs.addElement(chairObj);
@@ -1051,9 +1051,9 @@ public class Load
                 for (int k = 0; k < child.childCount; k++)
                 {
                     Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 1);
-                    chairObj.name = child.gameObject.tag + " ID " + num;
-                    num++;
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
+                    chairObj.name = child.gameObject.tag + " ID " + idChair;
+                    idChair++;
                     chairObj.action = Base.NAM_GIUONG;
                     chairObj.idObj = child3.GetInstanceID();
                     Out.Log("ADD GIUONG 2 MAP " + chairObj.idObj);
@@ -1066,9 +1066,9 @@ public class Load
                 for (int k = 0; k < child.childCount; k++)
                 {
                     Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 2);
-                    chairObj.name = child.gameObject.tag + " ID " + num;
-                    num++;
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 2);
+                    chairObj.name = child.gameObject.tag + " ID " + idChair;
+                    idChair++;
                     chairObj.action = Base.NAM_GIUONG;
                     chairObj.idObj = child3.GetInstanceID();
                     Out.Log("ADD GIUONG 2 MAP " + chairObj.idObj);
@@ -1088,7 +1088,7 @@ public class Load
             }
         }
 
-        Load.nameMap = text;
+        Load.nameMap = mapName;
     }
 
     public static void addChair(int num, string name, short action, int idObj, int w)
