@@ -1091,9 +1091,9 @@ public class Load
         Load.nameMap = mapName;
     }
 
-    public static void addChair(int num, string name, short action, int idObj, int w)
+    public static void addChair(int places, string name, short action, int idObj, int w)
     {
-        Load.addChair(num, name, action, idObj, w, null, -1);
+        Load.addChair(places, name, action, idObj, w, null, -1);
     }
 
     /// <summary>
@@ -1101,16 +1101,16 @@ public class Load
     /// equal list positions as long as listChairs is only appended to. The sbyte cast limits this
     /// to 127.
     /// </summary>
-    public static sbyte addChair(int num, string name, short action, int idObj, int w, GameObject gameObj, int idDynamic)
+    public static sbyte addChair(int places, string name, short action, int idObj, int w, GameObject gameObj, int idDynamic)
     {
-        sbyte b = (sbyte)Load.listChairs.size();
-        ChairObj chairObj = new ChairObj(b, num, w, gameObj);
+        sbyte idChair = (sbyte)Load.listChairs.size();
+        ChairObj chairObj = new ChairObj(idChair, places, w, gameObj);
         chairObj.name = name;
         chairObj.action = action;
         chairObj.idObj = idObj;
         chairObj.idDynamic = idDynamic;
         Load.listChairs.addElement(chairObj);
-        return b;
+        return idChair;
     }
 
     /// <summary>
