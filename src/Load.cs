@@ -1301,26 +1301,26 @@ public class Load
             UnityEngine.Object.Destroy(Load.mapObject);
         }
         Load.mapObject = null;
-        int num = 0;
+        int idBundle = 0;
         if (index >= 500)
         {
-            num = index;
+            idBundle = index;
         }
         else if (index < 100)
         {
-            num = HouseInfo.getMapInfo(index);
+            idBundle = HouseInfo.getMapInfo(index);
         }
         if (index == 2 || index == 3)
         {
-            num = 500 + index;
+            idBundle = 500 + index;
             if (this.checkNightMap(index, false))
             {
-                num = 600 + index;
+                idBundle = 600 + index;
             }
         }
-        if (num > 0)
+        if (idBundle > 0)
         {
-            Load.mapObject = LoadAssetFromBundle.main.getObjectBytesNOW(-3, num + string.Empty);
+            Load.mapObject = LoadAssetFromBundle.main.getObjectBytesNOW(-3, idBundle + string.Empty);
             if (Load.mapObject != null)
             {
                 Load.mapObject.name = "MapDynamic " + index;
@@ -1328,42 +1328,42 @@ public class Load
         }
         if (index < 500 && Load.mapObject == null)
         {
-            string text = "/modelClone";
+            string modelSuffix = "/modelClone";
             if (this.checkNightMap(index, false))
             {
-                text = "/modelCloneN";
+                modelSuffix = "/modelCloneN";
             }
             // The beach variant of map 18 adds a B suffix, giving modelCloneB or modelCloneNB.
             if (Load.isBeachMap && index == 18)
             {
-                text += "B";
+                modelSuffix += "B";
             }
             // House index 123 loads map/house/23. On graphics levels above 3, when index % 10 is 2
             // or more, the exterior from map/house/21 (123 - 100 - 3 + 1) is attached as a child.
             if (index > 100)
             {
-                Load.mapObject = Main.loadmap("map/house/" + (index - 100) + text);
+                Load.mapObject = Main.loadmap("map/house/" + (index - 100) + modelSuffix);
                 Load.mapObject.name = "Map house " + (index - 100);
                 if (SettingPopup.realLevelGraphics > 3 && index % 10 > 1)
                 {
-                    string text2 = "/modelCloneOut";
+                    string exteriorSuffix = "/modelCloneOut";
                     // Night here is 19:00 to 05:59, the same window checkNightMap uses.
                     if (mSystem.currentHour() > 18 || mSystem.currentHour() < 6)
                     {
-                        text2 = "/modelCloneOutN";
+                        exteriorSuffix = "/modelCloneOutN";
                     }
-                    GameObject gameObject = Main.loadmap(string.Concat(new object[]
+                    GameObject exterior = Main.loadmap(string.Concat(new object[]
                     {
 						"map/house/",
 						index - 100 - index % 10 + 1,
-						text2
+						exteriorSuffix
                     }));
-                    gameObject.transform.parent = Load.mapObject.transform;
+                    exterior.transform.parent = Load.mapObject.transform;
                 }
             }
             else
             {
-                Load.mapObject = Main.loadmap("map/" + index + text);
+                Load.mapObject = Main.loadmap("map/" + index + modelSuffix);
                 Load.mapObject.name = "Map " + index;
             }
         }
