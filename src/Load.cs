@@ -1553,18 +1553,18 @@ public class Load
             DynamicObject dynamicObject = (DynamicObject)list.elementAt(i);
             if (dynamicObject.type == 0)
             {
-                bool flag = false;
+                bool isListed = false;
                 for (int j = 0; j < Load.listDynamicObj.size(); j++)
                 {
-                    DynamicObject dynamicObject2 = (DynamicObject)Load.listDynamicObj.elementAt(j);
-                    if (dynamicObject2.type == 0 && dynamicObject.ID == dynamicObject2.ID)
+                    DynamicObject listed = (DynamicObject)Load.listDynamicObj.elementAt(j);
+                    if (listed.type == 0 && dynamicObject.ID == listed.ID)
                     {
                         Out.Log("Have same item map " + dynamicObject.ID);
-                        flag = true;
+                        isListed = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!isListed)
                 {
                     Load.addDynamicObj(dynamicObject);
                 }
@@ -1719,17 +1719,17 @@ public class Load
                 }
                 else
                 {
-                    bool flag = false;
+                    bool isInNewList = false;
                     for (int j = 0; j < list.size(); j++)
                     {
-                        DynamicObject dynamicObject2 = (DynamicObject)list.elementAt(j);
-                        if (dynamicObject2.type == 0 && dynamicObject.ID == dynamicObject2.ID)
+                        DynamicObject incoming = (DynamicObject)list.elementAt(j);
+                        if (incoming.type == 0 && dynamicObject.ID == incoming.ID)
                         {
-                            flag = true;
+                            isInNewList = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!isInNewList)
                     {
                         dynamicObject.destroy();
                         Load.listDynamicObj.removeElementAt(i);
