@@ -1763,16 +1763,16 @@ public class Load
         {
             return true;
         }
-        int num = 0;
+        int capReduction = 0;
         if (Main.isWP)
         {
-            num = 2;
+            capReduction = 2;
         }
-        if (Load.numPlayerLoad < 13 - num && SettingPopup.realLevelGraphics >= 2)
+        if (Load.numPlayerLoad < 13 - capReduction && SettingPopup.realLevelGraphics >= 2)
         {
             return true;
         }
-        if (Load.numPlayerLoad < 10 - num)
+        if (Load.numPlayerLoad < 10 - capReduction)
         {
             return true;
         }
