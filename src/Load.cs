@@ -2324,10 +2324,10 @@ public class Load
                 }
                 // The shop type comes from TypeLayer.typeDetail, or from the collider's layer
                 // number when there is no TypeLayer.
-                TypeLayer component = raycastHit.collider.gameObject.GetComponent<TypeLayer>();
-                if (component != null)
+                TypeLayer typeLayer = raycastHit.collider.gameObject.GetComponent<TypeLayer>();
+                if (typeLayer != null)
                 {
-                    ShopScr.setTypeShop(component.typeDetail);
+                    ShopScr.setTypeShop(typeLayer.typeDetail);
                     Load.doJoin(raycastHit.collider, raycastHit.point);
                 }
                 else
@@ -2402,25 +2402,25 @@ public class Load
                     }
                     else
                     {
-                        int num = int.Parse(raycastHit.collider.gameObject.name);
-                        DynamicObject dynamicObject = Load.getDynamicObj(num);
+                        int idDynamic = int.Parse(raycastHit.collider.gameObject.name);
+                        DynamicObject dynamicObject = Load.getDynamicObj(idDynamic);
                         // A dynamic object can be used when it is idle or when its animation
                         // loops.
                         if (dynamicObject != null && (!dynamicObject.isPlayAnim() || (dynamicObject.modelObj != null && dynamicObject.modelObj.animation != null && dynamicObject.modelObj.animation.wrapMode == WrapMode.Loop)))
                         {
-                            ChairObj chairObj2 = Load.getChairObj(dynamicObject.idChair);
-                            if (chairObj2 == null)
+                            ChairObj dynChair = Load.getChairObj(dynamicObject.idChair);
+                            if (dynChair == null)
                             {
                                 return Vector3.zero;
                             }
-                            int indexAbleItemHouse2 = chairObj2.getIndexAbleItemHouse();
-                            if (indexAbleItemHouse2 == 100)
+                            int dynIndexAble = dynChair.getIndexAbleItemHouse();
+                            if (dynIndexAble == 100)
                             {
                                 return Vector3.zero;
                             }
-                            if (chairObj2.isActionItem)
+                            if (dynChair.isActionItem)
                             {
-                                Load.setActionItem(chairObj2, raycastHit.collider.gameObject, true, num, -1, indexAbleItemHouse2);
+                                Load.setActionItem(dynChair, raycastHit.collider.gameObject, true, idDynamic, -1, dynIndexAble);
                             }
                         }
                     }
@@ -2456,24 +2456,24 @@ public class Load
                         MenuNPC.gI().startInteractHouseItem(houseItem, raycastHit.collider.gameObject);
                         // For house items the menu opens, and the walk goes to the posJ child when
                         // there is one.
-                        Transform transform = raycastHit.collider.gameObject.transform.FindChild("posJ");
-                        if (transform != null)
+                        Transform posJ = raycastHit.collider.gameObject.transform.FindChild("posJ");
+                        if (posJ != null)
                         {
-                            return transform.position;
+                            return posJ.position;
                         }
                     }
                     else
                     {
-                        int num = int.Parse(raycastHit.collider.gameObject.name);
+                        int idObj = int.Parse(raycastHit.collider.gameObject.name);
                         // Only names of 1000000000 and above open the object menu. The walk goes
                         // to its posJ child, or nowhere when it has none.
-                        if (num >= 1000000000)
+                        if (idObj >= 1000000000)
                         {
-                            MenuNPC.gI().startInteractObj(num, raycastHit.collider.gameObject);
-                            Transform transform = raycastHit.collider.gameObject.transform.FindChild("posJ");
-                            if (transform != null)
+                            MenuNPC.gI().startInteractObj(idObj, raycastHit.collider.gameObject);
+                            Transform posJ = raycastHit.collider.gameObject.transform.FindChild("posJ");
+                            if (posJ != null)
                             {
-                                return transform.position;
+                                return posJ.position;
                             }
                         }
                     }
