@@ -2217,10 +2217,10 @@ public class Load
             }
             else if (Canvas.avatar.setPosTo(posTouchOnMap.x, posTouchOnMap.z))
             {
-                Vector3 vector = new Vector3(posTouchOnMap.x, Canvas.avatar.transform.position.y, posTouchOnMap.z);
+                Vector3 movePos = new Vector3(posTouchOnMap.x, Canvas.avatar.transform.position.y, posTouchOnMap.z);
                 if (Canvas.avatar.transform != null)
                 {
-                    ParkService.gI().doMove(vector);
+                    ParkService.gI().doMove(movePos);
                 }
                 if (Load.arrowTarget != null)
                 {
@@ -2529,9 +2529,9 @@ public class Load
     /// </summary>
     public static bool checkCanMove(Vector3 Pos)
     {
-        Vector3 vector = Camera.main.WorldToScreenPoint(Pos);
-        vector.z = 0f;
-        Ray ray = Camera.main.ScreenPointToRay(vector);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(Pos);
+        screenPos.z = 0f;
+        Ray ray = Camera.main.ScreenPointToRay(screenPos);
         RaycastHit raycastHit;
         return Physics.Raycast(ray, out raycastHit, 1000f) && raycastHit.collider.gameObject.layer != 13 && raycastHit.collider.tag == "floor";
     }
