@@ -2791,16 +2791,16 @@ public class Load
         }
         else
         {
-            Transform transform2 = collition.gameObject.transform.FindChild(Load.POS_JOIN);
-            if (transform2 == null)
+            Transform posJoin = collition.gameObject.transform.FindChild(Load.POS_JOIN);
+            if (posJoin == null)
             {
                 Canvas.avatar.setPosTo(posCur.x, posCur.z);
                 ParkService.gI().doMove(new Vector3(posCur.x, Canvas.avatar.transform.position.y, posCur.z));
             }
             else
             {
-                Canvas.avatar.setPosTo(transform2.position.x, transform2.position.z);
-                ParkService.gI().doMove(new Vector3(transform2.position.x, Canvas.avatar.transform.position.y, transform2.position.z));
+                Canvas.avatar.setPosTo(posJoin.position.x, posJoin.position.z);
+                ParkService.gI().doMove(new Vector3(posJoin.position.x, Canvas.avatar.transform.position.y, posJoin.position.z));
             }
         }
         // The gate name is kept on the pending move.
