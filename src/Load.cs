@@ -2816,19 +2816,19 @@ public class Load
     public static void setSofa(GameObject gameObj, string tag)
     {
         Out.printLine("setSofa: " + Canvas.avatar.action);
-        Vector3 vector = gameObj.GetComponent<BoxCollider>().size;
+        Vector3 size = gameObj.GetComponent<BoxCollider>().size;
         // Box size times the object's own localScale gives its world size; parent scale is not
         // included.
-        vector = new Vector3(vector.x * gameObj.transform.localScale.x, vector.y * gameObj.transform.localScale.y, vector.z * gameObj.transform.localScale.z);
-        Vector3 vector2 = Vector3.zero;
+        size = new Vector3(size.x * gameObj.transform.localScale.x, size.y * gameObj.transform.localScale.y, size.z * gameObj.transform.localScale.z);
+        Vector3 facing = Vector3.zero;
         Quaternion quaternion = default(Quaternion);
-        Vector3 vector3 = Vector3.zero;
-        Vector3 vector4 = Vector3.zero;
-        Vector3 vector5 = Vector3.zero;
-        Vector3 vector6 = Vector3.zero;
+        Vector3 walkOffset = Vector3.zero;
+        Vector3 sitOffset = Vector3.zero;
+        Vector3 walkExtra = Vector3.zero;
+        Vector3 sitExtra = Vector3.zero;
         if (Canvas.avatar.isSitOnSomeThing())
         {
-            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
             Canvas.avatar.isWaitChair = true;
             return;
         }
@@ -2852,56 +2852,56 @@ public class Load
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAble;
-            vector2 = gameObj.transform.eulerAngles + new Vector3(0f, 90f, 0f);
+            facing = gameObj.transform.eulerAngles + new Vector3(0f, 90f, 0f);
             quaternion = gameObj.transform.rotation;
             quaternion.eulerAngles += new Vector3(0f, 90f, 0f);
             // Sofa: the approach is from the right side, half the width plus 6 out, so a width of
             // 20 gives 16. The facing turns 90 degrees.
-            vector3 = gameObj.transform.right * (vector.x / 2f + 6f);
-            vector4 = gameObj.transform.right * (vector.x / 2f + 6f);
-            vector5 = (vector6 = Vector3.zero);
+            walkOffset = gameObj.transform.right * (size.x / 2f + 6f);
+            sitOffset = gameObj.transform.right * (size.x / 2f + 6f);
+            walkExtra = (sitExtra = Vector3.zero);
         }
         else if (tag == Load.CHAIR_2)
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAble;
-            vector2 = gameObj.transform.eulerAngles + new Vector3(0f, 360f, 0f);
+            facing = gameObj.transform.eulerAngles + new Vector3(0f, 360f, 0f);
             quaternion = gameObj.transform.rotation;
             // High chair: the approach point is 4 units in front.
-            vector3 = gameObj.transform.forward * 4f;
-            vector4 = gameObj.transform.forward * 4f;
+            walkOffset = gameObj.transform.forward * 4f;
+            sitOffset = gameObj.transform.forward * 4f;
         }
         else if (tag == "chairForward")
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAble;
-            vector2 = gameObj.transform.eulerAngles + new Vector3(0f, 360f, 0f);
+            facing = gameObj.transform.eulerAngles + new Vector3(0f, 360f, 0f);
             quaternion = gameObj.transform.rotation;
-            int num = 6;
+            int frontGap = 6;
             if (gameObj.name == Load.BUS)
             {
-                num = 8;
+                frontGap = 8;
             }
-            vector3 = gameObj.transform.forward * (vector.z / 2f + (float)num);
-            vector4 = gameObj.transform.forward * (vector.z / 2f + (float)num);
+            walkOffset = gameObj.transform.forward * (size.z / 2f + frontGap);
+            sitOffset = gameObj.transform.forward * (size.z / 2f + frontGap);
             // Forward chair: half the depth plus 6 in front (8 for the bus), then 6 units to the
             // right per seat index, so seat 2 sits 12 to the right.
-            vector5 = (vector6 = gameObj.transform.right * (float)(indexAble * 6));
+            walkExtra = (sitExtra = gameObj.transform.right * (indexAble * 6));
         }
-        Vector3 vector7 = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
-        vector7 += vector3;
-        vector7 += vector5;
-        ParkService.gI().doMove(new Vector3(vector7.x, Canvas.avatar.transform.position.y, vector7.z), 1);
-        Canvas.avatar.setPosToItemHouse(vector7.x, vector7.z, quaternion);
+        Vector3 walkPos = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
+        walkPos += walkOffset;
+        walkPos += walkExtra;
+        ParkService.gI().doMove(new Vector3(walkPos.x, Canvas.avatar.transform.position.y, walkPos.z), 1);
+        Canvas.avatar.setPosToItemHouse(walkPos.x, walkPos.z, quaternion);
         // posExactly is where the walk ends, posSub the sitting point, and posCur the approach
         // point. Here the approach and seat offsets are equal.
         Canvas.avatar.posTo.action = chairObj.action;
-        Canvas.avatar.posTo.posExactly = new Vector2(vector7.x, vector7.z);
-        Vector3 vector8 = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
-        vector8 += vector4;
-        vector8 += vector6;
-        Canvas.avatar.posTo.posSub = new Vector2(vector8.x, vector8.z);
-        Canvas.avatar.posTo.posCur = new Vector2(vector7.x, vector7.z);
+        Canvas.avatar.posTo.posExactly = new Vector2(walkPos.x, walkPos.z);
+        Vector3 sitPos = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
+        sitPos += sitOffset;
+        sitPos += sitExtra;
+        Canvas.avatar.posTo.posSub = new Vector2(sitPos.x, sitPos.z);
+        Canvas.avatar.posTo.posCur = new Vector2(walkPos.x, walkPos.z);
     }
 
     public static void setItemHouse(GameObject gameObj, string tag)
