@@ -2907,17 +2907,17 @@ public class Load
     public static void setItemHouse(GameObject gameObj, string tag)
     {
         Out.printLine("setItemHouse: " + tag);
-        Vector3 vector = gameObj.GetComponent<BoxCollider>().size;
-        vector = new Vector3(vector.x * gameObj.transform.localScale.x, vector.y * gameObj.transform.localScale.y, vector.z * gameObj.transform.localScale.z);
-        Vector3 vector2 = Vector3.zero;
+        Vector3 size = gameObj.GetComponent<BoxCollider>().size;
+        size = new Vector3(size.x * gameObj.transform.localScale.x, size.y * gameObj.transform.localScale.y, size.z * gameObj.transform.localScale.z);
+        Vector3 facing = Vector3.zero;
         Quaternion quaternion = default(Quaternion);
-        Vector3 vector3 = Vector3.zero;
-        Vector3 vector4 = Vector3.zero;
-        Vector3 vector5 = Vector3.zero;
-        Vector3 vector6 = Vector3.zero;
+        Vector3 walkOffset = Vector3.zero;
+        Vector3 sitOffset = Vector3.zero;
+        Vector3 walkExtra = Vector3.zero;
+        Vector3 sitExtra = Vector3.zero;
         if (Canvas.avatar.isSitOnSomeThing())
         {
-            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
             Canvas.avatar.isWaitChair = true;
             return;
         }
@@ -2938,24 +2938,24 @@ public class Load
             Load.setActionItem(chairObj, gameObj, false, -1, -1, indexAbleItemHouse);
             return;
         }
-        vector2 = gameObj.transform.eulerAngles;
+        facing = gameObj.transform.eulerAngles;
         quaternion = gameObj.transform.rotation;
         float offsetW = chairObj.getOffsetW();
-        Vector3 vector7 = new Vector3(-offsetW, 0f, 0f);
+        Vector3 offsetWShift = new Vector3(-offsetW, 0f, 0f);
         // offsetW is applied along world axes chosen by the quarter of the item's yaw: 0..89 gives
         // -x, 90..179 +z, 180..269 +x, and 270..359 -z. For example, a yaw of 135 gives (0, 0,
         // offsetW).
-        if ((int)vector2.y / 90 == 1)
+        if ((int)facing.y / 90 == 1)
         {
-            vector7 = new Vector3(0f, 0f, offsetW);
+            offsetWShift = new Vector3(0f, 0f, offsetW);
         }
-        else if ((int)vector2.y / 90 == 2)
+        else if ((int)facing.y / 90 == 2)
         {
-            vector7 = new Vector3(offsetW, 0f, 0f);
+            offsetWShift = new Vector3(offsetW, 0f, 0f);
         }
-        else if ((int)vector2.y / 90 == 3)
+        else if ((int)facing.y / 90 == 3)
         {
-            vector7 = new Vector3(0f, 0f, -offsetW);
+            offsetWShift = new Vector3(0f, 0f, -offsetW);
         }
         Out.printLine(string.Concat(new object[]
         {
@@ -2971,44 +2971,44 @@ public class Load
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAbleItemHouse;
             // ghe1 has one seat, 9 units in front.
-            Vector3 vector8 = gameObj.transform.forward * 9f;
-            vector5 = (vector6 = vector8);
-            vector3 = (vector4 = vector7);
+            Vector3 forwardOffset = gameObj.transform.forward * 9f;
+            walkExtra = (sitExtra = forwardOffset);
+            walkOffset = (sitOffset = offsetWShift);
         }
         else if (tag == "ghe2")
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAbleItemHouse;
-            Vector3 vector8 = gameObj.transform.forward * 9f;
-            vector5 = (vector6 = vector8);
+            Vector3 forwardOffset = gameObj.transform.forward * 9f;
+            walkExtra = (sitExtra = forwardOffset);
             // ghe2 seats sit 9 in front: index 0 at 2 to the left and index 1 at 14 to the left,
             // 12 apart.
-            Vector3 vector9 = gameObj.transform.right * -2f;
-            vector3 = (vector4 = vector9 + vector7);
+            Vector3 sideOffset = gameObj.transform.right * -2f;
+            walkOffset = (sitOffset = sideOffset + offsetWShift);
             if (indexAbleItemHouse == 1)
             {
-                vector9 = gameObj.transform.right * -14f;
-                vector3 = (vector4 = vector9 + vector7);
+                sideOffset = gameObj.transform.right * -14f;
+                walkOffset = (sitOffset = sideOffset + offsetWShift);
             }
         }
         else if (tag == "ghe3")
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAbleItemHouse;
-            Vector3 vector8 = gameObj.transform.forward * 9f;
-            vector5 = (vector6 = vector8);
+            Vector3 forwardOffset = gameObj.transform.forward * 9f;
+            walkExtra = (sitExtra = forwardOffset);
             // ghe3 seats sit at 2, 14 and 28 to the left, with no offsetW.
-            Vector3 vector10 = gameObj.transform.right * -2f;
-            vector3 = (vector4 = vector10);
+            Vector3 sideOffset = gameObj.transform.right * -2f;
+            walkOffset = (sitOffset = sideOffset);
             if (indexAbleItemHouse == 1)
             {
-                vector10 = gameObj.transform.right * -14f;
-                vector3 = (vector4 = vector10);
+                sideOffset = gameObj.transform.right * -14f;
+                walkOffset = (sitOffset = sideOffset);
             }
             else if (indexAbleItemHouse == 2)
             {
-                vector10 = gameObj.transform.right * -28f;
-                vector3 = (vector4 = vector10);
+                sideOffset = gameObj.transform.right * -28f;
+                walkOffset = (sitOffset = sideOffset);
             }
         }
         else if (tag == "ghebar")
@@ -3027,34 +3027,34 @@ public class Load
                 // second slot is 16 further forward. Beds use setPosTo, while seats use
                 // setPosToItemHouse.
                 quaternion.eulerAngles += new Vector3(0f, -90f, 0f);
-                Vector3 vector11 = gameObj.transform.right * -16f;
-                vector3 = (vector4 = vector11);
+                Vector3 sideOffset = gameObj.transform.right * -16f;
+                walkOffset = (sitOffset = sideOffset);
                 if (indexAbleItemHouse == 1)
                 {
-                    Vector3 vector12 = gameObj.transform.forward * 16f;
-                    vector5 = (vector6 = vector12);
+                    Vector3 forwardOffset = gameObj.transform.forward * 16f;
+                    walkExtra = (sitExtra = forwardOffset);
                 }
             }
         }
-        Vector3 vector13 = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
-        Vector3 vector14 = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
-        vector13 += vector3;
-        vector13 += vector5;
-        ParkService.gI().doMove(new Vector3(vector13.x, Canvas.avatar.transform.position.y, vector13.z), 1);
+        Vector3 walkPos = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
+        Vector3 sitPos = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
+        walkPos += walkOffset;
+        walkPos += walkExtra;
+        ParkService.gI().doMove(new Vector3(walkPos.x, Canvas.avatar.transform.position.y, walkPos.z), 1);
         if (tag == "giuong1" || tag == "giuong2")
         {
-            Canvas.avatar.setPosTo(vector13.x, vector13.z, quaternion);
+            Canvas.avatar.setPosTo(walkPos.x, walkPos.z, quaternion);
         }
         else
         {
-            Canvas.avatar.setPosToItemHouse(vector13.x, vector13.z, quaternion);
+            Canvas.avatar.setPosToItemHouse(walkPos.x, walkPos.z, quaternion);
         }
         Canvas.avatar.posTo.action = chairObj.action;
-        Canvas.avatar.posTo.posExactly = new Vector2(vector13.x, vector13.z);
-        vector14 += vector4;
-        vector14 += vector6;
-        Canvas.avatar.posTo.posSub = new Vector2(vector14.x, vector14.z);
-        Canvas.avatar.posTo.posCur = new Vector2(vector13.x, vector13.z);
+        Canvas.avatar.posTo.posExactly = new Vector2(walkPos.x, walkPos.z);
+        sitPos += sitOffset;
+        sitPos += sitExtra;
+        Canvas.avatar.posTo.posSub = new Vector2(sitPos.x, sitPos.z);
+        Canvas.avatar.posTo.posCur = new Vector2(walkPos.x, walkPos.z);
     }
 
     /// <summary>
