@@ -3109,34 +3109,34 @@ public class Load
     /// Reorders the vector in place by ascending world z and returns the same vector. Entries
     /// without a transform keep their slot.
     /// </summary>
-    public static MyVector orderVector(MyVector obj)
+    public static MyVector orderVector(MyVector list)
     {
-        if (obj == null || obj.size() <= 0)
+        if (list == null || list.size() <= 0)
         {
-            return obj;
+            return list;
         }
-        int num = obj.size();
-        for (int i = 0; i < num - 1; i++)
+        int count = list.size();
+        for (int i = 0; i < count - 1; i++)
         {
-            Base base2 = (Base)obj.elementAt(i);
-            if (base2.transform != null)
+            Base current = (Base)list.elementAt(i);
+            if (current.transform != null)
             {
-                for (int j = i + 1; j < num; j++)
+                for (int j = i + 1; j < count; j++)
                 {
-                    Base base3 = (Base)obj.elementAt(j);
-                    if (base3.transform != null)
+                    Base candidate = (Base)list.elementAt(j);
+                    if (candidate.transform != null)
                     {
-                        if (base2.transform.position.z > base3.transform.position.z)
+                        if (current.transform.position.z > candidate.transform.position.z)
                         {
-                            obj.setElementAt(base2, j);
-                            obj.setElementAt(base3, i);
-                            base2 = base3;
+                            list.setElementAt(current, j);
+                            list.setElementAt(candidate, i);
+                            current = candidate;
                         }
                     }
                 }
             }
         }
-        return obj;
+        return list;
     }
 
     /// <summary>
