@@ -3535,10 +3535,10 @@ public class Load
         Canvas.avatar.setPosToItemHouse(position.x, position.z, Load.OBJ_JOIN_WATER.transform.rotation);
         Canvas.avatar.IDChair = 100;
         Canvas.avatar.indexChair = 80;
-        Canvas.avatar.posTo.action = 80;
-        float num = (float)UnityEngine.Random.Range(30, 45);
-        Vector3 vector = position + Load.OBJ_JOIN_WATER.transform.forward * num;
-        Canvas.avatar.posTo.posExactly = new Vector2(vector.x, vector.z);
+        Canvas.avatar.posTo.action = Base.ACTION_JUMP;
+        float distance = UnityEngine.Random.Range(30, 45);
+        Vector3 endPos = position + Load.OBJ_JOIN_WATER.transform.forward * distance;
+        Canvas.avatar.posTo.posExactly = new Vector2(endPos.x, endPos.z);
         if (Load.arrowTarget != null && !Main.HIDE_GUI)
         {
             Load.arrowTarget.SetActive(true);
@@ -3562,9 +3562,9 @@ public class Load
         Canvas.avatar.setPosToItemHouse(position.x, position.z, Load.OBJ_JOIN_FLOOR.transform.rotation);
         Canvas.avatar.IDChair = 101;
         Canvas.avatar.indexChair = 87;
-        Canvas.avatar.posTo.action = 87;
-        Vector3 vector = position + Load.OBJ_JOIN_FLOOR.transform.forward * 20f;
-        Canvas.avatar.posTo.posExactly = new Vector2(vector.x, vector.z);
+        Canvas.avatar.posTo.action = Base.ACTION_CLIMB;
+        Vector3 endPos = position + Load.OBJ_JOIN_FLOOR.transform.forward * 20f;
+        Canvas.avatar.posTo.posExactly = new Vector2(endPos.x, endPos.z);
         if (Load.arrowTarget != null && !Main.HIDE_GUI)
         {
             Load.arrowTarget.SetActive(true);
