@@ -3146,8 +3146,8 @@ public class Load
     {
         for (int i = 0; i < Load.ListPlayerLeaveDance.size(); i++)
         {
-            int num = (int)Load.ListPlayerLeaveDance.elementAt(i);
-            if (num == IDplayer)
+            int IDleft = (int)Load.ListPlayerLeaveDance.elementAt(i);
+            if (IDleft == IDplayer)
             {
                 Load.ListPlayerLeaveDance.removeElementAt(i);
                 i--;
