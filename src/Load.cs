@@ -3504,14 +3504,14 @@ public class Load
         }
         Load.bus.name = "BUS_model";
         Load.bus.SetActive(true);
-        Transform transform = Load.mapObject.transform.FindChild("posBus");
-        Vector3 vector = new Vector3(Canvas.avatar.transform.position.x, 0f, transform.position.z);
-        Load.posBusWait = vector;
+        Transform posBus = Load.mapObject.transform.FindChild("posBus");
+        Vector3 waitPos = new Vector3(Canvas.avatar.transform.position.x, 0f, posBus.position.z);
+        Load.posBusWait = waitPos;
         Load.bus.transform.position = Load.posBusWait;
-        Transform transform2 = Load.bus.transform.FindChild("diemdau_xebus");
-        Load.transPos = transform2;
+        Transform busStart = Load.bus.transform.FindChild("diemdau_xebus");
+        Load.transPos = busStart;
         Load.bus.animation.Play("run 0");
-        Main.myCamera.changeCameraView(new Vector3(vector.x, vector.y + 190f, vector.z + 80f), new Vector3(60f, 180f, 0f));
+        Main.myCamera.changeCameraView(new Vector3(waitPos.x, waitPos.y + 190f, waitPos.z + 80f), new Vector3(60f, 180f, 0f));
         if (Load.typeBus == 0)
         {
             // The arriving avatar is kept far above the map until updateBus puts it at the door.
