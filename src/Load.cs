@@ -278,10 +278,10 @@ public class Load
         MiniMapScr.isFromMiniMap = false;
         for (int i = Load.listPlayer.size() - 1; i >= 0; i--)
         {
-            Base base2 = (Base)Load.listPlayer.elementAt(i);
-            if (base2.ID != Canvas.avatar.ID)
+            Base player = (Base)Load.listPlayer.elementAt(i);
+            if (player.ID != Canvas.avatar.ID)
             {
-                Load.removePlayer((Avatar)base2);
+                Load.removePlayer((Avatar)player);
             }
         }
         if (Load.arrowTarget != null)
@@ -929,8 +929,8 @@ public class Load
                 bool isHavePlayer = false;
                 for (int i = Load.listPlayer.size() - 1; i >= 0; i--)
                 {
-                    Base base2 = (Base)Load.listPlayer.elementAt(i);
-                    if (base2.ID == Canvas.avatar.ID)
+                    Base player = (Base)Load.listPlayer.elementAt(i);
+                    if (player.ID == Canvas.avatar.ID)
                     {
                         isHavePlayer = true;
                     }
@@ -1207,11 +1207,11 @@ public class Load
         Out.Log("----removePlayer");
         for (int i = Load.listPlayer.size() - 1; i >= 0; i--)
         {
-            Base base2 = (Base)Load.listPlayer.elementAt(i);
-            if (base2.ID != Canvas.avatar.ID)
+            Base player = (Base)Load.listPlayer.elementAt(i);
+            if (player.ID != Canvas.avatar.ID)
             {
-                ((Avatar)base2).deleteParticleAction();
-                Load.removePlayer((Avatar)base2);
+                ((Avatar)player).deleteParticleAction();
+                Load.removePlayer((Avatar)player);
             }
         }
         if (Canvas.avatar != null)
@@ -1234,10 +1234,10 @@ public class Load
         Out.Log("----resetActionPlayer");
         for (int i = Load.listPlayer.size() - 1; i >= 0; i--)
         {
-            Base base2 = (Base)Load.listPlayer.elementAt(i);
-            if (base2.ID != Canvas.avatar.ID)
+            Base player = (Base)Load.listPlayer.elementAt(i);
+            if (player.ID != Canvas.avatar.ID)
             {
-                ((Avatar)base2).resetAction();
+                ((Avatar)player).resetAction();
             }
         }
         if (Canvas.avatar != null)
@@ -1976,12 +1976,12 @@ public class Load
         {
             for (int i = 0; i < Load.listPlayer.size(); i++)
             {
-                Base base2 = (Base)Load.listPlayer.elementAt(i);
-                if (base2.subMenu != null && base2.subMenu.curAction != null)
+                Base player = (Base)Load.listPlayer.elementAt(i);
+                if (player.subMenu != null && player.subMenu.curAction != null)
                 {
-                    if (base2.subMenu.isPoint(base2.xTop, base2.yTop))
+                    if (player.subMenu.isPoint(player.xTop, player.yTop))
                     {
-                        this.avaMenu = base2;
+                        this.avaMenu = player;
                         // && binds before ||. Type 0 menu actions work only while the own avatar's
                         // menu is a food service one; any other type always works.
                         if (Canvas.avatar.subMenu != null && Canvas.avatar.subMenu.isFoodSer && this.avaMenu.subMenu.curAction.type == 0 || this.avaMenu.subMenu.curAction.type != 0)
@@ -2001,21 +2001,21 @@ public class Load
                 {
                     // The voice bubble hit box is 80 x 80 starting at (xTop - 40, yTop - 100), and
                     // it reacts only when the pointer has not moved.
-                    if (!Canvas.isPointerMove && base2.chat != null && base2.chat.isChatvoice && Canvas.isPoint(base2.xTop - 40, base2.yTop - 100, 80, 80))
+                    if (!Canvas.isPointerMove && player.chat != null && player.chat.isChatvoice && Canvas.isPoint(player.xTop - 40, player.yTop - 100, 80, 80))
                     {
                         this.isClickChatVoice = true;
                         Canvas.isPointerClick = false;
-                        this.IDvoice = base2.chat.IDchatVoice;
+                        this.IDvoice = player.chat.IDchatVoice;
                         Load.isClickPet = false;
                         this.curFocusPet = null;
                         break;
                     }
                     // The player hit box is 50 x 180 starting at (xHip - 25, yHip - 100). The own
                     // avatar cannot be selected.
-                    if (base2.ID != Canvas.avatar.ID && Canvas.isPoint(base2.xHip - 25, base2.yHip - 100, 50, 180))
+                    if (player.ID != Canvas.avatar.ID && Canvas.isPoint(player.xHip - 25, player.yHip - 100, 50, 180))
                     {
                         this.isTrans = true;
-                        this.IDDB = base2.ID;
+                        this.IDDB = player.ID;
                         Canvas.isPointerClick = false;
                         Load.isClickPet = false;
                         this.curFocusPet = null;
@@ -3100,8 +3100,8 @@ public class Load
     {
         for (int i = 0; i < Load.listPlayer.size(); i++)
         {
-            Base base2 = (Base)Load.listPlayer.elementAt(i);
-            base2.paint(g);
+            Base player = (Base)Load.listPlayer.elementAt(i);
+            player.paint(g);
         }
     }
 
