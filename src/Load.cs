@@ -770,8 +770,8 @@ public class Load
                 {
                     for (int j = 0; j < child.childCount; j++)
                     {
-                        Transform child2 = child.GetChild(j);
-                        child2.gameObject.AddComponent<MeshCollider>();
+                        Transform subObj = child.GetChild(j);
+                        subObj.gameObject.AddComponent<MeshCollider>();
                     }
                 }
                 else
@@ -783,14 +783,14 @@ public class Load
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
+                    Transform seat = child.GetChild(k);
                     // A layer-13 group with any other tag registers no seats; only "chair" and
                     // "sofa" groups do.
                     if (child.gameObject.tag == Load.CHAIR_2 || child.gameObject.tag == "sofa")
                     {
                         // The BoxCollider makes the seat hittable by the tap raycast, and it
                         // supplies the size that setSofa reads.
-                        child3.gameObject.AddComponent<BoxCollider>();
+                        seat.gameObject.AddComponent<BoxCollider>();
                         // Seat IDs come from one counter shared by sofas, chairs, forward chairs
                         // and beds, in child order. It starts at 0 after listChairs was cleared,
                         // so each ID equals the seat's position in listChairs. The sbyte cast
@@ -809,7 +809,7 @@ public class Load
                         // The key is the Transform's instance ID. setSofa and setItemHouse look
                         // seats up with gameObj.transform.GetInstanceID(), so both sides must keep
                         // using the Transform, not the GameObject.
-                        chairObj.idObj = child3.GetInstanceID();
+                        chairObj.idObj = seat.GetInstanceID();
                         Load.listChairs.addElement(chairObj);
                     }
                 }
@@ -853,12 +853,12 @@ public class Load
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
+                    Transform seat = child.GetChild(k);
                     ChairObj chairObj = new ChairObj((sbyte)idChair, 2);
                     chairObj.name = child.gameObject.tag;
                     idChair++;
                     chairObj.action = Base.SIT;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Load.listChairs.addElement(chairObj);
                 }
             }
@@ -866,12 +866,12 @@ public class Load
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
+                    Transform seat = child.GetChild(k);
                     ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
                     chairObj.name = child.gameObject.tag + " ID " + idChair;
                     idChair++;
                     chairObj.action = Base.NAM_GIUONG;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Load.listChairs.addElement(chairObj);
                 }
             }
