@@ -998,8 +998,8 @@ public class Load
                 {
                     for (int j = 0; j < child.childCount; j++)
                     {
-                        Transform child2 = child.GetChild(j);
-                        child2.gameObject.AddComponent<MeshCollider>();
+                        Transform subObj = child.GetChild(j);
+                        subObj.gameObject.AddComponent<MeshCollider>();
                     }
                 }
                 else
@@ -1011,10 +1011,10 @@ public class Load
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
+                    Transform seat = child.GetChild(k);
                     if (child.gameObject.tag == Load.CHAIR_2 || child.gameObject.tag == "sofa")
                     {
-                        child3.gameObject.AddComponent<BoxCollider>();
+                        seat.gameObject.AddComponent<BoxCollider>();
                         ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
                         chairObj.name = child.gameObject.tag;
                         idChair++;
@@ -1026,7 +1026,7 @@ public class Load
                         {
                             chairObj.action = Base.SIT;
                         }
-                        chairObj.idObj = child3.GetInstanceID();
+                        chairObj.idObj = seat.GetInstanceID();
                         Load.listChairs.addElement(chairObj);
                     }
                 }
@@ -1036,12 +1036,12 @@ public class Load
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
+                    Transform seat = child.GetChild(k);
                     ChairObj chairObj = new ChairObj((sbyte)idChair, 2);
                     chairObj.name = child.gameObject.tag;
                     idChair++;
                     chairObj.action = Base.SIT;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Load.listChairs.addElement(chairObj);
                 }
             }
@@ -1050,12 +1050,12 @@ public class Load
                 Out.Log("ADD GIUONG 1 MAP !!");
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
+                    Transform seat = child.GetChild(k);
                     ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
                     chairObj.name = child.gameObject.tag + " ID " + idChair;
                     idChair++;
                     chairObj.action = Base.NAM_GIUONG;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Out.Log("ADD GIUONG 2 MAP " + chairObj.idObj);
                     Load.listChairs.addElement(chairObj);
                 }
@@ -1065,12 +1065,12 @@ public class Load
                 Out.Log("ADD GIUONG 2 MAP !!");
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
+                    Transform seat = child.GetChild(k);
                     ChairObj chairObj = new ChairObj((sbyte)idChair, 2);
                     chairObj.name = child.gameObject.tag + " ID " + idChair;
                     idChair++;
                     chairObj.action = Base.NAM_GIUONG;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Out.Log("ADD GIUONG 2 MAP " + chairObj.idObj);
                     Load.listChairs.addElement(chairObj);
                 }
