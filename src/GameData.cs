@@ -481,12 +481,12 @@ public class GameData
                 {
                     numAnimLoad++;
                     isLoadAllAnim = false;
-                    GameObject obj = LoadAssetFromBundle.main.getObjectBytes(ap.sub_Cmd, ap.name, ap.name);
-                    if (obj != null)
+                    GameObject animObj = LoadAssetFromBundle.main.getObjectBytes(ap.sub_Cmd, ap.name, ap.name);
+                    if (animObj != null)
                     {
                         ap.isGet = true;
-                        AddAnimationClip(obj, ap.ID, ap.name, ap.speed, ap.loop, 1);
-                        UnityEngine.Object.Destroy(obj);
+                        AddAnimationClip(animObj, ap.ID, ap.name, ap.speed, ap.loop, 1);
+                        UnityEngine.Object.Destroy(animObj);
                     }
                 }
             }
@@ -503,12 +503,12 @@ public class GameData
                     {
                         numAnimLoad++;
                         isLoadAllAnim = false;
-                        GameObject obj = LoadAssetFromBundle.main.getObjectBytes(ap.sub_Cmd, ap.name, ap.name);
-                        if (obj != null)
+                        GameObject animObj = LoadAssetFromBundle.main.getObjectBytes(ap.sub_Cmd, ap.name, ap.name);
+                        if (animObj != null)
                         {
                             ap.isGet = true;
-                            AddAnimationClip(obj, ap.ID, ap.name, ap.speed, ap.loop, 0);
-                            UnityEngine.Object.Destroy(obj);
+                            AddAnimationClip(animObj, ap.ID, ap.name, ap.speed, ap.loop, 0);
+                            UnityEngine.Object.Destroy(animObj);
                         }
                     }
                 }
@@ -526,9 +526,9 @@ public class GameData
     /// lasts 4 s. 0 keeps normal speed. Avatar gender uses 1 for boy and 2 for girl, unlike GIRL 0
     /// and BOY 1 here.
     /// </summary>
-    private void AddAnimationClip(GameObject obj, string nam, string namePath, float speed, bool loop, int gender)
+    private void AddAnimationClip(GameObject animObj, string nam, string namePath, float speed, bool loop, int gender)
     {
-        Animation anim = obj.GetComponent<Animation>();
+        Animation anim = animObj.GetComponent<Animation>();
         if (anim != null)
         {
             AnimationClip a = anim.GetClip(nam);
@@ -567,7 +567,7 @@ public class GameData
             Out.LogError("MISSING Animation " + nam + " gender " + gender);
             removeVersionMissingBundle(-1, namePath);
         }
-        UnityEngine.Object.Destroy(obj);
+        UnityEngine.Object.Destroy(animObj);
     }
 
     /// <summary>
@@ -602,12 +602,12 @@ public class GameData
                         break;
                     }
 
-                    GameObject obj = LoadAssetFromBundle.main.getObjectBytesNOW(ap.sub_Cmd, ap.name);
-                    if (obj != null)
+                    GameObject animObj = LoadAssetFromBundle.main.getObjectBytesNOW(ap.sub_Cmd, ap.name);
+                    if (animObj != null)
                     {
                         ap.isGet = true;
-                        AddAnimationClip(obj, ap.ID, ap.name, ap.speed, ap.loop, 1);
-                        UnityEngine.Object.Destroy(obj);
+                        AddAnimationClip(animObj, ap.ID, ap.name, ap.speed, ap.loop, 1);
+                        UnityEngine.Object.Destroy(animObj);
                         if (objGender[gender].animation.GetClip(ap.ID))
                         {
                             playerObj.animation.AddClip(objGender[gender].animation.GetClip(ap.ID), ap.ID);
@@ -634,12 +634,12 @@ public class GameData
                     {
                         break;
                     }
-                    GameObject obj = LoadAssetFromBundle.main.getObjectBytesNOW(ap.sub_Cmd, ap.name);
-                    if (obj != null)
+                    GameObject animObj = LoadAssetFromBundle.main.getObjectBytesNOW(ap.sub_Cmd, ap.name);
+                    if (animObj != null)
                     {
                         ap.isGet = true;
-                        AddAnimationClip(obj, ap.ID, ap.name, ap.speed, ap.loop, 0);
-                        UnityEngine.Object.Destroy(obj);
+                        AddAnimationClip(animObj, ap.ID, ap.name, ap.speed, ap.loop, 0);
+                        UnityEngine.Object.Destroy(animObj);
                         if (objGender[gender].animation.GetClip(ap.ID))
                         {
                             playerObj.animation.AddClip(objGender[gender].animation.GetClip(ap.ID), ap.ID);
@@ -664,10 +664,10 @@ public class GameData
     /// </summary>
     public void getAnimForPet(GameObject modelObj, string nameAnim, bool isLoop)
     {
-        GameObject obj = LoadAssetFromBundle.main.getObjectBytesNOW(-1, nameAnim);
-        if (obj != null)
+        GameObject animObj = LoadAssetFromBundle.main.getObjectBytesNOW(-1, nameAnim);
+        if (animObj != null)
         {
-            Animation anim = obj.GetComponent<Animation>();
+            Animation anim = animObj.GetComponent<Animation>();
             if (anim != null)
             {
                 AnimationClip a = anim.GetClip(nameAnim);
@@ -680,7 +680,7 @@ public class GameData
                     modelObj.GetComponent<Animation>().AddClip(a, nameAnim);
                 }
             }
-            UnityEngine.Object.Destroy(obj);
+            UnityEngine.Object.Destroy(animObj);
         }
     }
 
@@ -6021,11 +6021,11 @@ public class GameData
 
         for (int i = 0; i < Load.listDynamicObj.size(); i++)
         {
-            DynamicObject obj = (DynamicObject)Load.listDynamicObj.elementAt(i);
-            if(obj.IDtexture == IDtexture && obj.versionTexture != version)
+            DynamicObject dynObj = (DynamicObject)Load.listDynamicObj.elementAt(i);
+            if(dynObj.IDtexture == IDtexture && dynObj.versionTexture != version)
             {
-                obj.versionTexture = version;
-                obj.setTexture(tex);
+                dynObj.versionTexture = version;
+                dynObj.setTexture(tex);
             }
         }
 
