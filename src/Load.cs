@@ -452,9 +452,9 @@ public class Load
         Load.isBeachMap = isBeachMap1;
         this.removePlayer();
         Canvas.avatar.createBody();
-        if (IDnightMap != 0 && this.checkNightMap((int)IDnightMap, false))
+        if (IDnightMap != 0 && this.checkNightMap(IDnightMap, false))
         {
-            this.loadMapData((int)IDnightMap);
+            this.loadMapData(IDnightMap);
         }
         else
         {
@@ -2154,7 +2154,7 @@ public class Load
                 DynamicObject dynamicObj = Load.getDynamicObj(Canvas.avatar.IDObjInteract);
                 if (dynamicObj == null || dynamicObj.askInfo == string.Empty)
                 {
-                    ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+                    ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
                     Canvas.avatar.isWaitChair = true;
                     return;
                 }
@@ -3265,7 +3265,7 @@ public class Load
                     if (oneSTinfo.modelObj != null)
                     {
                         oneSTinfo.modelObj.transform.position = oneSTinfo.position;
-                        oneSTinfo.modelObj.transform.eulerAngles = new Vector3(0f, (float)oneSTinfo.angle, 0f);
+                        oneSTinfo.modelObj.transform.eulerAngles = new Vector3(0f, oneSTinfo.angle, 0f);
                         oSTScript oSTScript = oneSTinfo.modelObj.AddComponent<oSTScript>();
                         if (oSTScript != null)
                         {
@@ -3322,7 +3322,7 @@ public class Load
                     {
                         if (oneSTinfo.IDTexture > 0)
                         {
-                            oneSTinfo.ava.changeTexture((int)oneSTinfo.IDTexture);
+                            oneSTinfo.ava.changeTexture(oneSTinfo.IDTexture);
                         }
                         // type 1 plays its action once, with WrapMode.Once.
                         if (oneSTinfo.type == 1)
@@ -3330,7 +3330,7 @@ public class Load
                             if (oneSTinfo.action > 0)
                             {
                                 oneSTinfo.ava.action = oneSTinfo.action;
-                                ActionInfo actionInfo = GameData.getActionInfo((short)oneSTinfo.action);
+                                ActionInfo actionInfo = GameData.getActionInfo(oneSTinfo.action);
                                 if (!oneSTinfo.ava.playerObj.animation.GetClip(actionInfo.IDAnim))
                                 {
                                     Canvas.gamedata.getAnimForAvatar(oneSTinfo.ava.playerObj, actionInfo.IDAnim, oneSTinfo.gender);
@@ -3350,7 +3350,7 @@ public class Load
                             return;
                         }
                         oneSTinfo.ava.action = oneSTinfo.action;
-                        ActionInfo actionInfo2 = GameData.getActionInfo((short)oneSTinfo.action);
+                        ActionInfo actionInfo2 = GameData.getActionInfo(oneSTinfo.action);
                         if (!oneSTinfo.ava.playerObj.animation.GetClip(actionInfo2.IDAnim))
                         {
                             Canvas.gamedata.getAnimForAvatar(oneSTinfo.ava.playerObj, actionInfo2.IDAnim, oneSTinfo.gender);
@@ -3455,8 +3455,8 @@ public class Load
     public static void setFog(int start, int end)
     {
         RenderSettings.fogDensity = 0.01f;
-        RenderSettings.fogStartDistance = (float)start;
-        RenderSettings.fogEndDistance = (float)end;
+        RenderSettings.fogStartDistance = start;
+        RenderSettings.fogEndDistance = end;
         RenderSettings.haloStrength = 0.9f;
         RenderSettings.flareStrength = 1f;
         RenderSettings.flareFadeSpeed = 3f;
@@ -3635,7 +3635,7 @@ public class Load
     {
         public void perform()
         {
-            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
             Canvas.avatar.isWaitChair = true;
             InfoPopup.end();
         }
