@@ -779,7 +779,7 @@ public class Load
                     child.gameObject.AddComponent<MeshCollider>();
                 }
             }
-            if (child.gameObject.tag == "sofa" || child.gameObject.layer == 13)
+            if (child.gameObject.tag == "sofa" || child.gameObject.layer == CollisionChar.L_COLLISION)
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
@@ -1007,7 +1007,7 @@ public class Load
                     child.gameObject.AddComponent<MeshCollider>();
                 }
             }
-            if (child.gameObject.tag == "sofa" || child.gameObject.layer == 13)
+            if (child.gameObject.tag == "sofa" || child.gameObject.layer == CollisionChar.L_COLLISION)
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
@@ -2260,7 +2260,7 @@ public class Load
             if (Load.mapCurrent == 5 && !TopIdolManager.paintMainChar)
             {
             }
-            else if (raycastHit.collider.gameObject.layer != 13 && (raycastHit.collider.tag == "floor" || raycastHit.collider.tag == "water"))
+            else if (raycastHit.collider.gameObject.layer != CollisionChar.L_COLLISION && (raycastHit.collider.tag == "floor" || raycastHit.collider.tag == "water"))
             {
                 // A tap on water from land, or on land while swimming, goes through the fixed
                 // entry points instead of a direct walk. Seated avatars skip this.
@@ -2533,7 +2533,7 @@ public class Load
         screenPos.z = 0f;
         Ray ray = Camera.main.ScreenPointToRay(screenPos);
         RaycastHit raycastHit;
-        return Physics.Raycast(ray, out raycastHit, 1000f) && raycastHit.collider.gameObject.layer != 13 && raycastHit.collider.tag == "floor";
+        return Physics.Raycast(ray, out raycastHit, 1000f) && raycastHit.collider.gameObject.layer != CollisionChar.L_COLLISION && raycastHit.collider.tag == "floor";
     }
 
     /// <summary>
