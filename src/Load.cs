@@ -278,10 +278,10 @@ public class Load
         MiniMapScr.isFromMiniMap = false;
         for (int i = Load.listPlayer.size() - 1; i >= 0; i--)
         {
-            Base base2 = (Base)Load.listPlayer.elementAt(i);
-            if (base2.ID != Canvas.avatar.ID)
+            Base player = (Base)Load.listPlayer.elementAt(i);
+            if (player.ID != Canvas.avatar.ID)
             {
-                Load.removePlayer((Avatar)base2);
+                Load.removePlayer((Avatar)player);
             }
         }
         if (Load.arrowTarget != null)
@@ -452,9 +452,9 @@ public class Load
         Load.isBeachMap = isBeachMap1;
         this.removePlayer();
         Canvas.avatar.createBody();
-        if (IDnightMap != 0 && this.checkNightMap((int)IDnightMap, false))
+        if (IDnightMap != 0 && this.checkNightMap(IDnightMap, false))
         {
-            this.loadMapData((int)IDnightMap);
+            this.loadMapData(IDnightMap);
         }
         else
         {
@@ -484,43 +484,43 @@ public class Load
             return;
         }
 
-        Transform transform = Load.mapObject.transform.FindChild("sanObj");
-        Transform transform2 = Load.mapObject.transform.FindChild("tuongObj");
+        Transform floorObj = Load.mapObject.transform.FindChild("sanObj");
+        Transform wallObj = Load.mapObject.transform.FindChild("tuongObj");
 
-        if (transform != null || transform2 != null)
+        if (floorObj != null || wallObj != null)
         {
             
             for (int i = 0; i < infoHouse.size(); i++)
             {
-                Vector2 vector = (Vector2)infoHouse.elementAt(i);
-                if (vector.x > 0f && transform2 != null)
+                Vector2 textureIds = (Vector2)infoHouse.elementAt(i);
+                if (textureIds.x > 0f && wallObj != null)
                 {
-                    Transform transform3 = transform2.FindChild(i + 1 + string.Empty);
-                    if (transform3 != null)
+                    Transform wallRoom = wallObj.FindChild(i + 1 + string.Empty);
+                    if (wallRoom != null)
                     {
-                        Texture2D texture2D = this.loadTextureHouse(vector.x);
-                        if (texture2D != null)
+                        Texture2D wallTexture = this.loadTextureHouse(textureIds.x);
+                        if (wallTexture != null)
                         {
                             // GetComponentsInChildren includes the room node itself, so that node
                             // and every descendant need a renderer.
-                            Transform[] componentsInChildren = transform3.GetComponentsInChildren<Transform>();
+                            Transform[] componentsInChildren = wallRoom.GetComponentsInChildren<Transform>();
 							
                             for (int j = 0; j < componentsInChildren.Length; j++)
                             {
-                                componentsInChildren[j].gameObject.renderer.material.mainTexture = texture2D;
+                                componentsInChildren[j].gameObject.renderer.material.mainTexture = wallTexture;
                             }
                         }
                     }
                 }
-                if (vector.y > 0f && transform != null)
+                if (textureIds.y > 0f && floorObj != null)
                 {
-                    Transform transform4 = transform.FindChild(i + 1 + string.Empty);
-                    if (transform4 != null)
+                    Transform floorRoom = floorObj.FindChild(i + 1 + string.Empty);
+                    if (floorRoom != null)
                     {
-                        Texture2D texture2D2 = this.loadTextureHouse(vector.y);
-                        if (texture2D2 != null)
+                        Texture2D floorTexture = this.loadTextureHouse(textureIds.y);
+                        if (floorTexture != null)
                         {
-                            transform4.gameObject.renderer.material.mainTexture = texture2D2;
+                            floorRoom.gameObject.renderer.material.mainTexture = floorTexture;
                         }
                     }
                 }
@@ -539,36 +539,36 @@ public class Load
         {
             return;
         }
-        Transform transform = Load.mapObject.transform.FindChild("sanObj");
-        Transform transform2 = Load.mapObject.transform.FindChild("tuongObj");
-        if (transform != null || transform2 != null)
+        Transform floorObj = Load.mapObject.transform.FindChild("sanObj");
+        Transform wallObj = Load.mapObject.transform.FindChild("tuongObj");
+        if (floorObj != null || wallObj != null)
         {
 
-            if (infoH.x > 0f && transform2 != null)
+            if (infoH.x > 0f && wallObj != null)
             {
-                Transform transform3 = transform2.FindChild(room + string.Empty);
-                if (transform3 != null)
+                Transform wallRoom = wallObj.FindChild(room + string.Empty);
+                if (wallRoom != null)
                 {
-                    Texture2D texture2D = this.loadTextureHouse(infoH.x);
-                    if (texture2D != null)
+                    Texture2D wallTexture = this.loadTextureHouse(infoH.x);
+                    if (wallTexture != null)
                     {
-                        Transform[] componentsInChildren = transform3.GetComponentsInChildren<Transform>();
+                        Transform[] componentsInChildren = wallRoom.GetComponentsInChildren<Transform>();
                         for (int j = 0; j < componentsInChildren.Length; j++)
                         {
-                            componentsInChildren[j].gameObject.renderer.material.mainTexture = texture2D;
+                            componentsInChildren[j].gameObject.renderer.material.mainTexture = wallTexture;
                         }
                     }
                 }
             }
-            if (infoH.y > 0f && transform != null)
+            if (infoH.y > 0f && floorObj != null)
             {
-                Transform transform4 = transform.FindChild(room + string.Empty);
-                if (transform4 != null)
+                Transform floorRoom = floorObj.FindChild(room + string.Empty);
+                if (floorRoom != null)
                 {
-                    Texture2D texture2D2 = this.loadTextureHouse(infoH.y);
-                    if (texture2D2 != null)
+                    Texture2D floorTexture = this.loadTextureHouse(infoH.y);
+                    if (floorTexture != null)
                     {
-                        transform4.gameObject.renderer.material.mainTexture = texture2D2;
+                        floorRoom.gameObject.renderer.material.mainTexture = floorTexture;
                     }
                 }
             }
@@ -651,8 +651,8 @@ public class Load
 
     private void setColisionMap(int index)
     {
-        int num = 0;
-        string text = string.Empty;
+        int idChair = 0;
+        string mapName = string.Empty;
         // Index ranges work as follows. 500..9000 are bundle maps with no gate name. Above 9000,
         // and 100..499, are houses named by HouseScr's Area 0..3. Below 100 the name comes from
         // NAME_MAP. Any other Area leaves the name empty.
@@ -669,29 +669,29 @@ public class Load
                         {
                             if (area == 3)
                             {
-                                text = Load.MAP_HOUSE_3;
+                                mapName = Load.MAP_HOUSE_3;
                             }
                         }
                         else
                         {
-                            text = Load.MAP_HOUSE_2;
+                            mapName = Load.MAP_HOUSE_2;
                         }
                     }
                     else
                     {
-                        text = Load.MAP_HOUSE_1;
+                        mapName = Load.MAP_HOUSE_1;
                     }
                 }
                 else
                 {
-                    text = Load.MAP_HOUSE_0;
+                    mapName = Load.MAP_HOUSE_0;
                 }
             }
         }
         else if (index < 100)
         {
             // NAME_MAP has 22 entries, so any map ID above 21 would throw here.
-            text = Load.NAME_MAP[index];
+            mapName = Load.NAME_MAP[index];
         }
         else
         {
@@ -704,38 +704,38 @@ public class Load
                     {
                         if (area == 3)
                         {
-                            text = Load.MAP_HOUSE_3;
+                            mapName = Load.MAP_HOUSE_3;
                         }
                     }
                     else
                     {
-                        text = Load.MAP_HOUSE_2;
+                        mapName = Load.MAP_HOUSE_2;
                     }
                 }
                 else
                 {
-                    text = Load.MAP_HOUSE_1;
+                    mapName = Load.MAP_HOUSE_1;
                 }
             }
             else
             {
-                text = Load.MAP_HOUSE_0;
+                mapName = Load.MAP_HOUSE_0;
             }
         }
         Out.printLine(string.Concat(new string[]
         {
             "setColisionMap:",
-            text,
+            mapName,
             ":",
             Load.nameMap,
             ":"
         }));
-        bool flag = false;
+        bool isJoinPosSet = false;
         // Half the loads of maps 4, 11, 13 and 17 (Range(0, 10) below 5) get BUS_STATE 1. That
         // picks the alternate posJoin1 arrival point and mirrors the sideways walk-off in
         // updateBus. Every other map, and the beginner tutorial, use 0.
-        int num2 = UnityEngine.Random.Range(0, 10);
-        if (num2 < 5)
+        int roll = UnityEngine.Random.Range(0, 10);
+        if (roll < 5)
         {
             if (index == 4 || index == 11 || index == 13 || index == 17)
             {
@@ -770,8 +770,8 @@ public class Load
                 {
                     for (int j = 0; j < child.childCount; j++)
                     {
-                        Transform child2 = child.GetChild(j);
-                        child2.gameObject.AddComponent<MeshCollider>();
+                        Transform subObj = child.GetChild(j);
+                        subObj.gameObject.AddComponent<MeshCollider>();
                     }
                 }
                 else
@@ -779,25 +779,25 @@ public class Load
                     child.gameObject.AddComponent<MeshCollider>();
                 }
             }
-            if (child.gameObject.tag == "sofa" || child.gameObject.layer == 13)
+            if (child.gameObject.tag == "sofa" || child.gameObject.layer == CollisionChar.L_COLLISION)
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
+                    Transform seat = child.GetChild(k);
                     // A layer-13 group with any other tag registers no seats; only "chair" and
                     // "sofa" groups do.
                     if (child.gameObject.tag == Load.CHAIR_2 || child.gameObject.tag == "sofa")
                     {
                         // The BoxCollider makes the seat hittable by the tap raycast, and it
                         // supplies the size that setSofa reads.
-                        child3.gameObject.AddComponent<BoxCollider>();
+                        seat.gameObject.AddComponent<BoxCollider>();
                         // Seat IDs come from one counter shared by sofas, chairs, forward chairs
                         // and beds, in child order. It starts at 0 after listChairs was cleared,
                         // so each ID equals the seat's position in listChairs. The sbyte cast
                         // keeps IDs distinct only up to 127.
-                        ChairObj chairObj = new ChairObj((sbyte)num, 1);
+                        ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
                         chairObj.name = child.gameObject.tag;
-                        num++;
+                        idChair++;
                         if (child.gameObject.tag == Load.CHAIR_2)
                         {
                             chairObj.action = Base.GHE_CAO;
@@ -809,7 +809,7 @@ public class Load
                         // The key is the Transform's instance ID. setSofa and setItemHouse look
                         // seats up with gameObj.transform.GetInstanceID(), so both sides must keep
                         // using the Transform, not the GameObject.
-                        chairObj.idObj = child3.GetInstanceID();
+                        chairObj.idObj = seat.GetInstanceID();
                         Load.listChairs.addElement(chairObj);
                     }
                 }
@@ -821,22 +821,22 @@ public class Load
             {
                 Canvas.avatar.transform.position = Load.lastPos;
                 Load.JOIN_POS_CUR = Load.lastPos;
-                flag = true;
+                isJoinPosSet = true;
                 Load.clearLastPosMap();
             }
-            else if (!flag && !MiniMapScr.isFromMiniMap && Load.nameMap != string.Empty && child.gameObject.name == Load.nameMap)
+            else if (!isJoinPosSet && !MiniMapScr.isFromMiniMap && Load.nameMap != string.Empty && child.gameObject.name == Load.nameMap)
             {
-                Transform transform = child.gameObject.transform.FindChild("posJoin1");
+                Transform posJoin = child.gameObject.transform.FindChild("posJoin1");
                 // Without a posJoin1 child the plain posJoin is used, and BUS_STATE drops back to
                 // 0 so the bus walk-off is not mirrored.
-                if (Load.BUS_STATE == 0 || transform == null)
+                if (Load.BUS_STATE == 0 || posJoin == null)
                 {
-                    transform = child.gameObject.transform.FindChild(Load.POS_JOIN);
+                    posJoin = child.gameObject.transform.FindChild(Load.POS_JOIN);
                     Load.BUS_STATE = 0;
                 }
-                if(transform != null)
+                if(posJoin != null)
                 {
-                    Vector3 position = transform.position;
+                    Vector3 position = posJoin.position;
                     // Arrivals are spread over a 20 x 20 square. A posJoin at (100, y, 50) lands
                     // anywhere in x 90..110 and z 40..60.
                     float x = UnityEngine.Random.Range(position.x - 10f, position.x + 10f);
@@ -845,7 +845,7 @@ public class Load
                     position.z = z;
                     Canvas.avatar.transform.position = position;
                     Load.JOIN_POS_CUR = position;
-                    flag = true;
+                    isJoinPosSet = true;
                 }
             }
 
@@ -853,12 +853,12 @@ public class Load
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 2);
+                    Transform seat = child.GetChild(k);
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 2);
                     chairObj.name = child.gameObject.tag;
-                    num++;
+                    idChair++;
                     chairObj.action = Base.SIT;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Load.listChairs.addElement(chairObj);
                 }
             }
@@ -866,12 +866,12 @@ public class Load
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 1);
-                    chairObj.name = child.gameObject.tag + " ID " + num;
-                    num++;
+                    Transform seat = child.GetChild(k);
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
+                    chairObj.name = child.gameObject.tag + " ID " + idChair;
+                    idChair++;
                     chairObj.action = Base.NAM_GIUONG;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Load.listChairs.addElement(chairObj);
                 }
             }
@@ -901,17 +901,17 @@ public class Load
                 }
             }
         }
-        if (!flag)
+        if (!isJoinPosSet)
         {
-            Transform transform = Load.mapObject.transform.FindChild("posJoin1");
-            if (Load.BUS_STATE == 0 || transform == null)
+            Transform posJoin = Load.mapObject.transform.FindChild("posJoin1");
+            if (Load.BUS_STATE == 0 || posJoin == null)
             {
-                transform = Load.mapObject.transform.FindChild(Load.POS_JOIN);
+                posJoin = Load.mapObject.transform.FindChild(Load.POS_JOIN);
                 Load.BUS_STATE = 0;
             }
-            if (transform != null)
+            if (posJoin != null)
             {
-                Vector3 position = transform.gameObject.transform.position;
+                Vector3 position = posJoin.gameObject.transform.position;
                 float x = UnityEngine.Random.Range(position.x - 10f, position.x + 10f);
                 position.x = x;
                 float z = UnityEngine.Random.Range(position.z - 10f, position.z + 10f);
@@ -929,8 +929,8 @@ public class Load
                 bool isHavePlayer = false;
                 for (int i = Load.listPlayer.size() - 1; i >= 0; i--)
                 {
-                    Base base2 = (Base)Load.listPlayer.elementAt(i);
-                    if (base2.ID == Canvas.avatar.ID)
+                    Base player = (Base)Load.listPlayer.elementAt(i);
+                    if (player.ID == Canvas.avatar.ID)
                     {
                         isHavePlayer = true;
                     }
@@ -957,7 +957,7 @@ public class Load
         // This must stay after the loop, because the spawn lookup above reads the previous map's
         // name from nameMap. An empty NAME_MAP entry stores an empty name, which turns the gate
         // lookup off on the next load.
-        Load.nameMap = text;
+        Load.nameMap = mapName;
     }
 
     /// <summary>
@@ -967,24 +967,24 @@ public class Load
     /// </summary>
     private void setColisionMap(int index, bool isCreateChar)
     {
-        int num = 0;
-        string text = string.Empty;
+        int idChair = 0;
+        string mapName = string.Empty;
         if (index < 100)
         {
-            text = Load.NAME_MAP[index];
+            mapName = Load.NAME_MAP[index];
         }
         else
         {
             // Every house map here gets the single name MAP_HOUSE. BUS_STATE and the avatar
             // position are left untouched.
-            text = "MAP_HOUSE";
+            mapName = "MAP_HOUSE";
         }
         Load.OBJ_JOIN_WATER = null;
         Load.OBJ_JOIN_FLOOR = null;
         Out.printLine(string.Concat(new string[]
         {
             "setColisionMap:",
-            text,
+            mapName,
             ":",
             Load.nameMap,
             ":"
@@ -998,8 +998,8 @@ public class Load
                 {
                     for (int j = 0; j < child.childCount; j++)
                     {
-                        Transform child2 = child.GetChild(j);
-                        child2.gameObject.AddComponent<MeshCollider>();
+                        Transform subObj = child.GetChild(j);
+                        subObj.gameObject.AddComponent<MeshCollider>();
                     }
                 }
                 else
@@ -1007,17 +1007,17 @@ public class Load
                     child.gameObject.AddComponent<MeshCollider>();
                 }
             }
-            if (child.gameObject.tag == "sofa" || child.gameObject.layer == 13)
+            if (child.gameObject.tag == "sofa" || child.gameObject.layer == CollisionChar.L_COLLISION)
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
+                    Transform seat = child.GetChild(k);
                     if (child.gameObject.tag == Load.CHAIR_2 || child.gameObject.tag == "sofa")
                     {
-                        child3.gameObject.AddComponent<BoxCollider>();
-                        ChairObj chairObj = new ChairObj((sbyte)num, 1);
+                        seat.gameObject.AddComponent<BoxCollider>();
+                        ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
                         chairObj.name = child.gameObject.tag;
-                        num++;
+                        idChair++;
                         if (child.gameObject.tag == Load.CHAIR_2)
                         {
                             chairObj.action = Base.GHE_CAO;
@@ -1026,7 +1026,7 @@ public class Load
                         {
                             chairObj.action = Base.SIT;
                         }
-                        chairObj.idObj = child3.GetInstanceID();
+                        chairObj.idObj = seat.GetInstanceID();
                         Load.listChairs.addElement(chairObj);
                     }
                 }
@@ -1036,12 +1036,12 @@ public class Load
             {
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 2);
+                    Transform seat = child.GetChild(k);
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 2);
                     chairObj.name = child.gameObject.tag;
-                    num++;
+                    idChair++;
                     chairObj.action = Base.SIT;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Load.listChairs.addElement(chairObj);
                 }
             }
@@ -1050,12 +1050,12 @@ public class Load
                 Out.Log("ADD GIUONG 1 MAP !!");
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 1);
-                    chairObj.name = child.gameObject.tag + " ID " + num;
-                    num++;
+                    Transform seat = child.GetChild(k);
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 1);
+                    chairObj.name = child.gameObject.tag + " ID " + idChair;
+                    idChair++;
                     chairObj.action = Base.NAM_GIUONG;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Out.Log("ADD GIUONG 2 MAP " + chairObj.idObj);
                     Load.listChairs.addElement(chairObj);
                 }
@@ -1065,12 +1065,12 @@ public class Load
                 Out.Log("ADD GIUONG 2 MAP !!");
                 for (int k = 0; k < child.childCount; k++)
                 {
-                    Transform child3 = child.GetChild(k);
-                    ChairObj chairObj = new ChairObj((sbyte)num, 2);
-                    chairObj.name = child.gameObject.tag + " ID " + num;
-                    num++;
+                    Transform seat = child.GetChild(k);
+                    ChairObj chairObj = new ChairObj((sbyte)idChair, 2);
+                    chairObj.name = child.gameObject.tag + " ID " + idChair;
+                    idChair++;
                     chairObj.action = Base.NAM_GIUONG;
-                    chairObj.idObj = child3.GetInstanceID();
+                    chairObj.idObj = seat.GetInstanceID();
                     Out.Log("ADD GIUONG 2 MAP " + chairObj.idObj);
                     Load.listChairs.addElement(chairObj);
                 }
@@ -1088,12 +1088,12 @@ public class Load
             }
         }
 
-        Load.nameMap = text;
+        Load.nameMap = mapName;
     }
 
-    public static void addChair(int num, string name, short action, int idObj, int w)
+    public static void addChair(int places, string name, short action, int idObj, int w)
     {
-        Load.addChair(num, name, action, idObj, w, null, -1);
+        Load.addChair(places, name, action, idObj, w, null, -1);
     }
 
     /// <summary>
@@ -1101,16 +1101,16 @@ public class Load
     /// equal list positions as long as listChairs is only appended to. The sbyte cast limits this
     /// to 127.
     /// </summary>
-    public static sbyte addChair(int num, string name, short action, int idObj, int w, GameObject gameObj, int idDynamic)
+    public static sbyte addChair(int places, string name, short action, int idObj, int w, GameObject gameObj, int idDynamic)
     {
-        sbyte b = (sbyte)Load.listChairs.size();
-        ChairObj chairObj = new ChairObj(b, num, w, gameObj);
+        sbyte idChair = (sbyte)Load.listChairs.size();
+        ChairObj chairObj = new ChairObj(idChair, places, w, gameObj);
         chairObj.name = name;
         chairObj.action = action;
         chairObj.idObj = idObj;
         chairObj.idDynamic = idDynamic;
         Load.listChairs.addElement(chairObj);
-        return b;
+        return idChair;
     }
 
     /// <summary>
@@ -1207,11 +1207,11 @@ public class Load
         Out.Log("----removePlayer");
         for (int i = Load.listPlayer.size() - 1; i >= 0; i--)
         {
-            Base base2 = (Base)Load.listPlayer.elementAt(i);
-            if (base2.ID != Canvas.avatar.ID)
+            Base player = (Base)Load.listPlayer.elementAt(i);
+            if (player.ID != Canvas.avatar.ID)
             {
-                ((Avatar)base2).deleteParticleAction();
-                Load.removePlayer((Avatar)base2);
+                ((Avatar)player).deleteParticleAction();
+                Load.removePlayer((Avatar)player);
             }
         }
         if (Canvas.avatar != null)
@@ -1234,10 +1234,10 @@ public class Load
         Out.Log("----resetActionPlayer");
         for (int i = Load.listPlayer.size() - 1; i >= 0; i--)
         {
-            Base base2 = (Base)Load.listPlayer.elementAt(i);
-            if (base2.ID != Canvas.avatar.ID)
+            Base player = (Base)Load.listPlayer.elementAt(i);
+            if (player.ID != Canvas.avatar.ID)
             {
-                ((Avatar)base2).resetAction();
+                ((Avatar)player).resetAction();
             }
         }
         if (Canvas.avatar != null)
@@ -1301,26 +1301,26 @@ public class Load
             UnityEngine.Object.Destroy(Load.mapObject);
         }
         Load.mapObject = null;
-        int num = 0;
+        int idBundle = 0;
         if (index >= 500)
         {
-            num = index;
+            idBundle = index;
         }
         else if (index < 100)
         {
-            num = HouseInfo.getMapInfo(index);
+            idBundle = HouseInfo.getMapInfo(index);
         }
         if (index == 2 || index == 3)
         {
-            num = 500 + index;
+            idBundle = 500 + index;
             if (this.checkNightMap(index, false))
             {
-                num = 600 + index;
+                idBundle = 600 + index;
             }
         }
-        if (num > 0)
+        if (idBundle > 0)
         {
-            Load.mapObject = LoadAssetFromBundle.main.getObjectBytesNOW(-3, num + string.Empty);
+            Load.mapObject = LoadAssetFromBundle.main.getObjectBytesNOW(-3, idBundle + string.Empty);
             if (Load.mapObject != null)
             {
                 Load.mapObject.name = "MapDynamic " + index;
@@ -1328,42 +1328,42 @@ public class Load
         }
         if (index < 500 && Load.mapObject == null)
         {
-            string text = "/modelClone";
+            string modelSuffix = "/modelClone";
             if (this.checkNightMap(index, false))
             {
-                text = "/modelCloneN";
+                modelSuffix = "/modelCloneN";
             }
             // The beach variant of map 18 adds a B suffix, giving modelCloneB or modelCloneNB.
             if (Load.isBeachMap && index == 18)
             {
-                text += "B";
+                modelSuffix += "B";
             }
             // House index 123 loads map/house/23. On graphics levels above 3, when index % 10 is 2
             // or more, the exterior from map/house/21 (123 - 100 - 3 + 1) is attached as a child.
             if (index > 100)
             {
-                Load.mapObject = Main.loadmap("map/house/" + (index - 100) + text);
+                Load.mapObject = Main.loadmap("map/house/" + (index - 100) + modelSuffix);
                 Load.mapObject.name = "Map house " + (index - 100);
                 if (SettingPopup.realLevelGraphics > 3 && index % 10 > 1)
                 {
-                    string text2 = "/modelCloneOut";
+                    string exteriorSuffix = "/modelCloneOut";
                     // Night here is 19:00 to 05:59, the same window checkNightMap uses.
                     if (mSystem.currentHour() > 18 || mSystem.currentHour() < 6)
                     {
-                        text2 = "/modelCloneOutN";
+                        exteriorSuffix = "/modelCloneOutN";
                     }
-                    GameObject gameObject = Main.loadmap(string.Concat(new object[]
+                    GameObject exterior = Main.loadmap(string.Concat(new object[]
                     {
 						"map/house/",
 						index - 100 - index % 10 + 1,
-						text2
+						exteriorSuffix
                     }));
-                    gameObject.transform.parent = Load.mapObject.transform;
+                    exterior.transform.parent = Load.mapObject.transform;
                 }
             }
             else
             {
-                Load.mapObject = Main.loadmap("map/" + index + text);
+                Load.mapObject = Main.loadmap("map/" + index + modelSuffix);
                 Load.mapObject.name = "Map " + index;
             }
         }
@@ -1553,18 +1553,18 @@ public class Load
             DynamicObject dynamicObject = (DynamicObject)list.elementAt(i);
             if (dynamicObject.type == 0)
             {
-                bool flag = false;
+                bool isListed = false;
                 for (int j = 0; j < Load.listDynamicObj.size(); j++)
                 {
-                    DynamicObject dynamicObject2 = (DynamicObject)Load.listDynamicObj.elementAt(j);
-                    if (dynamicObject2.type == 0 && dynamicObject.ID == dynamicObject2.ID)
+                    DynamicObject listed = (DynamicObject)Load.listDynamicObj.elementAt(j);
+                    if (listed.type == 0 && dynamicObject.ID == listed.ID)
                     {
                         Out.Log("Have same item map " + dynamicObject.ID);
-                        flag = true;
+                        isListed = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!isListed)
                 {
                     Load.addDynamicObj(dynamicObject);
                 }
@@ -1719,17 +1719,17 @@ public class Load
                 }
                 else
                 {
-                    bool flag = false;
+                    bool isInNewList = false;
                     for (int j = 0; j < list.size(); j++)
                     {
-                        DynamicObject dynamicObject2 = (DynamicObject)list.elementAt(j);
-                        if (dynamicObject2.type == 0 && dynamicObject.ID == dynamicObject2.ID)
+                        DynamicObject incoming = (DynamicObject)list.elementAt(j);
+                        if (incoming.type == 0 && dynamicObject.ID == incoming.ID)
                         {
-                            flag = true;
+                            isInNewList = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!isInNewList)
                     {
                         dynamicObject.destroy();
                         Load.listDynamicObj.removeElementAt(i);
@@ -1763,16 +1763,16 @@ public class Load
         {
             return true;
         }
-        int num = 0;
+        int capReduction = 0;
         if (Main.isWP)
         {
-            num = 2;
+            capReduction = 2;
         }
-        if (Load.numPlayerLoad < 13 - num && SettingPopup.realLevelGraphics >= 2)
+        if (Load.numPlayerLoad < 13 - capReduction && SettingPopup.realLevelGraphics >= 2)
         {
             return true;
         }
-        if (Load.numPlayerLoad < 10 - num)
+        if (Load.numPlayerLoad < 10 - capReduction)
         {
             return true;
         }
@@ -1976,12 +1976,12 @@ public class Load
         {
             for (int i = 0; i < Load.listPlayer.size(); i++)
             {
-                Base base2 = (Base)Load.listPlayer.elementAt(i);
-                if (base2.subMenu != null && base2.subMenu.curAction != null)
+                Base player = (Base)Load.listPlayer.elementAt(i);
+                if (player.subMenu != null && player.subMenu.curAction != null)
                 {
-                    if (base2.subMenu.isPoint(base2.xTop, base2.yTop))
+                    if (player.subMenu.isPoint(player.xTop, player.yTop))
                     {
-                        this.avaMenu = base2;
+                        this.avaMenu = player;
                         // && binds before ||. Type 0 menu actions work only while the own avatar's
                         // menu is a food service one; any other type always works.
                         if (Canvas.avatar.subMenu != null && Canvas.avatar.subMenu.isFoodSer && this.avaMenu.subMenu.curAction.type == 0 || this.avaMenu.subMenu.curAction.type != 0)
@@ -2001,21 +2001,21 @@ public class Load
                 {
                     // The voice bubble hit box is 80 x 80 starting at (xTop - 40, yTop - 100), and
                     // it reacts only when the pointer has not moved.
-                    if (!Canvas.isPointerMove && base2.chat != null && base2.chat.isChatvoice && Canvas.isPoint(base2.xTop - 40, base2.yTop - 100, 80, 80))
+                    if (!Canvas.isPointerMove && player.chat != null && player.chat.isChatvoice && Canvas.isPoint(player.xTop - 40, player.yTop - 100, 80, 80))
                     {
                         this.isClickChatVoice = true;
                         Canvas.isPointerClick = false;
-                        this.IDvoice = base2.chat.IDchatVoice;
+                        this.IDvoice = player.chat.IDchatVoice;
                         Load.isClickPet = false;
                         this.curFocusPet = null;
                         break;
                     }
                     // The player hit box is 50 x 180 starting at (xHip - 25, yHip - 100). The own
                     // avatar cannot be selected.
-                    if (base2.ID != Canvas.avatar.ID && Canvas.isPoint(base2.xHip - 25, base2.yHip - 100, 50, 180))
+                    if (player.ID != Canvas.avatar.ID && Canvas.isPoint(player.xHip - 25, player.yHip - 100, 50, 180))
                     {
                         this.isTrans = true;
-                        this.IDDB = base2.ID;
+                        this.IDDB = player.ID;
                         Canvas.isPointerClick = false;
                         Load.isClickPet = false;
                         this.curFocusPet = null;
@@ -2154,7 +2154,7 @@ public class Load
                 DynamicObject dynamicObj = Load.getDynamicObj(Canvas.avatar.IDObjInteract);
                 if (dynamicObj == null || dynamicObj.askInfo == string.Empty)
                 {
-                    ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+                    ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
                     Canvas.avatar.isWaitChair = true;
                     return;
                 }
@@ -2217,10 +2217,10 @@ public class Load
             }
             else if (Canvas.avatar.setPosTo(posTouchOnMap.x, posTouchOnMap.z))
             {
-                Vector3 vector = new Vector3(posTouchOnMap.x, Canvas.avatar.transform.position.y, posTouchOnMap.z);
+                Vector3 movePos = new Vector3(posTouchOnMap.x, Canvas.avatar.transform.position.y, posTouchOnMap.z);
                 if (Canvas.avatar.transform != null)
                 {
-                    ParkService.gI().doMove(vector);
+                    ParkService.gI().doMove(movePos);
                 }
                 if (Load.arrowTarget != null)
                 {
@@ -2260,7 +2260,7 @@ public class Load
             if (Load.mapCurrent == 5 && !TopIdolManager.paintMainChar)
             {
             }
-            else if (raycastHit.collider.gameObject.layer != 13 && (raycastHit.collider.tag == "floor" || raycastHit.collider.tag == "water"))
+            else if (raycastHit.collider.gameObject.layer != CollisionChar.L_COLLISION && (raycastHit.collider.tag == "floor" || raycastHit.collider.tag == "water"))
             {
                 // A tap on water from land, or on land while swimming, goes through the fixed
                 // entry points instead of a direct walk. Seated avatars skip this.
@@ -2324,10 +2324,10 @@ public class Load
                 }
                 // The shop type comes from TypeLayer.typeDetail, or from the collider's layer
                 // number when there is no TypeLayer.
-                TypeLayer component = raycastHit.collider.gameObject.GetComponent<TypeLayer>();
-                if (component != null)
+                TypeLayer typeLayer = raycastHit.collider.gameObject.GetComponent<TypeLayer>();
+                if (typeLayer != null)
                 {
-                    ShopScr.setTypeShop(component.typeDetail);
+                    ShopScr.setTypeShop(typeLayer.typeDetail);
                     Load.doJoin(raycastHit.collider, raycastHit.point);
                 }
                 else
@@ -2402,25 +2402,25 @@ public class Load
                     }
                     else
                     {
-                        int num = int.Parse(raycastHit.collider.gameObject.name);
-                        DynamicObject dynamicObject = Load.getDynamicObj(num);
+                        int idDynamic = int.Parse(raycastHit.collider.gameObject.name);
+                        DynamicObject dynamicObject = Load.getDynamicObj(idDynamic);
                         // A dynamic object can be used when it is idle or when its animation
                         // loops.
                         if (dynamicObject != null && (!dynamicObject.isPlayAnim() || (dynamicObject.modelObj != null && dynamicObject.modelObj.animation != null && dynamicObject.modelObj.animation.wrapMode == WrapMode.Loop)))
                         {
-                            ChairObj chairObj2 = Load.getChairObj(dynamicObject.idChair);
-                            if (chairObj2 == null)
+                            ChairObj dynChair = Load.getChairObj(dynamicObject.idChair);
+                            if (dynChair == null)
                             {
                                 return Vector3.zero;
                             }
-                            int indexAbleItemHouse2 = chairObj2.getIndexAbleItemHouse();
-                            if (indexAbleItemHouse2 == 100)
+                            int dynIndexAble = dynChair.getIndexAbleItemHouse();
+                            if (dynIndexAble == 100)
                             {
                                 return Vector3.zero;
                             }
-                            if (chairObj2.isActionItem)
+                            if (dynChair.isActionItem)
                             {
-                                Load.setActionItem(chairObj2, raycastHit.collider.gameObject, true, num, -1, indexAbleItemHouse2);
+                                Load.setActionItem(dynChair, raycastHit.collider.gameObject, true, idDynamic, -1, dynIndexAble);
                             }
                         }
                     }
@@ -2456,24 +2456,24 @@ public class Load
                         MenuNPC.gI().startInteractHouseItem(houseItem, raycastHit.collider.gameObject);
                         // For house items the menu opens, and the walk goes to the posJ child when
                         // there is one.
-                        Transform transform = raycastHit.collider.gameObject.transform.FindChild("posJ");
-                        if (transform != null)
+                        Transform posJ = raycastHit.collider.gameObject.transform.FindChild("posJ");
+                        if (posJ != null)
                         {
-                            return transform.position;
+                            return posJ.position;
                         }
                     }
                     else
                     {
-                        int num = int.Parse(raycastHit.collider.gameObject.name);
+                        int idObj = int.Parse(raycastHit.collider.gameObject.name);
                         // Only names of 1000000000 and above open the object menu. The walk goes
                         // to its posJ child, or nowhere when it has none.
-                        if (num >= 1000000000)
+                        if (idObj >= 1000000000)
                         {
-                            MenuNPC.gI().startInteractObj(num, raycastHit.collider.gameObject);
-                            Transform transform = raycastHit.collider.gameObject.transform.FindChild("posJ");
-                            if (transform != null)
+                            MenuNPC.gI().startInteractObj(idObj, raycastHit.collider.gameObject);
+                            Transform posJ = raycastHit.collider.gameObject.transform.FindChild("posJ");
+                            if (posJ != null)
                             {
-                                return transform.position;
+                                return posJ.position;
                             }
                         }
                     }
@@ -2529,11 +2529,11 @@ public class Load
     /// </summary>
     public static bool checkCanMove(Vector3 Pos)
     {
-        Vector3 vector = Camera.main.WorldToScreenPoint(Pos);
-        vector.z = 0f;
-        Ray ray = Camera.main.ScreenPointToRay(vector);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(Pos);
+        screenPos.z = 0f;
+        Ray ray = Camera.main.ScreenPointToRay(screenPos);
         RaycastHit raycastHit;
-        return Physics.Raycast(ray, out raycastHit, 1000f) && raycastHit.collider.gameObject.layer != 13 && raycastHit.collider.tag == "floor";
+        return Physics.Raycast(ray, out raycastHit, 1000f) && raycastHit.collider.gameObject.layer != CollisionChar.L_COLLISION && raycastHit.collider.tag == "floor";
     }
 
     /// <summary>
@@ -2791,16 +2791,16 @@ public class Load
         }
         else
         {
-            Transform transform2 = collition.gameObject.transform.FindChild(Load.POS_JOIN);
-            if (transform2 == null)
+            Transform posJoin = collition.gameObject.transform.FindChild(Load.POS_JOIN);
+            if (posJoin == null)
             {
                 Canvas.avatar.setPosTo(posCur.x, posCur.z);
                 ParkService.gI().doMove(new Vector3(posCur.x, Canvas.avatar.transform.position.y, posCur.z));
             }
             else
             {
-                Canvas.avatar.setPosTo(transform2.position.x, transform2.position.z);
-                ParkService.gI().doMove(new Vector3(transform2.position.x, Canvas.avatar.transform.position.y, transform2.position.z));
+                Canvas.avatar.setPosTo(posJoin.position.x, posJoin.position.z);
+                ParkService.gI().doMove(new Vector3(posJoin.position.x, Canvas.avatar.transform.position.y, posJoin.position.z));
             }
         }
         // The gate name is kept on the pending move.
@@ -2816,19 +2816,19 @@ public class Load
     public static void setSofa(GameObject gameObj, string tag)
     {
         Out.printLine("setSofa: " + Canvas.avatar.action);
-        Vector3 vector = gameObj.GetComponent<BoxCollider>().size;
+        Vector3 size = gameObj.GetComponent<BoxCollider>().size;
         // Box size times the object's own localScale gives its world size; parent scale is not
         // included.
-        vector = new Vector3(vector.x * gameObj.transform.localScale.x, vector.y * gameObj.transform.localScale.y, vector.z * gameObj.transform.localScale.z);
-        Vector3 vector2 = Vector3.zero;
+        size = new Vector3(size.x * gameObj.transform.localScale.x, size.y * gameObj.transform.localScale.y, size.z * gameObj.transform.localScale.z);
+        Vector3 facing = Vector3.zero;
         Quaternion quaternion = default(Quaternion);
-        Vector3 vector3 = Vector3.zero;
-        Vector3 vector4 = Vector3.zero;
-        Vector3 vector5 = Vector3.zero;
-        Vector3 vector6 = Vector3.zero;
+        Vector3 walkOffset = Vector3.zero;
+        Vector3 sitOffset = Vector3.zero;
+        Vector3 walkExtra = Vector3.zero;
+        Vector3 sitExtra = Vector3.zero;
         if (Canvas.avatar.isSitOnSomeThing())
         {
-            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
             Canvas.avatar.isWaitChair = true;
             return;
         }
@@ -2852,72 +2852,72 @@ public class Load
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAble;
-            vector2 = gameObj.transform.eulerAngles + new Vector3(0f, 90f, 0f);
+            facing = gameObj.transform.eulerAngles + new Vector3(0f, 90f, 0f);
             quaternion = gameObj.transform.rotation;
             quaternion.eulerAngles += new Vector3(0f, 90f, 0f);
             // Sofa: the approach is from the right side, half the width plus 6 out, so a width of
             // 20 gives 16. The facing turns 90 degrees.
-            vector3 = gameObj.transform.right * (vector.x / 2f + 6f);
-            vector4 = gameObj.transform.right * (vector.x / 2f + 6f);
-            vector5 = (vector6 = Vector3.zero);
+            walkOffset = gameObj.transform.right * (size.x / 2f + 6f);
+            sitOffset = gameObj.transform.right * (size.x / 2f + 6f);
+            walkExtra = (sitExtra = Vector3.zero);
         }
         else if (tag == Load.CHAIR_2)
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAble;
-            vector2 = gameObj.transform.eulerAngles + new Vector3(0f, 360f, 0f);
+            facing = gameObj.transform.eulerAngles + new Vector3(0f, 360f, 0f);
             quaternion = gameObj.transform.rotation;
             // High chair: the approach point is 4 units in front.
-            vector3 = gameObj.transform.forward * 4f;
-            vector4 = gameObj.transform.forward * 4f;
+            walkOffset = gameObj.transform.forward * 4f;
+            sitOffset = gameObj.transform.forward * 4f;
         }
         else if (tag == "chairForward")
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAble;
-            vector2 = gameObj.transform.eulerAngles + new Vector3(0f, 360f, 0f);
+            facing = gameObj.transform.eulerAngles + new Vector3(0f, 360f, 0f);
             quaternion = gameObj.transform.rotation;
-            int num = 6;
+            int frontGap = 6;
             if (gameObj.name == Load.BUS)
             {
-                num = 8;
+                frontGap = 8;
             }
-            vector3 = gameObj.transform.forward * (vector.z / 2f + (float)num);
-            vector4 = gameObj.transform.forward * (vector.z / 2f + (float)num);
+            walkOffset = gameObj.transform.forward * (size.z / 2f + frontGap);
+            sitOffset = gameObj.transform.forward * (size.z / 2f + frontGap);
             // Forward chair: half the depth plus 6 in front (8 for the bus), then 6 units to the
             // right per seat index, so seat 2 sits 12 to the right.
-            vector5 = (vector6 = gameObj.transform.right * (float)(indexAble * 6));
+            walkExtra = (sitExtra = gameObj.transform.right * (indexAble * 6));
         }
-        Vector3 vector7 = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
-        vector7 += vector3;
-        vector7 += vector5;
-        ParkService.gI().doMove(new Vector3(vector7.x, Canvas.avatar.transform.position.y, vector7.z), 1);
-        Canvas.avatar.setPosToItemHouse(vector7.x, vector7.z, quaternion);
+        Vector3 walkPos = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
+        walkPos += walkOffset;
+        walkPos += walkExtra;
+        ParkService.gI().doMove(new Vector3(walkPos.x, Canvas.avatar.transform.position.y, walkPos.z), 1);
+        Canvas.avatar.setPosToItemHouse(walkPos.x, walkPos.z, quaternion);
         // posExactly is where the walk ends, posSub the sitting point, and posCur the approach
         // point. Here the approach and seat offsets are equal.
         Canvas.avatar.posTo.action = chairObj.action;
-        Canvas.avatar.posTo.posExactly = new Vector2(vector7.x, vector7.z);
-        Vector3 vector8 = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
-        vector8 += vector4;
-        vector8 += vector6;
-        Canvas.avatar.posTo.posSub = new Vector2(vector8.x, vector8.z);
-        Canvas.avatar.posTo.posCur = new Vector2(vector7.x, vector7.z);
+        Canvas.avatar.posTo.posExactly = new Vector2(walkPos.x, walkPos.z);
+        Vector3 sitPos = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
+        sitPos += sitOffset;
+        sitPos += sitExtra;
+        Canvas.avatar.posTo.posSub = new Vector2(sitPos.x, sitPos.z);
+        Canvas.avatar.posTo.posCur = new Vector2(walkPos.x, walkPos.z);
     }
 
     public static void setItemHouse(GameObject gameObj, string tag)
     {
         Out.printLine("setItemHouse: " + tag);
-        Vector3 vector = gameObj.GetComponent<BoxCollider>().size;
-        vector = new Vector3(vector.x * gameObj.transform.localScale.x, vector.y * gameObj.transform.localScale.y, vector.z * gameObj.transform.localScale.z);
-        Vector3 vector2 = Vector3.zero;
+        Vector3 size = gameObj.GetComponent<BoxCollider>().size;
+        size = new Vector3(size.x * gameObj.transform.localScale.x, size.y * gameObj.transform.localScale.y, size.z * gameObj.transform.localScale.z);
+        Vector3 facing = Vector3.zero;
         Quaternion quaternion = default(Quaternion);
-        Vector3 vector3 = Vector3.zero;
-        Vector3 vector4 = Vector3.zero;
-        Vector3 vector5 = Vector3.zero;
-        Vector3 vector6 = Vector3.zero;
+        Vector3 walkOffset = Vector3.zero;
+        Vector3 sitOffset = Vector3.zero;
+        Vector3 walkExtra = Vector3.zero;
+        Vector3 sitExtra = Vector3.zero;
         if (Canvas.avatar.isSitOnSomeThing())
         {
-            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
             Canvas.avatar.isWaitChair = true;
             return;
         }
@@ -2938,24 +2938,24 @@ public class Load
             Load.setActionItem(chairObj, gameObj, false, -1, -1, indexAbleItemHouse);
             return;
         }
-        vector2 = gameObj.transform.eulerAngles;
+        facing = gameObj.transform.eulerAngles;
         quaternion = gameObj.transform.rotation;
         float offsetW = chairObj.getOffsetW();
-        Vector3 vector7 = new Vector3(-offsetW, 0f, 0f);
+        Vector3 offsetWShift = new Vector3(-offsetW, 0f, 0f);
         // offsetW is applied along world axes chosen by the quarter of the item's yaw: 0..89 gives
         // -x, 90..179 +z, 180..269 +x, and 270..359 -z. For example, a yaw of 135 gives (0, 0,
         // offsetW).
-        if ((int)vector2.y / 90 == 1)
+        if ((int)facing.y / 90 == 1)
         {
-            vector7 = new Vector3(0f, 0f, offsetW);
+            offsetWShift = new Vector3(0f, 0f, offsetW);
         }
-        else if ((int)vector2.y / 90 == 2)
+        else if ((int)facing.y / 90 == 2)
         {
-            vector7 = new Vector3(offsetW, 0f, 0f);
+            offsetWShift = new Vector3(offsetW, 0f, 0f);
         }
-        else if ((int)vector2.y / 90 == 3)
+        else if ((int)facing.y / 90 == 3)
         {
-            vector7 = new Vector3(0f, 0f, -offsetW);
+            offsetWShift = new Vector3(0f, 0f, -offsetW);
         }
         Out.printLine(string.Concat(new object[]
         {
@@ -2971,44 +2971,44 @@ public class Load
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAbleItemHouse;
             // ghe1 has one seat, 9 units in front.
-            Vector3 vector8 = gameObj.transform.forward * 9f;
-            vector5 = (vector6 = vector8);
-            vector3 = (vector4 = vector7);
+            Vector3 forwardOffset = gameObj.transform.forward * 9f;
+            walkExtra = (sitExtra = forwardOffset);
+            walkOffset = (sitOffset = offsetWShift);
         }
         else if (tag == "ghe2")
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAbleItemHouse;
-            Vector3 vector8 = gameObj.transform.forward * 9f;
-            vector5 = (vector6 = vector8);
+            Vector3 forwardOffset = gameObj.transform.forward * 9f;
+            walkExtra = (sitExtra = forwardOffset);
             // ghe2 seats sit 9 in front: index 0 at 2 to the left and index 1 at 14 to the left,
             // 12 apart.
-            Vector3 vector9 = gameObj.transform.right * -2f;
-            vector3 = (vector4 = vector9 + vector7);
+            Vector3 sideOffset = gameObj.transform.right * -2f;
+            walkOffset = (sitOffset = sideOffset + offsetWShift);
             if (indexAbleItemHouse == 1)
             {
-                vector9 = gameObj.transform.right * -14f;
-                vector3 = (vector4 = vector9 + vector7);
+                sideOffset = gameObj.transform.right * -14f;
+                walkOffset = (sitOffset = sideOffset + offsetWShift);
             }
         }
         else if (tag == "ghe3")
         {
             Canvas.avatar.IDChair = chairObj.ID;
             Canvas.avatar.indexChair = (sbyte)indexAbleItemHouse;
-            Vector3 vector8 = gameObj.transform.forward * 9f;
-            vector5 = (vector6 = vector8);
+            Vector3 forwardOffset = gameObj.transform.forward * 9f;
+            walkExtra = (sitExtra = forwardOffset);
             // ghe3 seats sit at 2, 14 and 28 to the left, with no offsetW.
-            Vector3 vector10 = gameObj.transform.right * -2f;
-            vector3 = (vector4 = vector10);
+            Vector3 sideOffset = gameObj.transform.right * -2f;
+            walkOffset = (sitOffset = sideOffset);
             if (indexAbleItemHouse == 1)
             {
-                vector10 = gameObj.transform.right * -14f;
-                vector3 = (vector4 = vector10);
+                sideOffset = gameObj.transform.right * -14f;
+                walkOffset = (sitOffset = sideOffset);
             }
             else if (indexAbleItemHouse == 2)
             {
-                vector10 = gameObj.transform.right * -28f;
-                vector3 = (vector4 = vector10);
+                sideOffset = gameObj.transform.right * -28f;
+                walkOffset = (sitOffset = sideOffset);
             }
         }
         else if (tag == "ghebar")
@@ -3027,34 +3027,34 @@ public class Load
                 // second slot is 16 further forward. Beds use setPosTo, while seats use
                 // setPosToItemHouse.
                 quaternion.eulerAngles += new Vector3(0f, -90f, 0f);
-                Vector3 vector11 = gameObj.transform.right * -16f;
-                vector3 = (vector4 = vector11);
+                Vector3 sideOffset = gameObj.transform.right * -16f;
+                walkOffset = (sitOffset = sideOffset);
                 if (indexAbleItemHouse == 1)
                 {
-                    Vector3 vector12 = gameObj.transform.forward * 16f;
-                    vector5 = (vector6 = vector12);
+                    Vector3 forwardOffset = gameObj.transform.forward * 16f;
+                    walkExtra = (sitExtra = forwardOffset);
                 }
             }
         }
-        Vector3 vector13 = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
-        Vector3 vector14 = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
-        vector13 += vector3;
-        vector13 += vector5;
-        ParkService.gI().doMove(new Vector3(vector13.x, Canvas.avatar.transform.position.y, vector13.z), 1);
+        Vector3 walkPos = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
+        Vector3 sitPos = new Vector3(gameObj.transform.position.x, Canvas.avatar.transform.position.y, gameObj.transform.position.z);
+        walkPos += walkOffset;
+        walkPos += walkExtra;
+        ParkService.gI().doMove(new Vector3(walkPos.x, Canvas.avatar.transform.position.y, walkPos.z), 1);
         if (tag == "giuong1" || tag == "giuong2")
         {
-            Canvas.avatar.setPosTo(vector13.x, vector13.z, quaternion);
+            Canvas.avatar.setPosTo(walkPos.x, walkPos.z, quaternion);
         }
         else
         {
-            Canvas.avatar.setPosToItemHouse(vector13.x, vector13.z, quaternion);
+            Canvas.avatar.setPosToItemHouse(walkPos.x, walkPos.z, quaternion);
         }
         Canvas.avatar.posTo.action = chairObj.action;
-        Canvas.avatar.posTo.posExactly = new Vector2(vector13.x, vector13.z);
-        vector14 += vector4;
-        vector14 += vector6;
-        Canvas.avatar.posTo.posSub = new Vector2(vector14.x, vector14.z);
-        Canvas.avatar.posTo.posCur = new Vector2(vector13.x, vector13.z);
+        Canvas.avatar.posTo.posExactly = new Vector2(walkPos.x, walkPos.z);
+        sitPos += sitOffset;
+        sitPos += sitExtra;
+        Canvas.avatar.posTo.posSub = new Vector2(sitPos.x, sitPos.z);
+        Canvas.avatar.posTo.posCur = new Vector2(walkPos.x, walkPos.z);
     }
 
     /// <summary>
@@ -3100,8 +3100,8 @@ public class Load
     {
         for (int i = 0; i < Load.listPlayer.size(); i++)
         {
-            Base base2 = (Base)Load.listPlayer.elementAt(i);
-            base2.paint(g);
+            Base player = (Base)Load.listPlayer.elementAt(i);
+            player.paint(g);
         }
     }
 
@@ -3109,34 +3109,34 @@ public class Load
     /// Reorders the vector in place by ascending world z and returns the same vector. Entries
     /// without a transform keep their slot.
     /// </summary>
-    public static MyVector orderVector(MyVector obj)
+    public static MyVector orderVector(MyVector list)
     {
-        if (obj == null || obj.size() <= 0)
+        if (list == null || list.size() <= 0)
         {
-            return obj;
+            return list;
         }
-        int num = obj.size();
-        for (int i = 0; i < num - 1; i++)
+        int count = list.size();
+        for (int i = 0; i < count - 1; i++)
         {
-            Base base2 = (Base)obj.elementAt(i);
-            if (base2.transform != null)
+            Base current = (Base)list.elementAt(i);
+            if (current.transform != null)
             {
-                for (int j = i + 1; j < num; j++)
+                for (int j = i + 1; j < count; j++)
                 {
-                    Base base3 = (Base)obj.elementAt(j);
-                    if (base3.transform != null)
+                    Base candidate = (Base)list.elementAt(j);
+                    if (candidate.transform != null)
                     {
-                        if (base2.transform.position.z > base3.transform.position.z)
+                        if (current.transform.position.z > candidate.transform.position.z)
                         {
-                            obj.setElementAt(base2, j);
-                            obj.setElementAt(base3, i);
-                            base2 = base3;
+                            list.setElementAt(current, j);
+                            list.setElementAt(candidate, i);
+                            current = candidate;
                         }
                     }
                 }
             }
         }
-        return obj;
+        return list;
     }
 
     /// <summary>
@@ -3146,8 +3146,8 @@ public class Load
     {
         for (int i = 0; i < Load.ListPlayerLeaveDance.size(); i++)
         {
-            int num = (int)Load.ListPlayerLeaveDance.elementAt(i);
-            if (num == IDplayer)
+            int IDleft = (int)Load.ListPlayerLeaveDance.elementAt(i);
+            if (IDleft == IDplayer)
             {
                 Load.ListPlayerLeaveDance.removeElementAt(i);
                 i--;
@@ -3265,7 +3265,7 @@ public class Load
                     if (oneSTinfo.modelObj != null)
                     {
                         oneSTinfo.modelObj.transform.position = oneSTinfo.position;
-                        oneSTinfo.modelObj.transform.eulerAngles = new Vector3(0f, (float)oneSTinfo.angle, 0f);
+                        oneSTinfo.modelObj.transform.eulerAngles = new Vector3(0f, oneSTinfo.angle, 0f);
                         oSTScript oSTScript = oneSTinfo.modelObj.AddComponent<oSTScript>();
                         if (oSTScript != null)
                         {
@@ -3322,7 +3322,7 @@ public class Load
                     {
                         if (oneSTinfo.IDTexture > 0)
                         {
-                            oneSTinfo.ava.changeTexture((int)oneSTinfo.IDTexture);
+                            oneSTinfo.ava.changeTexture(oneSTinfo.IDTexture);
                         }
                         // type 1 plays its action once, with WrapMode.Once.
                         if (oneSTinfo.type == 1)
@@ -3330,7 +3330,7 @@ public class Load
                             if (oneSTinfo.action > 0)
                             {
                                 oneSTinfo.ava.action = oneSTinfo.action;
-                                ActionInfo actionInfo = GameData.getActionInfo((short)oneSTinfo.action);
+                                ActionInfo actionInfo = GameData.getActionInfo(oneSTinfo.action);
                                 if (!oneSTinfo.ava.playerObj.animation.GetClip(actionInfo.IDAnim))
                                 {
                                     Canvas.gamedata.getAnimForAvatar(oneSTinfo.ava.playerObj, actionInfo.IDAnim, oneSTinfo.gender);
@@ -3350,7 +3350,7 @@ public class Load
                             return;
                         }
                         oneSTinfo.ava.action = oneSTinfo.action;
-                        ActionInfo actionInfo2 = GameData.getActionInfo((short)oneSTinfo.action);
+                        ActionInfo actionInfo2 = GameData.getActionInfo(oneSTinfo.action);
                         if (!oneSTinfo.ava.playerObj.animation.GetClip(actionInfo2.IDAnim))
                         {
                             Canvas.gamedata.getAnimForAvatar(oneSTinfo.ava.playerObj, actionInfo2.IDAnim, oneSTinfo.gender);
@@ -3455,8 +3455,8 @@ public class Load
     public static void setFog(int start, int end)
     {
         RenderSettings.fogDensity = 0.01f;
-        RenderSettings.fogStartDistance = (float)start;
-        RenderSettings.fogEndDistance = (float)end;
+        RenderSettings.fogStartDistance = start;
+        RenderSettings.fogEndDistance = end;
         RenderSettings.haloStrength = 0.9f;
         RenderSettings.flareStrength = 1f;
         RenderSettings.flareFadeSpeed = 3f;
@@ -3504,14 +3504,14 @@ public class Load
         }
         Load.bus.name = "BUS_model";
         Load.bus.SetActive(true);
-        Transform transform = Load.mapObject.transform.FindChild("posBus");
-        Vector3 vector = new Vector3(Canvas.avatar.transform.position.x, 0f, transform.position.z);
-        Load.posBusWait = vector;
+        Transform posBus = Load.mapObject.transform.FindChild("posBus");
+        Vector3 waitPos = new Vector3(Canvas.avatar.transform.position.x, 0f, posBus.position.z);
+        Load.posBusWait = waitPos;
         Load.bus.transform.position = Load.posBusWait;
-        Transform transform2 = Load.bus.transform.FindChild("diemdau_xebus");
-        Load.transPos = transform2;
+        Transform busStart = Load.bus.transform.FindChild("diemdau_xebus");
+        Load.transPos = busStart;
         Load.bus.animation.Play("run 0");
-        Main.myCamera.changeCameraView(new Vector3(vector.x, vector.y + 190f, vector.z + 80f), new Vector3(60f, 180f, 0f));
+        Main.myCamera.changeCameraView(new Vector3(waitPos.x, waitPos.y + 190f, waitPos.z + 80f), new Vector3(60f, 180f, 0f));
         if (Load.typeBus == 0)
         {
             // The arriving avatar is kept far above the map until updateBus puts it at the door.
@@ -3535,10 +3535,10 @@ public class Load
         Canvas.avatar.setPosToItemHouse(position.x, position.z, Load.OBJ_JOIN_WATER.transform.rotation);
         Canvas.avatar.IDChair = 100;
         Canvas.avatar.indexChair = 80;
-        Canvas.avatar.posTo.action = 80;
-        float num = (float)UnityEngine.Random.Range(30, 45);
-        Vector3 vector = position + Load.OBJ_JOIN_WATER.transform.forward * num;
-        Canvas.avatar.posTo.posExactly = new Vector2(vector.x, vector.z);
+        Canvas.avatar.posTo.action = Base.ACTION_JUMP;
+        float distance = UnityEngine.Random.Range(30, 45);
+        Vector3 endPos = position + Load.OBJ_JOIN_WATER.transform.forward * distance;
+        Canvas.avatar.posTo.posExactly = new Vector2(endPos.x, endPos.z);
         if (Load.arrowTarget != null && !Main.HIDE_GUI)
         {
             Load.arrowTarget.SetActive(true);
@@ -3562,9 +3562,9 @@ public class Load
         Canvas.avatar.setPosToItemHouse(position.x, position.z, Load.OBJ_JOIN_FLOOR.transform.rotation);
         Canvas.avatar.IDChair = 101;
         Canvas.avatar.indexChair = 87;
-        Canvas.avatar.posTo.action = 87;
-        Vector3 vector = position + Load.OBJ_JOIN_FLOOR.transform.forward * 20f;
-        Canvas.avatar.posTo.posExactly = new Vector2(vector.x, vector.z);
+        Canvas.avatar.posTo.action = Base.ACTION_CLIMB;
+        Vector3 endPos = position + Load.OBJ_JOIN_FLOOR.transform.forward * 20f;
+        Canvas.avatar.posTo.posExactly = new Vector2(endPos.x, endPos.z);
         if (Load.arrowTarget != null && !Main.HIDE_GUI)
         {
             Load.arrowTarget.SetActive(true);
@@ -3635,7 +3635,7 @@ public class Load
     {
         public void perform()
         {
-            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+            ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
             Canvas.avatar.isWaitChair = true;
             InfoPopup.end();
         }
