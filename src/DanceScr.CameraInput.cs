@@ -131,7 +131,7 @@ public partial class DanceScr : MyScreen
 			}
 			else
 			{
-				((Behaviour)Camera.main.GetComponent<CameraPlayer>()).enabled = false;
+				Camera.main.GetComponent<CameraPlayer>().enabled = false;
 				Camera.main.fieldOfView = 50f;
 				Camera.main.gameObject.transform.parent = this.goCameraIntro.transform;
 				Camera.main.gameObject.transform.localPosition = Vector3.zero;
@@ -146,7 +146,7 @@ public partial class DanceScr : MyScreen
 			}
 			else
 			{
-				((Behaviour)Camera.main.GetComponent<CameraPlayer>()).enabled = false;
+				Camera.main.GetComponent<CameraPlayer>().enabled = false;
 				Camera.main.fieldOfView = 50f;
 				Camera.main.gameObject.transform.parent = this.goCameraDance.transform.GetChild(0);
 				Camera.main.gameObject.transform.localPosition = Vector3.zero;
@@ -154,14 +154,14 @@ public partial class DanceScr : MyScreen
 			}
 			break;
 		case 1:
-			((Behaviour)Camera.main.GetComponent<CameraPlayer>()).enabled = false;
+			Camera.main.GetComponent<CameraPlayer>().enabled = false;
 			Camera.main.transform.parent = null;
 			Camera.main.fieldOfView = 50f;
 			Camera.main.transform.position = new Vector3(0f, 20f, 70f);
 			Camera.main.transform.eulerAngles = new Vector3(0f, 180f, 0f);
 			break;
 		case 2:
-			((Behaviour)Camera.main.GetComponent<CameraPlayer>()).enabled = false;
+			Camera.main.GetComponent<CameraPlayer>().enabled = false;
 			Camera.main.transform.parent = null;
 			Camera.main.fieldOfView = 50f;
 			if (!Canvas.avatar.isPlay)
