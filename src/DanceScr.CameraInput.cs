@@ -247,16 +247,16 @@ public partial class DanceScr : MyScreen
 		this.curTimeCamAnim = 0f;
 		// Camera IDs are 1-based children of goCameraDance, clamped to 0..numCam-2. With numCam =
 		// 5, CamID 7 maps to child 3.
-		int num = CamID - 1;
-		if (num < 0)
+		int childIndex = CamID - 1;
+		if (childIndex < 0)
 		{
-			num = 0;
+			childIndex = 0;
 		}
-		if (num >= this.numCam - 1)
+		if (childIndex >= this.numCam - 1)
 		{
-			num = this.numCam - 2;
+			childIndex = this.numCam - 2;
 		}
-		Transform child = this.goCameraDance.transform.GetChild(num);
+		Transform child = this.goCameraDance.transform.GetChild(childIndex);
 		if (child != null)
 		{
 			Camera.main.transform.parent = child;
