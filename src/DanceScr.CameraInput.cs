@@ -74,9 +74,9 @@ public partial class DanceScr : MyScreen
 		{
 			for (int k = 0; k < this.listDancer.size(); k++)
 			{
-				Avatar avatar2 = (Avatar)this.listDancer.elementAt(k);
-				avatar2.isBeginAnim = true;
-				avatar2.updateLoadObject();
+				Avatar avatar = (Avatar)this.listDancer.elementAt(k);
+				avatar.isBeginAnim = true;
+				avatar.updateLoadObject();
 			}
 			// Ends the invite early when a key animation past index 2 marks the couple change.
 			// Otherwise it ends when TimeCanInvite runs out.
