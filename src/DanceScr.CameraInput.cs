@@ -326,16 +326,16 @@ public partial class DanceScr : MyScreen
 					}
 					else
 					{
-						bool flag = true;
+						bool playStep = true;
 						if (this.DanceMode == 1 && Canvas.avatar.IDCouple == avatar.ID && this.curAniNPC > 0 && this.listAni[this.curAniNPC - 1].isKeyFn)
 						{
-							flag = false;
+							playStep = false;
 						}
 						if (avatar.isMissFinish && this.curAniNPC > 0 && this.listAni[this.curAniNPC - 1].isKeyFn)
 						{
-							flag = false;
+							playStep = false;
 						}
-						if (flag)
+						if (playStep)
 						{
 							if (this.isFinishCouble())
 							{
