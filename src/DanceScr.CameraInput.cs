@@ -431,11 +431,11 @@ public partial class DanceScr : MyScreen
 				{
 					// During replay the next animation starts 0.02 s after timebegin, or half a
 					// tempo in DanceStyle 1. Live play always waits half a tempo.
-					float num = .02f;
+					float startDelay = .02f;
 					if (DanceStyle == 1)
-						num = tempo * 0.5f;
+						startDelay = tempo * 0.5f;
 
-					if (subTimeAnim >= listAni[nextAniPlayer].timebegin + num)
+					if (subTimeAnim >= listAni[nextAniPlayer].timebegin + startDelay)
 					{
 						if (!this.isLastAnim)
 							this.GetNextAnimAndKeyDance(-1);
