@@ -511,33 +511,33 @@ public partial class DanceScr : MyScreen
 		for (int j = 0; j < touchCount; j++)
 		{
 			Touch touch = Input.GetTouch(j);
-			int num = (int)ScaleGUI.scaleX(touch.position.x);
+			int touchX = (int)ScaleGUI.scaleX(touch.position.x);
 			// Touch y is measured from the bottom and is flipped to the top-left GUI origin before
 			// scaling.
-			int num2 = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - touch.position.y);
-			int num3 = this.SetMulTiTouchCmdButton(this.cmdButton, num, num2);
+			int touchY = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - touch.position.y);
+			int btn = this.SetMulTiTouchCmdButton(this.cmdButton, touchX, touchY);
 
 			// In DanceStyle 1 only the enter button (0) takes input.
-			if (num3 == -1 || (num3 != 0 && this.DanceStyle == 1))
+			if (btn == -1 || (btn != 0 && this.DanceStyle == 1))
 			{
 				continue;
 			}
-			this.indexCommand[num3] = true;
+			this.indexCommand[btn] = true;
 
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				if (num3 >= 0 && num3 < 5 && this.keyDance.Length > 0)
+				if (btn >= 0 && btn < 5 && this.keyDance.Length > 0)
 				{
 					// Counts repeated touches at the exact same position on a key button. More
 					// than 10 in a row, with over 10 s since the last report, sends a check and
 					// restarts both counters.
-					if (this.lastPosTouch[num3] == touch.position)
+					if (this.lastPosTouch[btn] == touch.position)
 					{
 						this.countSameTouch++;
 					}
 					else
 					{
-						this.lastPosTouch[num3] = touch.position;
+						this.lastPosTouch[btn] = touch.position;
 						this.countSameTouch = 0;
 					}
 					if (this.countSameTouch > 10 && this.timeCheckInput > 10f)
@@ -550,19 +550,19 @@ public partial class DanceScr : MyScreen
 			}
 			if (touch.phase == TouchPhase.Began)
 			{
-				this.CommandAction(num3, num, num2, touch.fingerId);
+				this.CommandAction(btn, touchX, touchY, touch.fingerId);
 			}
 		}
 		if (Main.EDITOR_MODE)
 		{
 			int btn = -1;
-			int num = 0;
-			int num2 = 0;
+			int mouseX = 0;
+			int mouseY = 0;
 			if (Input.GetMouseButton(0))
 			{
-				num = (int)ScaleGUI.scaleX(Input.mousePosition.x);
-				num2 = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - Input.mousePosition.y);
-				btn = this.SetMulTiTouchCmdButton(this.cmdButton, num, num2);
+				mouseX = (int)ScaleGUI.scaleX(Input.mousePosition.x);
+				mouseY = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - Input.mousePosition.y);
+				btn = this.SetMulTiTouchCmdButton(this.cmdButton, mouseX, mouseY);
 				if (btn == -1 || (btn != 0 && this.DanceStyle == 1))
 					return;
 				this.indexCommand[btn] = true;
@@ -570,14 +570,14 @@ public partial class DanceScr : MyScreen
 
 			if (Input.GetMouseButtonDown(0))
 			{
-				if (num == 0)
+				if (mouseX == 0)
 				{
-					num = (int)ScaleGUI.scaleX(Input.mousePosition.x);
-					num2 = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - Input.mousePosition.y);
+					mouseX = (int)ScaleGUI.scaleX(Input.mousePosition.x);
+					mouseY = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - Input.mousePosition.y);
 				}
 				// fingerID 99 marks a mouse press. btn stays -1 when the mouse was not held in
 				// this branch.
-				CommandAction(btn, num, num2, 99);
+				CommandAction(btn, mouseX, mouseY, 99);
 			}
 		}
 	}
