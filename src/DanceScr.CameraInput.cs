@@ -618,9 +618,9 @@ public partial class DanceScr : MyScreen
 	private void CommandAction(int index, int x, int y, int fingerID)
 	{
 		int typeResult = -1;
-		int num = this.curPosKey;
-		int num2 = this.curAniPlayer;
-		bool flag = false;
+		int keyPos = this.curPosKey;
+		int aniIndex = this.curAniPlayer;
+		bool isCapcha = false;
 		if (index > 0)
 		{
 			if (Canvas.currentScreen != HelpScr.me)
@@ -635,12 +635,12 @@ public partial class DanceScr : MyScreen
 			{
 				this.checkBlackKey();
 				// On a capcha animation, the key at cap_Pos (or the last key when cap_Pos is -1)
-				// is accepted whatever arrow was pressed. The flag makes the press also go into
+				// is accepted whatever arrow was pressed. isCapcha makes the press also go into
 				// the capcha record.
-				if (this.listAni != null && this.listAni[num2].cap_ID != -1 && (this.listAni[num2].cap_Pos == this.curPosKey || (this.listAni[num2].cap_Pos == -1 && this.curPosKey == this.keyDance.Length - 1)))
+				if (this.listAni != null && this.listAni[aniIndex].cap_ID != -1 && (this.listAni[aniIndex].cap_Pos == this.curPosKey || (this.listAni[aniIndex].cap_Pos == -1 && this.curPosKey == this.keyDance.Length - 1)))
 				{
 					this.curPosKey++;
-					flag = true;
+					isCapcha = true;
 				}
 				else if (this.keyDance[this.curPosKey] == index)
 				{
@@ -663,13 +663,13 @@ public partial class DanceScr : MyScreen
 					// A wrong arrow drops the whole combo back to zero, except in VR mode.
 					this.curPosKey = 0;
 				}
-				// num still holds the position from before this press, so result 0 is reported
+				// keyPos still holds the position from before this press, so result 0 is reported
 				// only when the combo advanced.
-				if (num < this.curPosKey)
+				if (keyPos < this.curPosKey)
 				{
 					typeResult = 0;
 				}
-				num = this.curPosKey;
+				keyPos = this.curPosKey;
 				this.checkBlackKey();
 			}
 		}
@@ -686,14 +686,14 @@ public partial class DanceScr : MyScreen
 			{
 				if (DanceStyle == 0)
 				{
-					bool flag2 = false;
-					if (this.listAni[num2].cap_ID != -1 && this.listAni[num2].cap_Pos == -1 && this.curPosKey == this.keyDance.Length - 1)
+					bool capchaOnLastKey = false;
+					if (this.listAni[aniIndex].cap_ID != -1 && this.listAni[aniIndex].cap_Pos == -1 && this.curPosKey == this.keyDance.Length - 1)
 					{
-						flag2 = true;
+						capchaOnLastKey = true;
 					}
 
 					// Contact (CMD_ENTER) is used for finish key
-					if (this.curPosKey == this.keyDance.Length || flag2)
+					if (this.curPosKey == this.keyDance.Length || capchaOnLastKey)
 					{
 						if (this.isEnter && this.keyDance.Length != 0)
 						{
@@ -715,23 +715,23 @@ public partial class DanceScr : MyScreen
 				{
 					if (typeResult != -1)
 					{
-						// Only DanceStyle 0 presses or enter presses are recorded. num here is the
+						// Only DanceStyle 0 presses or enter presses are recorded. keyPos here is the
 						// key position after this press, so a reset combo (0) clears the stored
 						// keys for that animation.
 						if (DanceStyle == 0 || index == 0)
 						{
-							myRecord.addResutMainCharBubble(musik.audio.timeSamples, (sbyte)index, x, y, fingerID, num2, (sbyte)typeResult, (sbyte)index, num);
-							if (flag)
+							myRecord.addResutMainCharBubble(musik.audio.timeSamples, (sbyte)index, x, y, fingerID, aniIndex, (sbyte)typeResult, (sbyte)index, keyPos);
+							if (isCapcha)
 							{
-								myRecord.addCapchaInfo(this.musik.audio.timeSamples, (sbyte)index, x, y, fingerID, num2, (sbyte)typeResult, (sbyte)index, num);
+								myRecord.addCapchaInfo(this.musik.audio.timeSamples, (sbyte)index, x, y, fingerID, aniIndex, (sbyte)typeResult, (sbyte)index, keyPos);
 							}
 							if (index == 0)
 							{
-								DanceService.gI().sendRecordKey(num2);
+								DanceService.gI().sendRecordKey(aniIndex);
 							}
-							else if (num == 0)
+							else if (keyPos == 0)
 							{
-								ReplayDanceScr.RecordKeyCurrent.clearRecord(num2);
+								ReplayDanceScr.RecordKeyCurrent.clearRecord(aniIndex);
 							}
 						}
 					}
