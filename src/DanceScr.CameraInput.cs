@@ -773,12 +773,12 @@ public partial class DanceScr : MyScreen
 	/// </summary>
 	private float GetAngles(int dx, int dy)
 	{
-		float num = Vector2.Angle(new Vector2((float)dx, (float)dy), new Vector2(1f, 0f));
+		float angle = Vector2.Angle(new Vector2((float)dx, (float)dy), new Vector2(1f, 0f));
 		if (dy > 0)
 		{
-			num = 360f - num;
+			angle = 360f - angle;
 		}
-		return num;
+		return angle;
 	}
 
 	public void DoCommand(int type)
