@@ -857,7 +857,7 @@ public partial class DanceScr : MyScreen
 		{
 			idMusic = 0;
 		}
-		MyScreen.mu = (MusicInfo)GameData.listMusicInfo.elementAt((int)idMusic);
+		MyScreen.mu = (MusicInfo)GameData.listMusicInfo.elementAt(idMusic);
 		MyScreen.nameMusic = MyScreen.mu.name;
 	}
 }
