@@ -9,10 +9,10 @@ public partial class DanceScr : MyScreen
 {
 	private void AddAnimationClip(GameObject obj, string nam, string namePath, float speed, bool loop, int gender)
 	{
-		Animation component = obj.GetComponent<Animation>();
-		if (component != null)
+		Animation anim = obj.GetComponent<Animation>();
+		if (anim != null)
 		{
-			AnimationClip clip = component.GetClip(nam);
+			AnimationClip clip = anim.GetClip(nam);
 			if (clip != null)
 			{
 				if (loop)
