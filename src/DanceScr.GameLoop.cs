@@ -122,7 +122,7 @@ public partial class DanceScr : MyScreen
 		// Play ends once subTimeAnim passes the last animation's start plus its length in beats.
 		// For example, timebegin 120, beat 8 and tempo 0.5 end play after 124 s. listAni must not
 		// be empty here.
-		if (this.isPlayMusicOnce && !this.isFinish && this.subTimeAnim > (float)this.listAni[this.listAni.Count - 1].timebegin + (float)this.listAni[this.listAni.Count - 1].beat * this.tempo)
+		if (this.isPlayMusicOnce && !this.isFinish && this.subTimeAnim > this.listAni[this.listAni.Count - 1].timebegin + (float)this.listAni[this.listAni.Count - 1].beat * this.tempo)
 		{
 			this.isFinishPlayGame = true;
 			this.isPaintScreen = false;
@@ -183,9 +183,9 @@ public partial class DanceScr : MyScreen
 							{
 								if (avatar.ID == this.idCouple[0] || avatar.ID == this.idCouple[1])
 								{
-									string text = this.getWinAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
-									avatar.playerObj.animation.CrossFade(text);
-									avatar.playerObj.animation[text].speed = 1f;
+									string winAnim = this.getWinAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
+									avatar.playerObj.animation.CrossFade(winAnim);
+									avatar.playerObj.animation[winAnim].speed = 1f;
 									// isPlayAnimResult limits the win or lose sound to one play,
 									// and only for the local avatar.
 									if (!this.isPlayAnimResult && avatar.ID == Canvas.avatar.ID)
@@ -196,9 +196,9 @@ public partial class DanceScr : MyScreen
 								}
 								else
 								{
-									string text2 = this.getLoseAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
-									avatar.playerObj.animation.CrossFade(text2);
-									avatar.playerObj.animation[text2].speed = 1f;
+									string loseAnim = this.getLoseAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
+									avatar.playerObj.animation.CrossFade(loseAnim);
+									avatar.playerObj.animation[loseAnim].speed = 1f;
 									if (!this.isPlayAnimResult && avatar.ID == Canvas.avatar.ID)
 									{
 										this.isPlayAnimResult = true;
@@ -208,9 +208,9 @@ public partial class DanceScr : MyScreen
 							}
 							else if (j == 0)
 							{
-								string text3 = this.getWinAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
-								avatar.playerObj.animation.CrossFade(text3);
-								avatar.playerObj.animation[text3].speed = 1f;
+								string winAnim = this.getWinAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
+								avatar.playerObj.animation.CrossFade(winAnim);
+								avatar.playerObj.animation[winAnim].speed = 1f;
 								if (!this.isPlayAnimResult && avatar.ID == Canvas.avatar.ID)
 								{
 									this.isPlayAnimResult = true;
@@ -219,9 +219,9 @@ public partial class DanceScr : MyScreen
 							}
 							else
 							{
-								string text4 = this.getLoseAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
-								avatar.playerObj.animation.CrossFade(text4);
-								avatar.playerObj.animation[text4].speed = 1f;
+								string loseAnim = this.getLoseAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
+								avatar.playerObj.animation.CrossFade(loseAnim);
+								avatar.playerObj.animation[loseAnim].speed = 1f;
 								if (!this.isPlayAnimResult && avatar.ID == Canvas.avatar.ID)
 								{
 									this.isPlayAnimResult = true;
