@@ -332,26 +332,26 @@ public partial class DanceScr : MyScreen
 		{
 			if (!this.isFinishPlayGame)
 			{
-				float num = mSystem.currentTimeMillis() / 1000f - this.startTime;
+				float elapsed = mSystem.currentTimeMillis() / 1000f - this.startTime;
 				// Resyncs only after the second animation and only while the audio lags the wall
 				// clock by more than 3 s. For example, 50 s elapsed with audio at 45 s seeks the
 				// audio to 50. If no later animation begins after the elapsed time, nothing is
 				// changed.
-				if (this.curAniPlayer > 1 && this.musik.audio.isPlaying && this.musik.audio.time < num - 3f)
+				if (this.curAniPlayer > 1 && this.musik.audio.isPlaying && this.musik.audio.time < elapsed - 3f)
 				{
 					for (int i = this.curAniPlayer; i < this.listAni.Count; i++)
 					{
-						if (num < (float)this.listAni[i].timebegin)
+						if (elapsed < this.listAni[i].timebegin)
 						{
 							// Steps back to the last animation that has already begun, so
 							// GetNextAnimAndKeyDance picks up from the right beat after the seek.
 							this.nextAniPlayer = i - 1;
-							this.musik.audio.time = num;
-							this.getTimeMusic = num;
+							this.musik.audio.time = elapsed;
+							this.getTimeMusic = elapsed;
 							this.musik.audio.Play();
 							// Recomputed from the same elapsed value so the wall clock and the
 							// audio position agree again after the seek.
-							this.startTime = mSystem.currentTimeMillis() / 1000f - num;
+							this.startTime = mSystem.currentTimeMillis() / 1000f - elapsed;
 							this.GetNextAnimAndKeyDance(-1);
 							return;
 						}
