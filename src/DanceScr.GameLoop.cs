@@ -460,17 +460,17 @@ public partial class DanceScr : MyScreen
 		}
 		if (this.musik != null)
 		{
-			AudioSource component = this.musik.GetComponent<AudioSource>();
-			if (component == null)
+			AudioSource audioSource = this.musik.GetComponent<AudioSource>();
+			if (audioSource == null)
 			{
 				return;
 			}
-			if (component.clip == null)
+			if (audioSource.clip == null)
 			{
 				return;
 			}
 			// The setting is a percentage, so 70 becomes a volume of 0.7.
-			component.volume = (float)SettingPopup.nhacsan / 100f;
+			audioSource.volume = (float)SettingPopup.nhacsan / 100f;
 			this.musik.name = "Game Music";
 			// Priority 0 is the highest in Unity, which keeps the music from being culled by other
 			// sounds.
