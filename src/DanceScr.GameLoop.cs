@@ -494,19 +494,19 @@ public partial class DanceScr : MyScreen
 		// frame.
 		if (objectBytes != null)
 		{
-			AudioSource component = objectBytes.GetComponent<AudioSource>();
-			if (component == null)
+			AudioSource audioSource = objectBytes.GetComponent<AudioSource>();
+			if (audioSource == null)
 			{
 				this.needReloadMusic = false;
 				return;
 			}
-			if (component.clip == null)
+			if (audioSource.clip == null)
 			{
 				this.needReloadMusic = false;
 				return;
 			}
 			objectBytes.audio.Stop();
-			component.volume = (float)SettingPopup.nhacsan / 100f;
+			audioSource.volume = (float)SettingPopup.nhacsan / 100f;
 			objectBytes.name = "Game Music";
 			// The old source's position must be read before DetroyMusic, so the new clip continues
 			// from the same spot.
