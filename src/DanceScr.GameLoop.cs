@@ -613,37 +613,37 @@ public partial class DanceScr : MyScreen
 				};
 				for (int k = 0; k < this.listDancer.size(); k++)
 				{
-					Avatar avatar2 = (Avatar)this.listDancer.elementAt(k);
-					avatar2.resetAction();
-					avatar2.removeAction();
-					avatar2.action = Base.STAND;
-					avatar2.clearShadow();
+					Avatar avatar = (Avatar)this.listDancer.elementAt(k);
+					avatar.resetAction();
+					avatar.removeAction();
+					avatar.action = Base.STAND;
+					avatar.clearShadow();
 					for (int l = 0; l < this.idCouple.Length; l++)
 					{
-						if (avatar2.ID == this.idCouple[l])
+						if (avatar.ID == this.idCouple[l])
 						{
-							avatar2.playerObj.transform.position = this.posChar[l];
+							avatar.playerObj.transform.position = this.posChar[l];
 							if (l == 0 || l == 2 || l == 4)
 							{
-								avatar2.playerObj.transform.eulerAngles = new Vector3(0f, 270f, 0f);
+								avatar.playerObj.transform.eulerAngles = new Vector3(0f, 270f, 0f);
 							}
 							else
 							{
-								avatar2.playerObj.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+								avatar.playerObj.transform.eulerAngles = new Vector3(0f, 90f, 0f);
 							}
 							break;
 						}
 					}
-					avatar2.playerObj.animation.Stop();
-					avatar2.lookRotation = avatar2.playerObj.transform.rotation;
-					avatar2.resetPath();
-					avatar2.playerObj.animation.CrossFade("1000");
+					avatar.playerObj.animation.Stop();
+					avatar.lookRotation = avatar.playerObj.transform.rotation;
+					avatar.resetPath();
+					avatar.playerObj.animation.CrossFade("1000");
 				}
 			}
 			// listDancer must not be empty. The first dancer becomes the initial leader.
-			Avatar avatar3 = (Avatar)this.listDancer.elementAt(0);
-			this.curNo1ID = (this.lastNo1ID = avatar3.ID);
-			this.no1Tran = (this.lastNo1Tran = avatar3.transform);
+			Avatar leader = (Avatar)this.listDancer.elementAt(0);
+			this.curNo1ID = (this.lastNo1ID = leader.ID);
+			this.no1Tran = (this.lastNo1Tran = leader.transform);
 		}
 		else if (this.DanceMode == 2)
 		{
@@ -660,23 +660,23 @@ public partial class DanceScr : MyScreen
 			};
 			for (int m = 0; m < this.listDancer.size(); m++)
 			{
-				Avatar avatar4 = (Avatar)this.listDancer.elementAt(m);
-				avatar4.resetAction();
-				avatar4.removeAction();
-				avatar4.action = Base.STAND;
-				avatar4.clearShadow();
+				Avatar avatar = (Avatar)this.listDancer.elementAt(m);
+				avatar.resetAction();
+				avatar.removeAction();
+				avatar.action = Base.STAND;
+				avatar.clearShadow();
 				for (int n = 0; n < this.idCouple.Length; n++)
 				{
-					if (avatar4.ID == this.idCouple[n])
+					if (avatar.ID == this.idCouple[n])
 					{
-						avatar4.playerObj.transform.position = this.posChar[n];
+						avatar.playerObj.transform.position = this.posChar[n];
 						break;
 					}
 				}
-				avatar4.playerObj.animation.Stop();
-				avatar4.lookRotation = avatar4.playerObj.transform.rotation;
-				avatar4.resetPath();
-				avatar4.playerObj.animation.CrossFade("1000");
+				avatar.playerObj.animation.Stop();
+				avatar.lookRotation = avatar.playerObj.transform.rotation;
+				avatar.resetPath();
+				avatar.playerObj.animation.CrossFade("1000");
 			}
 		}
 		else
@@ -736,34 +736,34 @@ public partial class DanceScr : MyScreen
 					new Vector3(40f, 0f, -50f)
 				};
 			}
-			for (int num = 0; num < this.listDancer.size(); num++)
+			for (int i = 0; i < this.listDancer.size(); i++)
 			{
-				Avatar avatar5 = (Avatar)this.listDancer.elementAt(num);
-				avatar5.resetAction();
-				avatar5.removeAction();
-				avatar5.action = Base.STAND;
-				avatar5.clearShadow();
+				Avatar avatar = (Avatar)this.listDancer.elementAt(i);
+				avatar.resetAction();
+				avatar.removeAction();
+				avatar.action = Base.STAND;
+				avatar.clearShadow();
 				if (this.listDancer.size() < 3)
 				{
 					// With one or two dancers, the line is centered around x = 0. One dancer gets
 					// x = 0, and two get x = 15 and -15.
-					int num2 = (120 - this.listDancer.size() * 30) / 2;
-					avatar5.playerObj.transform.position = new Vector3((float)(45 - num * 30 - num2), 0f, -50f);
+					int centerShift = (120 - this.listDancer.size() * 30) / 2;
+					avatar.playerObj.transform.position = new Vector3((float)(45 - i * 30 - centerShift), 0f, -50f);
 				}
 				else
 				{
-					avatar5.playerObj.transform.position = this.posChar[num];
+					avatar.playerObj.transform.position = this.posChar[i];
 				}
 				// Solo modes always face the camera, whatever the previous rotation.
-				avatar5.playerObj.transform.eulerAngles = Vector3.zero;
-				avatar5.playerObj.animation.Stop();
-				avatar5.lookRotation = avatar5.playerObj.transform.rotation;
-				avatar5.resetPath();
-				avatar5.playerObj.animation.CrossFade("1000");
+				avatar.playerObj.transform.eulerAngles = Vector3.zero;
+				avatar.playerObj.animation.Stop();
+				avatar.lookRotation = avatar.playerObj.transform.rotation;
+				avatar.resetPath();
+				avatar.playerObj.animation.CrossFade("1000");
 			}
-			Avatar avatar6 = (Avatar)this.listDancer.elementAt(0);
-			this.curNo1ID = (this.lastNo1ID = avatar6.ID);
-			this.no1Tran = (this.lastNo1Tran = avatar6.transform);
+			Avatar leader = (Avatar)this.listDancer.elementAt(0);
+			this.curNo1ID = (this.lastNo1ID = leader.ID);
+			this.no1Tran = (this.lastNo1Tran = leader.transform);
 		}
 	}
 
