@@ -779,21 +779,21 @@ public partial class DanceScr : MyScreen
 		{
 			return;
 		}
-		int num = 0;
+		int inviteIndex = 0;
 		for (int i = 0; i < this.scoreList.Count; i++)
 		{
-			ScorePlayer scorePlayer = this.scoreList[i];
-			if (scorePlayer.id == IDfrom)
+			ScorePlayer inviter = this.scoreList[i];
+			if (inviter.id == IDfrom)
 			{
-				scorePlayer.IDCouple = IDto;
+				inviter.IDCouple = IDto;
 				for (int j = 0; j < this.scoreList.Count; j++)
 				{
-					ScorePlayer scorePlayer2 = this.scoreList[j];
-					if (scorePlayer2.id == IDto)
+					ScorePlayer invitee = this.scoreList[j];
+					if (invitee.id == IDto)
 					{
 						// OtherInvite's result indexes posInviteDanceB, so it must stay within
 						// that array.
-						num = scorePlayer2.OtherInvite(IDfrom);
+						inviteIndex = invitee.OtherInvite(IDfrom);
 						break;
 					}
 				}
@@ -811,7 +811,7 @@ public partial class DanceScr : MyScreen
 						// The inviter's target is the invitee's slot plus an offset. Only the
 						// local player's own slot moves right away, unless the player has gender
 						// 2.
-						this.posInviteDance[k] = this.posChar[l] + this.posInviteDanceB[num];
+						this.posInviteDance[k] = this.posChar[l] + this.posInviteDanceB[inviteIndex];
 						if (IDfrom == Canvas.avatar.ID && Canvas.avatar.gender != 2)
 						{
 							this.posChar[k] = this.posInviteDance[k];
