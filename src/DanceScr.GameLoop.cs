@@ -1139,9 +1139,9 @@ public partial class DanceScr : MyScreen
 			avatar.resetPath();
 			avatar.playerObj.animation.CrossFade("1000");
 		}
-		Avatar avatar2 = (Avatar)this.listDancer.elementAt(0);
-		this.curNo1ID = (this.lastNo1ID = avatar2.ID);
-		this.no1Tran = (this.lastNo1Tran = avatar2.transform);
+		Avatar leader = (Avatar)this.listDancer.elementAt(0);
+		this.curNo1ID = (this.lastNo1ID = leader.ID);
+		this.no1Tran = (this.lastNo1Tran = leader.transform);
 		this.isGetInfoReplay = false;
 		// A replay takes the next recorded couple round and advances curCoupleReplay. Live play
 		// starts an empty record to collect this phase's invites.
