@@ -488,23 +488,23 @@ public partial class DanceScr : MyScreen
                         // the count is halved before display.
                         if (keyDance.Length > 0)
                         {
-                            int num = keyDance.Length;
+                            int level = keyDance.Length;
                             if (DanceMode == 1)
                             {
-                                num /= 2;
+                                level /= 2;
                             }
                             g.drawImage(imgLevel, xBarPower, yBarPower - 30);
                             // Two digits are drawn from imgLevelNumber, which is indexed by digit,
                             // so the count must stay below 100. For example, 14 draws images 1 and
                             // 4.
-                            if (num < 10)
+                            if (level < 10)
                             {
-                                g.drawImage(imgLevelNumber[num], xBarPower + 50, yBarPower - 35);
+                                g.drawImage(imgLevelNumber[level], xBarPower + 50, yBarPower - 35);
                             }
                             else
                             {
-                                g.drawImage(imgLevelNumber[(num / 10)], xBarPower + 50, yBarPower - 35);
-                                g.drawImage(imgLevelNumber[(num % 10)], xBarPower + 65, yBarPower - 35);
+                                g.drawImage(imgLevelNumber[(level / 10)], xBarPower + 50, yBarPower - 35);
+                                g.drawImage(imgLevelNumber[(level % 10)], xBarPower + 65, yBarPower - 35);
                             }
                         }
                     }
