@@ -805,7 +805,7 @@ public partial class DanceScr : MyScreen
     /// Draws one key sequence. Keys before curPosKey are done, and the rest are upcoming. paintHelp
     /// draws even without music and ignores the time window.
     /// </summary>
-    public void paintKeyDance(MyGraphics g, int x, int y, sbyte[] array, float minTime, float maxTime, bool paintHelp = false)
+    public void paintKeyDance(MyGraphics g, int x, int y, sbyte[] keys, float minTime, float maxTime, bool paintHelp = false)
     {
         if (musik == null && !paintHelp)
         {
@@ -819,28 +819,28 @@ public partial class DanceScr : MyScreen
                 case 2:
                 case 0:
 
-                    if (array.Length != 0)
+                    if (keys.Length != 0)
                     {
                         g.drawImage(bg_Music, x, y);
                     }
                     int offsetx = 0;
 
                     // Each key takes 54 px, and the row is centred on the bg_Music width.
-                    offsetx = (bg_Music.getWidth() - array.Length * 54) / 2;
-                    if (curPosKey < array.Length)
+                    offsetx = (bg_Music.getWidth() - keys.Length * 54) / 2;
+                    if (curPosKey < keys.Length)
                     {
                         g.drawImage(imgKeyFocus, x + offsetx + curPosKey * 54 - FINISH, y - 11);
                     }
 
                     for (int i = 0; i < curPosKey; i++)
                     {
-                        int num = array[i];
+                        int key = keys[i];
                         if (listAni != null && listAni[curAniPlayer].cap_ID_Pass != -1)
                         {
                             // One slot may show a captcha image instead of a key. cap_Pos -1 means
                             // the last key. Done keys use cap_ID_Pass and upcoming keys use
                             // cap_ID.
-                            if (i == listAni[curAniPlayer].cap_Pos || (listAni[curAniPlayer].cap_Pos == -1 && i == array.Length - 1))
+                            if (i == listAni[curAniPlayer].cap_Pos || (listAni[curAniPlayer].cap_Pos == -1 && i == keys.Length - 1))
                             {
                                 GameData.paintImgCapcha(g, 0, listAni[curAniPlayer].cap_ID_Pass, x + offsetx + i * 54
                                     , y + 13, listAni[curAniPlayer].cap_Dir);
@@ -849,13 +849,13 @@ public partial class DanceScr : MyScreen
                         }
                         // Done keys 9..12 keep their own image. The other codes fold onto four
                         // images: 1, 5, 13 and 17 share one, then 2, 6, 14, 18, and so on.
-                        if (num > 8 && num < 13)
+                        if (key > 8 && key < 13)
                         {
-                            g.drawImage(keyImg0[num - 1], x + offsetx + i * 54, y + 13);
+                            g.drawImage(keyImg0[key - 1], x + offsetx + i * 54, y + 13);
                         }
                         else
                         {
-                            switch (num)
+                            switch (key)
                             {
                                 case 1:
                                 case 5:
@@ -885,27 +885,27 @@ public partial class DanceScr : MyScreen
                         }
                     }
 
-                    for (int i = curPosKey; i < array.Length; i++)
+                    for (int i = curPosKey; i < keys.Length; i++)
                     {
-                        int num = array[i];
+                        int key = keys[i];
                         if (listAni != null && listAni[curAniPlayer].cap_ID != -1)
                         {
-                            if (i == listAni[curAniPlayer].cap_Pos || (listAni[curAniPlayer].cap_Pos == -1 && i == array.Length - 1))
+                            if (i == listAni[curAniPlayer].cap_Pos || (listAni[curAniPlayer].cap_Pos == -1 && i == keys.Length - 1))
                             {
                                 GameData.paintImgCapcha(g, 0, listAni[curAniPlayer].cap_ID, x + offsetx + i * 54
                                     , y + 13, listAni[curAniPlayer].cap_Dir);
                                 continue;
                             }
                         }
-                        if (num > 0 && num < 13)
+                        if (key > 0 && key < 13)
                         {
-                            g.drawImage(keyImg0[num - 1], x + offsetx + i * 54, y + 13);
+                            g.drawImage(keyImg0[key - 1], x + offsetx + i * 54, y + 13);
                         }
-                        else if (num > 12 && num < 21)
+                        else if (key > 12 && key < 21)
                         {
                             if (i <= curPosKey + 1)
                             {
-                                g.drawImage(keyImg0[num - 13], x + offsetx + i * 54, y + 13);
+                                g.drawImage(keyImg0[key - 13], x + offsetx + i * 54, y + 13);
                             }
                             else
                             {
@@ -915,15 +915,15 @@ public partial class DanceScr : MyScreen
                     }
                     break;
                 case 1:
-                    if (array.Length != 0)
+                    if (keys.Length != 0)
                     {
                         int offsetCXK = 0;
                         // In couple mode each key takes 42 px. The stretched background is at
                         // least six keys wide: 8 keys give a half-width of 168, and anything under
                         // 6 gives 126.
-                        if (array.Length >= 6)
+                        if (keys.Length >= 6)
                         {
-                            offsetCXK = array.Length * 42 / 2;
+                            offsetCXK = keys.Length * 42 / 2;
                         }
                         else
                         {
@@ -939,18 +939,18 @@ public partial class DanceScr : MyScreen
                     }
                     int offsetxx = 0;
 
-                    offsetxx = (bg_MusicC.getWidth() - array.Length * 42) / 2;
-                    if (curPosKey < array.Length)
+                    offsetxx = (bg_MusicC.getWidth() - keys.Length * 42) / 2;
+                    if (curPosKey < keys.Length)
                     {
                         g.drawImage(imgKeyFocusC, x + offsetxx + curPosKey * 42 - 29.5f, y - 11);
                     }
 
                     for (int i = 0; i < curPosKey; i++)
                     {
-                        int num = array[i];
+                        int key = keys[i];
                         if (listAni != null && listAni[curAniPlayer].cap_ID_Pass != -1)
                         {
-                            if (i == listAni[curAniPlayer].cap_Pos || (listAni[curAniPlayer].cap_Pos == -1 && i == array.Length - 1))
+                            if (i == listAni[curAniPlayer].cap_Pos || (listAni[curAniPlayer].cap_Pos == -1 && i == keys.Length - 1))
                             {
                                 // In couple mode captcha ids are offset by 50.
                                 GameData.paintImgCapcha(g, 0, listAni[curAniPlayer].cap_ID_Pass + 50, x + offsetxx + i * 42
@@ -958,13 +958,13 @@ public partial class DanceScr : MyScreen
                                 continue;
                             }
                         }
-                        if (num > 8 && num < 13)
+                        if (key > 8 && key < 13)
                         {
-                            g.drawImage(keyImg2[num - 1], x + offsetxx + i * 42, y + 19);
+                            g.drawImage(keyImg2[key - 1], x + offsetxx + i * 42, y + 19);
                         }
                         else
                         {
-                            switch (num)
+                            switch (key)
                             {
                                 case 1:
                                 case 5:
@@ -994,27 +994,27 @@ public partial class DanceScr : MyScreen
                         }
                     }
 
-                    for (int i = curPosKey; i < array.Length; i++)
+                    for (int i = curPosKey; i < keys.Length; i++)
                     {
-                        int num = array[i];
+                        int key = keys[i];
                         if (listAni != null && listAni[curAniPlayer].cap_ID != -1)
                         {
-                            if (i == listAni[curAniPlayer].cap_Pos || (listAni[curAniPlayer].cap_Pos == -1 && i == array.Length - 1))
+                            if (i == listAni[curAniPlayer].cap_Pos || (listAni[curAniPlayer].cap_Pos == -1 && i == keys.Length - 1))
                             {
                                 GameData.paintImgCapcha(g, 0, listAni[curAniPlayer].cap_ID + 50, x + offsetxx + i * 42
                                     , y + 19, listAni[curAniPlayer].cap_Dir);
                                 continue;
                             }
                         }
-                        if (num > 0 && num < 13)
+                        if (key > 0 && key < 13)
                         {
-                            g.drawImage(keyImg2[num - 1], x + offsetxx + i * 42, y + 19);
+                            g.drawImage(keyImg2[key - 1], x + offsetxx + i * 42, y + 19);
                         }
-                        else if (num > 12 && num < 21)
+                        else if (key > 12 && key < 21)
                         {
                             if (i <= curPosKey + 1)
                             {
-                                g.drawImage(keyImg2[num - 13], x + offsetxx + i * 42, y + 19);
+                                g.drawImage(keyImg2[key - 13], x + offsetxx + i * 42, y + 19);
                             }
                             else
                             {
