@@ -1065,14 +1065,14 @@ public partial class DanceScr : MyScreen
         else
         {
             // Style 0 draws the pad and every button. Otherwise only the enter button is drawn.
-            int num = 1;
+            int buttonCount = 1;
             if (DanceStyle == 0)
             {
-                num = cmdButton.Length;
+                buttonCount = cmdButton.Length;
                 g.drawImageScale(bt_Move, x - bt_Move.w * scaleBtnEdit[curScaleButton] / 200, y - bt_Move.h * scaleBtnEdit[curScaleButton] / 200
                    , bt_Move.w * scaleBtnEdit[curScaleButton] / 100, bt_Move.h * scaleBtnEdit[curScaleButton] / 100);
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < buttonCount; i++)
             {
                 if (i == 0 && paintEnter)
                 {
