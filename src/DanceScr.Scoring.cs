@@ -161,7 +161,7 @@ public partial class DanceScr : MyScreen
 						// Stretches the clip over beat*tempo seconds, e.g. a 4 s clip with beat 16
 						// and tempo 0.5 needs 8 s, so speed 0.5. Only steps longer than 8 beats
 						// are rescaled.
-						Canvas.avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].speed = Canvas.avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].clip.length / (float)(listAni[curAniPlayer].beat * tempo);
+						Canvas.avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].speed = Canvas.avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].clip.length / (listAni[curAniPlayer].beat * tempo);
 					}
 					Canvas.avatar.playerObj.animation.CrossFade(listAni[curAniPlayer].id.ToString());
 				}
@@ -187,7 +187,7 @@ public partial class DanceScr : MyScreen
 				Canvas.avatar.playerObj.animation.Stop();
 				if (listAni[curAniPlayer].beat > 8)
 				{
-					Canvas.avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].speed = Canvas.avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].clip.length / (float)(listAni[curAniPlayer].beat * tempo);
+					Canvas.avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].speed = Canvas.avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].clip.length / (listAni[curAniPlayer].beat * tempo);
 				}
 				Canvas.avatar.playerObj.animation.Play(listAni[curAniPlayer].id.ToString());
 				for (int i = 0; i < listDancer.size(); i++)
@@ -198,7 +198,7 @@ public partial class DanceScr : MyScreen
 						avatar.playerObj.animation.Stop();
 						if (listAni[curAniPlayer].id != 1003 && listAni[curAniNPC].beat > 8)
 						{
-							avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].speed = avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].clip.length / (float)(listAni[curAniPlayer].beat * tempo);
+							avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].speed = avatar.playerObj.animation[listAni[curAniPlayer].id.ToString()].clip.length / (listAni[curAniPlayer].beat * tempo);
 						}
 						avatar.playerObj.animation.Play(listAni[curAniPlayer].id.ToString());
 					}
