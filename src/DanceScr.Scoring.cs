@@ -652,7 +652,7 @@ public partial class DanceScr : MyScreen
 			}
 		}
 		int emptyCount = 0;
-		List<ScorePlayer> list = new List<ScorePlayer>();
+		List<ScorePlayer> results = new List<ScorePlayer>();
 		for (int i = 0; i < detail.Length; i++)
 		{
 			if (detail[i].idUser != -1)
@@ -703,7 +703,7 @@ public partial class DanceScr : MyScreen
 				scorePlayer.cmdAddFriend = new Command(string.Empty, new IActionAddFriend(scorePlayer.id));
 				scorePlayer.cmdAddFriend.x = x + 680;
 				scorePlayer.ScoreHeart = detail[i].scoreHeart;
-				list.Add(scorePlayer);
+				results.Add(scorePlayer);
 				if (Canvas.avatar.ID == scorePlayer.id)
 				{
 					// Gold is added to the own avatar on every call that carries its entry.
@@ -755,7 +755,7 @@ public partial class DanceScr : MyScreen
 		}
 		else
 		{
-			ScoreScreenPopUp.me.setUpPaint(DanceMode, list, infoFinish);
+			ScoreScreenPopUp.me.setUpPaint(DanceMode, results, infoFinish);
 			isGetResult = true;
 			GetScoresCouple(true);
 		}
