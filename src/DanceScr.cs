@@ -651,7 +651,7 @@ public partial class DanceScr : MyScreen
 			this.offset = adminOffset;
 		}
 		this.key321go = readData.key123go;
-		List<AnimateClip> list = new List<AnimateClip>();
+		List<AnimateClip> uniqueClips = new List<AnimateClip>();
 		this.deleteAllModelAnim();
 		if (this.DanceMode == 2)
 		{
@@ -757,14 +757,14 @@ public partial class DanceScr : MyScreen
 				};
 			}
 		}
-		// list keeps only the first clip of each id. The first clip is always added with no model
+		// uniqueClips keeps only the first clip of each id. The first clip is always added with no model
 		// load or checkLoadModelAnim. Later clips that have a model load it under the negative
 		// index -i even when their id is a repeat.
 		for (int i = 0; i < this.listAni.Count; i++)
 		{
-			if (list.Count == 0)
+			if (uniqueClips.Count == 0)
 			{
-				list.Add(this.listAni[i]);
+				uniqueClips.Add(this.listAni[i]);
 			}
 			else
 			{
@@ -775,9 +775,9 @@ public partial class DanceScr : MyScreen
 					hasModel = true;
 				}
 				bool isAdded = false;
-				for (int j = 0; j < list.Count; j++)
+				for (int j = 0; j < uniqueClips.Count; j++)
 				{
-					if (list[j].id == this.listAni[i].id)
+					if (uniqueClips[j].id == this.listAni[i].id)
 					{
 						isAdded = true;
 						break;
@@ -785,7 +785,7 @@ public partial class DanceScr : MyScreen
 				}
 				if (!isAdded)
 				{
-					list.Add(this.listAni[i]);
+					uniqueClips.Add(this.listAni[i]);
 					if (!hasModel)
 					{
 						this.checkLoadModelAnim(this.listAni[i].id, true);
@@ -823,7 +823,7 @@ public partial class DanceScr : MyScreen
 		}
 		// Clip speeds are derived from tempo, so this must run after tempo is set at the top of
 		// readData.
-		this.addListAnim(list, hasBoy, hasGirl);
+		this.addListAnim(uniqueClips, hasBoy, hasGirl);
 		// Clips are laid end to end from offset plus DelayTouchTime. With tempo 0.5 and a first
 		// clip of 8 beats starting at 10, that clip lasts 4 s and the next starts at 14.
 		float timeBegin = this.offset + DelayTouchTime;
@@ -840,7 +840,7 @@ public partial class DanceScr : MyScreen
 					this.playKey123 = timeBegin;
 				}
 			}
-			else if ((int)this.key321go == l)
+			else if (this.key321go == l)
 			{
 				this.playKey123 = timeBegin + ((float)this.listAni[l].beat - 4f) * this.tempo;
 			}
