@@ -1470,10 +1470,10 @@ public partial class DanceScr : MyScreen
 		{
 			return t.gameObject;
 		}
-		GameObject obj = new GameObject(name);
-		obj.transform.parent = root.transform;
-		obj.transform.localPosition = Vector3.zero;
-		return obj;
+		GameObject child = new GameObject(name);
+		child.transform.parent = root.transform;
+		child.transform.localPosition = Vector3.zero;
+		return child;
 	}
 
 	/// <summary>
