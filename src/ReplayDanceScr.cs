@@ -24,13 +24,13 @@ public class ReplayDanceScr : BackScr
 
 	private static int numRecord()
 	{
-		int num = 0;
+		int count = 0;
 		string saved = RMS.loadRMSString("replayDanceNum");
 		if (saved != null)
 		{
-			int.TryParse(saved, out num);
+			int.TryParse(saved, out count);
 		}
-		return num;
+		return count;
 	}
 
 	public override void show()
