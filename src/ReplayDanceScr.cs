@@ -76,11 +76,11 @@ public class ReplayDanceScr : BackScr
 
 	public void saveRecordDance(RecordDance record)
 	{
-		int num = numRecord();
+		int index = numRecord();
 		DataOutputStream dos = new DataOutputStream();
 		record.write(dos);
-		RMS.saveRMS("replayDance" + num, dos.getData());
-		RMS.saveRMSString("replayDanceNum", (num + 1).ToString());
+		RMS.saveRMS("replayDance" + index, dos.getData());
+		RMS.saveRMSString("replayDanceNum", (index + 1).ToString());
 	}
 
 	public class RecordDance
