@@ -99,10 +99,10 @@ public partial class DanceScr : MyScreen
 			Avatar ava = getAvatarDance(IDuser);
 			if (ava != null)
 			{
-				ActionInfo action1 = GameData.getActionInfo(action);
-				if (action1.type == ActionInfo.Type_Face && action1.IDTextureBefore > 0)
+				ActionInfo actionInfo = GameData.getActionInfo(action);
+				if (actionInfo.type == ActionInfo.Type_Face && actionInfo.IDTextureBefore > 0)
 				{
-					ava.playFaceAni(action1.IDTextureBefore);
+					ava.playFaceAni(actionInfo.IDTextureBefore);
 				}
 			}
 		}
