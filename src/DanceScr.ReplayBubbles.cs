@@ -152,8 +152,8 @@ public partial class DanceScr : MyScreen
 				listPartMainCharBackup = new short[(Canvas.avatar.listPart.size())];
 				for (int j = 0; j < Canvas.avatar.listPart.size(); j++)
 				{
-					SeriPart seri1 = (SeriPart)Canvas.avatar.listPart.elementAt(j);
-					listPartMainCharBackup[j] = seri1.idPart;
+					SeriPart worn = (SeriPart)Canvas.avatar.listPart.elementAt(j);
+					listPartMainCharBackup[j] = worn.idPart;
 				}
 				Canvas.avatar.removePartAll();
 				for (int j = 0; j < record.listPart[i].size(); j++)
@@ -197,8 +197,8 @@ public partial class DanceScr : MyScreen
 		indexDokho = record.level;
 		DanceStyle = record.DanceStyle;
 		byte[] bank = record.arr;
-		Message msg1 = new Message(record.msg.command, record.msg.getDataReader());
-		LoadDataDance(record.idM, bank, msg1, record.danceMapIndex, record.waitMapIndex, record.idUser);
+		Message msg = new Message(record.msg.command, record.msg.getDataReader());
+		LoadDataDance(record.idM, bank, msg, record.danceMapIndex, record.waitMapIndex, record.idUser);
 		show();
 		// When the local player is not a dancer in the replay, their model is hidden and moved out
 		// of view.
