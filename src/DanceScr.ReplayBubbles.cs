@@ -1059,8 +1059,8 @@ public partial class DanceScr : MyScreen
 							//>>>>>>>>>RECORD
 							if (!isREPLAY && bub.touchResult != -1 && myRecord != null && Canvas.currentScreen == me)
 							{
-								Vector3 touch1 = getTouchPos(bub.touchID);
-								myRecord.addResutMainCharBubble(musik.audio.timeSamples, 14, (int)touch1.x, (int)touch1.y, bub.touchID, curAnim, bub.touchResult, (int)touch1.z, i + 1);
+								Vector3 touchPos = getTouchPos(bub.touchID);
+								myRecord.addResutMainCharBubble(musik.audio.timeSamples, 14, (int)touchPos.x, (int)touchPos.y, bub.touchID, curAnim, bub.touchResult, (int)touchPos.z, i + 1);
 							}
 							//_____RECORD
 						}
@@ -1086,8 +1086,8 @@ public partial class DanceScr : MyScreen
 						//>>>>>>>>>RECORD
 						if (!isREPLAY && bub.touchResult != -1 && myRecord != null && Canvas.currentScreen == me)
 						{
-							Vector3 touch1 = getTouchPos(bub.touchID);
-							myRecord.addResutMainCharBubble(musik.audio.timeSamples, 15, (int)touch1.x, (int)touch1.y, bub.touchID, curAnim, bub.touchResult, (int)touch1.z, i + 1);
+							Vector3 touchPos = getTouchPos(bub.touchID);
+							myRecord.addResutMainCharBubble(musik.audio.timeSamples, 15, (int)touchPos.x, (int)touchPos.y, bub.touchID, curAnim, bub.touchResult, (int)touchPos.z, i + 1);
 						}
 						//_____RECORD
 					}
