@@ -283,8 +283,8 @@ public partial class DanceScr : MyScreen
             }
             else if (countPerf == 2)
             {
-                sbyte rd = (sbyte)UnityEngine.Random.Range(0, 4);
-                if (rd == 0)
+                sbyte levelUpChance = (sbyte)UnityEngine.Random.Range(0, 4);
+                if (levelUpChance == 0)
                 {
                     DanceSoundControl.me.PlayEnviroment(DanceSoundControl.lvlUp);
                 }
@@ -293,8 +293,8 @@ public partial class DanceScr : MyScreen
             else
             {
                 DanceSoundControl.me.PlayEff(DanceSoundControl.perfect3);
-                sbyte rd = (sbyte)UnityEngine.Random.Range(0, 2);
-                if (rd == 0)
+                sbyte voiceChance = (sbyte)UnityEngine.Random.Range(0, 2);
+                if (voiceChance == 0)
                 {
                     DanceSoundControl.me.PlayEnviroment(DanceSoundControl.voiceFinish);
                 }
