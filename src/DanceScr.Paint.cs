@@ -543,7 +543,6 @@ public partial class DanceScr : MyScreen
                         }
                         break;
                     case 1:
-                        int co = 0;
                         int couY = 0;
                         for (int j = 0; j < idCouple.Length / 2; j++)
                         {
