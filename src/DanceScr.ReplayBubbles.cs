@@ -415,11 +415,11 @@ public partial class DanceScr : MyScreen
 	{
 		for (int i = 0; i < listTouchObj.size(); i++)
 		{
-			TouchObj obj = (TouchObj)listTouchObj.elementAt(i);
+			TouchObj touch = (TouchObj)listTouchObj.elementAt(i);
 			// A repeated touch-down from a finger already tracked returns true, so the caller
 			// drops it. A release forgets the finger. A new touch-down registers it here, before
 			// any bubble test.
-			if (obj.ID == ID)
+			if (touch.ID == ID)
 			{
 				if (phase == TouchPhase.Began)
 				{
@@ -434,13 +434,13 @@ public partial class DanceScr : MyScreen
 		}
 		if (phase == TouchPhase.Began)
 		{
-			TouchObj obj = new TouchObj();
-			obj.ID = ID;
-			obj.x = x1;
-			obj.y = y1;
-			obj.dir = dir;
-			obj.time = musik.audio.timeSamples;
-			listTouchObj.addElement(obj);
+			TouchObj touch = new TouchObj();
+			touch.ID = ID;
+			touch.x = x1;
+			touch.y = y1;
+			touch.dir = dir;
+			touch.time = musik.audio.timeSamples;
+			listTouchObj.addElement(touch);
 		}
 		return false;
 	}
