@@ -457,8 +457,8 @@ public partial class DanceScr : MyScreen
 	{
 		for (int i = 0; i < listTouchObj.size(); i++)
 		{
-			TouchObj obj = (TouchObj)listTouchObj.elementAt(i);
-			if (obj.ID == ID)
+			TouchObj touch = (TouchObj)listTouchObj.elementAt(i);
+			if (touch.ID == ID)
 			{
 				if (phase == TouchPhase.Began)
 				{
@@ -473,13 +473,13 @@ public partial class DanceScr : MyScreen
 		}
 		if (phase == TouchPhase.Began)
 		{
-			TouchObj obj = new TouchObj();
-			obj.ID = ID;
-			obj.x = x1;
-			obj.y = y1;
-			obj.dir = dir;
-			obj.time = musik.audio.timeSamples;
-			listTouchObj.addElement(obj);
+			TouchObj touch = new TouchObj();
+			touch.ID = ID;
+			touch.x = x1;
+			touch.y = y1;
+			touch.dir = dir;
+			touch.time = musik.audio.timeSamples;
+			listTouchObj.addElement(touch);
 		}
 	}
 	/// <summary>
