@@ -492,13 +492,13 @@ public partial class DanceScr : MyScreen
 		Vector3 vec = Vector3.zero;
 		for (int i = 0; i < listTouchObj.size(); i++)
 		{
-			TouchObj obj = (TouchObj)listTouchObj.elementAt(i);
-			if (obj.ID == ID)
+			TouchObj touch = (TouchObj)listTouchObj.elementAt(i);
+			if (touch.ID == ID)
 			{
-				vec.x = obj.x;
-				vec.y = obj.y;
+				vec.x = touch.x;
+				vec.y = touch.y;
 				// The swipe direction travels in z. An unknown finger yields the zero vector.
-				vec.z = obj.dir;
+				vec.z = touch.dir;
 				return vec;
 			}
 		}
