@@ -408,10 +408,10 @@ public partial class DanceScr : MyScreen
 	/// <returns><c>true</c>, if is touch was checked, <c>false</c> otherwise.</returns>
 	/// <param name="ID">I.</param>
 	/// <param name="phase">Phase.</param>
-	/// <param name="x1">The first x coordinate.</param>
-	/// <param name="y1">The first y coordinate.</param>
+	/// <param name="touchX">The touch x coordinate.</param>
+	/// <param name="touchY">The touch y coordinate.</param>
 	/// <param name="dir">Dir.</param>
-	bool checkIsTouch(int ID, TouchPhase phase, int x1, int y1, int dir)
+	bool checkIsTouch(int ID, TouchPhase phase, int touchX, int touchY, int dir)
 	{
 		for (int i = 0; i < listTouchObj.size(); i++)
 		{
@@ -436,8 +436,8 @@ public partial class DanceScr : MyScreen
 		{
 			TouchObj touch = new TouchObj();
 			touch.ID = ID;
-			touch.x = x1;
-			touch.y = y1;
+			touch.x = touchX;
+			touch.y = touchY;
 			touch.dir = dir;
 			touch.time = musik.audio.timeSamples;
 			listTouchObj.addElement(touch);
