@@ -450,10 +450,10 @@ public partial class DanceScr : MyScreen
 	/// <param name="ID">I.</param>
 	/// <param name="phase">Phase.</param>
 	/// <param name="isClear">If set to <c>true</c> is clear.</param>
-	/// <param name="x1">The first x coordinate.</param>
-	/// <param name="y1">The first y coordinate.</param>
+	/// <param name="touchX">The touch x coordinate.</param>
+	/// <param name="touchY">The touch y coordinate.</param>
 	/// <param name="dir">Dir.</param>
-	void setTouch(int ID, TouchPhase phase, bool isClear, int x1, int y1, int dir)
+	void setTouch(int ID, TouchPhase phase, bool isClear, int touchX, int touchY, int dir)
 	{
 		for (int i = 0; i < listTouchObj.size(); i++)
 		{
@@ -475,8 +475,8 @@ public partial class DanceScr : MyScreen
 		{
 			TouchObj touch = new TouchObj();
 			touch.ID = ID;
-			touch.x = x1;
-			touch.y = y1;
+			touch.x = touchX;
+			touch.y = touchY;
 			touch.dir = dir;
 			touch.time = musik.audio.timeSamples;
 			listTouchObj.addElement(touch);
