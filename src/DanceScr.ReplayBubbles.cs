@@ -587,8 +587,8 @@ public partial class DanceScr : MyScreen
 		{
 			if (Canvas.isPointerDown || Canvas.isPointerRelease || Canvas.isPointerMove)
 			{
-				int x1 = Canvas.px;
-				int y1 = Canvas.py;
+				int touchX = Canvas.px;
+				int touchY = Canvas.py;
 
 				//swip tinh dir
 				int dir = -1;//toa do chua thay doi dir = -1
@@ -596,17 +596,17 @@ public partial class DanceScr : MyScreen
 				{
 					int xL = Canvas.pxL;
 					int yL = Canvas.pyL;
-					int deltaX = Mathf.Abs(x1 - xL);
-					int deltaY = Mathf.Abs(y1 - yL);
+					int deltaX = Mathf.Abs(touchX - xL);
+					int deltaY = Mathf.Abs(touchY - yL);
 					if (deltaX > rangeSlide || deltaY > rangeSlide)
 					{
-						Vector2 dirVector = new Vector2(x1, y1) - new Vector2(xL, yL);
+						Vector2 dirVector = new Vector2(touchX, touchY) - new Vector2(xL, yL);
 						// Vector2.Angle is unsigned (0 to 180), and y grows downward because it
 						// was flipped from screen space. So 180 minus the angle puts "up" at 0,
 						// and mirroring it for leftward moves gives a clockwise 0 to 360. A swipe
 						// right gives 90, dir 2; a swipe left gives 360 - 90 = 270, dir 6.
 						float angle = (180f - Vector2.Angle(Vector2.up, dirVector));
-						if (x1 < xL)
+						if (touchX < xL)
 						{
 							angle = 360f - angle;
 						}
@@ -640,28 +640,28 @@ public partial class DanceScr : MyScreen
 				}
 				if (myRecord != null && Canvas.currentScreen == me && phase != TouchPhase.Moved)
 				{
-					myRecord.addResutMainCharBubble(musik.audio.timeSamples, type, x1, y1, 99, curAnim, -1, dir, 0);
+					myRecord.addResutMainCharBubble(musik.audio.timeSamples, type, touchX, touchY, 99, curAnim, -1, dir, 0);
 				}
 				//________RECORD
-				if (checkIsTouch(1, phase, x1, y1, dir))
+				if (checkIsTouch(1, phase, touchX, touchY, dir))
 					return;
 
 				bool isSet = false;
-				int result = checkTouchBubble(phase, curAnim - 1, x1, y1, dir, 1);
+				int result = checkTouchBubble(phase, curAnim - 1, touchX, touchY, dir, 1);
 				if (result != NOT_TOUCH_BUBBLE)
 				{
 					isSet = true;
 				}
 				else
 				{
-					result = checkTouchBubble(phase, curAnim, x1, y1, dir, 1);
+					result = checkTouchBubble(phase, curAnim, touchX, touchY, dir, 1);
 					if (result != NOT_TOUCH_BUBBLE)
 					{
 						isSet = true;
 					}
 					else
 					{
-						result = checkTouchBubble(phase, curAnim + 1, x1, y1, dir, 1);
+						result = checkTouchBubble(phase, curAnim + 1, touchX, touchY, dir, 1);
 						if (result != NOT_TOUCH_BUBBLE)
 						{
 							isSet = true;
@@ -671,7 +671,7 @@ public partial class DanceScr : MyScreen
 
 				if (isSet)
 				{
-					setTouch(1, phase, false, x1, y1, dir);
+					setTouch(1, phase, false, touchX, touchY, dir);
 				}
 
 			}
@@ -686,11 +686,11 @@ public partial class DanceScr : MyScreen
 
 				if (touch.phase != TouchPhase.Began && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Moved)
 					continue;
-				int x1 = (int)ScaleGUI.scaleX(touch.position.x);
+				int touchX = (int)ScaleGUI.scaleX(touch.position.x);
 				// Flips y so it grows downward, as the bubble coordinates do.
-				int y1 = (int)ScaleGUI.scaleY((Screen.height - touch.position.y));
-				int xL = x1;
-				int yL = y1;
+				int touchY = (int)ScaleGUI.scaleY((Screen.height - touch.position.y));
+				int xL = touchX;
+				int yL = touchY;
 
 				// Only finger ids 0 to 10 keep a start position. Zero means none, and then the
 				// move is measured from the current point, so dir stays -1.
@@ -713,13 +713,13 @@ public partial class DanceScr : MyScreen
 				int dir = -1;// tọa độ ko thay đổi -> dir=-1
 				if (touch.phase != TouchPhase.Began)
 				{
-					int deltaX = Mathf.Abs(x1 - xL);
-					int deltaY = Mathf.Abs(y1 - yL);
+					int deltaX = Mathf.Abs(touchX - xL);
+					int deltaY = Mathf.Abs(touchY - yL);
 					if (deltaX > rangeSlide || deltaY > rangeSlide)
 					{
-						Vector2 dirVector = new Vector2(x1, y1) - new Vector2(xL, yL);
+						Vector2 dirVector = new Vector2(touchX, touchY) - new Vector2(xL, yL);
 						float angle = (180f - Vector2.Angle(Vector2.up, dirVector));
-						if (x1 < xL)
+						if (touchX < xL)
 						{
 							angle = 360f - angle;
 						}
@@ -739,28 +739,28 @@ public partial class DanceScr : MyScreen
 				}
 				if (myRecord != null && Canvas.currentScreen == me && touch.phase != TouchPhase.Moved)
 				{
-					myRecord.addResutMainCharBubble(musik.audio.timeSamples, type, x1, y1, touch.fingerId, curAnim, -1, dir, 0);
+					myRecord.addResutMainCharBubble(musik.audio.timeSamples, type, touchX, touchY, touch.fingerId, curAnim, -1, dir, 0);
 				}
 				//________RECORD
-				if (checkIsTouch(touch.fingerId, touch.phase, x1, y1, dir))
+				if (checkIsTouch(touch.fingerId, touch.phase, touchX, touchY, dir))
 					continue;
 
 				bool isSet = false;
-				int result = checkTouchBubble(touch.phase, curAnim - 1, x1, y1, dir, touch.fingerId);
+				int result = checkTouchBubble(touch.phase, curAnim - 1, touchX, touchY, dir, touch.fingerId);
 				if (result != NOT_TOUCH_BUBBLE)
 				{
 					isSet = true;
 				}
 				else
 				{
-					result = checkTouchBubble(touch.phase, curAnim, x1, y1, dir, touch.fingerId);
+					result = checkTouchBubble(touch.phase, curAnim, touchX, touchY, dir, touch.fingerId);
 					if (result != NOT_TOUCH_BUBBLE)
 					{
 						isSet = true;
 					}
 					else
 					{
-						result = checkTouchBubble(touch.phase, curAnim + 1, x1, y1, dir, touch.fingerId);
+						result = checkTouchBubble(touch.phase, curAnim + 1, touchX, touchY, dir, touch.fingerId);
 						if (result != NOT_TOUCH_BUBBLE)
 						{
 							isSet = true;
@@ -772,7 +772,7 @@ public partial class DanceScr : MyScreen
 				// it hit nothing.
 				if (isSet || type == 12)
 				{
-					setTouch(touch.fingerId, touch.phase, false, x1, y1, dir);
+					setTouch(touch.fingerId, touch.phase, false, touchX, touchY, dir);
 				}
 				if (touch.fingerId >= 0 && touch.fingerId < 11)
 				{
