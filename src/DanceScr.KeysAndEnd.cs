@@ -23,14 +23,14 @@ public partial class DanceScr : MyScreen
 						else
 								size = Mathf.Lerp (size, 21f, 0.6f);
 						Int32 numsize = (Int32)size;
-						Int32 x1 = 0;
-						String s1 = sc.lastScores.ToString ();
+						Int32 digitX = 0;
+						String digits = sc.lastScores.ToString ();
 						// Each character must be a decimal digit to index imgScoreNumber, so
 						// lastScores has to be non-negative. Digits stay 15 px apart whatever
 						// numsize is.
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 42 + x1, y + 33, numsize, numsize, 0);
-								x1 += 15;
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 42 + digitX, y + 33, numsize, numsize, 0);
+								digitX += 15;
 						}
 				} else {
 						if (sc.id == Canvas.avatar.ID)
@@ -42,11 +42,11 @@ public partial class DanceScr : MyScreen
 						else
 								size = Mathf.Lerp (size, 21f, 0.6f);
 						Int32 numsize = (Int32)size;
-						Int32 x2 = 0;
-						String s2 = sc.lastScores.ToString ();
-						for (Int32 i = 0; i < s2.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s2 [i].ToString ())], x + 64 + x2, y + 34, numsize, numsize, 0);
-								x2 += 15;
+						Int32 digitX = 0;
+						String digits = sc.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 64 + digitX, y + 34, numsize, numsize, 0);
+								digitX += 15;
 						}
 				}
 	}
