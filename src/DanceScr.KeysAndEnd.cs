@@ -66,11 +66,11 @@ public partial class DanceScr : MyScreen
 						else
 								size1 = Mathf.Lerp (size1, 21f, 0.6f);
 						Int32 numsize = (Int32)size1;
-						Int32 x1 = 0;
-						String s1 = sc1.lastScores.ToString ();
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 64 + x1, y + 34, numsize, numsize, 0);
-								x1 += 15;
+						Int32 digitX = 0;
+						String digits = sc1.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 64 + digitX, y + 34, numsize, numsize, 0);
+								digitX += 15;
 						}
 
 						if (sc2.id == Canvas.avatar.ID)
@@ -83,11 +83,11 @@ public partial class DanceScr : MyScreen
 								size2 = Mathf.Lerp (size2, 21f, 0.6f);
 
 						numsize = (Int32)size2;
-						x1 = 0;
-						s1 = sc2.lastScores.ToString ();
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 64 + x1, y + 79, numsize, numsize, 0);
-								x1 += 15;
+						digitX = 0;
+						digits = sc2.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 64 + digitX, y + 79, numsize, numsize, 0);
+								digitX += 15;
 						}
 				} else {
 						if (sc1.id == Canvas.avatar.ID)
@@ -99,11 +99,11 @@ public partial class DanceScr : MyScreen
 						else
 								size1 = Mathf.Lerp (size1, 21f, 0.6f);
 						Int32 numsize = (Int32)size1;
-						Int32 x1 = 0;
-						String s1 = sc1.lastScores.ToString ();
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 42 + x1, y + 27, numsize, numsize, 0);
-								x1 += 15;
+						Int32 digitX = 0;
+						String digits = sc1.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 42 + digitX, y + 27, numsize, numsize, 0);
+								digitX += 15;
 						}
 
 						if (sc2.id == Canvas.avatar.ID)
@@ -115,11 +115,11 @@ public partial class DanceScr : MyScreen
 						else
 								size2 = Mathf.Lerp (size2, 21f, 0.6f);
 						numsize = (Int32)size2;
-						x1 = 0;
-						s1 = sc2.lastScores.ToString ();
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 42 + x1, y + 72, numsize, numsize, 0);
-								x1 += 15;
+						digitX = 0;
+						digits = sc2.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 42 + digitX, y + 72, numsize, numsize, 0);
+								digitX += 15;
 						}
 				}
 	}
