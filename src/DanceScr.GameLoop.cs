@@ -7,9 +7,9 @@ using Random = UnityEngine.Random;
 
 public partial class DanceScr : MyScreen
 {
-	private void AddAnimationClip(GameObject obj, string nam, string namePath, float speed, bool loop, int gender)
+	private void AddAnimationClip(GameObject source, string nam, string namePath, float speed, bool loop, int gender)
 	{
-		Animation anim = obj.GetComponent<Animation>();
+		Animation anim = source.GetComponent<Animation>();
 		if (anim != null)
 		{
 			AnimationClip clip = anim.GetClip(nam);
@@ -56,7 +56,7 @@ public partial class DanceScr : MyScreen
 		}
 		// The source object is destroyed whether or not the clip was found, so callers must not
 		// use it after this call.
-		UnityEngine.Object.Destroy(obj);
+		UnityEngine.Object.Destroy(source);
 	}
 
 	public void onLoaded(int idPlayer)
