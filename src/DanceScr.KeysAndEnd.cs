@@ -517,7 +517,7 @@ public partial class DanceScr : MyScreen
 		DeleteParticleCouple ();
 		listDancer.removeAllElements ();
 		MsgPopup.startWaiting ();
-		curState = 3;
+		curState = FINISH;
 		SwitchCamera (1);
 		DetroyMusic ();
 		StopMotionCamera ();
@@ -568,7 +568,7 @@ public partial class DanceScr : MyScreen
 		EffectDance.gI().hidePartical(0);
 		listDancer.removeAllElements();
 		MsgPopup.startWaiting();
-		curState = 3;
+		curState = FINISH;
 		SwitchCamera(1);
 		DetroyMusic();
 		StopMotionCamera();
@@ -630,7 +630,7 @@ public partial class DanceScr : MyScreen
 		DeleteParticleCouple();
 		EffectDance.gI().hidePartical(0);
 		listDancer.removeAllElements();
-		curState = 3;
+		curState = FINISH;
 		DetroyMusic();
 		StopMotionCamera();
 		isDance = false;
