@@ -368,7 +368,7 @@ public partial class DanceScr : MyScreen
 
 	public void doBackReplay()
 	{
-		curState = 3;
+		curState = FINISH;
 		timeLoading = 0;
 
 		for (int i = 0; i < listDancer.size(); i++)
