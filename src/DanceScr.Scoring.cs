@@ -742,7 +742,7 @@ public partial class DanceScr : MyScreen
 		}
 		if (emptyCount == detail.Length)
 		{
-			curState = 3;
+			curState = FINISH;
 			isStart = false;
 			if (isREPLAY)
 			{
