@@ -391,7 +391,7 @@ public partial class DanceScr : MyScreen
 			}
 			this.updateMainGame();
 			break;
-		case 3:
+		case FINISH:
 			break;
 		}
 		if (this.listDancer != null)
