@@ -822,7 +822,7 @@ public partial class DanceScr : MyScreen
 				}
 				ParkService.gI().doMove(pos);
 				Main.myCamera.enabled = true;
-				Main.myCamera.setCamera(2);
+				Main.myCamera.setCamera(CameraPlayer.Type_WaitRom);
 				if (rootObj != null)
 				{
 					UnityEngine.Object.Destroy(rootObj);
