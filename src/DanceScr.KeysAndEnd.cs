@@ -608,7 +608,7 @@ public partial class DanceScr : MyScreen
 		}
 		ParkService.gI().doMove(center);
 		Main.myCamera.enabled = true;
-		Main.myCamera.setCamera(2);
+		Main.myCamera.setCamera(CameraPlayer.Type_WaitRom);
 		me = null;
 		WaitingRoomScr.gI().isBackWaitingRoom = true;
 		WaitingRoomScr.gI().show();
