@@ -74,9 +74,9 @@ public partial class DanceScr : MyScreen
 		{
 			for (int k = 0; k < this.listDancer.size(); k++)
 			{
-				Avatar avatar2 = (Avatar)this.listDancer.elementAt(k);
-				avatar2.isBeginAnim = true;
-				avatar2.updateLoadObject();
+				Avatar avatar = (Avatar)this.listDancer.elementAt(k);
+				avatar.isBeginAnim = true;
+				avatar.updateLoadObject();
 			}
 			// Ends the invite early when a key animation past index 2 marks the couple change.
 			// Otherwise it ends when TimeCanInvite runs out.
@@ -131,7 +131,7 @@ public partial class DanceScr : MyScreen
 			}
 			else
 			{
-				((Behaviour)Camera.main.GetComponent<CameraPlayer>()).enabled = false;
+				Camera.main.GetComponent<CameraPlayer>().enabled = false;
 				Camera.main.fieldOfView = 50f;
 				Camera.main.gameObject.transform.parent = this.goCameraIntro.transform;
 				Camera.main.gameObject.transform.localPosition = Vector3.zero;
@@ -146,7 +146,7 @@ public partial class DanceScr : MyScreen
 			}
 			else
 			{
-				((Behaviour)Camera.main.GetComponent<CameraPlayer>()).enabled = false;
+				Camera.main.GetComponent<CameraPlayer>().enabled = false;
 				Camera.main.fieldOfView = 50f;
 				Camera.main.gameObject.transform.parent = this.goCameraDance.transform.GetChild(0);
 				Camera.main.gameObject.transform.localPosition = Vector3.zero;
@@ -154,14 +154,14 @@ public partial class DanceScr : MyScreen
 			}
 			break;
 		case 1:
-			((Behaviour)Camera.main.GetComponent<CameraPlayer>()).enabled = false;
+			Camera.main.GetComponent<CameraPlayer>().enabled = false;
 			Camera.main.transform.parent = null;
 			Camera.main.fieldOfView = 50f;
 			Camera.main.transform.position = new Vector3(0f, 20f, 70f);
 			Camera.main.transform.eulerAngles = new Vector3(0f, 180f, 0f);
 			break;
 		case 2:
-			((Behaviour)Camera.main.GetComponent<CameraPlayer>()).enabled = false;
+			Camera.main.GetComponent<CameraPlayer>().enabled = false;
 			Camera.main.transform.parent = null;
 			Camera.main.fieldOfView = 50f;
 			if (!Canvas.avatar.isPlay)
@@ -247,16 +247,16 @@ public partial class DanceScr : MyScreen
 		this.curTimeCamAnim = 0f;
 		// Camera IDs are 1-based children of goCameraDance, clamped to 0..numCam-2. With numCam =
 		// 5, CamID 7 maps to child 3.
-		int num = CamID - 1;
-		if (num < 0)
+		int childIndex = CamID - 1;
+		if (childIndex < 0)
 		{
-			num = 0;
+			childIndex = 0;
 		}
-		if (num >= this.numCam - 1)
+		if (childIndex >= this.numCam - 1)
 		{
-			num = this.numCam - 2;
+			childIndex = this.numCam - 2;
 		}
-		Transform child = this.goCameraDance.transform.GetChild(num);
+		Transform child = this.goCameraDance.transform.GetChild(childIndex);
 		if (child != null)
 		{
 			Camera.main.transform.parent = child;
@@ -326,16 +326,16 @@ public partial class DanceScr : MyScreen
 					}
 					else
 					{
-						bool flag = true;
+						bool playStep = true;
 						if (this.DanceMode == 1 && Canvas.avatar.IDCouple == avatar.ID && this.curAniNPC > 0 && this.listAni[this.curAniNPC - 1].isKeyFn)
 						{
-							flag = false;
+							playStep = false;
 						}
 						if (avatar.isMissFinish && this.curAniNPC > 0 && this.listAni[this.curAniNPC - 1].isKeyFn)
 						{
-							flag = false;
+							playStep = false;
 						}
-						if (flag)
+						if (playStep)
 						{
 							if (this.isFinishCouble())
 							{
@@ -431,11 +431,11 @@ public partial class DanceScr : MyScreen
 				{
 					// During replay the next animation starts 0.02 s after timebegin, or half a
 					// tempo in DanceStyle 1. Live play always waits half a tempo.
-					float num = .02f;
+					float startDelay = .02f;
 					if (DanceStyle == 1)
-						num = tempo * 0.5f;
+						startDelay = tempo * 0.5f;
 
-					if (subTimeAnim >= listAni[nextAniPlayer].timebegin + num)
+					if (subTimeAnim >= listAni[nextAniPlayer].timebegin + startDelay)
 					{
 						if (!this.isLastAnim)
 							this.GetNextAnimAndKeyDance(-1);
@@ -511,33 +511,33 @@ public partial class DanceScr : MyScreen
 		for (int j = 0; j < touchCount; j++)
 		{
 			Touch touch = Input.GetTouch(j);
-			int num = (int)ScaleGUI.scaleX(touch.position.x);
+			int touchX = (int)ScaleGUI.scaleX(touch.position.x);
 			// Touch y is measured from the bottom and is flipped to the top-left GUI origin before
 			// scaling.
-			int num2 = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - touch.position.y);
-			int num3 = this.SetMulTiTouchCmdButton(this.cmdButton, num, num2);
+			int touchY = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - touch.position.y);
+			int btn = this.SetMulTiTouchCmdButton(this.cmdButton, touchX, touchY);
 
 			// In DanceStyle 1 only the enter button (0) takes input.
-			if (num3 == -1 || (num3 != 0 && this.DanceStyle == 1))
+			if (btn == -1 || (btn != 0 && this.DanceStyle == 1))
 			{
 				continue;
 			}
-			this.indexCommand[num3] = true;
+			this.indexCommand[btn] = true;
 
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				if (num3 >= 0 && num3 < 5 && this.keyDance.Length > 0)
+				if (btn >= 0 && btn < 5 && this.keyDance.Length > 0)
 				{
 					// Counts repeated touches at the exact same position on a key button. More
 					// than 10 in a row, with over 10 s since the last report, sends a check and
 					// restarts both counters.
-					if (this.lastPosTouch[num3] == touch.position)
+					if (this.lastPosTouch[btn] == touch.position)
 					{
 						this.countSameTouch++;
 					}
 					else
 					{
-						this.lastPosTouch[num3] = touch.position;
+						this.lastPosTouch[btn] = touch.position;
 						this.countSameTouch = 0;
 					}
 					if (this.countSameTouch > 10 && this.timeCheckInput > 10f)
@@ -550,19 +550,19 @@ public partial class DanceScr : MyScreen
 			}
 			if (touch.phase == TouchPhase.Began)
 			{
-				this.CommandAction(num3, num, num2, touch.fingerId);
+				this.CommandAction(btn, touchX, touchY, touch.fingerId);
 			}
 		}
 		if (Main.EDITOR_MODE)
 		{
 			int btn = -1;
-			int num = 0;
-			int num2 = 0;
+			int mouseX = 0;
+			int mouseY = 0;
 			if (Input.GetMouseButton(0))
 			{
-				num = (int)ScaleGUI.scaleX(Input.mousePosition.x);
-				num2 = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - Input.mousePosition.y);
-				btn = this.SetMulTiTouchCmdButton(this.cmdButton, num, num2);
+				mouseX = (int)ScaleGUI.scaleX(Input.mousePosition.x);
+				mouseY = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - Input.mousePosition.y);
+				btn = this.SetMulTiTouchCmdButton(this.cmdButton, mouseX, mouseY);
 				if (btn == -1 || (btn != 0 && this.DanceStyle == 1))
 					return;
 				this.indexCommand[btn] = true;
@@ -570,14 +570,14 @@ public partial class DanceScr : MyScreen
 
 			if (Input.GetMouseButtonDown(0))
 			{
-				if (num == 0)
+				if (mouseX == 0)
 				{
-					num = (int)ScaleGUI.scaleX(Input.mousePosition.x);
-					num2 = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - Input.mousePosition.y);
+					mouseX = (int)ScaleGUI.scaleX(Input.mousePosition.x);
+					mouseY = (int)ScaleGUI.scaleY((float)UnityEngine.Screen.height - Input.mousePosition.y);
 				}
 				// fingerID 99 marks a mouse press. btn stays -1 when the mouse was not held in
 				// this branch.
-				CommandAction(btn, num, num2, 99);
+				CommandAction(btn, mouseX, mouseY, 99);
 			}
 		}
 	}
@@ -618,9 +618,9 @@ public partial class DanceScr : MyScreen
 	private void CommandAction(int index, int x, int y, int fingerID)
 	{
 		int typeResult = -1;
-		int num = this.curPosKey;
-		int num2 = this.curAniPlayer;
-		bool flag = false;
+		int keyPos = this.curPosKey;
+		int aniIndex = this.curAniPlayer;
+		bool isCapcha = false;
 		if (index > 0)
 		{
 			if (Canvas.currentScreen != HelpScr.me)
@@ -635,12 +635,12 @@ public partial class DanceScr : MyScreen
 			{
 				this.checkBlackKey();
 				// On a capcha animation, the key at cap_Pos (or the last key when cap_Pos is -1)
-				// is accepted whatever arrow was pressed. The flag makes the press also go into
+				// is accepted whatever arrow was pressed. isCapcha makes the press also go into
 				// the capcha record.
-				if (this.listAni != null && this.listAni[num2].cap_ID != -1 && (this.listAni[num2].cap_Pos == this.curPosKey || (this.listAni[num2].cap_Pos == -1 && this.curPosKey == this.keyDance.Length - 1)))
+				if (this.listAni != null && this.listAni[aniIndex].cap_ID != -1 && (this.listAni[aniIndex].cap_Pos == this.curPosKey || (this.listAni[aniIndex].cap_Pos == -1 && this.curPosKey == this.keyDance.Length - 1)))
 				{
 					this.curPosKey++;
-					flag = true;
+					isCapcha = true;
 				}
 				else if (this.keyDance[this.curPosKey] == index)
 				{
@@ -663,13 +663,13 @@ public partial class DanceScr : MyScreen
 					// A wrong arrow drops the whole combo back to zero, except in VR mode.
 					this.curPosKey = 0;
 				}
-				// num still holds the position from before this press, so result 0 is reported
+				// keyPos still holds the position from before this press, so result 0 is reported
 				// only when the combo advanced.
-				if (num < this.curPosKey)
+				if (keyPos < this.curPosKey)
 				{
 					typeResult = 0;
 				}
-				num = this.curPosKey;
+				keyPos = this.curPosKey;
 				this.checkBlackKey();
 			}
 		}
@@ -686,14 +686,14 @@ public partial class DanceScr : MyScreen
 			{
 				if (DanceStyle == 0)
 				{
-					bool flag2 = false;
-					if (this.listAni[num2].cap_ID != -1 && this.listAni[num2].cap_Pos == -1 && this.curPosKey == this.keyDance.Length - 1)
+					bool capchaOnLastKey = false;
+					if (this.listAni[aniIndex].cap_ID != -1 && this.listAni[aniIndex].cap_Pos == -1 && this.curPosKey == this.keyDance.Length - 1)
 					{
-						flag2 = true;
+						capchaOnLastKey = true;
 					}
 
 					// Contact (CMD_ENTER) is used for finish key
-					if (this.curPosKey == this.keyDance.Length || flag2)
+					if (this.curPosKey == this.keyDance.Length || capchaOnLastKey)
 					{
 						if (this.isEnter && this.keyDance.Length != 0)
 						{
@@ -715,23 +715,23 @@ public partial class DanceScr : MyScreen
 				{
 					if (typeResult != -1)
 					{
-						// Only DanceStyle 0 presses or enter presses are recorded. num here is the
+						// Only DanceStyle 0 presses or enter presses are recorded. keyPos here is the
 						// key position after this press, so a reset combo (0) clears the stored
 						// keys for that animation.
 						if (DanceStyle == 0 || index == 0)
 						{
-							myRecord.addResutMainCharBubble(musik.audio.timeSamples, (sbyte)index, x, y, fingerID, num2, (sbyte)typeResult, (sbyte)index, num);
-							if (flag)
+							myRecord.addResutMainCharBubble(musik.audio.timeSamples, (sbyte)index, x, y, fingerID, aniIndex, (sbyte)typeResult, (sbyte)index, keyPos);
+							if (isCapcha)
 							{
-								myRecord.addCapchaInfo(this.musik.audio.timeSamples, (sbyte)index, x, y, fingerID, num2, (sbyte)typeResult, (sbyte)index, num);
+								myRecord.addCapchaInfo(this.musik.audio.timeSamples, (sbyte)index, x, y, fingerID, aniIndex, (sbyte)typeResult, (sbyte)index, keyPos);
 							}
 							if (index == 0)
 							{
-								DanceService.gI().sendRecordKey(num2);
+								DanceService.gI().sendRecordKey(aniIndex);
 							}
-							else if (num == 0)
+							else if (keyPos == 0)
 							{
-								ReplayDanceScr.RecordKeyCurrent.clearRecord(num2);
+								ReplayDanceScr.RecordKeyCurrent.clearRecord(aniIndex);
 							}
 						}
 					}
@@ -773,12 +773,12 @@ public partial class DanceScr : MyScreen
 	/// </summary>
 	private float GetAngles(int dx, int dy)
 	{
-		float num = Vector2.Angle(new Vector2((float)dx, (float)dy), new Vector2(1f, 0f));
+		float angle = Vector2.Angle(new Vector2((float)dx, (float)dy), new Vector2(1f, 0f));
 		if (dy > 0)
 		{
-			num = 360f - num;
+			angle = 360f - angle;
 		}
-		return num;
+		return angle;
 	}
 
 	public void DoCommand(int type)
@@ -822,7 +822,7 @@ public partial class DanceScr : MyScreen
 				}
 				ParkService.gI().doMove(pos);
 				Main.myCamera.enabled = true;
-				Main.myCamera.setCamera(2);
+				Main.myCamera.setCamera(CameraPlayer.Type_WaitRom);
 				if (rootObj != null)
 				{
 					UnityEngine.Object.Destroy(rootObj);
@@ -857,7 +857,7 @@ public partial class DanceScr : MyScreen
 		{
 			idMusic = 0;
 		}
-		MyScreen.mu = (MusicInfo)GameData.listMusicInfo.elementAt((int)idMusic);
+		MyScreen.mu = (MusicInfo)GameData.listMusicInfo.elementAt(idMusic);
 		MyScreen.nameMusic = MyScreen.mu.name;
 	}
 }
