@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Chat and seats (issue 14): lines typed on the message screen (or opened by its chat button) go to
+// Chat and seats: lines typed on the message screen (or opened by its chat button) go to
 // its conversation (a player's privately, -24; the public one as 55; the clan's as -71 7), and the own avatar walked to a seat asks to sit
-// (59) and sits when the server confirms it; walked to another player, it asks nothing (issue 23).
+// (59) and sits when the server confirms it; walked to another player, it asks nothing.
 public class ChatSeatTests
 {
 	public ChatSeatTests()

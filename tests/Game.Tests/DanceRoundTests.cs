@@ -3,7 +3,7 @@ using Xunit;
 using static TestGame;
 using static DanceTests;
 
-// A dance round as the player joins it from the waiting room (issue 18): START_DANCE makes the
+// A dance round as the player joins it from the waiting room: START_DANCE makes the
 // player a dancer only when named; the results lead back to the waiting room, a kick to the room
 // list; a saved round is listed and replayed. Taps go through the stand-in's frame loop; requests
 // are read on the loopback peer.
@@ -102,7 +102,7 @@ public class DanceRoundTests
 	}
 
 	// A wedding's waiting screen (room 200, the last dance room still in InfoCurRoom): no back
-	// button, a tap there sends nothing and Escape asks to quit (issue 28).
+	// button, a tap there sends nothing and Escape asks to quit.
 	[Fact]
 	public void WeddingWaitingScreenHasNoBackAndEscapeAsksToQuit()
 	{
@@ -117,7 +117,7 @@ public class DanceRoundTests
 	}
 
 	// The waiting screen draws the chat button above the ready button (MyScreen.paintChatButton);
-	// a tap on it opens the chat line: an empty line sends nothing, a line sends 55 (issue 34).
+	// a tap on it opens the chat line: an empty line sends nothing, a line sends 55.
 	[Theory]
 	[InlineData(101)]
 	[InlineData(200)]
@@ -138,7 +138,7 @@ public class DanceRoundTests
 	}
 
 	// The last dance room stays in InfoCurRoom: its name and owner show in a dance room only, not
-	// on a wedding's waiting screen after it (issue 34).
+	// on a wedding's waiting screen after it.
 	[Fact]
 	public void AfterADanceRoomAWeddingsWaitingScreenShowsNoRoomNameNorOwner()
 	{

@@ -141,7 +141,7 @@ public class FarmJobTests
 		Assert.Equal(6, sent(0)[0].readByte());
 	}
 
-	// A plot the owner can't pay is refused with the first commit's text and nothing is sent.
+	// A plot the owner can't pay is refused with MyTT.bankodutien (not enough money) and nothing is sent.
 	[Fact]
 	public void APlotTooDearIsRefused()
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Issue 3: screens, popups, keys, drawing and RMS, driven through Canvas, Main and MyTT.
+// Screens, popups, keys, drawing and RMS, driven through Canvas, Main and MyTT.
 public class FrameworkTests
 {
 	private class Counter : IAction

@@ -5,7 +5,7 @@ using Xunit;
 using static TestGame;
 
 // The host's part (Unity's scene and assets, the phone): jobs that the player's scene, the blank
-// assets and the Android stand-in carry, through the first commit's own code.
+// assets and the Android stand-in carry, through the game's own code.
 public class HostTests : IDisposable
 {
 	static readonly Type[] managers = { typeof(ScreenshotManager), typeof(VServManager), typeof(VideoManager), typeof(ParticleManager) };

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Issue 13: the create screen and login dialog drawn whole after their text fields, the character
+// The create screen and login dialog drawn whole after their text fields, the character
 // sent as typed (capitals, a girl as 2), the graphics levels the weather follows, and the chat
 // line after a tap on the ground.
 public class LoginSettingsTests

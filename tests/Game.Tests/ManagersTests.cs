@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Managers, device features and downloads, driven through the first commit's handlers. What the
+// Managers, device features and downloads, driven through the game's own handlers. What the
 // client sends is read back from a local socket that stands for the server.
 public class ManagersTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Server messages reaching the screens of issue 7 through the first commit's handlers, and the
+// Server messages reaching the screens through the game's own handlers, and the
 // requests those screens send, read off a loopback socket as the server would get them.
 public class ScreensTests
 {

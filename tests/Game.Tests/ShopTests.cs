@@ -2,8 +2,8 @@ using System.Linq;
 using Xunit;
 using static TestGame;
 
-// The shop, the inventory, the gift store and the money offers (issue 16), through the first
-// commit's handlers and the screens' own keys; what the client sends is read back from the
+// The shop, the inventory, the gift store and the money offers, through the game's own
+// handlers and the screens' own keys; what the client sends is read back from the
 // loopback peer.
 public class ShopTests
 {

@@ -2,8 +2,8 @@ using System;
 using Xunit;
 using static TestGame;
 
-// Friends, gifts and clans (issue 15): the requests the screens send, read off the loopback peer
-// as the server would get them, and the first commit's handlers fed with the replies.
+// Friends, gifts and clans: the requests the screens send, read off the loopback peer
+// as the server would get them, and the game's own handlers fed with the replies.
 public class SocialTests
 {
 	public SocialTests()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// The end of the start (issue 9): the login reply (-2), the handler reply (-1) and the park join
+// The end of the start: the login reply (-2), the handler reply (-1) and the park join
 // (50) reach GameScr through GlobalMessageHandler, GlobalLogicHandler and ParkMessageHandler.
 public class StartTests
 {
