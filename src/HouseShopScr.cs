@@ -62,7 +62,7 @@ public class HouseShopScr : BackScr
 	}
 
 	/// <summary>
-	/// False, with the first commit's refusal, when the price can't be paid: money type 2 is the
+	/// False, after the not-enough-money popup (MyTT.bankodutien), when the price can't be paid: money type 2 is the
 	/// dance money (money2), 3 gems (money3), others coins (money1), as the login reads them.
 	/// </summary>
 	public static bool canPay(int price, int type)
@@ -111,7 +111,7 @@ public class HouseShopScr : BackScr
 		isCloseStoreShop = false;
 	}
 
-	/// <summary>Over the house with the first commit's edit camera, panning within the house from its middle.</summary>
+	/// <summary>Over the house with the house-editing camera (CameraPlayer.Type_EditHouse), panning within the house from its middle.</summary>
 	public override void show()
 	{
 		base.show();
