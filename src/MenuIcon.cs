@@ -122,28 +122,28 @@ public class MenuIcon : MenuChar
 		}
 		Canvas.iPaint.paintBoxBg(g, this.x, this.y, this.w, this.h);
 		g.setClip(this.x1, this.y1, this.w1, this.h1);
-		g.translate(0f, (float)(-(float)this.cmY));
+		g.translate(0f, -this.cmY);
 		for (int i = 0; i < this.list.size(); i++)
 		{
 			MyActionInfo myActionInfo = (MyActionInfo)this.list.elementAt(i);
 			// Item i sits at column i % 4 and row i / 4. For example, i = 5 is drawn at (x1 + 70,
 			// y1 + 70).
-			g.drawImage(myActionInfo.image(), (float)(this.x1 + i % 4 * 70), (float)(this.y1 + i / 4 * 70), 0);
+			g.drawImage(myActionInfo.image(), this.x1 + i % 4 * 70, this.y1 + i / 4 * 70, 0);
 			if (myActionInfo.count > 0)
 			{
-				g.drawImage(ResGame.imgRedCircle, (float)(this.x1 + i % 4 * 70), (float)(this.y1 + i / 4 * 70 + 70 - 35), 0);
+				g.drawImage(ResGame.imgRedCircle, this.x1 + i % 4 * 70, this.y1 + i / 4 * 70 + 70 - 35, 0);
 				Canvas.text16.drawColorString(g, string.Concat(myActionInfo.count + string.Empty), this.x1 + i % 4 * 70 + 16, this.y1 + i / 4 * 70 + 70 - 27, 2, 16777215, 16777215);
 			}
 		}
 		Canvas.resetTrans(g);
 		if (Canvas.currentMenu != MenuIcon.gI())
 		{
-			g.drawImage(ResGame.imgButtonMenuRight[MyScreen.indexMenuIcon], (float)(Canvas.w - 38), 100f, 0);
+			g.drawImage(ResGame.imgButtonMenuRight[MyScreen.indexMenuIcon], Canvas.w - 38, 100f, 0);
 		}
 		if (this.index > -1 && this.index < this.list.size())
 		{
 			// This is drawn after resetTrans, so the scroll offset cmY is subtracted here by hand.
-			g.drawImage(ResGame.imgFocusMusic, (float)(this.x1 + this.index % 4 * 70 - 28), this.y1 + this.index / 4 * 70 - 28 - this.cmY, 0);
+			g.drawImage(ResGame.imgFocusMusic, this.x1 + this.index % 4 * 70 - 28, this.y1 + this.index / 4 * 70 - 28 - this.cmY, 0);
 		}
 	}
 
@@ -178,9 +178,9 @@ public class MenuIcon : MenuChar
 		{
 			Canvas.isPointerClick = false;
 			Canvas.pyL = Canvas.py;
-			this.pb = (float)this.cmY;
-			this.yCamLast = (float)Canvas.py;
-			this.xCamLast = (float)Canvas.px;
+			this.pb = this.cmY;
+			this.yCamLast = Canvas.py;
+			this.xCamLast = Canvas.px;
 			this.isTrans = true;
 			this.isG = false;
 			if (this.vY != 0f)
@@ -215,7 +215,7 @@ public class MenuIcon : MenuChar
 				this.cmtoY = this.cmLimY;
 			}
 			// A drag of more than 20 px on either axis cancels the pending selection.
-			if (Canvas.isPointerDown && (UnityEngine.Mathf.Abs(this.yCamLast - (float)Canvas.py) > 20f || UnityEngine.Mathf.Abs(this.xCamLast - (float)Canvas.px) > 20f) && this.index > -1 && this.index < this.list.size())
+			if (Canvas.isPointerDown && (UnityEngine.Mathf.Abs(this.yCamLast - Canvas.py) > 20f || UnityEngine.Mathf.Abs(this.xCamLast - Canvas.px) > 20f) && this.index > -1 && this.index < this.list.size())
 			{
 				this.index = -1;
 			}
@@ -252,22 +252,22 @@ public class MenuIcon : MenuChar
 							return;
 						}
 					}
-					ActionInfo actionInfo = GameData.getActionInfo(Canvas.avatar.action);
+					ActionInfo currentInfo = GameData.getActionInfo(Canvas.avatar.action);
 					// A non-looping current action blocks any new action until it ends.
-					if (actionInfo.loop == 0)
+					if (currentInfo.loop == 0)
 					{
 						this.index = -1;
 						return;
 					}
-					ActionInfo actionInfo2 = GameData.getActionInfo(myActionInfo.IDAction);
-					if (Canvas.avatar.IDChair != -1 && actionInfo2.type != ActionInfo.Type_Face)
+					ActionInfo chosenInfo = GameData.getActionInfo(myActionInfo.IDAction);
+					if (Canvas.avatar.IDChair != -1 && chosenInfo.type != ActionInfo.Type_Face)
 					{
 						// If seated, this sends a request to leave the seat toward the wait point
 						// and does not start the action.
 						if (Canvas.avatar.isSitOnSomeThing())
 						{
 							Canvas.avatar.isWaitChair = true;
-							UnityEngine.Vector2 pWait = new UnityEngine.Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait);
+							UnityEngine.Vector2 pWait = new UnityEngine.Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait);
 							ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, pWait);
 							this.index = -1;
 							return;
@@ -284,7 +284,7 @@ public class MenuIcon : MenuChar
 					}
 					else
 					{
-						if (actionInfo2.type != ActionInfo.Type_Face)
+						if (chosenInfo.type != ActionInfo.Type_Face)
 						{
 							Canvas.avatar.resetMove();
 							Canvas.avatar.removeAction();
@@ -381,7 +381,7 @@ public class MenuIcon : MenuChar
 				}
 			}
 			this.scrollDirect = 0;
-			if ((float)this.newCmY > this.cmLimY)
+			if (this.newCmY > this.cmLimY)
 			{
 				this.newCmY = (int)this.cmLimY;
 			}
@@ -389,22 +389,22 @@ public class MenuIcon : MenuChar
 			{
 				this.newCmY = 0;
 			}
-			this.cmtoY = (float)this.newCmY;
+			this.cmtoY = this.newCmY;
 		}
-		if ((float)this.cmY != this.cmtoY)
+		if (this.cmY != this.cmtoY)
 		{
 			// Moves a quarter of the remaining distance per frame, in 1/16 px fixed point. The
 			// floor shift and the 4-bit mask keep the remainder for the next frame. For example, a
 			// gap of 40 gives cmvY 160, so cmY moves 10.
-			this.cmvY = (float)((int)(this.cmtoY - (float)this.cmY) << 2);
+			this.cmvY = (int)(this.cmtoY - this.cmY) << 2;
 			this.cmdY += this.cmvY;
-			this.cmY += (float)((int)this.cmdY >> 4);
-			this.cmdY = (float)((int)this.cmdY & 15);
+			this.cmY += (int)this.cmdY >> 4;
+			this.cmdY = (int)this.cmdY & 15;
 		}
 	}
 
 	/// <summary>
-	/// Rebuilds the grid in group order Face_SV, type 3, Anim_SV, type 4. Items of any other type
+	/// Rebuilds the grid in group order Face_SV, Face, Anim_SV, Anim. Items of any other type
 	/// are left out. Scroll state is reset.
 	/// </summary>
 	private void setInfo(string name, int x, int y, int w, int h, MyVector list)
@@ -420,26 +420,26 @@ public class MenuIcon : MenuChar
 		}
 		for (int j = 0; j < list.size(); j++)
 		{
-			MyActionInfo myActionInfo2 = (MyActionInfo)list.elementAt(j);
-			if (myActionInfo2.type == 3)
+			MyActionInfo myActionInfo = (MyActionInfo)list.elementAt(j);
+			if (myActionInfo.type == ActionInfo.Type_Face)
 			{
-				this.list.addElement(myActionInfo2);
+				this.list.addElement(myActionInfo);
 			}
 		}
 		for (int k = 0; k < list.size(); k++)
 		{
-			MyActionInfo myActionInfo3 = (MyActionInfo)list.elementAt(k);
-			if (myActionInfo3.type == ActionInfo.Type_Anim_SV)
+			MyActionInfo myActionInfo = (MyActionInfo)list.elementAt(k);
+			if (myActionInfo.type == ActionInfo.Type_Anim_SV)
 			{
-				this.list.addElement(myActionInfo3);
+				this.list.addElement(myActionInfo);
 			}
 		}
 		for (int l = 0; l < list.size(); l++)
 		{
-			MyActionInfo myActionInfo4 = (MyActionInfo)list.elementAt(l);
-			if (myActionInfo4.type == 4)
+			MyActionInfo myActionInfo = (MyActionInfo)list.elementAt(l);
+			if (myActionInfo.type == ActionInfo.Type_Anim)
 			{
-				this.list.addElement(myActionInfo4);
+				this.list.addElement(myActionInfo);
 			}
 		}
 		this.cmY = (this.cmtoY = (this.cmdY = (this.cmvY = (this.cmLimY = 0f))));
@@ -454,17 +454,17 @@ public class MenuIcon : MenuChar
 		// The scroll limit is the total row height minus the view height, never below 0. For
 		// example, 30 items give 7 rows, plus 1 for the partial row: 8 × 70 − 280 = 280. 10 items
 		// give 0.
-		this.cmLimY = (float)(this.list.size() / 4 * this.hRow - h);
+		this.cmLimY = this.list.size() / 4 * this.hRow - h;
 		if (this.list.size() % 4 != 0)
 		{
-			this.cmLimY += (float)this.hRow;
+			this.cmLimY += this.hRow;
 		}
 		if (this.cmLimY < 0f)
 		{
 			this.cmLimY = 0f;
 		}
 		this.cmtoTran = 0f;
-		this.cmTran = (float)(ScaleGUI.HEIGHT + h);
+		this.cmTran = ScaleGUI.HEIGHT + h;
 	}
 
 	private int abs(int a)
