@@ -113,10 +113,10 @@ public class MenuLeft : MenuMain
 				UnityEngine.Debug.Log("x0: " + (Canvas.py - this.y));
 				// Row 0 is at the top of the hit area. Rows below numSVmenu are server entries,
 				// and the rest map to the fixed rows.
-				int num = (Canvas.py - (this.y + this.addCmY - 5)) / this.hCell;
-				if (num >= 0 && num < 6 + MenuLeft.numSVmenu)
+				int row = (Canvas.py - (this.y + this.addCmY - 5)) / this.hCell;
+				if (row >= 0 && row < 6 + MenuLeft.numSVmenu)
 				{
-					this.index = num;
+					this.index = row;
 				}
 			}
 		}
@@ -228,26 +228,26 @@ public class MenuLeft : MenuMain
 	public override void paint(MyGraphics g)
 	{
 		Canvas.resetTrans(g);
-		g.translate(0f, (float)MyScreen.cmYTopMenu);
+		g.translate(0f, MyScreen.cmYTopMenu);
 		// The background stretches over every row, and its bottom cap is drawn just below.
 		g.drawImageScale(this.imgBg[0], this.x, this.y, this.w, (6 + MenuLeft.numSVmenu) * this.hCell, 0);
-		g.drawImage(this.imgBg[1], (float)this.x, (float)(this.y + (6 + MenuLeft.numSVmenu) * this.hCell), 0);
+		g.drawImage(this.imgBg[1], this.x, this.y + (6 + MenuLeft.numSVmenu) * this.hCell, 0);
 		g.setColor(0);
 		if (MenuLeft.numSVmenu > 0)
 		{
 			for (int i = 0; i < MenuLeft.listCurMapSVmenu.size(); i++)
 			{
 				SVmenuInfo sVmenuInfo = (SVmenuInfo)MenuLeft.listCurMapSVmenu.elementAt(i);
-				g.drawImage(sVmenuInfo.image(), (float)(this.x + this.w / 2), (float)(this.y + 10 + this.hCell / 2 + i * this.hCell), 3);
+				g.drawImage(sVmenuInfo.image(), this.x + this.w / 2, this.y + 10 + this.hCell / 2 + i * this.hCell, 3);
 			}
 		}
-		int num = this.index - MenuLeft.numSVmenu;
+		int fixedRow = this.index - MenuLeft.numSVmenu;
 		for (int j = 0; j < 6; j++)
 		{
-			g.drawImage(this.imgIcon[j][(num != j) ? 0 : 1], (float)(this.x + this.w / 2), (float)(this.y + 10 + this.hCell / 2 + j * this.hCell + MenuLeft.numSVmenu * this.hCell), 3);
+			g.drawImage(this.imgIcon[j][(fixedRow != j) ? 0 : 1], this.x + this.w / 2, this.y + 10 + this.hCell / 2 + j * this.hCell + MenuLeft.numSVmenu * this.hCell, 3);
 		}
 		Canvas.resetTrans(g);
-		g.translate(0f, (float)MyScreen.cmYTopMenu);
+		g.translate(0f, MyScreen.cmYTopMenu);
 		g.drawImage(ResGame.imgBtnMenu[MyScreen.indexMenuLeft], 0f, 0f, 0);
 		Canvas.resetTrans(g);
 	}
@@ -274,7 +274,7 @@ public class MenuLeft : MenuMain
 				}
 			}
 			MenuLeft.numSVmenu = MenuLeft.listCurMapSVmenu.size();
-			MenuLeft.curMapSVmenu = (float)map;
+			MenuLeft.curMapSVmenu = map;
 		}
 		return MenuLeft.listCurMapSVmenu;
 	}
