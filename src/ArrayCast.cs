@@ -9,8 +9,8 @@ public class ArrayCast
 		{
 			return null;
 		}
-		byte[] array = new byte[data.Length];
-		System.Buffer.BlockCopy(data, 0, array, 0, data.Length);
-		return array;
+		byte[] bytes = new byte[data.Length];
+		System.Buffer.BlockCopy(data, 0, bytes, 0, data.Length);
+		return bytes;
 	}
 }

@@ -40,9 +40,9 @@ public class mSystem
 		{
 			return null;
 		}
-		sbyte[] array = new sbyte[data.Length];
-		Buffer.BlockCopy(data, 0, array, 0, data.Length);
-		return array;
+		sbyte[] signedBytes = new sbyte[data.Length];
+		Buffer.BlockCopy(data, 0, signedBytes, 0, data.Length);
+		return signedBytes;
 	}
 
 	public static byte[] convetToByte(sbyte[] data)
