@@ -113,7 +113,7 @@ public class HDPaint : IPaint {
 			g.setColor(0);
 			// Measuring prefix plus "a" and subtracting "a" keeps trailing spaces of the prefix in
 			// the caret x. caretPos must lie within paintedText or Substring throws.
-			g.fillRect((float)(TField.TEXT_GAP_X + tf.offsetX + x + 4 + Canvas.blueText25.getWidth(tf.paintedText.Substring(0, tf.caretPos) + "a") - Canvas.blueText25.getWidth("a") - 1 + 1), y + 12, 1f, height - 20);
+			g.fillRect(TField.TEXT_GAP_X + tf.offsetX + x + 4 + Canvas.blueText25.getWidth(tf.paintedText.Substring(0, tf.caretPos) + "a") - Canvas.blueText25.getWidth("a") - 1 + 1, y + 12, 1f, height - 20);
 		}
 	}
 
@@ -126,12 +126,12 @@ public class HDPaint : IPaint {
 	/// </summary>
 	private Image[] CreateArrayImage(string path, int length)
 	{
-		Image[] array = new Image[length];
+		Image[] images = new Image[length];
 		for (int i = 0; i < length; i++)
 		{
-			array[i] = Image.createImagePNG(path + i);
+			images[i] = Image.createImagePNG(path + i);
 		}
-		return array;
+		return images;
 	}
 
 	/// <summary>
