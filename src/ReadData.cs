@@ -34,8 +34,8 @@ public class ReadData
 		tempo = dis.readShort();
 		offset = dis.readShort() / 1000f;
 		key123go = dis.readShort();
-		short num = dis.readShort();
-		for (int i = 0; i < num; i++)
+		short steps = dis.readShort();
+		for (int i = 0; i < steps; i++)
 		{
 			AnimateClip clip = new AnimateClip();
 			clip.id = dis.readShort();
