@@ -164,11 +164,11 @@ public class DownloadScr : MyScreen
 		g.fillRect(100, y, wBar, 16);
 		g.setColor(0x00C0FF);
 		g.fillRect(100, y, (int)(wBar * Mathf.Clamp(perCurrent, 0f, 100f) / 100f), 16);
-		string info2 = (int)perCurrent + "%  " + GameData.curPart + "/" + GameData.totalPart;
+		string progress = (int)perCurrent + "%  " + GameData.curPart + "/" + GameData.totalPart;
 		if (sizeDownload > 0)
 		{
-			info2 += "  " + (sizeDownload / 1024) + " KB";
+			progress += "  " + (sizeDownload / 1024) + " KB";
 		}
-		Canvas.normalWhiteFont.drawString(g, info2, Canvas.w / 2, y + 24, 2);
+		Canvas.normalWhiteFont.drawString(g, progress, Canvas.w / 2, y + 24, 2);
 	}
 }
