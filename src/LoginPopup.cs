@@ -51,19 +51,19 @@ public class LoginPopup : Dialog
 		{
 			DataInputStream dis = new DataInputStream(data);
 			currentTypeLogin = dis.readByte();
-			string s1 = dis.readUTF();
-			string s2 = dis.readUTF();
-			if (currentTypeLogin == 2 && s1 != string.Empty)
+			string account = dis.readUTF();
+			string secret = dis.readUTF();
+			if (currentTypeLogin == 2 && account != string.Empty)
 			{
-				MyFaceBook.currentIDFaceBook = s1;
-				MyFaceBook.currentToken = s2;
-				GlobalService.gI().loginByFaceBookID(s1, s2);
+				MyFaceBook.currentIDFaceBook = account;
+				MyFaceBook.currentToken = secret;
+				GlobalService.gI().loginByFaceBookID(account, secret);
 				return;
 			}
-			if (currentTypeLogin == 1 && s1 != string.Empty)
+			if (currentTypeLogin == 1 && account != string.Empty)
 			{
-				name = s1;
-				pass = s2;
+				name = account;
+				pass = secret;
 				GlobalService.gI().doLogin(name, pass);
 				return;
 			}
