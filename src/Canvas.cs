@@ -342,18 +342,18 @@ public class Canvas
 	private float TimeEndWait= 5f;
 	private void updateSizecanvas()
 	{
-		int h1;
-		int h2=0;
+		int screenW;
+		int visibleH=0;
 		if (TouchScreenKeyboard.visible)
 		{
-			h1=(int)ScaleGUI.WIDTH;
-			h2=(int)(ScaleGUI.HEIGHT-TouchScreenKeyboard.area.height);
-			hKeyBoard=h2;
-			if (h2 != rh)
+			screenW=(int)ScaleGUI.WIDTH;
+			visibleH=(int)(ScaleGUI.HEIGHT-TouchScreenKeyboard.area.height);
+			hKeyBoard=visibleH;
+			if (visibleH != rh)
 			{
 				isKeyBoard = true;
-				initKeyBoard(h2,false);
-				rh = h2;
+				initKeyBoard(visibleH,false);
+				rh = visibleH;
 			}
 		}
 		else if (rw != ScaleGUI.WIDTH || rh != ScaleGUI.HEIGHT || h!=ScaleGUI.HEIGHT)
@@ -812,10 +812,10 @@ public class Canvas
 				Debug.Log ("setIP " + cmdArr[i].ToString ());
 			}
 
-			string ip1=string.Empty;
-			string ip2=string.Empty;
-			int p1=0;
-			int p2=0;
+			string dataIp=string.Empty;
+			string gameIp=string.Empty;
+			int dataPort=0;
+			int gamePort=0;
 
 			for (int i = 0; i < cmdArr.Length; i ++)
 			{
@@ -831,8 +831,8 @@ public class Canvas
 					Out.Log ("ListSV " + i + " IP " + info.ip + " P " + info.port + " V " + info.nameViet + " E " + info.nameEng + " LINK " + info.linkStatus);
 					if (i == 0)
 					{
-						ip1 = info.ip;
-						p1 = info.port;
+						dataIp = info.ip;
+						dataPort = info.port;
 						DownloadScr.InfoSVDownload = info;
 						Net.connectStatusSV (-10, info.linkStatus);
 					}
@@ -840,8 +840,8 @@ public class Canvas
 					{
 						if (i == 1)
 						{
-							ip2 = info.ip;
-							p2 = info.port;
+							gameIp = info.ip;
+							gamePort = info.port;
 						}
 						DownloadScr.listSV.addElement (info);
 						Net.connectStatusSV (DownloadScr.listSV.size() - 1, info.linkStatus);
@@ -849,8 +849,8 @@ public class Canvas
 
 				}
 			}
-			IP = new string[]{ip1, ip2};
-			PORT = new int[]{p1, p2};
+			IP = new string[]{dataIp, gameIp};
+			PORT = new int[]{dataPort, gamePort};
 
 			DownloadScr.gI ().setListSV ();
 
