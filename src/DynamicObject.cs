@@ -34,7 +34,7 @@ public class DynamicObject
 		this.ID = ID1;
 		this.type = type1;
 		this.IDmodel = IDmodel1;
-		this.sizeModel = (float)sizeModel1 / 10f;
+		this.sizeModel = sizeModel1 / 10f;
 		this.position = pos;
 	}
 
@@ -64,12 +64,12 @@ public class DynamicObject
 		this.ID = ID1;
 		this.type = type1;
 		this.IDmodel = IDmodel1;
-		this.sizeModel = (float)sizeModel1 / 10f;
+		this.sizeModel = sizeModel1 / 10f;
 		this.position = pos;
 		this.isRandomMoveObj = isRandomMoveObj1;
 		if (v1 > 0)
 		{
-			this.v = (float)v1 / 1000f;
+			this.v = v1 / 1000f;
 		}
 		this.listMove = listMove1;
 	}
@@ -97,20 +97,20 @@ public class DynamicObject
 			// At graphics levels below 3, particle components are removed from the model.
 			if (SettingPopup.realLevelGraphics < 3)
 			{
-				ParticleSystem[] componentsInChildren = this.modelObj.GetComponentsInChildren<ParticleSystem>();
-				for (int i = 0; i < componentsInChildren.Length; i++)
+				ParticleSystem[] particleSystems = this.modelObj.GetComponentsInChildren<ParticleSystem>();
+				for (int i = 0; i < particleSystems.Length; i++)
 				{
-					UnityEngine.Object.Destroy(componentsInChildren[i]);
+					UnityEngine.Object.Destroy(particleSystems[i]);
 				}
-				ParticleRenderer[] componentsInChildren2 = this.modelObj.GetComponentsInChildren<ParticleRenderer>();
-				for (int j = 0; j < componentsInChildren2.Length; j++)
+				ParticleRenderer[] particleRenderers = this.modelObj.GetComponentsInChildren<ParticleRenderer>();
+				for (int j = 0; j < particleRenderers.Length; j++)
 				{
-					UnityEngine.Object.Destroy(componentsInChildren2[j]);
+					UnityEngine.Object.Destroy(particleRenderers[j]);
 				}
 			}
 			// IDs of 1000000000 and above, and type 3 objects, are named by the bare ID. All
 			// others get the "Dynamic_Obj_" prefix.
-			if (this.ID >= 1000000000 || this.type == 3)
+			if (this.ID >= 1000000000 || this.type == Type_ActionInteract)
 			{
 				this.modelObj.name = string.Empty + this.ID;
 			}
@@ -129,7 +129,7 @@ public class DynamicObject
 			// The tag must be set before addChair(), which reads it. Type 3 forces "ActionItem" so
 			// the chair registers with actionInteract. A non-type-3 object with an ID of
 			// 1000000000 or more gets "Interact" and no chair.
-			if (this.type == 3)
+			if (this.type == Type_ActionInteract)
 			{
 				this.modelObj.tag = "ActionItem";
 				this.addChair();
@@ -146,7 +146,7 @@ public class DynamicObject
 			this.listAnim = this.modelObj.GetComponentsInChildren<Animation>();
 			// timeAnimRun starts as the default clip's length. A "run" clip overrides it and
 			// decides isLoopAnim. Without a "run" clip, isLoopAnim keeps its previous value.
-			if (this.type == 3)
+			if (this.type == Type_ActionInteract)
 			{
 				this.stopAnim();
 				if (this.modelObj.animation != null)
@@ -224,43 +224,43 @@ public class DynamicObject
 			int type = 1;
 			short action = Base.SIT;
 			string tag = this.modelObj.tag;
-			bool flag = false;
+			bool isSeat = false;
 			if (tag == "chair")
 			{
-				flag = true;
+				isSeat = true;
 			}
 			if (tag == "chairForward" || tag == "ghe2")
 			{
 				type = 2;
-				flag = true;
+				isSeat = true;
 			}
 			else if (tag == "ghe3")
 			{
 				type = 2;
-				flag = true;
+				isSeat = true;
 			}
 			else if (tag == "ghebar")
 			{
-				flag = true;
+				isSeat = true;
 				action = Base.GHE_CAO;
 			}
 			else if (tag == "giuong1")
 			{
-				flag = true;
+				isSeat = true;
 				action = Base.NAM_GIUONG;
 			}
 			else if (tag == "giuong2")
 			{
 				type = 2;
-				flag = true;
+				isSeat = true;
 				action = Base.NAM_GIUONG;
 			}
 			else if (tag == "ActionItem")
 			{
-				flag = true;
+				isSeat = true;
 				action = this.actionInteract;
 			}
-			if (flag)
+			if (isSeat)
 			{
 				this.idChair = this.modelObj.transform.GetInstanceID();
 				Load.addChair(type, tag, action, this.idChair, type, this.modelObj, this.ID);
@@ -293,7 +293,7 @@ public class DynamicObject
 	public void update()
 	{
 		this.loadModel();
-		if (this.type == 0)
+		if (this.type == Type_MapItem)
 		{
 			return;
 		}
@@ -301,10 +301,9 @@ public class DynamicObject
 		{
 			return;
 		}
-		sbyte b = this.type;
-		if (b != 3)
+		if (this.type != Type_ActionInteract)
 		{
-			if (b == 2)
+			if (this.type == Type_CatchMove)
 			{
 				this.updateMove();
 			}
@@ -329,7 +328,7 @@ public class DynamicObject
 						{
 							this.isStartPlayAnim = false;
 							Out.Log("RESET Interact dynamic obj!");
-							ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+							ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
 							Canvas.avatar.isWaitChair = true;
 						}
 					}
@@ -345,11 +344,11 @@ public class DynamicObject
 					this.isStartPlayAnim = false;
 					if (this.idChair != -1)
 					{
-						ChairObj chairObj2 = Load.getChairObj(this.idChair);
-						if (chairObj2 != null && Canvas.avatar.IDChair == chairObj2.ID)
+						ChairObj chairObj = Load.getChairObj(this.idChair);
+						if (chairObj != null && Canvas.avatar.IDChair == chairObj.ID)
 						{
 							Out.Log("RESET Interact dynamic obj!");
-							ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+							ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
 							Canvas.avatar.isWaitChair = true;
 						}
 					}
@@ -384,7 +383,7 @@ public class DynamicObject
 				{
 					this.curPos = 0;
 				}
-				this.newPos = (Vector3)this.listMove.elementAt((int)this.curPos);
+				this.newPos = (Vector3)this.listMove.elementAt(this.curPos);
 				this.newPos = Load.RayCastToY(this.newPos);
 				this.modelObj.transform.LookAt(this.newPos);
 				this.isMove = true;
@@ -394,11 +393,11 @@ public class DynamicObject
 		}
 		else
 		{
-			Vector2 a = new Vector2(this.modelObj.transform.position.x, this.modelObj.transform.position.z);
-			Vector2 b = new Vector2(this.newPos.x, this.newPos.z);
+			Vector2 here = new Vector2(this.modelObj.transform.position.x, this.modelObj.transform.position.z);
+			Vector2 target = new Vector2(this.newPos.x, this.newPos.z);
 			// Arrival is tested on X and Z only, within 5 units, so height from ground snapping
 			// cannot delay it.
-			if (Mathf.Abs(Vector2.Distance(a, b)) < 5f)
+			if (Mathf.Abs(Vector2.Distance(here, target)) < 5f)
 			{
 				this.isMove = false;
 				this.timeMove = 0f;
@@ -461,10 +460,10 @@ public class DynamicObject
 		{
 			return;
 		}
-		AudioSource componentInChildren = this.modelObj.GetComponentInChildren<AudioSource>();
-		if (componentInChildren != null)
+		AudioSource sound = this.modelObj.GetComponentInChildren<AudioSource>();
+		if (sound != null)
 		{
-			componentInChildren.Play();
+			sound.Play();
 		}
 		this.isStartPlayAnim = true;
 		this.timePlayAnim = 0f;
@@ -505,16 +504,16 @@ public class DynamicObject
 		{
 			return;
 		}
-		AudioSource componentInChildren = this.modelObj.GetComponentInChildren<AudioSource>();
-		if (componentInChildren != null)
+		AudioSource sound = this.modelObj.GetComponentInChildren<AudioSource>();
+		if (sound != null)
 		{
-			componentInChildren.Stop();
+			sound.Stop();
 		}
 		ChairObj chairObj = Load.getChairObj(this.idChair);
 		if (chairObj != null && Canvas.avatar.IDChair == chairObj.ID)
 		{
 			Out.Log("RESET Interact dynamic obj!");
-			ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2((float)Canvas.avatar.xToWait, (float)Canvas.avatar.yToWait));
+			ParkService.gI().setAction(Canvas.avatar.IDChair, Canvas.avatar.indexChair, -1f, new Vector2(Canvas.avatar.xToWait, Canvas.avatar.yToWait));
 			Canvas.avatar.isWaitChair = true;
 		}
 		if (this.listAnim != null && this.listAnim.Length > 0)
@@ -544,7 +543,7 @@ public class DynamicObject
 		{
 			return;
 		}
-		if (this.type != 2 && this.type != 1)
+		if (this.type != Type_CatchMove && this.type != Type_CatchStand)
 		{
 			return;
 		}
@@ -631,17 +630,17 @@ public class DynamicObject
 		{
 			return;
 		}
-		Transform transform = this.modelObj.transform.FindChild("changeTex");
-		if (transform == null)
+		Transform changeTex = this.modelObj.transform.FindChild("changeTex");
+		if (changeTex == null)
 		{
 			return;
 		}
-		Renderer[] componentsInChildren = transform.gameObject.GetComponentsInChildren<Renderer>();
-		if (componentsInChildren != null)
+		Renderer[] renderers = changeTex.gameObject.GetComponentsInChildren<Renderer>();
+		if (renderers != null)
 		{
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			for (int i = 0; i < renderers.Length; i++)
 			{
-				componentsInChildren[i].material.mainTexture = tex;
+				renderers[i].material.mainTexture = tex;
 			}
 		}
 	}
