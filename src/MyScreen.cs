@@ -427,10 +427,10 @@ public class MyScreen : BaseScr, IChatable
             {
                 for (int j = 0; j < listTopButton.size(); j++)
                 {
-                    TopFunction function2 = (TopFunction)listTopButton.elementAt(j);
+                    TopFunction function = (TopFunction)listTopButton.elementAt(j);
                     if (!Canvas.isPoint(126 + j * 80, 0 + addCmY, 70, 70))
                     {
-                        function2.index = 0;
+                        function.index = 0;
                     }
                 }
             }
@@ -442,11 +442,11 @@ public class MyScreen : BaseScr, IChatable
                 isClickButton = false;
                 for (int k = 0; k < listTopButton.size(); k++)
                 {
-                    TopFunction function3 = (TopFunction)listTopButton.elementAt(k);
-                    if (function3.index == 1)
+                    TopFunction function = (TopFunction)listTopButton.elementAt(k);
+                    if (function.index == 1)
                     {
-                        function3.index = 0;
-                        function3.doPerform();
+                        function.index = 0;
+                        function.doPerform();
                     }
                 }
             }
@@ -794,7 +794,7 @@ public class MyScreen : BaseScr, IChatable
     /// Blink cycle: the arrow is painted for the first 300 ms of every 1000 ms window and hidden
     /// for the rest.
     /// </summary>
-    public void paintDirection(MyGraphics g, int dir1)
+    public void paintDirection(MyGraphics g, int angle)
     {
         long CMTime = mSystem.currentTimeMillis();
         if (timeUpdatePaintDir == 0L)
@@ -812,27 +812,27 @@ public class MyScreen : BaseScr, IChatable
 
         // Angle ranges map to an arrow slot: 315..45 gives 0 (top), 135..225 gives 1 (bottom),
         // 225..315 gives 2 (left), 45..135 gives 3 (right). Any other value paints nothing.
-        int dir2 = -1;
-        if (dir1 >= 315 || dir1 <= 45)
+        int slot = -1;
+        if (angle >= 315 || angle <= 45)
         {
-            dir2 = 0;
+            slot = 0;
         }
-        else if (dir1 >= 135 && dir1 <= 225)
+        else if (angle >= 135 && angle <= 225)
         {
-            dir2 = 1;
+            slot = 1;
         }
-        else if (dir1 > 225 && dir1 < 315)
+        else if (angle > 225 && angle < 315)
         {
-            dir2 = 2;
+            slot = 2;
         }
-        else if (dir1 > 45 && dir1 < 135)
+        else if (angle > 45 && angle < 135)
         {
-            dir2 = 3;
+            slot = 3;
         }
         int xasc = 0;
         int yasc = 0;
         int w = 35;
-        switch (dir2)
+        switch (slot)
         {
             case 0:
                 xasc = Canvas.w / 2;
@@ -851,9 +851,9 @@ public class MyScreen : BaseScr, IChatable
                 yasc = Canvas.h / 2;
                 break;
         }
-        if (dir2 > -1)
+        if (slot > -1)
         {
-            g.drawImage(imgDirection[dir2], xasc, yasc, 3);
+            g.drawImage(imgDirection[slot], xasc, yasc, 3);
         }
     }
 
@@ -871,7 +871,7 @@ public class MyScreen : BaseScr, IChatable
         Vector3 vectorSC = Camera.main.WorldToScreenPoint(posTo);
         // The vector is taken from the screen centre, with y flipped so that it grows downward
         // like canvas coordinates.
-        Vector2 vectorX = new Vector2((float)(vectorSC.x - Screen.width / 2), (float)(Screen.height - vectorSC.y - Screen.height / 2));
+        Vector2 vectorX = new Vector2(vectorSC.x - Screen.width / 2, Screen.height - vectorSC.y - Screen.height / 2);
         dir = mSystem.getRotateAngle(vectorX);
         lastDir = dir;
         LastPosHelp = posTo;
@@ -948,7 +948,7 @@ public class MyScreen : BaseScr, IChatable
         msgSV msg = new msgSV();
         msg.text = text;
         msg.typeMsg = typeMsg;
-        msg.vMsg = (float)TimeMsg;
+        msg.vMsg = TimeMsg;
         if (msg.vMsg < 20f)
         {
             msg.vMsg = 20f;
@@ -966,7 +966,7 @@ public class MyScreen : BaseScr, IChatable
         {
             // A non-zero PosMsg.y is taken as a percentage of the GUI-scaled screen height.
             // Example: y = 50 on a 1080 px screen with scaleH 1.5 gives 50 * 720 / 100 = 360.
-            msg.PosMsg.y *= ((float)Screen.height / ScaleGUI.scaleH) / 100f;
+            msg.PosMsg.y *= (Screen.height / ScaleGUI.scaleH) / 100f;
         }
         listInfoSv.addElement(msg);
     }
@@ -1078,7 +1078,7 @@ public class MyScreen : BaseScr, IChatable
                     // cmXInfo, so it enters from the right. Example: 1280 px screen, 400 px text,
                     // vMess 2 gives 840 frames per pass.
                     Canvas.blueText25.drawColorString(g, contentSV, Canvas.w, 3, 0, colorMess, colorMess);
-                    if (cmXInfo < (float)Canvas.w + delTainfo)
+                    if (cmXInfo < Canvas.w + delTainfo)
                     {
                         cmXInfo += vMess;
                     }
@@ -1125,7 +1125,7 @@ public class MyScreen : BaseScr, IChatable
                 {
                     g.translate(-cmXInfo, 0);
                     Canvas.blueText25.drawColorString(g, contentSV, Canvas.w, Canvas.h - MaxCmY - 4, 0, colorMess, colorMess);
-                    if (cmXInfo < (float)Canvas.w + delTainfo)
+                    if (cmXInfo < Canvas.w + delTainfo)
                     {
                         cmXInfo += vMess;
                     }
@@ -1162,19 +1162,19 @@ public class MyScreen : BaseScr, IChatable
                 }
                 else
                 {
-                    g.drawImageScale(ResGame.imgBackSv2, x, y, (float)Canvas.w - x * 2f, ResGame.imgBackSv.h, 0);
+                    g.drawImageScale(ResGame.imgBackSv2, x, y, Canvas.w - x * 2f, ResGame.imgBackSv.h, 0);
                 }
             }
             // A non-zero x insets the banner and the text clip symmetrically by x on both sides.
             if (x != 0f)
             {
-                g.setClip(x, y, (float)Canvas.w - x * 2f, ResGame.imgBackSv.h);
+                g.setClip(x, y, Canvas.w - x * 2f, ResGame.imgBackSv.h);
             }
             if (typeMess == 0)
             {
                 g.translate(-cmXInfo, 0);
                 Canvas.blueText25.drawColorString(g, contentSV, Canvas.w, y + 2, 0, colorMess, colorMess);
-                if (cmXInfo < (float)Canvas.w + delTainfo)
+                if (cmXInfo < Canvas.w + delTainfo)
                 {
                     cmXInfo += vMess;
                 }
@@ -1281,16 +1281,16 @@ public class MyScreen : BaseScr, IChatable
                     g.setClip(20, 120, 142, 60);
                     w = 30;
                 }
-                int w2 = 0;
+                int wLoading = 0;
                 if (music == null)
                 {
-                    w2 = Canvas.blueText25.getWidth(MyTT.dangtai + "(  )");
+                    wLoading = Canvas.blueText25.getWidth(MyTT.dangtai + "(  )");
                 }
-                float w3 = wNameMusic + (float)w2;
+                float wText = wNameMusic + wLoading;
                 // Marquee for the track name. When the name (plus the loading suffix width) is
                 // wider than the clip, it scrolls 0.4 px per frame. At the end it holds about 20
                 // frames, snaps back, and waits 20 more (timeStop = -20) before scrolling again.
-                if (w3 > 110 + w)
+                if (wText > 110 + w)
                 {
                     if (timeStop < 0f)
                     {
@@ -1300,7 +1300,7 @@ public class MyScreen : BaseScr, IChatable
                     {
                         curOffsetNameMusic += dirName;
                     }
-                    float MaxOffset = wNameMusic + (float)w2 - (110 + w);
+                    float MaxOffset = wNameMusic + wLoading - (110 + w);
                     // At least 20 px of travel, so a name barely wider than the box still visibly
                     // moves.
                     if (MaxOffset < 20f)
@@ -1478,7 +1478,7 @@ public class MyScreen : BaseScr, IChatable
                 if (!isDown)
                 {
                     MyScreen.timeDelay = 2f;
-                    mu = GameData.getMusicInfo((short)idMusic);
+                    mu = GameData.getMusicInfo(idMusic);
                     nameMusic = mu.name;
                     curOffsetNameMusic = 0f;
                     wNameMusic = Canvas.blueText25.getWidth(nameMusic);
@@ -1547,7 +1547,7 @@ public class MyScreen : BaseScr, IChatable
             {
                 idMusic = (short)(GameData.listMusicInfo.size() - 1);
             }
-            mu = (MusicInfo)GameData.listMusicInfo.elementAt((int)idMusic);
+            mu = (MusicInfo)GameData.listMusicInfo.elementAt(idMusic);
             Out.Log("check play MusicDownload " + idMusic + " " + mu.name + " " + mu.version);
             if (mu.ID < 5000 && mu.isDownload())
             {
@@ -1624,7 +1624,7 @@ public class MyScreen : BaseScr, IChatable
                 return;
             }
             // The setting is a percentage. Example: 60 gives volume 0.6.
-            music.audio.volume = (float)SettingPopup.nhacnen / 100f;
+            music.audio.volume = SettingPopup.nhacnen / 100f;
             if (!music.audio.isPlaying)
             {
                 music.audio.Play();
@@ -1749,11 +1749,11 @@ public class MyScreen : BaseScr, IChatable
         else
         {
             listChat.addElement(name);
-            TextChat textchat2 = MyScreen.EditText(ResGame.imgTabChat.getWidth() - 40, name, "[" + MyTT.Chatvoice + "]");
-            textchat2.isVoiceChat = true;
-            textchat2.IDvoice = IDvoice;
-            textchat2.height = 66; 
-            listChatContent.addElement(textchat2);
+            TextChat textchat = MyScreen.EditText(ResGame.imgTabChat.getWidth() - 40, name, "[" + MyTT.Chatvoice + "]");
+            textchat.isVoiceChat = true;
+            textchat.IDvoice = IDvoice;
+            textchat.height = 66; 
+            listChatContent.addElement(textchat);
         }
     }
 
@@ -1811,7 +1811,7 @@ public class MyScreen : BaseScr, IChatable
             ChatScreen.gI().addPlayer(-12, MyTT.chung, name + ": " + text, false, null, 0);
             if (IDimgVip != 0)
             {
-                Image imgv = ResGame.getImgOnNameChar((int)IDimgVip);
+                Image imgv = ResGame.getImgOnNameChar(IDimgVip);
                 if (imgv != null)
                 {
                     int wASc = imgv.getWidth() / 4;
@@ -1824,7 +1824,7 @@ public class MyScreen : BaseScr, IChatable
             TextChat textchat = MyScreen.EditText(ResGame.imgTabChat.getWidth() - 40, name, text);
             if (IDimgVip != 0)
             {
-                textchat.imgVip = ResGame.getImgOnNameChar((int)IDimgVip);
+                textchat.imgVip = ResGame.getImgOnNameChar(IDimgVip);
             }
             listChat.addElement(name);
             listChatContent.addElement(textchat);
@@ -1884,14 +1884,14 @@ public class MyScreen : BaseScr, IChatable
             string numberOffset = text.Replace(AdminCommand.adminOffsetMusic, string.Empty);
             try
             {
-                float num = float.Parse(numberOffset);
+                float offset = float.Parse(numberOffset);
                 DanceScr.adminOffset = 0f;
                 // Only values strictly between -10 and 10 are kept. Anything else, including a
                 // parse failure, leaves the offset at 0.
-                if (num > -10f && num < 10f)
+                if (offset > -10f && offset < 10f)
                 {
-                    DanceScr.adminOffset = num;
-                    Out.Log("#Admin: Set offset: " + num);
+                    DanceScr.adminOffset = offset;
+                    Out.Log("#Admin: Set offset: " + offset);
                 }
             }
             catch (Exception)
@@ -1902,15 +1902,15 @@ public class MyScreen : BaseScr, IChatable
         }
         else if (text.Contains(AdminCommand.adminDelayMusic))
         {
-            string numberOffset2 = text.Replace(AdminCommand.adminDelayMusic, string.Empty);
+            string numberDelay = text.Replace(AdminCommand.adminDelayMusic, string.Empty);
             try
             {
-                float num = float.Parse(numberOffset2);
+                float delay = float.Parse(numberDelay);
                 // Out-of-range values leave the current delay unchanged.
-                if (num > -10f && num < 10f)
+                if (delay > -10f && delay < 10f)
                 {
-                    DanceScr.DelayTouchTime = num;
-                    Out.Log("#Admin: Set Delay Touch Time: " + num);
+                    DanceScr.DelayTouchTime = delay;
+                    Out.Log("#Admin: Set Delay Touch Time: " + delay);
                 }
             }
             catch (Exception)
@@ -2044,10 +2044,10 @@ public class MyScreen : BaseScr, IChatable
             EmotionInfo emotionInfo = GameData.getEmotionInfo(emoInfo.id);
             while (sendLower.Contains(emotionInfo.DeviceKey))
             {
-                int start2 = sendLower.IndexOf(emotionInfo.DeviceKey);
-                int end2 = sendLower.IndexOf(emotionInfo.DeviceKey) + emotionInfo.DeviceKey.Length;
-                sendLower = sendLower.Substring(0, start2) + emotionInfo.keyPass + " " + sendLower.Substring(end2, sendLower.Length - end2);
-                sendOrigin = sendOrigin.Substring(0, start2) + emotionInfo.keyPass + " " + sendOrigin.Substring(end2, sendOrigin.Length - end2);
+                int start = sendLower.IndexOf(emotionInfo.DeviceKey);
+                int end = sendLower.IndexOf(emotionInfo.DeviceKey) + emotionInfo.DeviceKey.Length;
+                sendLower = sendLower.Substring(0, start) + emotionInfo.keyPass + " " + sendLower.Substring(end, sendLower.Length - end);
+                sendOrigin = sendOrigin.Substring(0, start) + emotionInfo.keyPass + " " + sendOrigin.Substring(end, sendOrigin.Length - end);
             }
         }
         // The check uses the text as typed, so a message made only of emoticon keys is still sent.
@@ -2135,24 +2135,24 @@ public class MyScreen : BaseScr, IChatable
                 {
                     g.drawImage(textc.imgVip, x, Canvas.h - hAsc - 5, 0);
                 }
-                string nameCall2 = (string)listChat.elementAt(i);
-                Canvas.blueText25.drawColorString(g, nameCall2 + ":", x, Canvas.h - hAsc + 5, 0, textc.nameColor, textc.nameColor);
+                string nameCall = (string)listChat.elementAt(i);
+                Canvas.blueText25.drawColorString(g, nameCall + ":", x, Canvas.h - hAsc + 5, 0, textc.nameColor, textc.nameColor);
                 VoiceRecord voice = VoiceRecordManager.getVoiceRecord(textc.IDvoice);
                 if (voice != null)
                 {
-                    g.drawImage(ResGame.imgHear[0], x + Canvas.blueText25.getWidth(nameCall2) + 40, Canvas.h - hAsc + 20, 3);
+                    g.drawImage(ResGame.imgHear[0], x + Canvas.blueText25.getWidth(nameCall) + 40, Canvas.h - hAsc + 20, 3);
                     if (voice.sendGetData)
                     {
-                        Canvas.blueText25.drawColorString(g, MyTT.dangtai, x + Canvas.blueText25.getWidth(nameCall2) + ResGame.imgHear[0].w + 5, Canvas.h - hAsc + 5, 0, 16775504, 16775504);
+                        Canvas.blueText25.drawColorString(g, MyTT.dangtai, x + Canvas.blueText25.getWidth(nameCall) + ResGame.imgHear[0].w + 5, Canvas.h - hAsc + 5, 0, 16775504, 16775504);
                     }
                     else if (VoiceRecordManager.currentPlayRecordID == textc.IDvoice)
                     {
-                        Canvas.blueText25.drawColorString(g, MyTT.dangphat, x + Canvas.blueText25.getWidth(nameCall2) + ResGame.imgHear[0].w + 5, Canvas.h - hAsc + 5, 0, 16775504, 16775504);
+                        Canvas.blueText25.drawColorString(g, MyTT.dangphat, x + Canvas.blueText25.getWidth(nameCall) + ResGame.imgHear[0].w + 5, Canvas.h - hAsc + 5, 0, 16775504, 16775504);
                     }
                 }
                 else
                 {
-                    g.drawImage(ResGame.imgHear[1], x + Canvas.blueText25.getWidth(nameCall2) + 40, Canvas.h - hAsc + 20, 3);
+                    g.drawImage(ResGame.imgHear[1], x + Canvas.blueText25.getWidth(nameCall) + 40, Canvas.h - hAsc + 20, 3);
                 }
             }
         }
@@ -2247,7 +2247,7 @@ public class MyScreen : BaseScr, IChatable
             for (int i = 0; i < listWeather.size(); i++)
             {
                 WeatherEffect weath = (WeatherEffect)listWeather.elementAt(i);
-                if (weath.ID == ID && weath.position == position && weath.timeLive == (float)time)
+                if (weath.ID == ID && weath.position == position && weath.timeLive == time)
                 {
                     isGoOut = true;
                     weath.reset();
@@ -2256,8 +2256,8 @@ public class MyScreen : BaseScr, IChatable
             }
             if (!isGoOut)
             {
-                WeatherEffect weath2 = new WeatherEffect(ID, number, time, position);
-                listWeather.addElement(weath2);
+                WeatherEffect weath = new WeatherEffect(ID, number, time, position);
+                listWeather.addElement(weath);
             }
         }
     }
@@ -2720,10 +2720,10 @@ public class MyScreen : BaseScr, IChatable
                 // its first occurrence, so listPaint holds one anchor per distinct key.
                 for (int j = 0; j < listPaint.size() && !isContain;j++)
                 {
-                    AnchorKeyPaint anchor2 = (AnchorKeyPaint)listPaint.elementAt(j);
-                    if (anchor2.keyCompair == einfor.keyPass)
+                    AnchorKeyPaint existing = (AnchorKeyPaint)listPaint.elementAt(j);
+                    if (existing.keyCompair == einfor.keyPass)
                     {
-                        content = content.Substring(0, start) + anchor2.keyConvert + " " + content.Substring(end, content.Length - end);
+                        content = content.Substring(0, start) + existing.keyConvert + " " + content.Substring(end, content.Length - end);
                         isContain = true;
                     }
                 }
@@ -2751,7 +2751,7 @@ public class MyScreen : BaseScr, IChatable
         }
         // Wrapping is done on text that still contains placeholders. Each placeholder is one
         // unbreakable token, so an emoticon never splits across two lines.
-        string[] textFix = Canvas.blueText25.splitFontBStrInLine((string)content, w);
+        string[] textFix = Canvas.blueText25.splitFontBStrInLine(content, w);
         textc.FixS = new string[textFix.Length];
         textc.offsetAlign = new int[textFix.Length];
         for (int i = 0; i < textFix.Length; i++)
@@ -2769,13 +2769,13 @@ public class MyScreen : BaseScr, IChatable
                         string keyCompair = textFix[i].Substring(j, start - (j - 1));
                         for (int k = 0; k < listPaint.size(); k++)
                         {
-                            AnchorKeyPaint anchor2 = (AnchorKeyPaint)listPaint.elementAt(k);
-                            if (anchor2.keyConvert == keyCompair)
+                            AnchorKeyPaint anchor = (AnchorKeyPaint)listPaint.elementAt(k);
+                            if (anchor.keyConvert == keyCompair)
                             {
-                                EmotionInfo emo = GameData.getEmotionInfo(anchor2.idCompair);
+                                EmotionInfo emo = GameData.getEmotionInfo(anchor.idCompair);
                                 emo.loadImage();
-                                int start2 = textFix[i].IndexOf(keyCompair);
-                                int end2 = textFix[i].IndexOf(keyCompair) + keyCompair.Length;
+                                int keyStart = textFix[i].IndexOf(keyCompair);
+                                int keyEnd = textFix[i].IndexOf(keyCompair) + keyCompair.Length;
                                 int wr = emo.img[0].w;
                                 float wEmo = 0f;
                                 float cWemo = 0f;
@@ -2796,7 +2796,7 @@ public class MyScreen : BaseScr, IChatable
                                 // subtracted, so trailing spaces in the prefix still count. The
                                 // result is the prefix width plus half the space run, which is the
                                 // middle of the gap left for the emoticon.
-                                int xeff = Canvas.blueText25.getWidthVeryExact(textFix[i].Substring(0, start2) + "a") + (int)cWemo / 2 - Canvas.blueText25.getWidthVeryExact("a");
+                                int xeff = Canvas.blueText25.getWidthVeryExact(textFix[i].Substring(0, keyStart) + "a") + (int)cWemo / 2 - Canvas.blueText25.getWidthVeryExact("a");
                                 ef.x = xeff;
                                 // y is the line's offset inside the entry: the height accumulated
                                 // so far, 33 px per line already processed.
@@ -2804,7 +2804,7 @@ public class MyScreen : BaseScr, IChatable
                                 ef.id = emo.ID;
                                 ef.row = i;
                                 textc.listEmoztion.addElement(ef);
-                                textFix[i] = textFix[i].Substring(0, start2) + spaceemo + textFix[i].Substring(end2, textFix[i].Length - end2);
+                                textFix[i] = textFix[i].Substring(0, keyStart) + spaceemo + textFix[i].Substring(keyEnd, textFix[i].Length - keyEnd);
                                 // The line was just rewritten, so scanning restarts from its
                                 // beginning to find any further placeholders.
                                 j = 0;
