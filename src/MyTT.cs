@@ -610,11 +610,11 @@ public class MyTT
 		}
 		// Same key that saveLange writes and reloadLange reads. The record holds only that single
 		// int.
-		sbyte[] array = RMS.loadRMS("A3Dlanguage");
+		sbyte[] langData = RMS.loadRMS("A3Dlanguage");
 		// First launch: English is loaded as a default so screens have text before a choice is
 		// made. isStartGame stays false, so a later changeLange applies at once. This path does
 		// not touch the play-time record and does not call Canvas.updateIP.
-		if (array == null)
+		if (langData == null)
 		{
 			curLange = 1;
 			MyTT.switchLang();
@@ -624,9 +624,9 @@ public class MyTT
 		else
 		{
 			MyTT.isStartGame = true;
-			DataInputStream dataInputStream = new DataInputStream(array);
+			DataInputStream langReader = new DataInputStream(langData);
 			// Reads the one int saveLange wrote; the record has no other fields.
-			curLange = dataInputStream.readInt();
+			curLange = langReader.readInt();
 			// Any stored value outside 0 to 2 falls back to English (1). The corrected value is
 			// used for this run but is not written back to storage.
 			if (curLange > 2 || curLange < 0)
@@ -641,13 +641,13 @@ public class MyTT
 			SettingPopup.gI();
 			// Only the day of the month is kept, not the month or year. The total resets whenever
 			// that number differs from the stored one.
-			sbyte[] array2 = RMS.loadRMS("A3DcheckHour");
+			sbyte[] hourData = RMS.loadRMS("A3DcheckHour");
 			int day = DateTime.Now.Day;
-			if (array2 != null)
+			if (hourData != null)
 			{
-				DataInputStream dataInputStream2 = new DataInputStream(array2);
-				MyTT.dayPlay = (int)dataInputStream2.readByte();
-				MyTT.timePlay = (int)dataInputStream2.readShort();
+				DataInputStream hourReader = new DataInputStream(hourData);
+				MyTT.dayPlay = hourReader.readByte();
+				MyTT.timePlay = hourReader.readShort();
 				// A new day zeroes the running total and saves it at once. That save also counts
 				// toward the report gap in saveCheckHour, but with timePlay at 0 it cannot trigger
 				// a report. On the same day the stored total carries on.
@@ -726,10 +726,10 @@ public class MyTT
 		MyTT.isStartGame = false;
 		if (!Canvas.isSVIndo && !Canvas.isSVWorld)
 		{
-			sbyte[] array = RMS.loadRMS("A3Dlanguage");
+			sbyte[] langData = RMS.loadRMS("A3Dlanguage");
 			// With no saved choice this repeats init's first-launch path: English plus the
 			// language picker, with isStartGame left false.
-			if (array == null)
+			if (langData == null)
 			{
 				curLange = 1;
 				MyTT.switchLang();
@@ -739,8 +739,8 @@ public class MyTT
 			else
 			{
 				MyTT.isStartGame = true;
-				DataInputStream dataInputStream = new DataInputStream(array);
-				curLange = dataInputStream.readInt();
+				DataInputStream langReader = new DataInputStream(langData);
+				curLange = langReader.readInt();
 				Out.Log("### REloadLange: " + curLange);
 				MyTT.switchLang();
 				ResGame.loadImageGlobal();
@@ -2769,7 +2769,7 @@ public class MyTT
 		{
 			return 1;
 		}
-		return (int)MyTT.curLange;
+		return MyTT.curLange;
 	}
 	
 	/// <summary>
@@ -2789,6 +2789,6 @@ public class MyTT
 		{
 			return "_L" + 1 + "_";
 		}
-		return "_L" + (int)MyTT.curLange + "_";
+		return "_L" + MyTT.curLange + "_";
 	}
 }
