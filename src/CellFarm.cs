@@ -62,9 +62,9 @@ public class CellFarm : HouseItem
 		if (treeObj == null) {
 			return;
 		}
-		Transform jT = obj.transform.FindChild ("posJ");
-		if (jT != null) {
-			posJTree = jT.position;
+		Transform posJ = obj.transform.FindChild ("posJ");
+		if (posJ != null) {
+			posJTree = posJ.position;
 		}
 		treeObj.tag = "houseItem";
 		treeObj.name = ID + "";
@@ -81,14 +81,14 @@ public class CellFarm : HouseItem
 		
 		// Stage is 1 plus timeLive*4/lifeTime, clamped to 1..4. For example, lifeTime 100 and
 		// timeLive 60 give 3.4, which becomes stage 3.
-		int st = (int)(timeLive * 4 / lifeTime + 1);
-		if (st > 4) {
-			st = 4;
+		int stage = (int)(timeLive * 4 / lifeTime + 1);
+		if (stage > 4) {
+			stage = 4;
 		}
-		if (st < 1) {
-			st = 1;
+		if (stage < 1) {
+			stage = 1;
 		}
-		this.status = ((sbyte)st);
+		this.status = ((sbyte)stage);
 		this.currentStatus = status;
 		foreach ( Renderer r in treeObj.GetComponentsInChildren<Renderer>() ) {
 			// Each stage shows the child renderer named after its number. At stage 4, children
@@ -321,7 +321,7 @@ public class CellFarm : HouseItem
 			return;
 		} 
 		// The label rises with the stage, from 10 units at stage 1 to 25 units at stage 4.
-		int h = (int)(5 + status * 5);
+		int h = 5 + status * 5;
 		Vector2 screenPos = (Vector2)Camera.main.WorldToScreenPoint(treeObj.transform.position + h*Vector3.up);
 		if (status < 4) {
 			Canvas.text21.drawColorString (g, getTimeFromSecond(lifeTime - timeLive), (int)(screenPos.x / ScaleGUI.scaleH),
@@ -340,7 +340,7 @@ public class CellFarm : HouseItem
 	public static string getTimeFromSecond(float time) {
 		string s = "";
 		
-		bool t = true;
+		bool showSeconds = true;
 
 		// These comparisons are strict, so exactly 3600 is printed as "60" minutes.
 		if (time > 24*3600) {
@@ -348,7 +348,7 @@ public class CellFarm : HouseItem
 			s += d + "d ";
 			time -= d * 24 * 60 * 60;
 			
-			t = false;
+			showSeconds = false;
 		}
 		if (time > 60*60) {
 			int h = (int)(time / (60 * 60));
@@ -357,19 +357,19 @@ public class CellFarm : HouseItem
 			if (time > 0) {
 				s += ":";
 			}
-			t = false;
+			showSeconds = false;
 		}
 		
 		if (time > 60) {
 			int m = (int)(time / 60);
 			s += m;
 			time -= m * 60;
-			if (time > 0 && t) {
+			if (time > 0 && showSeconds) {
 				s += ":";
 			}
 		}
 		
-		if (t && time > 0) {
+		if (showSeconds && time > 0) {
 			if (s != "") {
 				s += time;
 			} else {
@@ -382,7 +382,7 @@ public class CellFarm : HouseItem
 	
 	public static string getTimeFromSecondWithInfo(float time) {
 		string s = "";
-		bool t = true;
+		bool showSeconds = true;
 
 		if (time > 24*3600) {
 			int d = (int)(time / (24 * 3600));
@@ -391,7 +391,7 @@ public class CellFarm : HouseItem
 			if(time > 0) {
 				s += " ";
 			}
-			t = false;
+			showSeconds = false;
 		}
 		if (time > 60*60) {
 			int h = (int)(time / (60 * 60));
@@ -400,19 +400,19 @@ public class CellFarm : HouseItem
 			if (time > 0) {
 				s += " ";
 			}
-			t = false;
+			showSeconds = false;
 		}
 		
 		if (time > 60) {
 			int m = (int)(time / 60);
 			s += m + " " + MyTT.phut + " " ;
 			time -= m * 60;
-			if (t && time > 0) {
+			if (showSeconds && time > 0) {
 				s += " ";
 			}
 		}
 		
-		if (t && time > 0) {
+		if (showSeconds && time > 0) {
 			s += time ;
 		}
 		
@@ -456,23 +456,23 @@ public class CellFarm : HouseItem
 		timeLive += (ctime - addtimeLive);
 		addtimeLive = ctime;
 		
-		int st = (int)(timeLive * 4 / lifeTime + 1);
+		int stage = (int)(timeLive * 4 / lifeTime + 1);
 		// The raw value reaches 4 at three quarters of lifeTime, but stage 4 is held back until
 		// the full lifeTime has passed.
-		if (st >= 4) {
+		if (stage >= 4) {
 			if (timeLive >= lifeTime) {
-				st = 4;
+				stage = 4;
 			}
 			else {
-				st = 3;
+				stage = 3;
 			}
 		}
 		
-		if (st < 1) {
-			st = 1;
+		if (stage < 1) {
+			stage = 1;
 		}
 		
-		this.status = (sbyte)st;
+		this.status = (sbyte)stage;
 		if (idTree > 0 && treeObj == null) {
 			loadObj();
 		}
