@@ -43,11 +43,11 @@ public class ScreenshotManager : MonoBehaviour {
 				byte[] data = Class1.GetDataImageFromGallery();
 				if (data != null) {
 					Image image = Image.createImage(data);
-					Texture2D img2 = Image.CropTextureSquare(image.texture);
-					if (img2.width > 256 || img2.height > 256) {
-						ProfileImageManager.myProfileImage = Image.createImage(Image.ScaleTexture(img2, 256, 256));
+					Texture2D square = Image.CropTextureSquare(image.texture);
+					if (square.width > 256 || square.height > 256) {
+						ProfileImageManager.myProfileImage = Image.createImage(Image.ScaleTexture(square, 256, 256));
 					} else {
-						ProfileImageManager.myProfileImage = Image.createImage(img2);
+						ProfileImageManager.myProfileImage = Image.createImage(square);
 					}
 					ProfileImageManager.uploadProfileImage(ProfileImageManager.myProfileImage);
 				}
@@ -382,14 +382,14 @@ public class ScreenshotManager : MonoBehaviour {
 					
 					// Profile pictures are capped at 256x256: a 300x300 crop is scaled down, while
 					// a 200x200 one is kept. Custom images get the crop unscaled.
-					Texture2D img2 = Image.CropTextureSquare(wwwImageFromGallery.texture);
+					Texture2D square = Image.CropTextureSquare(wwwImageFromGallery.texture);
 					if (type == T_IMAGE_CUSTOM) {
-						CustomInfoTabPopup.gI().onLoadImage(img2);
+						CustomInfoTabPopup.gI().onLoadImage(square);
 					} else {
-						if (img2.width > 256 || img2.height > 256) {
-							ProfileImageManager.myProfileImage = Image.createImage(Image.ScaleTexture(img2, 256, 256));
+						if (square.width > 256 || square.height > 256) {
+							ProfileImageManager.myProfileImage = Image.createImage(Image.ScaleTexture(square, 256, 256));
 						} else {
-							ProfileImageManager.myProfileImage = Image.createImage(img2);
+							ProfileImageManager.myProfileImage = Image.createImage(square);
 						}
 						ProfileImageManager.uploadProfileImage(ProfileImageManager.myProfileImage);
 					}
