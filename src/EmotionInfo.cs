@@ -20,7 +20,7 @@ public class EmotionInfo
 			this.oldIndex = EmotionInfo.indexSub;
 			this.indexImg = (this.indexImg + 1) % this.img.Length;
 		}
-		g.drawImage(this.img[this.indexImg], (float)x, (float)y, 3);
+		g.drawImage(this.img[this.indexImg], x, y, 3);
 	}
 
 	/// <summary>
@@ -39,7 +39,7 @@ public class EmotionInfo
 			}
 			else
 			{
-				this.img = new Image[(int)this.frame];
+				this.img = new Image[this.frame];
 			}
 		}
 		if (!this.isGetImg && this.img != null)
@@ -50,7 +50,7 @@ public class EmotionInfo
 				if (this.img[i] == null)
 				{
 					this.isGetImg = false;
-					byte[] dataTexturePar = Canvas.gamedata.getDataTexturePar((int)this.IDImage + i);
+					byte[] dataTexturePar = Canvas.gamedata.getDataTexturePar(this.IDImage + i);
 					this.img[i] = Image.createImage(dataTexturePar);
 				}
 			}
