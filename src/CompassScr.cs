@@ -159,7 +159,7 @@ public class CompassScr : BackScr
 			LocationItem item = (LocationItem)listLocationItem.elementAt(i);
 			if (item.img != null)
 			{
-				g.drawImage(item.img, (float)(Canvas.w - 60), (float)(140 + i * 32), 0);
+				g.drawImage(item.img, Canvas.w - 60, 140 + i * 32, 0);
 			}
 			Canvas.normal21.drawString(g, ((item.IDitem == curLocationItem) ? "> " : string.Empty) + item.nameItem + "  (" + item.latitude + ", " + item.longtitude + ")", 30, 140 + i * 32, 0);
 		}
