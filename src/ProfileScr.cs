@@ -94,11 +94,11 @@ public class ProfileScr : BackScr
 	/// <summary>Wraps text to w pixels as one chat-log style block.</summary>
 	public static TextChat EditText(int w, string s)
 	{
-		TextChat text = new TextChat();
-		text.FixS = Canvas.normal21.splitFontBStrInLine(s, w);
-		text.height = text.FixS.Length * 25;
-		text.maxW = w;
-		return text;
+		TextChat block = new TextChat();
+		block.FixS = Canvas.normal21.splitFontBStrInLine(s, w);
+		block.height = block.FixS.Length * 25;
+		block.maxW = w;
+		return block;
 	}
 
 	public void GetProfileAvatar(Avatar ava, sbyte myFarmLevel, sbyte myFarmPercentLevel, short levelEuro, sbyte typeInfo, string info, int idInfo1, int idInfo2, short total, sbyte typeUser, string starting)
