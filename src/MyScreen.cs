@@ -361,15 +361,15 @@ public class MyScreen : BaseScr, IChatable
         listTopButton = new MyVector();
         TopFunction topFunction = new TopFunction();
         topFunction.imgIcon = ResGame.imgMSG;
-        topFunction.type = 0;
+        topFunction.type = BT_MSG;
         listTopButton.addElement(topFunction);
         topFunction = new TopFunction();
         topFunction.imgIcon = ResGame.imgQuest;
-        topFunction.type = 3;
+        topFunction.type = BT_QUEST;
         listTopButton.addElement(topFunction);
         topFunction = new TopFunction();
         topFunction.imgIcon = ResGame.imgTopServer;
-        topFunction.type = 1;
+        topFunction.type = BT_TOPSV;
         listTopButton.addElement(topFunction);
     }
 
@@ -506,7 +506,7 @@ public class MyScreen : BaseScr, IChatable
             }
             if (indexChat == 1 && !Canvas.isPointerMove)
             {
-                doPerformButton(2);
+                doPerformButton(BT_CHAT);
                 Canvas.isPointerClick = false;
                 Canvas.isPointerRelease = false;
             }
@@ -514,7 +514,7 @@ public class MyScreen : BaseScr, IChatable
             {
                 if (indexChatVoice == 1 && !Canvas.isPointerMove)
                 {
-                    doPerformButton(8);
+                    doPerformButton(BT_RECORD);
                     Canvas.isPointerClick = false;
                     Canvas.isPointerRelease = false;
                 }
@@ -555,28 +555,28 @@ public class MyScreen : BaseScr, IChatable
 
     public virtual void doPerformButton(int type)
     {
-        // While the avatar is driven by an action and not following, only chat text (type 2) is
+        // While the avatar is driven by an action and not following, only chat text (BT_CHAT) is
         // allowed. The types are the BT_ values.
-        if (type != 2 && Canvas.avatar != null && !Canvas.avatar.isFollow &&
+        if (type != BT_CHAT && Canvas.avatar != null && !Canvas.avatar.isFollow &&
             Canvas.avatar.isControlByAction)
         {
             return;
         }
         switch (type)
         {
-            case 0:
+            case BT_MSG:
                 ChatScreen.gI().start();
                 break;
-            case 2:
+            case BT_CHAT:
                 ChatTextField.gI().showTF();
                 break;
-            case 8:
+            case BT_RECORD:
                 RecordPopup.gI().startRecord(1, Canvas.avatar.ID, Canvas.avatar.name);
                 break;
-            case 1:
+            case BT_TOPSV:
                 TopScr.gI().OpenScreen();
                 break;
-            case 3:
+            case BT_QUEST:
                 GlobalService.gI().getQuest(0, 0, 0);
                 Canvas.setDelay(1f);
                 break;
@@ -595,7 +595,7 @@ public class MyScreen : BaseScr, IChatable
             TopFunction function = (TopFunction)listTopButton.elementAt(i);
             g.drawImage(function.imgIcon[function.index], 126 + i * 80, 0, 0);
             // The red badge with the unread count appears only on the message button.
-            if (function.type == 0 && numMess > 0)
+            if (function.type == BT_MSG && numMess > 0)
             {
                 g.drawImage(ResGame.imgRedCircle, 126 + i * 80 - 11, 35, 0);
                 Canvas.text16.drawColorString(g, numMess.ToString(), 126 + i * 80 + 5, 43, 2, 16777215, 16777215);
