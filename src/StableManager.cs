@@ -45,10 +45,10 @@ public class StableManager
 	{
 		for (int i = 0; i < listStableFoodInfo.size(); i++)
 		{
-			HouseItemInfo t = (HouseItemInfo)listStableFoodInfo.elementAt(i);
-			if (t.IDInfo == IDInfo)
+			HouseItemInfo food = (HouseItemInfo)listStableFoodInfo.elementAt(i);
+			if (food.IDInfo == IDInfo)
 			{
-				return t;
+				return food;
 			}
 		}
 		return null;
