@@ -828,7 +828,7 @@ public partial class DanceScr : MyScreen
                     offsetx = (bg_Music.getWidth() - keys.Length * 54) / 2;
                     if (curPosKey < keys.Length)
                     {
-                        g.drawImage(imgKeyFocus, x + offsetx + curPosKey * 54 - FINISH, y - 11);
+                        g.drawImage(imgKeyFocus, x + offsetx + curPosKey * 54 - 3, y - 11);
                     }
 
                     for (int i = 0; i < curPosKey; i++)

@@ -29,8 +29,7 @@ public partial class DanceScr : MyScreen
 	// checkTouchBubble's answer when no bubble of the step was touched (results are -1..3).
 	public const int NOT_TOUCH_BUBBLE = -2;
 
-	// curState of a finished round (0 loading, 1 playing); paintKeyDance also shifts the key
-	// focus left by it.
+	// curState of a finished round (0 loading, 1 playing).
 	public const int FINISH = 3;
 
 	// The win/lose clips from the server (onAnimWinLose): normal win, normal lose, couple win,
