@@ -31,9 +31,9 @@ public class GameScr : MyScreen
     {
         private int idUser;
         private RoomInfo room;
-        public IActionAcceptToHome(int idUser1)
+        public IActionAcceptToHome(int idUser)
         {
-            this.idUser = idUser1;
+            this.idUser = idUser;
         }
         public void perform()
         {
@@ -53,41 +53,41 @@ public class GameScr : MyScreen
         private int IDInteract;
         private int IDchair;
         private short indexChair;
-        public IActionAccept2(int IDinvite1, int IDInteract1, int IDchair1, short indexChair1)
+        public IActionAccept2(int IDinvite, int IDInteract, int IDchair, short indexChair)
         {
-            this.IDinvite = IDinvite1;
-            this.IDInteract = IDInteract1;
-            this.IDchair = IDchair1;
-            this.indexChair = indexChair1;
+            this.IDinvite = IDinvite;
+            this.IDInteract = IDInteract;
+            this.IDchair = IDchair;
+            this.indexChair = indexChair;
         }
         public void perform()
         {
             InfoPopup.end();
-            ChairObj chairobj = (ChairObj)Load.listChairs.elementAt((int)this.IDchair);
-            int num = chairobj.getIndexAbleItemHouse();
+            ChairObj chairobj = (ChairObj)Load.listChairs.elementAt(this.IDchair);
+            int seatIndex = chairobj.getIndexAbleItemHouse();
             // The seats next to the inviter win over getIndexAbleItemHouse. For indexChair 2, seat
             // 3 is tried first, then seat 1, and only if both fail is the getIndexAbleItemHouse
             // result kept.
-            if (chairobj.checkCanSit((int)(this.indexChair + 1)))
+            if (chairobj.checkCanSit(this.indexChair + 1))
             {
-                num = (int)(this.indexChair + 1);
+                seatIndex = this.indexChair + 1;
             }
             else
             {
-                if (chairobj.checkCanSit((int)(this.indexChair - 1)))
+                if (chairobj.checkCanSit(this.indexChair - 1))
                 {
-                    num = (int)(this.indexChair - 1);
+                    seatIndex = this.indexChair - 1;
                 }
             }
             // A result of 100 stops here with a popup, and no seat is taken.
-            if (num == 100)
+            if (seatIndex == 100)
             {
                 InfoPopup.startOK(MyTT.KhongConChoTrong);
                 return;
             }
             if (chairobj.isActionItem)
             {
-                Load.setActionItem(chairobj, chairobj.gameObj, true, this.IDInteract, this.IDinvite, num);
+                Load.setActionItem(chairobj, chairobj.gameObj, true, this.IDInteract, this.IDinvite, seatIndex);
             }
         }
     }
@@ -527,7 +527,7 @@ public class GameScr : MyScreen
                         avatar.setPosTo(posTo.x, posTo.z, -1);
                         if (avatar.posTo != null)
                         {
-                            avatar.posTo.posExactly = new Vector2((float)posTo.x, (float)posTo.z);
+                            avatar.posTo.posExactly = new Vector2(posTo.x, posTo.z);
                         }
                     }
                     else
@@ -575,10 +575,10 @@ public class GameScr : MyScreen
                 {
                     for (int i = 0; i < DanceScr.gI().listDancer.size(); i++)
                     {
-                        Avatar avatar2 = (Avatar)DanceScr.gI().listDancer.elementAt(i);
-                        if (avatar2.ID == avatar.ID)
+                        Avatar dancer = (Avatar)DanceScr.gI().listDancer.elementAt(i);
+                        if (dancer.ID == avatar.ID)
                         {
-                            avatar2.desTroyCircleDance();
+                            dancer.desTroyCircleDance();
                             DanceScr.gI().onPlayerLeave(idUser);
                         }
                     }
@@ -614,7 +614,7 @@ public class GameScr : MyScreen
                 MyScreen.addDelayActionFeelling(idUser, action, angle);
                 return;
             }
-            ActionInfo actionInfo = GameData.getActionInfo((short)action);
+            ActionInfo actionInfo = GameData.getActionInfo(action);
             if (actionInfo.type == ActionInfo.Type_Quest)
             {
                 // For quest actions, angle carries a food part id for other players; -1 means none
@@ -850,7 +850,7 @@ public class GameScr : MyScreen
         Avatar avatar = Load.getAvatar(idUser);
         if (avatar != null)
         {
-            ItemPart part = GameData.getPart((short)idPart);
+            ItemPart part = GameData.getPart(idPart);
             if (part != null)
             {
                 avatar.addNewSeriPart(part);
@@ -877,19 +877,19 @@ public class GameScr : MyScreen
     }
     public override void commandAction(int index)
     {
-        // The indexes match A_HIT (0) and A_HON (1). Nothing is sent when no player is focused.
+        // The indexes are A_HIT (0) and A_HON (1). Nothing is sent when no player is focused.
         switch (index)
         {
-            case 0:
+            case A_HIT:
                 if (Load.focusPlayer != null)
                 {
-                    ParkService.gI().doHitTo(Load.focusPlayer.ID, 0, Vector3.zero, -1);
+                    ParkService.gI().doHitTo(Load.focusPlayer.ID, A_HIT, Vector3.zero, -1);
                 }
                 break;
-            case 1:
+            case A_HON:
                 if (Load.focusPlayer != null)
                 {
-                    ParkService.gI().doHitTo(Load.focusPlayer.ID, 1, Vector3.zero, -1);
+                    ParkService.gI().doHitTo(Load.focusPlayer.ID, A_HON, Vector3.zero, -1);
                 }
                 break;
         }
@@ -934,8 +934,8 @@ public class GameScr : MyScreen
         }
 
         Avatar avatar = Load.getAvatar(idFrom);
-        Avatar avatar2 = Load.getAvatar(idTo);
-        if (avatar == null || avatar2 == null)
+        Avatar avaTo = Load.getAvatar(idTo);
+        if (avatar == null || avaTo == null)
         {
             return;
         }
@@ -944,7 +944,7 @@ public class GameScr : MyScreen
             MyScreen.addDelaySetInteract(idFrom, idTo, action, pos_interact, angle, setActionTo);
             return;
         }
-        ActionInfo actionInfo = GameData.getActionInfo((short)action);
+        ActionInfo actionInfo = GameData.getActionInfo(action);
         if (actionInfo != null)
         {
             Out.Log(string.Concat(new object[]
@@ -1002,19 +1002,19 @@ public class GameScr : MyScreen
         avatar.isWaitForAction = true;
         avatar.TimeInteract = 0f;
         avatar.action = avatar.lastAction;
-        avatar2.lastAction = -1;
-        if (setActionTo > 0 && setActionTo != avatar2.STAND_ACTION_CURRENT && avatar2.action != avatar2.MOVE_ACTION_CURRENT)
+        avaTo.lastAction = -1;
+        if (setActionTo > 0 && setActionTo != avaTo.STAND_ACTION_CURRENT && avaTo.action != avaTo.MOVE_ACTION_CURRENT)
         {
-            avatar2.lastAction = setActionTo;
+            avaTo.lastAction = setActionTo;
         }
-        avatar2.resetMove();
-        avatar2.removeAction();
-        avatar2.isWaitForAction = true;
-        avatar2.TimeInteract = 0f;
+        avaTo.resetMove();
+        avaTo.removeAction();
+        avaTo.isWaitForAction = true;
+        avaTo.TimeInteract = 0f;
         // The target takes setActionTo and is placed at pos_interact, facing angle.
-        avatar2.action = setActionTo;
-        avatar2.setPosition(pos_interact);
-        avatar2.setRotateAngle((int)angle);
+        avaTo.action = setActionTo;
+        avaTo.setPosition(pos_interact);
+        avaTo.setRotateAngle(angle);
         if (idTo == Canvas.avatar.ID)
         {
             Canvas.avatar.IDInteract = idFrom;
@@ -1025,60 +1025,60 @@ public class GameScr : MyScreen
             Canvas.avatar.isFromInteract = true;
             // Both avatars are already on the same chair, so there is no walk. The hit is sent at
             // once with the given position and angle.
-            if (avatar.IDChair != -1 && avatar.IDChair == avatar2.IDChair)
+            if (avatar.IDChair != -1 && avatar.IDChair == avaTo.IDChair)
             {
                 ParkService.gI().doHitTo(idTo, action, pos_interact, angle);
                 return;
             }
             // The default stand point is disInteract (10) units in front of the target. A target
             // at (0,0,0) facing +z gives (0,0,10).
-            Vector3 vector = pos_interact + avatar2.transform.forward.normalized * this.disInteract;
+            Vector3 standPos = pos_interact + avaTo.transform.forward.normalized * this.disInteract;
             if (actionInfo.type == ActionInfo.Type_TT_Stand)
             {
-                Vector3 vector2 = pos_interact;
-                vector2.y = Canvas.avatar.transform.position.y;
-                if (Canvas.avatar.transform.position != vector2)
+                Vector3 targetPos = pos_interact;
+                targetPos.y = Canvas.avatar.transform.position.y;
+                if (Canvas.avatar.transform.position != targetPos)
                 {
-                    vector = pos_interact - (pos_interact - Canvas.avatar.transform.position).normalized * this.disInteract;
+                    standPos = pos_interact - (pos_interact - Canvas.avatar.transform.position).normalized * this.disInteract;
                 }
             }
             // If the first choice is blocked, the points in front of, right of, left of and behind
             // the target are tried in that order, and the first walkable one is kept. If all four
             // are blocked, the blocked point is still used.
-            if (!Load.checkCanMove(vector))
+            if (!Load.checkCanMove(standPos))
             {
-                bool flag = false;
-                Vector3 vector3 = pos_interact + avatar2.transform.forward.normalized * this.disInteract;
-                if (Load.checkCanMove(vector3))
+                bool found = false;
+                Vector3 tryPos = pos_interact + avaTo.transform.forward.normalized * this.disInteract;
+                if (Load.checkCanMove(tryPos))
                 {
-                    vector = vector3;
-                    flag = true;
+                    standPos = tryPos;
+                    found = true;
                 }
-                if (!flag)
+                if (!found)
                 {
-                    vector3 = pos_interact + avatar2.transform.right.normalized * this.disInteract;
-                    if (Load.checkCanMove(vector3))
+                    tryPos = pos_interact + avaTo.transform.right.normalized * this.disInteract;
+                    if (Load.checkCanMove(tryPos))
                     {
-                        vector = vector3;
-                        flag = true;
+                        standPos = tryPos;
+                        found = true;
                     }
                 }
-                if (!flag)
+                if (!found)
                 {
-                    vector3 = pos_interact + -1f * avatar2.transform.right.normalized * this.disInteract;
-                    if (Load.checkCanMove(vector3))
+                    tryPos = pos_interact + -1f * avaTo.transform.right.normalized * this.disInteract;
+                    if (Load.checkCanMove(tryPos))
                     {
-                        vector = vector3;
-                        flag = true;
+                        standPos = tryPos;
+                        found = true;
                     }
                 }
-                if (!flag)
+                if (!found)
                 {
-                    vector3 = pos_interact + -1f * avatar2.transform.forward.normalized * this.disInteract;
-                    if (Load.checkCanMove(vector3))
+                    tryPos = pos_interact + -1f * avaTo.transform.forward.normalized * this.disInteract;
+                    if (Load.checkCanMove(tryPos))
                     {
-                        vector = vector3;
-                        flag = true;
+                        standPos = tryPos;
+                        found = true;
                     }
                 }
             }
@@ -1086,12 +1086,12 @@ public class GameScr : MyScreen
             // of the search above.
             if (action == ActionInfo.ACTION_SENDFOOD)
             {
-                vector = pos_interact + avatar2.transform.right.normalized * this.disInteract;
+                standPos = pos_interact + avaTo.transform.right.normalized * this.disInteract;
             }
-            ParkService.gI().doMove(vector, 1);
-            Canvas.avatar.setPosTo(vector.x, vector.z, -1);
+            ParkService.gI().doMove(standPos, 1);
+            Canvas.avatar.setPosTo(standPos.x, standPos.z, -1);
             Canvas.avatar.posTo.action = action;
-            Canvas.avatar.posTo.posExactly = new Vector2(vector.x, vector.z);
+            Canvas.avatar.posTo.posExactly = new Vector2(standPos.x, standPos.z);
             Canvas.avatar.posTo.IDuser2 = idTo;
             Canvas.avatar.posTo.angle_interact = angle;
             Canvas.avatar.posTo.Pos_Interact = pos_interact;
@@ -1112,8 +1112,8 @@ public class GameScr : MyScreen
         if (avatar != null)
         {
             // The follow state is read once and reused below, including after clearFollow has run.
-            bool flag = avatar.isFollow;
-            if (flag)
+            bool wasFollowing = avatar.isFollow;
+            if (wasFollowing)
             {
                 avatar.clearFollow();
             }
@@ -1130,7 +1130,7 @@ public class GameScr : MyScreen
                 // For the local player the wait flag is kept here unless it was following. It is
                 // cleared further down only when the current action loops (loop 1) or the avatar
                 // was following.
-                if (idFrom != Canvas.avatar.ID || flag)
+                if (idFrom != Canvas.avatar.ID || wasFollowing)
                 {
                     avatar.isWaitForAction = false;
                     avatar.isControlByAction = false;
@@ -1140,8 +1140,8 @@ public class GameScr : MyScreen
             {
                 avatar.isPlayer2 = false;
             }
-            ActionInfo actionInfo = GameData.getActionInfo((short)avatar.action);
-            if ((actionInfo != null && actionInfo.loop == 1) || flag)
+            ActionInfo actionInfo = GameData.getActionInfo(avatar.action);
+            if ((actionInfo != null && actionInfo.loop == 1) || wasFollowing)
             {
                 if (avatar.isWaitForAction)
                 {
@@ -1187,74 +1187,74 @@ public class GameScr : MyScreen
                 }
             }
         }
-        Avatar avatar2 = Load.getAvatar(idTo);
-        if (avatar2 != null)
+        Avatar avaTo = Load.getAvatar(idTo);
+        if (avaTo != null)
         {
-            bool flag2 = avatar2.isFollow;
-            if (flag2)
+            bool toWasFollowing = avaTo.isFollow;
+            if (toWasFollowing)
             {
-                avatar2.clearFollow();
+                avaTo.clearFollow();
             }
             else
             {
-                if (avatar2.playerObj != null && !avatar2.isOnActionItem && !avatar2.isOnDynamicObj)
+                if (avaTo.playerObj != null && !avaTo.isOnActionItem && !avaTo.isOnDynamicObj)
                 {
-                    avatar2.playerObj.transform.parent = null;
+                    avaTo.playerObj.transform.parent = null;
                 }
-                avatar2.targetAva = null;
+                avaTo.targetAva = null;
             }
-            if (avatar2.isWaitForAction)
+            if (avaTo.isWaitForAction)
             {
-                if (idTo != Canvas.avatar.ID || flag2)
+                if (idTo != Canvas.avatar.ID || toWasFollowing)
                 {
-                    avatar2.isWaitForAction = false;
-                    avatar2.isControlByAction = false;
+                    avaTo.isWaitForAction = false;
+                    avaTo.isControlByAction = false;
                 }
             }
-            if (avatar2.IDInteract == idFrom)
+            if (avaTo.IDInteract == idFrom)
             {
-                avatar2.isPlayer2 = false;
+                avaTo.isPlayer2 = false;
             }
-            ActionInfo actionInfo2 = GameData.getActionInfo((short)avatar2.action);
-            if ((actionInfo2 != null && actionInfo2.loop == 1) || flag2)
+            ActionInfo actionInfoTo = GameData.getActionInfo(avaTo.action);
+            if ((actionInfoTo != null && actionInfoTo.loop == 1) || toWasFollowing)
             {
-                if (avatar2.isWaitForAction)
+                if (avaTo.isWaitForAction)
                 {
-                    avatar2.isWaitForAction = false;
-                    avatar2.isControlByAction = false;
+                    avaTo.isWaitForAction = false;
+                    avaTo.isControlByAction = false;
                 }
-                if (avatar2.lastAction != -1)
+                if (avaTo.lastAction != -1)
                 {
-                    avatar2.action = avatar2.lastAction;
-                    avatar2.lastAction = -1;
+                    avaTo.action = avaTo.lastAction;
+                    avaTo.lastAction = -1;
                 }
                 else
                 {
-                    if (avatar2.action != Base.SIT && avatar2.action != Base.NAM_GIUONG)
+                    if (avaTo.action != Base.SIT && avaTo.action != Base.NAM_GIUONG)
                     {
-                        avatar2.action = avatar2.STAND_ACTION_CURRENT;
+                        avaTo.action = avaTo.STAND_ACTION_CURRENT;
                     }
                 }
-                if (avatar2.lastAngle != -1f)
+                if (avaTo.lastAngle != -1f)
                 {
-                    if (avatar2.action != avatar2.STAND_ACTION_CURRENT)
+                    if (avaTo.action != avaTo.STAND_ACTION_CURRENT)
                     {
-                        avatar2.setRotateAngle(avatar2.lastAngle);
+                        avaTo.setRotateAngle(avaTo.lastAngle);
                     }
-                    avatar2.lastAngle = -1f;
+                    avaTo.lastAngle = -1f;
                 }
-                if (avatar2.lastPosition != Vector3.zero)
+                if (avaTo.lastPosition != Vector3.zero)
                 {
-                    if (avatar2.action != avatar2.STAND_ACTION_CURRENT)
+                    if (avaTo.action != avaTo.STAND_ACTION_CURRENT)
                     {
-                        avatar2.setPosition(avatar2.lastPosition);
+                        avaTo.setPosition(avaTo.lastPosition);
                     }
-                    avatar2.lastPosition = Vector3.zero;
+                    avaTo.lastPosition = Vector3.zero;
                 }
-                if (avatar2.SAVE_ID_MOVE_STAND != -1)
+                if (avaTo.SAVE_ID_MOVE_STAND != -1)
                 {
-                    avatar2.setMoveStandAction(avatar2.SAVE_ID_MOVE_STAND);
-                    avatar2.SAVE_ID_MOVE_STAND = -1;
+                    avaTo.setMoveStandAction(avaTo.SAVE_ID_MOVE_STAND);
+                    avaTo.SAVE_ID_MOVE_STAND = -1;
                 }
             }
         }
@@ -1291,7 +1291,7 @@ public class GameScr : MyScreen
             MyScreen.addDelayInteract(idFrom, idTo, action, pos_interact, angle);
             return;
         }
-        ActionInfo actionInfo = GameData.getActionInfo((short)action);
+        ActionInfo actionInfo = GameData.getActionInfo(action);
         if (idTo == Canvas.avatar.ID && Canvas.avatar.action != Base.SIT)
         {
             if (actionInfo.type == ActionInfo.Type_TT_Ghe1 || actionInfo.type == ActionInfo.Type_TT_Ghe2)
@@ -1351,86 +1351,86 @@ public class GameScr : MyScreen
                 Canvas.avatar.setActionQuest(Canvas.avatar.subMenu.actionAnimLoop);
             }
         }
-        Avatar avatar2 = Load.getAvatar(idFrom);
-        Avatar avatar3 = Load.getAvatar(idTo);
-        if (avatar2 != null && avatar2.playerObj != null && avatar3 != null && avatar3.playerObj != null)
+        Avatar avaFrom = Load.getAvatar(idFrom);
+        Avatar avaTo = Load.getAvatar(idTo);
+        if (avaFrom != null && avaFrom.playerObj != null && avaTo != null && avaTo.playerObj != null)
         {
             // When both position and angle are zero, the placement comes from one of the pair: the
             // from avatar if its gender is 1, else the target. The other avatar is then set to
             // face it.
             if (pos_interact == Vector3.zero && angle == 0)
             {
-                if (avatar2.gender == 1)
+                if (avaFrom.gender == 1)
                 {
-                    pos_interact = avatar2.position;
-                    if (avatar2.FirstDirection != -1)
+                    pos_interact = avaFrom.position;
+                    if (avaFrom.FirstDirection != -1)
                     {
                         // Adding 180 turns to the opposite heading, and the sum is not wrapped.
                         // FirstDirection 90 gives 270, and a lookRotation y of 300 gives 480.
-                        angle = (short)(avatar2.FirstDirection + 180);
+                        angle = (short)(avaFrom.FirstDirection + 180);
                     }
                     else
                     {
-                        angle = (short)(avatar2.lookRotation.eulerAngles.y + 180f);
+                        angle = (short)(avaFrom.lookRotation.eulerAngles.y + 180f);
                     }
                 }
                 else
                 {
-                    pos_interact = avatar3.position;
-                    if (avatar3.FirstDirection != -1)
+                    pos_interact = avaTo.position;
+                    if (avaTo.FirstDirection != -1)
                     {
-                        angle = (short)(avatar3.FirstDirection + 180);
+                        angle = (short)(avaTo.FirstDirection + 180);
                     }
                     else
                     {
-                        angle = (short)(avatar3.lookRotation.eulerAngles.y + 180f);
+                        angle = (short)(avaTo.lookRotation.eulerAngles.y + 180f);
                     }
                 }
             }
             // The target's state is saved only if it was in a real action (above 0, not stand, not
             // move). A lastPosition of zero and a lastAngle of -1 are the "nothing saved" markers
             // that onClearInterract checks.
-            if (avatar3.action > 0 && avatar3.action != avatar3.STAND_ACTION_CURRENT && avatar3.action != avatar3.MOVE_ACTION_CURRENT)
+            if (avaTo.action > 0 && avaTo.action != avaTo.STAND_ACTION_CURRENT && avaTo.action != avaTo.MOVE_ACTION_CURRENT)
             {
-                avatar3.lastAction = avatar3.action;
-                avatar3.lastPosition = avatar3.transform.position;
-                avatar3.lastAngle = avatar3.lookRotation.eulerAngles.y;
+                avaTo.lastAction = avaTo.action;
+                avaTo.lastPosition = avaTo.transform.position;
+                avaTo.lastAngle = avaTo.lookRotation.eulerAngles.y;
             }
             else
             {
-                avatar3.lastAction = -1;
-                avatar3.lastPosition = Vector3.zero;
-                avatar3.lastAngle = -1f;
+                avaTo.lastAction = -1;
+                avaTo.lastPosition = Vector3.zero;
+                avaTo.lastAngle = -1f;
             }
-            avatar3.resetMove();
-            avatar3.removeAction();
-            avatar3.isWaitForAction = true;
-            avatar3.TimeInteract = 0f;
-            avatar3.setPosition(pos_interact);
+            avaTo.resetMove();
+            avaTo.removeAction();
+            avaTo.isWaitForAction = true;
+            avaTo.TimeInteract = 0f;
+            avaTo.setPosition(pos_interact);
             if (actionInfo.type != ActionInfo.Type_TT_Stand)
             {
-                avatar3.setRotateAngle((int)angle);
+                avaTo.setRotateAngle(angle);
             }
-            avatar3.action = action;
-            avatar3.isPlayer2 = true;
-            if (avatar2.action > 0 && avatar2.action != avatar2.STAND_ACTION_CURRENT && avatar2.action != avatar2.MOVE_ACTION_CURRENT)
+            avaTo.action = action;
+            avaTo.isPlayer2 = true;
+            if (avaFrom.action > 0 && avaFrom.action != avaFrom.STAND_ACTION_CURRENT && avaFrom.action != avaFrom.MOVE_ACTION_CURRENT)
             {
-                avatar2.lastAction = avatar2.action;
-                avatar2.lastPosition = avatar2.transform.position;
-                avatar2.lastAngle = avatar2.lookRotation.eulerAngles.y;
+                avaFrom.lastAction = avaFrom.action;
+                avaFrom.lastPosition = avaFrom.transform.position;
+                avaFrom.lastAngle = avaFrom.lookRotation.eulerAngles.y;
             }
             else
             {
-                avatar2.lastAction = -1;
-                avatar2.lastPosition = Vector3.zero;
-                avatar2.lastAngle = -1f;
+                avaFrom.lastAction = -1;
+                avaFrom.lastPosition = Vector3.zero;
+                avaFrom.lastAngle = -1f;
             }
-            avatar2.resetMove();
-            avatar2.removeAction();
-            avatar2.isWaitForAction = true;
-            avatar2.TimeInteract = 0f;
-            avatar2.action = action;
-            avatar2.isPlayer2 = false;
+            avaFrom.resetMove();
+            avaFrom.removeAction();
+            avaFrom.isWaitForAction = true;
+            avaFrom.TimeInteract = 0f;
+            avaFrom.action = action;
+            avaFrom.isPlayer2 = false;
             if (idTo == Canvas.avatar.ID)
             {
                 Canvas.avatar.IDInteract = idFrom;
@@ -1444,45 +1444,45 @@ public class GameScr : MyScreen
             }
             if (action == ActionInfo.ACTION_SENDFOOD)
             {
-                Vector3 position2 = pos_interact + avatar3.transform.right.normalized * this.disInteract;
-                position2.y = pos_interact.y;
-                avatar2.setPosition(position2);
+                Vector3 senderPos = pos_interact + avaTo.transform.right.normalized * this.disInteract;
+                senderPos.y = pos_interact.y;
+                avaFrom.setPosition(senderPos);
                 if (angle != -1)
                 {
-                    avatar3.setRotateAngle((int)angle);
+                    avaTo.setRotateAngle(angle);
                 }
                 else
                 {
-                    angle = (short)avatar3.lookRotation.eulerAngles.y;
+                    angle = (short)avaTo.lookRotation.eulerAngles.y;
                 }
                 // The sender turns 60 degrees less than the receiver. A receiver at 90 gives the
                 // sender 30.
-                avatar2.setRotateAngle((int)(angle - 60));
+                avaFrom.setRotateAngle(angle - 60);
             }
             else
             {
                 if (actionInfo.type == ActionInfo.Type_TT_Giuong1 || actionInfo.type == ActionInfo.Type_TT_Giuong2)
                 {
-                    avatar2.setPosition(pos_interact);
+                    avaFrom.setPosition(pos_interact);
                 }
                 else
                 {
-                    Vector3 vector = pos_interact + avatar3.transform.forward.normalized * this.disInteract;
+                    Vector3 standPos = pos_interact + avaTo.transform.forward.normalized * this.disInteract;
                     if (actionInfo.type == ActionInfo.Type_TT_Stand)
                     {
-                        Vector3 vector2 = pos_interact;
-                        vector2.y = avatar2.transform.position.y;
-                        if (avatar2.playerObj.transform.position != vector2)
+                        Vector3 targetPos = pos_interact;
+                        targetPos.y = avaFrom.transform.position.y;
+                        if (avaFrom.playerObj.transform.position != targetPos)
                         {
-                            vector = pos_interact - (pos_interact - avatar2.playerObj.transform.position).normalized * this.disInteract;
+                            standPos = pos_interact - (pos_interact - avaFrom.playerObj.transform.position).normalized * this.disInteract;
                         }
                     }
-                    avatar2.setPosition(vector);
+                    avaFrom.setPosition(standPos);
                 }
             }
             if (actionInfo.type == ActionInfo.Type_TT_Giuong1 || actionInfo.type == ActionInfo.Type_TT_Giuong2)
             {
-                avatar2.setRotateAngle((int)angle);
+                avaFrom.setRotateAngle(angle);
             }
             else
             {
@@ -1490,25 +1490,25 @@ public class GameScr : MyScreen
                 {
                     // For Ghe types the pair faces opposite ways. When the target's gender is not
                     // 1, the two swap places, so the from avatar ends on pos_interact.
-                    if (avatar3.gender == 1)
+                    if (avaTo.gender == 1)
                     {
-                        avatar2.setRotateAngle((int)angle);
-                        avatar3.setRotateAngle(angle + 180);
+                        avaFrom.setRotateAngle(angle);
+                        avaTo.setRotateAngle(angle + 180);
                     }
                     else
                     {
-                        avatar3.setRotateAngle((int)angle);
-                        avatar3.setPosition(avatar2.transform.position);
-                        avatar2.setRotateAngle(angle + 180);
-                        avatar2.setPosition(pos_interact);
+                        avaTo.setRotateAngle(angle);
+                        avaTo.setPosition(avaFrom.transform.position);
+                        avaFrom.setRotateAngle(angle + 180);
+                        avaFrom.setPosition(pos_interact);
                     }
                 }
                 else
                 {
                     if (action != ActionInfo.ACTION_SENDFOOD)
                     {
-                        avatar2.setFirDirect(avatar3.transform.position);
-                        avatar3.setFirDirect(avatar2.transform.position);
+                        avaFrom.setFirDirect(avaTo.transform.position);
+                        avaTo.setFirDirect(avaFrom.transform.position);
                     }
                 }
             }
@@ -1516,27 +1516,27 @@ public class GameScr : MyScreen
             // target. Every other follow type makes the target follow the from avatar.
             if (actionInfo.type == ActionInfo.Type_Follow || actionInfo.type == ActionInfo.Type_Follow_Normal || actionInfo.type == ActionInfo.Type_Follow_Fly || actionInfo.type == ActionInfo.Type_Follow_Swim)
             {
-                if(actionInfo.type == ActionInfo.Type_Follow && avatar2.gender == 2)
+                if(actionInfo.type == ActionInfo.Type_Follow && avaFrom.gender == 2)
                 {
-                    avatar2.setFollowSomeOne(avatar3, action);
-                    avatar2.isPlayer2 = true;
-                    avatar3.setSomeOneFollow(avatar2, action);
-                    avatar3.isPlayer2 = false;
+                    avaFrom.setFollowSomeOne(avaTo, action);
+                    avaFrom.isPlayer2 = true;
+                    avaTo.setSomeOneFollow(avaFrom, action);
+                    avaTo.isPlayer2 = false;
                 }else
                 {
-                    avatar2.setSomeOneFollow(avatar3, action);
-                    avatar2.isPlayer2 = false;
-                    avatar3.setFollowSomeOne(avatar2, action);
-                    avatar3.isPlayer2 = true;
+                    avaFrom.setSomeOneFollow(avaTo, action);
+                    avaFrom.isPlayer2 = false;
+                    avaTo.setFollowSomeOne(avaFrom, action);
+                    avaTo.isPlayer2 = true;
                 }
             }
             // A from avatar that is not on an item or dynamic object takes the target's parent
             // transform, so it moves with whatever the target is attached to.
-            if (!avatar2.isOnActionItem && !avatar2.isOnDynamicObj && avatar2.playerObj.transform.parent == null && avatar3.playerObj.transform.parent != null)
+            if (!avaFrom.isOnActionItem && !avaFrom.isOnDynamicObj && avaFrom.playerObj.transform.parent == null && avaTo.playerObj.transform.parent != null)
             {
-                avatar2.playerObj.transform.parent = avatar3.playerObj.transform.parent;
+                avaFrom.playerObj.transform.parent = avaTo.playerObj.transform.parent;
             }
-            if (avatar2.ID == Canvas.avatar.ID || avatar3.ID == Canvas.avatar.ID)
+            if (avaFrom.ID == Canvas.avatar.ID || avaTo.ID == Canvas.avatar.ID)
             {
                 MsgPopup.end();
             }
@@ -1550,12 +1550,12 @@ public class GameScr : MyScreen
             {
                 if (actionInfo.IDAnim2 == string.Empty || actionInfo.IDAnim2 == "0")
                 {
-                    avatar2.isWaitForAction = false;
-                    avatar3.isWaitForAction = false;
+                    avaFrom.isWaitForAction = false;
+                    avaTo.isWaitForAction = false;
                 }
             }
-            Out.Log(idFrom + " IDChair " + avatar2.IDChair);
-            Out.Log(idTo + " IDChair " + avatar3.IDChair);
+            Out.Log(idFrom + " IDChair " + avaFrom.IDChair);
+            Out.Log(idTo + " IDChair " + avaTo.IDChair);
         }
     }
     public void onSetAction(int idUser, short idAc, short index, short angle, Vector2 posExactly, int idDynamicObj)
@@ -1625,7 +1625,7 @@ public class GameScr : MyScreen
                 pointMove.angle = angle;
                 pointMove.posExactly = posExactly;
                 avatar.listMove.addElement(pointMove);
-                avatar.IDChair = (short)idAc;
+                avatar.IDChair = idAc;
                 avatar.indexChair = -1;
             }
             else
@@ -1675,7 +1675,7 @@ public class GameScr : MyScreen
         {
             // -1, or any index at or past the end of listChairs, is handled as a full stand-up
             // that clears chair, item, dynamic-object and food state.
-            if (idAc == -1 || (int)idAc >= Load.listChairs.size())
+            if (idAc == -1 || idAc >= Load.listChairs.size())
             {
                 avatar.action = avatar.STAND_ACTION_CURRENT;
                 if (avatar.ID == Canvas.avatar.ID)
@@ -1695,7 +1695,7 @@ public class GameScr : MyScreen
             }
             else
             {
-                ChairObj chairObj = (ChairObj)Load.listChairs.elementAt((int)idAc);
+                ChairObj chairObj = (ChairObj)Load.listChairs.elementAt(idAc);
                 if (chairObj == null)
                 {
                     return;
@@ -1718,12 +1718,12 @@ public class GameScr : MyScreen
                         {
                             Main.myCamera.resetMoveCamera();
                         }
-                        chairObj.setIndexAble((int)index, false);
+                        chairObj.setIndexAble(index, false);
                         Out.Log("222222222");
                     }
                     else
                     {
-                        Transform transform = chairObj.getPosSitObj((int)index);
+                        Transform transform = chairObj.getPosSitObj(index);
                         if (transform == null)
                         {
                             if (avatar.ID == Canvas.avatar.ID)
@@ -1737,15 +1737,15 @@ public class GameScr : MyScreen
                         // isWaitChair is set; otherwise the message changes nothing.
                         if (avatar.ID != Canvas.avatar.ID)
                         {
-                            PointMove pointMove2 = new PointMove();
-                            pointMove2.action = chairObj.action;
-                            pointMove2.angle = angle;
-                            pointMove2.posExactly = posExactly;
-                            pointMove2.parent = transform;
-                            avatar.listMove.addElement(pointMove2);
-                            avatar.IDChair = (short)idAc;
+                            PointMove itemSeatMove = new PointMove();
+                            itemSeatMove.action = chairObj.action;
+                            itemSeatMove.angle = angle;
+                            itemSeatMove.posExactly = posExactly;
+                            itemSeatMove.parent = transform;
+                            avatar.listMove.addElement(itemSeatMove);
+                            avatar.IDChair = idAc;
                             avatar.indexChair = index;
-                            chairObj.setIndexAble((int)index, true);
+                            chairObj.setIndexAble(index, true);
                         }
                         else
                         {
@@ -1760,9 +1760,9 @@ public class GameScr : MyScreen
                                 avatar.playerObj.transform.localEulerAngles = Vector3.zero;
                                 avatar.lookRotation.eulerAngles = Vector3.zero;
                                 avatar.action = chairObj.action;
-                                avatar.IDChair = (short)idAc;
+                                avatar.IDChair = idAc;
                                 avatar.indexChair = index;
-                                chairObj.setIndexAble((int)index, true);
+                                chairObj.setIndexAble(index, true);
                                 avatar.isOnActionItem = true;
                                 if (chairObj.isDynamicObj)
                                 {
@@ -1786,7 +1786,7 @@ public class GameScr : MyScreen
                     }
                     // If the avatar is already in SIT, GHE_CAO or NAM_GIUONG, or angle is -1, this
                     // message stands it up instead of seating it again.
-                    if ((int)avatar.action == Base.SIT || (int)avatar.action == Base.GHE_CAO || avatar.action == Base.NAM_GIUONG || angle == -1)
+                    if (avatar.action == Base.SIT || avatar.action == Base.GHE_CAO || avatar.action == Base.NAM_GIUONG || angle == -1)
                     {
                         avatar.removePartFood();
                         avatar.setActionQuest(-1);
@@ -1798,7 +1798,7 @@ public class GameScr : MyScreen
                         }
                         avatar.action = avatar.STAND_ACTION_CURRENT;
                         avatar.currentAction = -1;
-                        chairObj.setIndexAble((int)index, false);
+                        chairObj.setIndexAble(index, false);
                         avatar.IDChair = -1;
                         avatar.IDObjInteract = -1;
                         avatar.isOnActionItem = false;
@@ -1812,30 +1812,30 @@ public class GameScr : MyScreen
                     {
                         if (avatar.ID != Canvas.avatar.ID)
                         {
-                            PointMove pointMove3 = new PointMove();
-                            pointMove3.action = chairObj.action;
-                            pointMove3.angle = angle;
-                            pointMove3.posExactly = posExactly;
-                            avatar.listMove.addElement(pointMove3);
+                            PointMove chairSeatMove = new PointMove();
+                            chairSeatMove.action = chairObj.action;
+                            chairSeatMove.angle = angle;
+                            chairSeatMove.posExactly = posExactly;
+                            avatar.listMove.addElement(chairSeatMove);
                             avatar.action = chairObj.action;
-                            avatar.IDChair = (short)idAc;
+                            avatar.IDChair = idAc;
                             avatar.indexChair = index;
-                            chairObj.setIndexAble((int)index, true);
+                            chairObj.setIndexAble(index, true);
                         }
                         else
                         {
                             if (avatar.isWaitChair)
                             {
                                 avatar.action = chairObj.action;
-                                avatar.IDChair = (short)idAc;
+                                avatar.IDChair = idAc;
                                 avatar.indexChair = index;
-                                chairObj.setIndexAble((int)index, true);
+                                chairObj.setIndexAble(index, true);
                                 sbyte type = 2;
                                 // Sitting in room 8 on the park screen also asks for shop info
                                 // with type 2. "cafe" in doJoinFadeOut joins room 8.
                                 if (Canvas.currentScreen == GameScr.me && roomID == 8 && chairObj.action == Base.SIT)
                                 {
-                                    GlobalService.gI().getInfoShopSupItem(1, (sbyte)type, 0);
+                                    GlobalService.gI().getInfoShopSupItem(1, type, 0);
                                 }
                                 avatar.isWaitChair = false;
                             }
@@ -1873,7 +1873,7 @@ public class GameScr : MyScreen
                 Avatar avatar = Load.getAvatar(idUser);
                 if (avatar != null)
                 {
-                    avatar.subMenu.addElementMenu((sbyte)1, 0, avatar.ID);
+                    avatar.subMenu.addElementMenu(1, 0, avatar.ID);
                 }
                 else
                 {
@@ -1971,14 +1971,14 @@ public class GameScr : MyScreen
             }
             if (avatar.playerObj != null)
             {
-                string path2 = "Particle/lvUp";
+                string path = "Particle/lvUp";
                 if (typeLV == 2)
                 {
-                    path2 += 2;
+                    path += 2;
                 }
                 else
                 {
-                    path2 += 1;
+                    path += 1;
                 }
                 avatar.CreateLevelUpParticle(0, 0, typeLV, true, 0);
             }
@@ -2000,7 +2000,7 @@ public class GameScr : MyScreen
         {
             return;
         }
-        ChairObj chairObj = (ChairObj)Load.listChairs.elementAt((int)IDchair);
+        ChairObj chairObj = (ChairObj)Load.listChairs.elementAt(IDchair);
         if (chairObj == null || chairObj.gameObj == null || !chairObj.isActionItem)
         {
             return;
@@ -2051,30 +2051,30 @@ public class GameScr : MyScreen
         {
             return;
         }
-        Avatar avatar2 = Load.getAvatar(idPlayer);
+        Avatar player = Load.getAvatar(idPlayer);
         if (idPlayer == Canvas.avatar.ID)
         {
-            avatar2 = Canvas.avatar;
+            player = Canvas.avatar;
         }
-        if (avatar2 == null || avatar2.playerObj == null)
+        if (player == null || player.playerObj == null)
         {
             return;
         }
         PointMove pointMove = new PointMove();
         pointMove.action = actionNPC;
         pointMove.angle = angle;
-        pointMove.x = avatar2.transform.position.x;
-        pointMove.y = avatar2.transform.position.y;
-        pointMove.z = avatar2.transform.position.z;
+        pointMove.x = player.transform.position.x;
+        pointMove.y = player.transform.position.y;
+        pointMove.z = player.transform.position.z;
         // posExactly.x carries the player id here, not a coordinate.
         pointMove.posExactly.x = (float)idPlayer;
         avatar.listMove.addElement(pointMove);
-        avatar2.lastAction = avatar2.action;
-        avatar2.resetMove();
-        avatar2.removeAction();
-        avatar2.isWaitForAction = true;
-        avatar2.TimeInteract = 0f;
-        avatar2.action = avatar2.lastAction;
+        player.lastAction = player.action;
+        player.resetMove();
+        player.removeAction();
+        player.isWaitForAction = true;
+        player.TimeInteract = 0f;
+        player.action = player.lastAction;
     }
     public void getInfoNPCInteract(int IDuser, int IDuser2, sbyte direct, float distance, bool lockChar)
     {
@@ -2102,52 +2102,52 @@ public class GameScr : MyScreen
         Transform transform = avatar.transform;
         if (IDuser2 > 0)
         {
-            Avatar avatar2 = Load.getAvatar(IDuser2);
+            Avatar avaTarget = Load.getAvatar(IDuser2);
             if (IDuser2 == Canvas.avatar.ID)
             {
-                avatar2 = Canvas.avatar;
+                avaTarget = Canvas.avatar;
             }
-            if (avatar2 != null && avatar.transform != null)
+            if (avaTarget != null && avatar.transform != null)
             {
                 // The avatar turns toward IDuser2 first, so forward and right below are measured
                 // from that heading.
-                Quaternion rotation = Quaternion.LookRotation(avatar2.transform.position - transform.position, Vector3.up);
+                Quaternion rotation = Quaternion.LookRotation(avaTarget.transform.position - transform.position, Vector3.up);
                 transform.rotation = rotation;
             }
         }
-        Vector3 a = Vector3.zero;
+        Vector3 offset = Vector3.zero;
         // The offset is forward by default; direct 2 is backward, 3 right and 4 left. Distance 10
         // with direct 4 gives -right times 10. A distance of 0 or less gives no offset.
         if (distance > 0f)
         {
-            a = transform.forward.normalized * distance;
+            offset = transform.forward.normalized * distance;
             if (direct == 1)
             {
-                a = transform.forward.normalized * distance;
+                offset = transform.forward.normalized * distance;
             }
             else
             {
                 if (direct == 2)
                 {
-                    a = -1f * a;
+                    offset = -1f * offset;
                 }
                 else
                 {
                     if (direct == 3)
                     {
-                        a = transform.right.normalized * distance;
+                        offset = transform.right.normalized * distance;
                     }
                     else
                     {
                         if (direct == 4)
                         {
-                            a = -1f * transform.right.normalized * distance;
+                            offset = -1f * transform.right.normalized * distance;
                         }
                     }
                 }
             }
         }
-        Vector3 posFrom = transform.position + a;
+        Vector3 posFrom = transform.position + offset;
         short angleFrom = (short)transform.localEulerAngles.y;
         GlobalService.gI().sendInfoNPCInteract(IDuser2, posFrom, angleFrom, avatar.action);
     }
@@ -2187,38 +2187,38 @@ public class GameScr : MyScreen
         // idTo 0 means there is no second party; only the from avatar is set up.
         if (idTo != 0)
         {
-            Avatar avatar2 = Load.getAvatar(idTo);
+            Avatar avaTo = Load.getAvatar(idTo);
             if (idTo == Canvas.avatar.ID)
             {
-                avatar2 = Canvas.avatar;
+                avaTo = Canvas.avatar;
             }
-            if (avatar2 != null && avatar2.playerObj != null)
+            if (avaTo != null && avaTo.playerObj != null)
             {
                 if (saveInfoTo)
                 {
-                    if (avatar2.action > 0 && avatar2.action != avatar2.STAND_ACTION_CURRENT && avatar2.action != avatar2.MOVE_ACTION_CURRENT)
+                    if (avaTo.action > 0 && avaTo.action != avaTo.STAND_ACTION_CURRENT && avaTo.action != avaTo.MOVE_ACTION_CURRENT)
                     {
-                        avatar2.lastAction = avatar2.action;
+                        avaTo.lastAction = avaTo.action;
                     }
-                    avatar2.lastPosition = avatar2.transform.position;
-                    avatar2.lastAngle = avatar2.lookRotation.eulerAngles.y;
+                    avaTo.lastPosition = avaTo.transform.position;
+                    avaTo.lastAngle = avaTo.lookRotation.eulerAngles.y;
                 }
                 else
                 {
-                    avatar2.lastAction = -1;
-                    avatar2.lastPosition = Vector3.zero;
-                    avatar2.lastAngle = -1f;
+                    avaTo.lastAction = -1;
+                    avaTo.lastPosition = Vector3.zero;
+                    avaTo.lastAngle = -1f;
                 }
                 // A real end action (above 0, not stand, not move) replaces whatever lastAction
                 // was saved.
-                if (endActionTo > 0 && endActionTo != avatar2.STAND_ACTION_CURRENT && endActionTo != avatar2.MOVE_ACTION_CURRENT)
+                if (endActionTo > 0 && endActionTo != avaTo.STAND_ACTION_CURRENT && endActionTo != avaTo.MOVE_ACTION_CURRENT)
                 {
-                    avatar2.lastAction = endActionTo;
+                    avaTo.lastAction = endActionTo;
                 }
-                avatar2.resetMove();
-                avatar2.removeAction();
-                avatar2.isWaitForAction = true;
-                avatar2.TimeInteract = 0f;
+                avaTo.resetMove();
+                avaTo.removeAction();
+                avaTo.isWaitForAction = true;
+                avaTo.TimeInteract = 0f;
                 PointMove pointMove = new PointMove();
                 pointMove.isNPCInteract = true;
                 pointMove.setPosMove(posTo);
@@ -2228,7 +2228,7 @@ public class GameScr : MyScreen
                 {
                     pointMove.angle_interact = angleTo;
                 }
-                avatar2.listMove.addElement(pointMove);
+                avaTo.listMove.addElement(pointMove);
             }
         }
         if (saveInfoFrom)
@@ -2258,21 +2258,21 @@ public class GameScr : MyScreen
             avatar.isWaitForAction = true;
         }
         avatar.TimeInteract = 0f;
-        PointMove pointMove2 = new PointMove();
-        pointMove2.action = actionInteract;
-        pointMove2.setPosMove(posFrom);
-        pointMove2.typeMove = typeMoveFrom;
-        pointMove2.IDuser2 = idTo;
-        pointMove2.angle_interact = angleFrom;
-        pointMove2.Pos_Interact = posFrom;
-        pointMove2.Pos_Interact2 = posTo;
-        pointMove2.angle_interact = angleFrom;
-        pointMove2.angle_interact2 = angleTo;
-        pointMove2.endActionFrom = endActionFrom;
-        pointMove2.endActionTo = endActionTo;
-        pointMove2.IDFlyObj = IDFlyObj;
-        pointMove2.isNPCInteract = true;
-        avatar.listMove.addElement(pointMove2);
+        PointMove fromMove = new PointMove();
+        fromMove.action = actionInteract;
+        fromMove.setPosMove(posFrom);
+        fromMove.typeMove = typeMoveFrom;
+        fromMove.IDuser2 = idTo;
+        fromMove.angle_interact = angleFrom;
+        fromMove.Pos_Interact = posFrom;
+        fromMove.Pos_Interact2 = posTo;
+        fromMove.angle_interact = angleFrom;
+        fromMove.angle_interact2 = angleTo;
+        fromMove.endActionFrom = endActionFrom;
+        fromMove.endActionTo = endActionTo;
+        fromMove.IDFlyObj = IDFlyObj;
+        fromMove.isNPCInteract = true;
+        avatar.listMove.addElement(fromMove);
     }
     public void onActionInterractNPC(int idFrom, int idTo, short action, Vector3 posFrom, Vector3 posTo, short angleFrom, short angleTo, short endActionFrom, short endActionTo, short IDFlyObj)
     {
@@ -2307,7 +2307,7 @@ public class GameScr : MyScreen
             MyScreen.addDelaySetInteract(idFrom, idTo, action, posFrom, posTo, angleFrom, angleTo, endActionFrom, endActionTo, IDFlyObj);
             return;
         }
-        ActionInfo actionInfo = GameData.getActionInfo((short)action);
+        ActionInfo actionInfo = GameData.getActionInfo(action);
         if (idFrom == Canvas.avatar.ID || idTo == Canvas.avatar.ID)
         {
             Canvas.setDelay();
@@ -2316,39 +2316,39 @@ public class GameScr : MyScreen
             MsgPopup.end();
         }
         Avatar avatar = Load.getAvatar(idFrom);
-        Avatar avatar2 = Load.getAvatar(idTo);
+        Avatar avaTo = Load.getAvatar(idTo);
         // With a non-zero idTo and a missing target, the whole message is dropped. idTo 0 runs for
         // the from avatar alone.
-        if ((int)idTo != 0)
+        if (idTo != 0)
         {
-            if (avatar2 == null || avatar2.playerObj == null)
+            if (avaTo == null || avaTo.playerObj == null)
             {
                 return;
             }
         }
         if (avatar != null && avatar.playerObj != null)
         {
-            if (avatar2 != null && avatar2.playerObj != null)
+            if (avaTo != null && avaTo.playerObj != null)
             {
-                if (endActionTo > 0 && endActionTo != avatar2.STAND_ACTION_CURRENT && endActionTo != avatar2.MOVE_ACTION_CURRENT)
+                if (endActionTo > 0 && endActionTo != avaTo.STAND_ACTION_CURRENT && endActionTo != avaTo.MOVE_ACTION_CURRENT)
                 {
-                    avatar2.lastAction = endActionTo;
+                    avaTo.lastAction = endActionTo;
                 }
-                avatar2.resetMove();
-                avatar2.removeAction();
-                avatar2.isWaitForAction = true;
-                avatar2.TimeInteract = 0f;
+                avaTo.resetMove();
+                avaTo.removeAction();
+                avaTo.isWaitForAction = true;
+                avaTo.TimeInteract = 0f;
                 // A zero position, or smoothing in progress, means no teleport.
-                if (posTo != Vector3.zero && !avatar2.isSetPositionSmoothFull)
+                if (posTo != Vector3.zero && !avaTo.isSetPositionSmoothFull)
                 {
-                    avatar2.setPosition(posTo);
+                    avaTo.setPosition(posTo);
                 }
                 if (angleTo != -1)
                 {
-                    avatar2.setRotateAngle((int)angleTo);
+                    avaTo.setRotateAngle(angleTo);
                 }
-                avatar2.action = action;
-                avatar2.isPlayer2 = true;
+                avaTo.action = action;
+                avaTo.isPlayer2 = true;
             }
             if (endActionFrom > 0 && endActionFrom != avatar.STAND_ACTION_CURRENT && endActionFrom != avatar.MOVE_ACTION_CURRENT)
             {
@@ -2364,7 +2364,7 @@ public class GameScr : MyScreen
             }
             if (angleFrom != -1)
             {
-                avatar.setRotateAngle((int)angleFrom);
+                avatar.setRotateAngle(angleFrom);
             }
             avatar.action = action;
             if (idTo == Canvas.avatar.ID)
@@ -2380,36 +2380,36 @@ public class GameScr : MyScreen
                 if (idFrom == Canvas.avatar.ID)
                 {
                     Canvas.avatar.IDInteract = idTo;
-                    if (avatar2 != null && avatar2.isNPC())
+                    if (avaTo != null && avaTo.isNPC())
                     {
-                        avatar2.IDInteract = idFrom;
+                        avaTo.IDInteract = idFrom;
                     }
                 }
             }
-            if (avatar2 != null)
+            if (avaTo != null)
             {
                 if (actionInfo.type == ActionInfo.Type_Follow || actionInfo.type == ActionInfo.Type_Follow_Normal || actionInfo.type == ActionInfo.Type_Follow_Fly || actionInfo.type == ActionInfo.Type_Follow_Swim)
                 {
                     if (actionInfo.type == ActionInfo.Type_Follow && avatar.gender == 2)
                     {
-                        avatar.setFollowSomeOne(avatar2, action);
+                        avatar.setFollowSomeOne(avaTo, action);
                         avatar.isPlayer2 = true;
-                        avatar2.setSomeOneFollow(avatar, action);
-                        avatar2.isPlayer2 = false;
+                        avaTo.setSomeOneFollow(avatar, action);
+                        avaTo.isPlayer2 = false;
                     }
                     else
                     {
-                        avatar.setSomeOneFollow(avatar2, action);
+                        avatar.setSomeOneFollow(avaTo, action);
                         avatar.isPlayer2 = false;
-                        avatar2.setFollowSomeOne(avatar, action);
-                        avatar2.isPlayer2 = true;
+                        avaTo.setFollowSomeOne(avatar, action);
+                        avaTo.isPlayer2 = true;
                     }
                 }
             }
-            // The idTo check keeps avatar2 from being read when there is no target.
-            if (idTo != 0 && !avatar.isOnActionItem && !avatar.isOnDynamicObj && avatar.playerObj.transform.parent == null && avatar2.playerObj.transform.parent != null)
+            // The idTo check keeps avaTo from being read when there is no target.
+            if (idTo != 0 && !avatar.isOnActionItem && !avatar.isOnDynamicObj && avatar.playerObj.transform.parent == null && avaTo.playerObj.transform.parent != null)
             {
-                avatar.playerObj.transform.parent = avatar2.playerObj.transform.parent;
+                avatar.playerObj.transform.parent = avaTo.playerObj.transform.parent;
             }
             if (IDFlyObj > 0)
             {
@@ -2419,19 +2419,19 @@ public class GameScr : MyScreen
                 {
                     posFrom = avatar.transform.position;
                 }
-                if (avatar2 != null && posTo == Vector3.zero)
+                if (avaTo != null && posTo == Vector3.zero)
                 {
-                    posTo = avatar2.transform.position;
+                    posTo = avaTo.transform.position;
                 }
                 if (posFrom != Vector3.zero && posTo != Vector3.zero)
                 {
-                    GameObject gameObject = this.addFlyObj((int)IDFlyObj, posFrom, posTo, idFrom, idTo, endActionFrom, endActionTo);
+                    GameObject gameObject = this.addFlyObj(IDFlyObj, posFrom, posTo, idFrom, idTo, endActionFrom, endActionTo);
                     if (gameObject != null)
                     {
                         avatar.lastAction = -1;
-                        if (avatar2 != null)
+                        if (avaTo != null)
                         {
-                            avatar2.lastAction = -1;
+                            avaTo.lastAction = -1;
                         }
                     }
                 }
@@ -2453,11 +2453,11 @@ public class GameScr : MyScreen
         GameObject gameObject = LoadAssetFromBundle.main.getObjectBytesNOW(-3, IDFlyObj + string.Empty);
         if (gameObject != null)
         {
-            FlyObjControl componentInChildren = gameObject.GetComponentInChildren<FlyObjControl>();
-            if (componentInChildren != null)
+            FlyObjControl flyObjControl = gameObject.GetComponentInChildren<FlyObjControl>();
+            if (flyObjControl != null)
             {
-                componentInChildren.setPos(posFrom, posTo);
-                componentInChildren.setAction(idFrom, idTo, endActionFrom, endActionTo);
+                flyObjControl.setPos(posFrom, posTo);
+                flyObjControl.setAction(idFrom, idTo, endActionFrom, endActionTo);
                 return gameObject;
             }
             UnityEngine.Object.Destroy(gameObject);
@@ -2515,7 +2515,7 @@ public class GameScr : MyScreen
             {
                 if (move)
                 {
-                    Load.setActionItem((ChairObj)chairObj, dynamicObj.modelObj, true, IDdynamicObj, -1, indexAbleItemHouse);
+                    Load.setActionItem(chairObj, dynamicObj.modelObj, true, IDdynamicObj, -1, indexAbleItemHouse);
                 }
                 else
                 {
@@ -2544,7 +2544,7 @@ public class GameScr : MyScreen
                 }
                 else
                 {
-                    onSetAction(idPlayer, (short)chairObj.ID, (short)indexAbleItemHouse, (short)avatar.lookRotation.eulerAngles.y, new Vector2(posSit.x, posSit.z), IDdynamicObj, false);
+                    onSetAction(idPlayer, chairObj.ID, (short)indexAbleItemHouse, (short)avatar.lookRotation.eulerAngles.y, new Vector2(posSit.x, posSit.z), IDdynamicObj, false);
                 }
             }
             // The wait target is cut to whole units, so 12.7 becomes 12.

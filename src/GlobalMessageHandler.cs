@@ -66,8 +66,8 @@ public class GlobalMessageHandler : IMessageHandler
 			// lists the rewards received. Other values read nothing more.
 			case -88:
 			{
-				sbyte b3 = msg.reader().readByte();
-				if (b3 == 0)
+				sbyte subCmd = msg.reader().readByte();
+				if (subCmd == 0)
 				{
 					short idGift2 = msg.reader().readShort();
 					sbyte typeGift2 = msg.reader().readByte();
@@ -88,7 +88,7 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						string nameGift2 = msg.reader().readUTF();
 						sbyte count2 = msg.reader().readByte();
-						for (int n3 = 0; n3 < count2; n3++)
+						for (int i = 0; i < count2; i++)
 						{
 							sbyte typeGiftGet2 = msg.reader().readByte();
 							Out.printLine2("typeGiftGet: " + typeGiftGet2);
@@ -194,7 +194,7 @@ public class GlobalMessageHandler : IMessageHandler
 				if (type2 >= 10)
 				{
 					sbyte isSucces = msg.reader().readByte();
-					string text2 = msg.reader().readUTF();
+					string resultText = msg.reader().readUTF();
 					// A failed stone purchase (12 or 13) ends here; nothing follows the message
 					// text in that case.
 					if (isSucces == 0 && (type2 == 12 || type2 == 13))
@@ -207,7 +207,7 @@ public class GlobalMessageHandler : IMessageHandler
 					if (type2 == 10 || type2 == 11)
 					{
 						sbyte size = msg.reader().readByte();
-						for (int temp2 = 0; temp2 < size; temp2++)
+						for (int i = 0; i < size; i++)
 						{
 							short idMat = msg.reader().readShort();
 							sbyte count = msg.reader().readByte();
@@ -229,12 +229,12 @@ public class GlobalMessageHandler : IMessageHandler
 					else if (type2 == 12 || type2 == 13)
 					{
 						short count2 = msg.reader().readShort();
-						ItemInventory item2 = InventoryScr.gI().getItemInventoryByIDINfo(idMain, 1);
-						if (item2 != null)
+						ItemInventory heldStone = InventoryScr.gI().getItemInventoryByIDINfo(idMain, 1);
+						if (heldStone != null)
 						{
 							// Bought stones are added to the stack already held. If none is held,
 							// the inventory is reopened from the server so the new item shows up.
-							item2.count += count2;
+							heldStone.count += count2;
 						}
 						else
 						{
@@ -248,60 +248,60 @@ public class GlobalMessageHandler : IMessageHandler
 						short idDa = msg.reader().readShort();
 						short idPart2 = msg.reader().readShort();
 						Out.Log("GHEP DA ITEM " + idPart2 + " " + idDa);
-						ItemInventory item3 = InventoryScr.gI().getItemInventoryByIDINfo(idDa, 1);
-						if (item3 != null)
+						ItemInventory heldStone = InventoryScr.gI().getItemInventoryByIDINfo(idDa, 1);
+						if (heldStone != null)
 						{
 							// One stone is taken when attaching, clamped at 0. This happens before
 							// the success flag is checked.
-							item3.count--;
-							if (item3.count < 0)
+							heldStone.count--;
+							if (heldStone.count < 0)
 							{
-								item3.count = 0;
+								heldStone.count = 0;
 							}
 						}
 						if (isSucces == 1)
 						{
-							SeriPart part2 = Canvas.avatar.getSeriByID(idPart2);
-							if (part2 != null)
+							SeriPart wornPart = Canvas.avatar.getSeriByID(idPart2);
+							if (wornPart != null)
 							{
 								// On success, the worn part's effects are torn down and rebuilt
 								// from the list that follows.
-								part2.isGet = false;
-								part2.deleteParticle();
-								part2.listPartical.removeAllElements();
-								part2.particalUpgrade = null;
-								part2.listRock = null;
+								wornPart.isGet = false;
+								wornPart.deleteParticle();
+								wornPart.listPartical.removeAllElements();
+								wornPart.particalUpgrade = null;
+								wornPart.listRock = null;
 								sbyte numP = msg.reader().readByte();
 								Out.Log("GHEP DA ITEM DANG MAC " + idPart2 + " " + numP);
 								for (int i = 0; i < numP; i++)
 								{
-									if (part2.particalUpgrade == null)
+									if (wornPart.particalUpgrade == null)
 									{
-										part2.particalUpgrade = new ParticalInfo[numP];
+										wornPart.particalUpgrade = new ParticalInfo[numP];
 									}
 									sbyte t = msg.reader().readByte();
 									short idDa2 = msg.reader().readShort();
-									Out.Log("GHEP DA ITEMBBB " + part2.idPart + " t " + t + " id " + idDa2);
+									Out.Log("GHEP DA ITEMBBB " + wornPart.idPart + " t " + t + " id " + idDa2);
 									if (t == 0)
 									{
 										materialUpdateInfo material2 = GameData.getMaterialUpdateInfo(idDa2);
 										if (material2 != null)
 										{
-											if (part2.listRock == null)
+											if (wornPart.listRock == null)
 											{
-												part2.listRock = new MyVector();
+												wornPart.listRock = new MyVector();
 											}
-											part2.listRock.addElement(idDa2);
-											ItemPart legPart2 = GameData.getPart(part2.idPart);
+											wornPart.listRock.addElement(idDa2);
+											ItemPart legPart2 = GameData.getPart(wornPart.idPart);
 											if (legPart2 != null)
 											{
-												part2.particalUpgrade[i] = GameData.getUpdateParticleIBuyRock(idDa2, legPart2.zOrder);
+												wornPart.particalUpgrade[i] = GameData.getUpdateParticleIBuyRock(idDa2, legPart2.zOrder);
 											}
 										}
 									}
 									else if (t == 1)
 									{
-										part2.particalUpgrade[i] = GameData.getUpdateParticleInfo(idDa2);
+										wornPart.particalUpgrade[i] = GameData.getUpdateParticleInfo(idDa2);
 									}
 								}
 								// The open upgrade dialog keeps its own SeriPart entries, so the
@@ -311,9 +311,9 @@ public class GlobalMessageHandler : IMessageHandler
 									for (int m = 0; m < UpdateDlg.gI().listSeriPart.size(); m++)
 									{
 										SeriPart pp = (SeriPart)UpdateDlg.gI().listSeriPart.elementAt(m);
-										if (pp.idPart == part2.idPart)
+										if (pp.idPart == wornPart.idPart)
 										{
-											pp.particalUpgrade = part2.particalUpgrade;
+											pp.particalUpgrade = wornPart.particalUpgrade;
 										}
 									}
 								}
@@ -324,11 +324,11 @@ public class GlobalMessageHandler : IMessageHandler
 					// non-empty text goes to a plain popup.
 					if (Canvas.currentScreen == UpdateDlg.gI())
 					{
-						UpdateDlg.gI().onUpgradeItem(type2, isSucces, text2);
+						UpdateDlg.gI().onUpgradeItem(type2, isSucces, resultText);
 					}
-					else if (text2 != string.Empty)
+					else if (resultText != string.Empty)
 					{
-						InfoPopup.startOK(text2);
+						InfoPopup.startOK(resultText);
 					}
 				}
 				return;
@@ -433,12 +433,12 @@ public class GlobalMessageHandler : IMessageHandler
 					MyFaceBook.currentToken = string.Empty;
 				}
 				Out.Log("type Login: " + LoginPopup.currentTypeLogin);
-				Avatar avatar2 = new Avatar();
-				avatar2.ID = msg.reader().readInt();
-				avatar2.name = msg.reader().readUTF();
+				Avatar loginAvatar = new Avatar();
+				loginAvatar.ID = msg.reader().readInt();
+				loginAvatar.name = msg.reader().readUTF();
 				// An empty name means the account has no character yet. The create-character flow
 				// runs, and nothing after the name is read.
-				if (avatar2.name.Equals(string.Empty))
+				if (loginAvatar.name.Equals(string.Empty))
 				{
 					// Optional flags. showDefaultInfo is only ever sent together with showInfoReg.
 					if (msg.reader().available() > 0)
@@ -453,7 +453,7 @@ public class GlobalMessageHandler : IMessageHandler
 					Out.Log("showInfoReg " + CreateCharScr.gI().showInfoReg);
 					// ID -1 means the credentials were rejected. The saved "avlogin" entry is
 					// deleted and the failure flag for that login type is set.
-					if (avatar2.ID == -1)
+					if (loginAvatar.ID == -1)
 					{
 						Out.Log("WRONG PASS!!!");
 						RMS.deleteKey("avlogin");
@@ -531,8 +531,8 @@ public class GlobalMessageHandler : IMessageHandler
 					Canvas.avatar = null;
 				}
 				Canvas.avatar = new Avatar();
-				Canvas.avatar.ID = avatar2.ID;
-				Canvas.avatar.name = avatar2.name;
+				Canvas.avatar.ID = loginAvatar.ID;
+				Canvas.avatar.name = loginAvatar.name;
 				Canvas.avatar.money1 = msg.reader().readInt();
 				Canvas.avatar.money2 = msg.reader().readInt();
 				Canvas.avatar.money3 = msg.reader().readInt();
@@ -544,22 +544,22 @@ public class GlobalMessageHandler : IMessageHandler
 				// Worn parts. When ReadParticleUpgrade is set, each part id is followed by its
 				// effect list.
 				sbyte numPart2 = msg.reader().readByte();
-				for (int num = 0; num < numPart2; num++)
+				for (int partIndex = 0; partIndex < numPart2; partIndex++)
 				{
 					short idPart = msg.reader().readShort();
 					Out.Log("-idPart: " + idPart);
 					ItemPart item = GameData.getPart(idPart);
 					if (item != null)
 					{
-						SeriPart part3 = new SeriPart(item.ID, item.zOrder);
-						part3.sub_Cmd = 1;
-						part3.isGet = false;
+						SeriPart seriPart = new SeriPart(item.ID, item.zOrder);
+						seriPart.sub_Cmd = 1;
+						seriPart.isGet = false;
 						if (SeriPart.ReadParticleUpgrade)
 						{
 							int numP = msg.reader().readByte();
 							if (numP > 0)
 							{
-								part3.particalUpgrade = new ParticalInfo[numP];
+								seriPart.particalUpgrade = new ParticalInfo[numP];
 								for (int i = 0; i < numP; i++)
 								{
 									sbyte t = msg.reader().readByte();
@@ -569,26 +569,26 @@ public class GlobalMessageHandler : IMessageHandler
 										materialUpdateInfo material = GameData.getMaterialUpdateInfo(idDa);
 										if (material != null)
 										{
-											if (part3.listRock == null)
+											if (seriPart.listRock == null)
 											{
-												part3.listRock = new MyVector();
+												seriPart.listRock = new MyVector();
 											}
-											part3.listRock.addElement(idDa);
-											ItemPart legPart = GameData.getPart(part3.idPart);
+											seriPart.listRock.addElement(idDa);
+											ItemPart legPart = GameData.getPart(seriPart.idPart);
 											if (legPart != null)
 											{
-												part3.particalUpgrade[i] = GameData.getUpdateParticleIBuyRock(idDa, legPart.zOrder);
+												seriPart.particalUpgrade[i] = GameData.getUpdateParticleIBuyRock(idDa, legPart.zOrder);
 											}
 										}
 									}
 									else if (t == 1)
 									{
-										part3.particalUpgrade[i] = GameData.getUpdateParticleInfo(idDa);
+										seriPart.particalUpgrade[i] = GameData.getUpdateParticleInfo(idDa);
 									}
 								}
 							}
 						}
-						Canvas.avatar.addSeriPartFromSv(part3);
+						Canvas.avatar.addSeriPartFromSv(seriPart);
 					}
 				}
 				// The stand action, clan, ring and VIP blocks are each optional and must stay in
@@ -669,13 +669,13 @@ public class GlobalMessageHandler : IMessageHandler
 				Canvas.avatar.gender = msg.reader().readByte();
 				Canvas.avatar.listPart = new MyVector();
 				sbyte size3 = msg.reader().readByte();
-				for (int num3 = 0; num3 < size3; num3++)
+				for (int i = 0; i < size3; i++)
 				{
 					short idPart3 = msg.reader().readShort();
-					SeriPart part4 = new SeriPart(idPart3);
-					part4.leftTime = msg.reader().readUTF();
-					part4.sub_Cmd = 1;
-					Canvas.avatar.addSeri(part4);
+					SeriPart seriPart = new SeriPart(idPart3);
+					seriPart.leftTime = msg.reader().readUTF();
+					seriPart.sub_Cmd = 1;
+					Canvas.avatar.addSeri(seriPart);
 				}
 				// The three balances are read here, before the optional colors, but are assigned
 				// only after createBody.
@@ -728,7 +728,7 @@ public class GlobalMessageHandler : IMessageHandler
 			{
 				// Server text. Type 0 (the default) is a modal popup, 1 queues a quick message, 2
 				// shows one at once, and 3 shows an auto-hiding popup.
-				string text4 = msg.reader().readUTF();
+				string serverText = msg.reader().readUTF();
 				sbyte type8 = 0;
 				if (msg.reader().available() > 0)
 				{
@@ -747,12 +747,12 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				if (type8 == 1)
 				{
-					MyScreen.addQuickMsg(text4, color);
+					MyScreen.addQuickMsg(serverText, color);
 					return;
 				}
 				if (type8 == 2)
 				{
-					MyScreen.addQuickMsgNow(text4, color);
+					MyScreen.addQuickMsgNow(serverText, color);
 					return;
 				}
 				if (type8 == 3)
@@ -769,7 +769,7 @@ public class GlobalMessageHandler : IMessageHandler
 						typeQuest2 = msg.reader().readByte();
 						btnText2 = msg.reader().readUTF();
 					}
-					AutoHidePopup.gI().start(idQuest2, typeQuest2, text4, btnText2, timeWait);
+					AutoHidePopup.gI().start(idQuest2, typeQuest2, serverText, btnText2, timeWait);
 					return;
 				}
 				// Before the modal popup, an open MsgPopup is closed and a fade overlay is
@@ -782,8 +782,8 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					Canvas.currentPopup = null;
 				}
-				InfoPopup.startOK(text4);
-				Out.printLine("SERVER_POPUP: " + text4);
+				InfoPopup.startOK(serverText);
+				Out.printLine("SERVER_POPUP: " + serverText);
 				return;
 			}
 			case -25:
@@ -1000,7 +1000,7 @@ public class GlobalMessageHandler : IMessageHandler
 						int idAvatar3 = msg.reader().readInt();
 						// Sizes travel as shorts in hundredths, read as x, y, z. For example, 150
 						// gives a scale of 1.5 on that axis.
-						Vector3 size3 = new Vector3((float)msg.reader().readShort() / 100f, (float)msg.reader().readShort() / 100f, (float)msg.reader().readShort() / 100f);
+						Vector3 size3 = new Vector3(msg.reader().readShort() / 100f, msg.reader().readShort() / 100f, msg.reader().readShort() / 100f);
 						ActionManager.setSizePlayer(idAvatar3, size3);
 						return;
 					}
@@ -1035,7 +1035,7 @@ public class GlobalMessageHandler : IMessageHandler
 						for (int n = 0; n < size6; n++)
 						{
 							int idAvatar6 = msg.reader().readInt();
-							Vector3 size7 = new Vector3((float)msg.reader().readShort() / 100f, (float)msg.reader().readShort() / 100f, (float)msg.reader().readShort() / 100f);
+							Vector3 size7 = new Vector3(msg.reader().readShort() / 100f, msg.reader().readShort() / 100f, msg.reader().readShort() / 100f);
 							ActionManager.setSizePlayer(idAvatar6, size7);
 						}
 						return;
@@ -1198,11 +1198,11 @@ public class GlobalMessageHandler : IMessageHandler
 					Canvas.currentDialog = null;
 				}
 				Out.printLine("GET_REQUEST_REGISTER");
-				string text3 = msg.reader().readUTF();
-				Out.printLine("content Request:" + text3);
+				string smsContent = msg.reader().readUTF();
+				Out.printLine("content Request:" + smsContent);
 				string nPhone = msg.reader().readUTF();
 				Out.printLine("numberPhone:" + nPhone);
-				Main.sendSMS(text3, nPhone, null, null);
+				Main.sendSMS(smsContent, nPhone, null, null);
 				return;
 			}
 			case -69:
@@ -1229,8 +1229,8 @@ public class GlobalMessageHandler : IMessageHandler
 				InfoPopup.end();
 				if (type7 == 0)
 				{
-					string text7 = msg.reader().readUTF();
-					InfoPopup.startRequestLinkAccount(text7);
+					string requestText = msg.reader().readUTF();
+					InfoPopup.startRequestLinkAccount(requestText);
 				}
 				if (type7 == 1)
 				{
@@ -1285,24 +1285,24 @@ public class GlobalMessageHandler : IMessageHandler
 			case -24:
 			{
 				int idAvatar9 = msg.reader().readInt();
-				string text9 = msg.reader().readUTF();
-				string text10 = msg.reader().readUTF();
-				string text11 = msg.reader().readUTF();
+				string name = msg.reader().readUTF();
+				string chatText = msg.reader().readUTF();
+				string priorityText = msg.reader().readUTF();
 				sbyte typeInvite2 = msg.reader().readByte();
 				// The third text takes priority over the second when it is not empty.
-				if (!text11.Equals(string.Empty))
+				if (!priorityText.Equals(string.Empty))
 				{
-					ChatScreen.gI().addPlayer(idAvatar9, text9, text11, isMe: false, null, typeInvite2);
+					ChatScreen.gI().addPlayer(idAvatar9, name, priorityText, isMe: false, null, typeInvite2);
 				}
 				else
 				{
-					ChatScreen.gI().addPlayer(idAvatar9, text9, text10, isMe: false, null, typeInvite2);
+					ChatScreen.gI().addPlayer(idAvatar9, name, chatText, isMe: false, null, typeInvite2);
 				}
 				return;
 			}
 			case -17:
 			{
-				string text6 = msg.reader().readUTF();
+				string messageText = msg.reader().readUTF();
 				sbyte type6 = 0;
 				sbyte size16 = 20;
 				int color7 = 0;
@@ -1318,7 +1318,7 @@ public class GlobalMessageHandler : IMessageHandler
 					waitToStart = msg.reader().readBool();
 					noteRect = new Vector2(msg.reader().readShort(), msg.reader().readShort());
 				}
-				MyScreen.addMessFromSV(text6, type6, size16, color7, waitToStart, noteRect);
+				MyScreen.addMessFromSV(messageText, type6, size16, color7, waitToStart, noteRect);
 				return;
 			}
 			case -41:
@@ -1331,7 +1331,7 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					DownloadData.listMusicNew.removeAllElements();
 					short sizeNewMusic = msg.reader().readShort();
-					for (int num21 = 0; num21 < sizeNewMusic; num21++)
+					for (int i = 0; i < sizeNewMusic; i++)
 					{
 						short idMusic11 = msg.reader().readShort();
 						DownloadData.listMusicNew.addElement(idMusic11);
@@ -1343,11 +1343,11 @@ public class GlobalMessageHandler : IMessageHandler
 				sbyte sizeGroup = msg.reader().readByte();
 				string[] gName = new string[sizeGroup];
 				MyVector[] gList = new MyVector[sizeGroup];
-				for (sbyte i2 = 0; i2 < sizeGroup; i2++)
+				for (sbyte i = 0; i < sizeGroup; i++)
 				{
-					gList[i2] = new MyVector();
+					gList[i] = new MyVector();
 					string groupName = msg.reader().readUTF();
-					gName[i2] = groupName;
+					gName[i] = groupName;
 					short size11 = msg.reader().readShort();
 					for (short j = 0; j < size11; j++)
 					{
@@ -1363,7 +1363,7 @@ public class GlobalMessageHandler : IMessageHandler
 							m.infoEvent = infoEvent2;
 							m.nameSingerConvert = ResGame.ConvertVN(m.nameSinger);
 							m.nameSongConvert = ResGame.ConvertVN(m.name);
-							gList[i2].addElement(m);
+							gList[i].addElement(m);
 						}
 					}
 				}
@@ -1390,10 +1390,10 @@ public class GlobalMessageHandler : IMessageHandler
 					GameData.listTypeMusic.addElement(t);
 				}
 				short numFilter = msg.reader().readShort();
-				for (short m2 = 0; m2 < numFilter; m2++)
+				for (short i = 0; i < numFilter; i++)
 				{
 					short idMusic3 = msg.reader().readShort();
-					MusicInfo m3 = GameData.getMusicInfo(idMusic3);
+					MusicInfo music = GameData.getMusicInfo(idMusic3);
 					sbyte sizeFilter = msg.reader().readByte();
 					// Filter bytes are always consumed, but they are stored only for known songs.
 					sbyte[] idF = new sbyte[sizeFilter];
@@ -1401,9 +1401,9 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						idF[n] = msg.reader().readByte();
 					}
-					if (m3 != null)
+					if (music != null)
 					{
-						m3.idFilter = idF;
+						music.idFilter = idF;
 					}
 				}
 				// Any other type leaves the city and beach lists unchanged.
@@ -1431,8 +1431,8 @@ public class GlobalMessageHandler : IMessageHandler
 				Out.Log("type Face: " + type5);
 				if (type5 == 0)
 				{
-					string text5 = msg.reader().readUTF();
-					InfoPopup.startRequestLinkAccountFaceBook(text5);
+					string requestText = msg.reader().readUTF();
+					InfoPopup.startRequestLinkAccountFaceBook(requestText);
 				}
 				if (type5 == 1)
 				{
@@ -1471,7 +1471,7 @@ public class GlobalMessageHandler : IMessageHandler
 				int idAvatar7 = msg.reader().readInt();
 				// Positions arrive as whole-unit shorts, x then y then z. No scaling is applied,
 				// unlike the hundredths used for sizes in case -15.
-				Vector3 position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+				Vector3 position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				sbyte action = msg.reader().readByte();
 				short timeMove2 = msg.reader().readShort();
 				GameScr.gI().onMove(idAvatar7, position, action, timeMove2);
@@ -1534,7 +1534,7 @@ public class GlobalMessageHandler : IMessageHandler
 					ava4.addSeri(seri);
 				}
 				ava4.isJoin = true;
-				ava4.position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+				ava4.position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				ava4.setMoveStandAction(msg.reader().readShort());
 				ava4.action = ava4.STAND_ACTION_CURRENT;
 				ava4.setFirDirect(msg.reader().readShort());
@@ -1612,7 +1612,7 @@ public class GlobalMessageHandler : IMessageHandler
 				else
 				{
 					sbyte typeGift = msg.reader().readByte();
-					Vector3 position2 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position2 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					short angle2 = msg.reader().readShort();
 					sbyte type11 = msg.reader().readByte();
 					short action4 = msg.reader().readShort();
@@ -1626,7 +1626,7 @@ public class GlobalMessageHandler : IMessageHandler
 				int idPlayer11 = msg.reader().readInt();
 				int idgift = msg.reader().readInt();
 				sbyte type12 = msg.reader().readByte();
-				Vector3 position3 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+				Vector3 position3 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				short idEmo2 = msg.reader().readShort();
 				short action5 = msg.reader().readShort();
 				GameScr.gI().onActionInterract(idPlayer11, idgift, action5, position3, idEmo2);
@@ -1645,7 +1645,7 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					player = msg.reader().readShort();
 					gift = msg.reader().readShort();
-					pos = new Vector2((float)msg.reader().readShort(), (float)msg.reader().readShort());
+					pos = new Vector2(msg.reader().readShort(), msg.reader().readShort());
 				}
 				int h = -1;
 				if (msg.reader().available() > 0)
@@ -1665,8 +1665,8 @@ public class GlobalMessageHandler : IMessageHandler
 					int idAvatarInvite = msg.reader().readInt();
 					int hp = msg.reader().readInt();
 					short action6 = msg.reader().readShort();
-					string text13 = msg.reader().readUTF();
-					GameScr.gI().onInvitePlayAction(idAvatarInvited, idAvatarInvite, hp, action6, text13);
+					string inviteText = msg.reader().readUTF();
+					GameScr.gI().onInvitePlayAction(idAvatarInvited, idAvatarInvite, hp, action6, inviteText);
 				}
 				return;
 			}
@@ -1676,7 +1676,7 @@ public class GlobalMessageHandler : IMessageHandler
 				sbyte type13 = msg.reader().readByte();
 				short idModel7 = msg.reader().readShort();
 				sbyte angle3 = msg.reader().readByte();
-				Vector3 position4 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+				Vector3 position4 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				// Dynamic objects. Type 3 adds interaction texts, 0 and 1 add nothing extra, and 2
 				// adds an emotion flag, an icon and a list of interaction points. Other types read
 				// nothing more and add no object.
@@ -1719,9 +1719,9 @@ public class GlobalMessageHandler : IMessageHandler
 					short idIcon = msg.reader().readShort();
 					int size18 = msg.reader().readByte();
 					MyVector interacts = new MyVector();
-					for (int num18 = 0; num18 < size18; num18++)
+					for (int i = 0; i < size18; i++)
 					{
-						Vector3 pos2 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+						Vector3 pos2 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 						interacts.addElement(pos2);
 					}
 					DynamicObject dn7 = new DynamicObject(idNPC4, type13, idModel7, angle3, position4, isEmotion, idIcon, interacts);
@@ -1772,7 +1772,7 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				if (type15 == 100)
 				{
-					Vector3 position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					Load.moveDynamicObj(idNPC3, position);
 					return;
 				}
@@ -1793,7 +1793,7 @@ public class GlobalMessageHandler : IMessageHandler
 				// Optional position, defaulting to Vector3.zero.
 				if (msg.reader().available() > 0)
 				{
-					p = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					p = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 				}
 				MyScreen.onWeather(type, idA, param, time, p);
 				return;
@@ -1808,31 +1808,31 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					short param4 = msg.reader().readShort();
 					short id26 = msg.reader().readShort();
-					string text14 = msg.reader().readUTF();
-					GameScr.gI().onChangeLV(idPlayer13, type16, param4, id26, text14);
+					string info = msg.reader().readUTF();
+					GameScr.gI().onChangeLV(idPlayer13, type16, param4, id26, info);
 				}
 				else if (type16 == 3 || type16 == 4)
 				{
 					sbyte type17 = msg.reader().readByte();
 					int time3 = 0;
-					int num25 = 0;
+					int count = 0;
 					// Duration and count are sent only when type17 is 0; otherwise both stay 0.
 					if (type17 == 0)
 					{
 						time3 = msg.reader().readInt();
-						num25 = msg.reader().readInt();
+						count = msg.reader().readInt();
 					}
 					if (Canvas.avatar.ID == idPlayer13)
 					{
-						Canvas.avatar.CreateLevelUpParticle(time3, num25, type16, is11: false, type17);
+						Canvas.avatar.CreateLevelUpParticle(time3, count, type16, is11: false, type17);
 					}
 				}
 				return;
 			}
 			case -51:
 			{
-				string text3 = msg.reader().readUTF();
-				string id11 = msg.reader().readUTF();
+				string popupText = msg.reader().readUTF();
+				string url = msg.reader().readUTF();
 				// Same popup cleanup as in case -10.
 				if (Canvas.currentPopup == MsgPopup.gI())
 				{
@@ -1842,8 +1842,8 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					Canvas.currentPopup = null;
 				}
-				InfoPopup.startServerPopupURL(text3, id11);
-				Out.Log("SERVER_POPUP_URL: " + text3 + " " + id11);
+				InfoPopup.startServerPopupURL(popupText, url);
+				Out.Log("SERVER_POPUP_URL: " + popupText + " " + url);
 				return;
 			}
 			case -53:
@@ -1855,14 +1855,14 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					sbyte sizeQuest3 = msg.reader().readByte();
 					QuestSrc.listQuest = new MyVector();
-					for (int num17 = 0; num17 < sizeQuest3; num17++)
+					for (int i = 0; i < sizeQuest3; i++)
 					{
 						MainQuest main = new MainQuest();
 						main.idMainQuest = msg.reader().readByte();
 						main.name = msg.reader().readUTF();
 						main.listQuestDetail = new MyVector();
 						short sizeSubQuest = msg.reader().readShort();
-						for (int num18 = 0; num18 < sizeSubQuest; num18++)
+						for (int j = 0; j < sizeSubQuest; j++)
 						{
 							DetailQuest dt = new DetailQuest();
 							dt.id = msg.reader().readShort();
@@ -1886,7 +1886,7 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte sizeReward = msg.reader().readByte();
 					Image[] imgIcon = new Image[sizeReward];
 					string[] descIcon = new string[sizeReward];
-					for (int num21 = 0; num21 < sizeReward; num21++)
+					for (int i = 0; i < sizeReward; i++)
 					{
 						sbyte type18 = msg.reader().readByte();
 						// Reward icon sources: 0-3 come from house icon data, 4 from part icons,
@@ -1901,33 +1901,33 @@ public class GlobalMessageHandler : IMessageHandler
 						{
 							short id18 = msg.reader().readShort();
 							byte[] dataIconHouse11 = Canvas.gamedata.getDataIconHouse(id18);
-							imgIcon[num21] = Image.createImage(dataIconHouse11);
-							descIcon[num21] = msg.reader().readUTF();
+							imgIcon[i] = Image.createImage(dataIconHouse11);
+							descIcon[i] = msg.reader().readUTF();
 							break;
 						}
 						case 4:
 						{
 							short id19 = msg.reader().readShort();
 							IconPartInfo icon2 = GameData.getIconPartInfo(id19);
-							imgIcon[num21] = icon2.image();
-							descIcon[num21] = msg.reader().readUTF();
+							imgIcon[i] = icon2.image();
+							descIcon[i] = msg.reader().readUTF();
 							break;
 						}
 						case 5:
 						{
 							short id16 = msg.reader().readShort();
 							ItemInventory item = GameData.getItemInventoryInfo(id16);
-							imgIcon[num21] = item.getImage();
-							descIcon[num21] = msg.reader().readUTF();
+							imgIcon[i] = item.getImage();
+							descIcon[i] = msg.reader().readUTF();
 							break;
 						}
 						}
 					}
 					// The detail is matched by both main-quest id and detail id. Only the first
 					// main quest with that id is searched.
-					for (int num22 = 0; num22 < QuestSrc.listQuest.size(); num22++)
+					for (int i = 0; i < QuestSrc.listQuest.size(); i++)
 					{
-						MainQuest p = (MainQuest)QuestSrc.listQuest.elementAt(num22);
+						MainQuest p = (MainQuest)QuestSrc.listQuest.elementAt(i);
 						if (idMain3 != p.idMainQuest)
 						{
 							continue;
@@ -1959,17 +1959,17 @@ public class GlobalMessageHandler : IMessageHandler
 					}
 					sbyte idMain = msg.reader().readByte();
 					short idDetail = msg.reader().readShort();
-					for (int num20 = 0; num20 < QuestSrc.listQuest.size(); num20++)
+					for (int i = 0; i < QuestSrc.listQuest.size(); i++)
 					{
-						MainQuest p2 = (MainQuest)QuestSrc.listQuest.elementAt(num20);
-						if (idMain != p2.idMainQuest)
+						MainQuest quest = (MainQuest)QuestSrc.listQuest.elementAt(i);
+						if (idMain != quest.idMainQuest)
 						{
 							continue;
 						}
-						for (int num19 = 0; num19 < p2.listQuestDetail.size(); num19++)
+						for (int j = 0; j < quest.listQuestDetail.size(); j++)
 						{
-							DetailQuest d2 = (DetailQuest)p2.listQuestDetail.elementAt(num19);
-							if (d2.id == idDetail)
+							DetailQuest detail = (DetailQuest)quest.listQuestDetail.elementAt(j);
+							if (detail.id == idDetail)
 							{
 								// The state byte is read only for the matching detail. 1 shows
 								// MyTT.bandanhannv with the quest name and sets process 1, 2 sets
@@ -1977,16 +1977,16 @@ public class GlobalMessageHandler : IMessageHandler
 								sbyte numOpen2 = msg.reader().readByte();
 								if (numOpen2 == 1)
 								{
-									InfoPopup.startOK(MyTT.bandanhannv + " " + d2.name + ".");
-									d2.process = 1;
+									InfoPopup.startOK(MyTT.bandanhannv + " " + detail.name + ".");
+									detail.process = 1;
 								}
 								else if (numOpen2 == 2)
 								{
-									d2.process = 3;
+									detail.process = 3;
 								}
 								else if (numOpen2 == 3)
 								{
-									d2.process = 0;
+									detail.process = 0;
 								}
 								GlobalService.gI().getQuest(1, idMain, idDetail);
 							}
@@ -2002,7 +2002,7 @@ public class GlobalMessageHandler : IMessageHandler
 				// them is optional and keeps the default mode and type.
 				sbyte sizeWin3 = msg.reader().readByte();
 				MyVector winMale = new MyVector();
-				for (int num16 = 0; num16 < sizeWin3; num16++)
+				for (int i = 0; i < sizeWin3; i++)
 				{
 					DanceScr.InfoAnimWinLose animWinMale = new DanceScr.InfoAnimWinLose();
 					animWinMale.mode = 0;
@@ -2013,7 +2013,7 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				sbyte sizeLose3 = msg.reader().readByte();
 				MyVector loseMale = new MyVector();
-				for (int num15 = 0; num15 < sizeLose3; num15++)
+				for (int i = 0; i < sizeLose3; i++)
 				{
 					DanceScr.InfoAnimWinLose animLoseMale = new DanceScr.InfoAnimWinLose();
 					animLoseMale.mode = 0;
@@ -2024,7 +2024,7 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				sbyte sizeWin4 = msg.reader().readByte();
 				MyVector winFemale = new MyVector();
-				for (int num14 = 0; num14 < sizeWin4; num14++)
+				for (int i = 0; i < sizeWin4; i++)
 				{
 					DanceScr.InfoAnimWinLose animWinFeMale = new DanceScr.InfoAnimWinLose();
 					animWinFeMale.mode = 1;
@@ -2035,20 +2035,20 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				sbyte sizeLose5 = msg.reader().readByte();
 				MyVector loseFemale = new MyVector();
-				for (int num13 = 0; num13 < sizeLose5; num13++)
+				for (int i = 0; i < sizeLose5; i++)
 				{
-					DanceScr.InfoAnimWinLose animWinFeMale2 = new DanceScr.InfoAnimWinLose();
-					animWinFeMale2.mode = 1;
-					animWinFeMale2.type = 1;
-					animWinFeMale2.IDAnim = msg.reader().readShort();
-					animWinFeMale2.perCentPlay = msg.reader().readShort();
-					loseFemale.addElement(animWinFeMale2);
+					DanceScr.InfoAnimWinLose animLoseFeMale = new DanceScr.InfoAnimWinLose();
+					animLoseFeMale.mode = 1;
+					animLoseFeMale.type = 1;
+					animLoseFeMale.IDAnim = msg.reader().readShort();
+					animLoseFeMale.perCentPlay = msg.reader().readShort();
+					loseFemale.addElement(animLoseFeMale);
 				}
 				MyVector animDrawn = new MyVector();
 				if (msg.reader().available() > 0)
 				{
 					short sizeDrawn = msg.reader().readShort();
-					for (int num11 = 0; num11 < sizeDrawn; num11++)
+					for (int i = 0; i < sizeDrawn; i++)
 					{
 						DanceScr.InfoAnimWinLose animInfoDrawn = new DanceScr.InfoAnimWinLose();
 						animInfoDrawn.IDAnim = msg.reader().readShort();
@@ -2066,15 +2066,15 @@ public class GlobalMessageHandler : IMessageHandler
 				sbyte length = msg.reader().readByte();
 				sbyte size17 = msg.reader().readByte();
 				MyVector items = new MyVector();
-				for (sbyte num10 = 0; num10 < size17; num10++)
+				for (sbyte i = 0; i < size17; i++)
 				{
-					ItemInventory item2 = new ItemInventory();
-					item2.ID = msg.reader().readShort();
-					item2.name = msg.reader().readUTF();
+					ItemInventory item = new ItemInventory();
+					item.ID = msg.reader().readShort();
+					item.name = msg.reader().readUTF();
 					// The icon id is set to the item id.
-					item2.IDIcon = item2.ID;
-					item2.getImage();
-					items.addElement(item2);
+					item.IDIcon = item.ID;
+					item.getImage();
+					items.addElement(item);
 				}
 				MenuNPC.gI().startAt(idNPC2, items, typeMenu, length);
 				return;
@@ -2139,10 +2139,10 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				case 1:
 				{
-					sbyte type2 = msg.reader().readByte();
-					Image[] imgIcon = new Image[type2];
-					Vector2[] listItem = new Vector2[type2];
-					for (sbyte j = 0; j < type2; j++)
+					sbyte sizeIcon = msg.reader().readByte();
+					Image[] imgIcon = new Image[sizeIcon];
+					Vector2[] listItem = new Vector2[sizeIcon];
+					for (sbyte j = 0; j < sizeIcon; j++)
 					{
 						sbyte idType2 = msg.reader().readByte();
 						short idItem = msg.reader().readShort();
@@ -2182,7 +2182,7 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					sbyte idItemCurse = msg.reader().readByte();
 					InfoPopup.endWaitTime();
-					string text8 = msg.reader().readUTF();
+					string resultText = msg.reader().readUTF();
 					// The reward icon is optional. Without it the result is shown with no image
 					// and item id 0.
 					if (msg.reader().available() > 0)
@@ -2209,16 +2209,16 @@ public class GlobalMessageHandler : IMessageHandler
 						}
 						case 5:
 						{
-							ItemInventory item2 = GameData.getItemInventoryInfo(idItemNote);
-							imgIcon2 = item2.getImage();
+							ItemInventory item = GameData.getItemInventoryInfo(idItemNote);
+							imgIcon2 = item.getImage();
 							break;
 						}
 						}
-						RotateItemScr.gI().showRotateGiftForPlayer(idItemCurse, text8, imgIcon2, idItemNote);
+						RotateItemScr.gI().showRotateGiftForPlayer(idItemCurse, resultText, imgIcon2, idItemNote);
 					}
 					else
 					{
-						RotateItemScr.gI().showRotateGiftForPlayer(idItemCurse, text8, null, 0);
+						RotateItemScr.gI().showRotateGiftForPlayer(idItemCurse, resultText, null, 0);
 					}
 					break;
 				}
@@ -2228,8 +2228,8 @@ public class GlobalMessageHandler : IMessageHandler
 					RotateItemScr.gI().RecoverButtonSpin();
 					RotateItemScr.gI().isRotateItem = false;
 					InfoPopup.endWaitTime();
-					string text6 = msg.reader().readUTF();
-					InfoPopup.startOK(text6);
+					string message = msg.reader().readUTF();
+					InfoPopup.startOK(message);
 					break;
 				}
 				case 4:
@@ -2256,18 +2256,18 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte sizeTop = msg.reader().readByte();
 					sbyte[] id4 = new sbyte[sizeTop];
 					string[] name2 = new string[sizeTop];
-					for (short num7 = 0; num7 < sizeTop; num7++)
+					for (short i = 0; i < sizeTop; i++)
 					{
-						id4[num7] = msg.reader().readByte();
-						name2[num7] = msg.reader().readUTF();
+						id4[i] = msg.reader().readByte();
+						name2[i] = msg.reader().readUTF();
 					}
 					TopScr.gI().onListTop(id4, name2);
 				}
 				else if (TopScr.listTopPlayer != null)
 				{
-					for (int num12 = 0; num12 < TopScr.listTopPlayer.size(); num12++)
+					for (int topIndex = 0; topIndex < TopScr.listTopPlayer.size(); topIndex++)
 					{
-						ListTopPlayerInfo top = (ListTopPlayerInfo)TopScr.listTopPlayer.elementAt(num12);
+						ListTopPlayerInfo top = (ListTopPlayerInfo)TopScr.listTopPlayer.elementAt(topIndex);
 						if (top.ID != id21)
 						{
 							continue;
@@ -2368,12 +2368,12 @@ public class GlobalMessageHandler : IMessageHandler
 					idTabEmotion[j] = msg.reader().readShort();
 				}
 				sbyte size2_ = msg.reader().readByte();
-				sbyte[] id13 = new sbyte[size2_];
-				for (int num23 = 0; num23 < id13.Length; num23++)
+				sbyte[] idTitles = new sbyte[size2_];
+				for (int i = 0; i < idTitles.Length; i++)
 				{
-					id13[num23] = msg.reader().readByte();
+					idTitles[i] = msg.reader().readByte();
 				}
-				Avatar.idTitle = id13;
+				Avatar.idTitle = idTitles;
 				Canvas.avatar.idTabEmotion = idTabEmotion;
 				Canvas.avatar.updateListEmotion();
 				return;
@@ -2383,7 +2383,7 @@ public class GlobalMessageHandler : IMessageHandler
 				MyVector list = new MyVector();
 				sbyte size9 = msg.reader().readByte();
 				Out.Log("INFO_1ST " + size9);
-				for (int num9 = 0; num9 < size9; num9++)
+				for (int i = 0; i < size9; i++)
 				{
 					Load.oneSTinfo us = new Load.oneSTinfo();
 					us.IDmap = msg.reader().readShort();
@@ -2393,13 +2393,13 @@ public class GlobalMessageHandler : IMessageHandler
 					us.action = msg.reader().readShort();
 					us.type = msg.reader().readByte();
 					us.IDTexture = msg.reader().readShort();
-					us.position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					us.position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					us.gender = msg.reader().readByte();
 					sbyte size22 = msg.reader().readByte();
 					us.listPart = new short[size22];
-					for (int num10 = 0; num10 < size22; num10++)
+					for (int j = 0; j < size22; j++)
 					{
-						us.listPart[num10] = msg.reader().readShort();
+						us.listPart[j] = msg.reader().readShort();
 					}
 					list.addElement(us);
 				}
@@ -2421,7 +2421,7 @@ public class GlobalMessageHandler : IMessageHandler
 					// the food popup, 1 the tool kit, 2 and 3 a shop scene.
 					ItemKitDiag.gI().listIDTabSell = new MyVector();
 					FoodShopPopup.gI().listIDTabSell = new MyVector();
-					for (int num24 = 0; num24 < numSell; num24++)
+					for (int i = 0; i < numSell; i++)
 					{
 						sbyte idTab = msg.reader().readByte();
 						ItemKitDiag.gI().listIDTabSell.addElement(idTab);
@@ -2486,8 +2486,8 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				else if (task == 2)
 				{
-					string text2 = msg.reader().readUTF();
-					InfoPopup.startOK(text2);
+					string message = msg.reader().readUTF();
+					InfoPopup.startOK(message);
 				}
 				return;
 			}
@@ -2502,16 +2502,16 @@ public class GlobalMessageHandler : IMessageHandler
 				// gems, and 5-6 to the third list; other ids are read and dropped.
 				if (size13 > 0)
 				{
-					for (int num4 = 0; num4 < size13; num4++)
+					for (int i = 0; i < size13; i++)
 					{
 						sbyte id9 = msg.reader().readByte();
 						string name2 = msg.reader().readUTF();
 						string time2 = msg.reader().readUTF();
 						string priceMoney2 = msg.reader().readUTF();
-						string info2 = msg.reader().readUTF();
+						string info = msg.reader().readUTF();
 						string msg2 = msg.reader().readUTF();
 						Out.Log("Money " + id9 + " " + name2 + " " + time2);
-						MoneyItem mon = new MoneyItem(id9, name2, time2, priceMoney2, info2, msg2);
+						MoneyItem mon = new MoneyItem(id9, name2, time2, priceMoney2, info, msg2);
 						if (id9 == 1 || id9 == 2)
 						{
 							listCoin.addElement(mon);
@@ -2536,10 +2536,10 @@ public class GlobalMessageHandler : IMessageHandler
 				// The purchase is consumed before any message is shown, and an empty message shows
 				// nothing.
 				InAppManager.consumeProduct(productId, info);
-				string msg3 = msg.reader().readUTF();
-				if (msg3 != string.Empty)
+				string message = msg.reader().readUTF();
+				if (message != string.Empty)
 				{
-					InfoPopup.startOK(msg3);
+					InfoPopup.startOK(message);
 				}
 				return;
 			}
@@ -2628,8 +2628,8 @@ public class GlobalMessageHandler : IMessageHandler
 					float scale = msg.reader().readByte() / 100f;
 					short _axisY = msg.reader().readShort();
 					short angle = msg.reader().readShort();
-					Vector3 pos = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					Vector3 size10 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 pos = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					Vector3 size10 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					VideoManager.PlayVideo3D(typePlay, idVideoTV, url, scale, _axisY, angle, pos, size10);
 				}
 				return;
@@ -2739,9 +2739,9 @@ public class GlobalMessageHandler : IMessageHandler
 				string textQuest2 = msg.reader().readUTF();
 				sbyte sizeMenu = msg.reader().readByte();
 				string[] menuSelect = new string[sizeMenu];
-				for (sbyte num26 = 0; num26 < sizeMenu; num26++)
+				for (sbyte i = 0; i < sizeMenu; i++)
 				{
-					menuSelect[num26] = msg.reader().readUTF();
+					menuSelect[i] = msg.reader().readUTF();
 				}
 				PopupQuestSv.startQuestCafe(idAvatarSend, type21, textQuest2, menuSelect);
 				return;
@@ -2755,8 +2755,8 @@ public class GlobalMessageHandler : IMessageHandler
 				if (task == 0)
 				{
 					sbyte type = msg.reader().readByte();
-					string text2 = msg.reader().readUTF();
-					InfoPopup.createClan(text2, task, type);
+					string message = msg.reader().readUTF();
+					InfoPopup.createClan(message, task, type);
 				}
 				else if (task == 1)
 				{
@@ -2786,9 +2786,9 @@ public class GlobalMessageHandler : IMessageHandler
 					else
 					{
 						// A logo with no icon data falls back to the first frame of emotion 0.
-						EmotionInfo info = GameData.getEmotionInfo(0);
-						info.loadImage();
-						ClanScr.clanFocus.iconClan = info.img[0];
+						EmotionInfo emotion = GameData.getEmotionInfo(0);
+						emotion.loadImage();
+						ClanScr.clanFocus.iconClan = emotion.img[0];
 					}
 					ClanScr.clanFocus.nameClan = msg.reader().readUTF();
 					ClanScr.clanFocus.nameOwner = msg.reader().readUTF();
@@ -2849,12 +2849,12 @@ public class GlobalMessageHandler : IMessageHandler
 						Out.Log("loi du lieu clan");
 						break;
 					}
-					short idClan3 = msg.reader().readShort();
-					if (idClan3 == 0)
+					short clanCount = msg.reader().readShort();
+					if (clanCount == 0)
 					{
 						ClanScr.gI().isNoClanOnSv = true;
 					}
-					for (int num19 = 0; num19 < idClan3; num19++)
+					for (int i = 0; i < clanCount; i++)
 					{
 						Clan clan = new Clan();
 						clan.idClan = msg.reader().readShort();
@@ -2866,9 +2866,9 @@ public class GlobalMessageHandler : IMessageHandler
 						}
 						else
 						{
-							EmotionInfo info2 = GameData.getEmotionInfo(0);
-							info2.loadImage();
-							clan.iconClan = info2.img[0];
+							EmotionInfo emotion = GameData.getEmotionInfo(0);
+							emotion.loadImage();
+							clan.iconClan = emotion.img[0];
 						}
 						clan.nameOwner = msg.reader().readUTF();
 						clan.nameClan = msg.reader().readUTF();
@@ -2918,7 +2918,7 @@ public class GlobalMessageHandler : IMessageHandler
 					int idAvatarInvited = msg.reader().readInt();
 					int addCoin = msg.reader().readInt();
 					int addGem = msg.reader().readInt();
-					string text4 = msg.reader().readUTF();
+					string message = msg.reader().readUTF();
 					// The contribution is added to the clan totals, and to the player's own member
 					// row, only when the open clan is the player's.
 					if (ClanScr.clanFocus != null && ClanScr.clanFocus.idClan == Canvas.avatar.idClan)
@@ -2940,15 +2940,15 @@ public class GlobalMessageHandler : IMessageHandler
 							}
 						}
 					}
-					InfoPopup.startOK(text4);
+					InfoPopup.startOK(message);
 				}
 				else if (task == 6)
 				{
 					sbyte task3 = msg.reader().readByte();
 					if (task3 == 0)
 					{
-						string text6 = msg.reader().readUTF();
-						InfoPopup.confirmLeaveClan(text6);
+						string confirmText = msg.reader().readUTF();
+						InfoPopup.confirmLeaveClan(confirmText);
 					}
 					else if (task3 == 1)
 					{
@@ -2961,17 +2961,17 @@ public class GlobalMessageHandler : IMessageHandler
 				else if (task == 7)
 				{
 					string name3 = msg.reader().readUTF();
-					string info3 = msg.reader().readUTF();
+					string chatText = msg.reader().readUTF();
 					sbyte typeInvite = msg.reader().readByte();
-					if (!info3.Equals(string.Empty))
+					if (!chatText.Equals(string.Empty))
 					{
 						if (Canvas.avatar.name == name3)
 						{
-							ChatScreen.gI().addPlayer(-11, name3, info3, isMe: true, null, typeInvite);
+							ChatScreen.gI().addPlayer(-11, name3, chatText, isMe: true, null, typeInvite);
 						}
 						else
 						{
-							ChatScreen.gI().addPlayer(-11, name3, info3, isMe: false, null, typeInvite);
+							ChatScreen.gI().addPlayer(-11, name3, chatText, isMe: false, null, typeInvite);
 						}
 					}
 				}
@@ -3010,8 +3010,8 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte task2 = msg.reader().readByte();
 					if (task2 == 0)
 					{
-						string text7 = msg.reader().readUTF();
-						InfoPopup.confirmDestroyClan(text7);
+						string confirmText = msg.reader().readUTF();
+						InfoPopup.confirmDestroyClan(confirmText);
 						break;
 					}
 					if (task2 == 1)
@@ -3049,7 +3049,7 @@ public class GlobalMessageHandler : IMessageHandler
 					break;
 				case 2:
 				{
-					sbyte check = cmd2 = msg.reader().readByte();
+					sbyte check = msg.reader().readByte();
 					DanceScr.EMU_numPerEmu = check;
 					DanceScr.EMU_checkPer = true;
 					break;
@@ -3086,12 +3086,12 @@ public class GlobalMessageHandler : IMessageHandler
 				if (Canvas.avatar != null && Canvas.avatar.ID == idAvatar5)
 				{
 					Canvas.avatar.removePartAll();
-					for (int num27 = 0; num27 < size19; num27++)
+					for (int i = 0; i < size19; i++)
 					{
-						ItemPart part5 = GameData.getPart(msg.reader().readShort());
-						if (part5 != null)
+						ItemPart itemPart = GameData.getPart(msg.reader().readShort());
+						if (itemPart != null)
 						{
-							SeriPart ser3 = new SeriPart(part5.ID, part5.zOrder);
+							SeriPart ser3 = new SeriPart(itemPart.ID, itemPart.zOrder);
 							ser3.sub_Cmd = 1;
 							ser3.isGet = false;
 							Canvas.avatar.addSeriPartFromSv(ser3);
@@ -3102,10 +3102,10 @@ public class GlobalMessageHandler : IMessageHandler
 						// The byte is skipped. The short after it plays a look-at-clothes action
 						// only while the avatar is standing idle and not waiting for an action.
 						msg.reader().readByte();
-						short num28 = msg.reader().readShort();
-						if (num28 > 0 && Canvas.avatar.action == Canvas.avatar.STAND_ACTION_CURRENT && !Canvas.avatar.isWaitForAction)
+						short lookAction = msg.reader().readShort();
+						if (lookAction > 0 && Canvas.avatar.action == Canvas.avatar.STAND_ACTION_CURRENT && !Canvas.avatar.isWaitForAction)
 						{
-							Canvas.avatar.playActionLookClothes(num28);
+							Canvas.avatar.playActionLookClothes(lookAction);
 						}
 					}
 					// The effect block is optional and is read only when ReadParticleUpgrade is
@@ -3115,16 +3115,16 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						break;
 					}
-					for (int num27 = 0; num27 < size19; num27++)
+					for (int i = 0; i < size19; i++)
 					{
-						short id27 = msg.reader().readShort();
-						int num29 = msg.reader().readByte();
-						SeriPart ser3 = Canvas.avatar.getSeriByID(id27);
+						short idPart = msg.reader().readShort();
+						int numP = msg.reader().readByte();
+						SeriPart ser3 = Canvas.avatar.getSeriByID(idPart);
 						if (ser3 != null)
 						{
-							ser3.particalUpgrade = new ParticalInfo[num29];
+							ser3.particalUpgrade = new ParticalInfo[numP];
 						}
-						for (int num12 = 0; num12 < num29; num12++)
+						for (int j = 0; j < numP; j++)
 						{
 							sbyte t = msg.reader().readByte();
 							short idDa3 = msg.reader().readShort();
@@ -3143,13 +3143,13 @@ public class GlobalMessageHandler : IMessageHandler
 										ItemPart legPart2 = GameData.getPart(ser3.idPart);
 										if (legPart2 != null)
 										{
-											ser3.particalUpgrade[num12] = GameData.getUpdateParticleIBuyRock(idDa3, legPart2.zOrder);
+											ser3.particalUpgrade[j] = GameData.getUpdateParticleIBuyRock(idDa3, legPart2.zOrder);
 										}
 									}
 								}
 								else if (t == 1)
 								{
-									ser3.particalUpgrade[num12] = GameData.getUpdateParticleInfo(idDa3);
+									ser3.particalUpgrade[j] = GameData.getUpdateParticleInfo(idDa3);
 								}
 							}
 						}
@@ -3163,12 +3163,12 @@ public class GlobalMessageHandler : IMessageHandler
 						break;
 					}
 					ava3.removePartAll();
-					for (int num23 = 0; num23 < size19; num23++)
+					for (int i = 0; i < size19; i++)
 					{
-						ItemPart part6 = GameData.getPart(msg.reader().readShort());
-						if (part6 != null)
+						ItemPart itemPart = GameData.getPart(msg.reader().readShort());
+						if (itemPart != null)
 						{
-							SeriPart ser2 = new SeriPart(part6.ID, part6.zOrder);
+							SeriPart ser2 = new SeriPart(itemPart.ID, itemPart.zOrder);
 							ser2.sub_Cmd = 1;
 							ser2.isGet = false;
 							ava3.addSeriPartFromSv(ser2);
@@ -3177,26 +3177,26 @@ public class GlobalMessageHandler : IMessageHandler
 					if (msg.reader().available() > 0)
 					{
 						msg.reader().readByte();
-						short num24 = msg.reader().readShort();
-						if (num24 > 0 && ava3.action == ava3.STAND_ACTION_CURRENT && !ava3.isWaitForAction)
+						short lookAction = msg.reader().readShort();
+						if (lookAction > 0 && ava3.action == ava3.STAND_ACTION_CURRENT && !ava3.isWaitForAction)
 						{
-							ava3.playActionLookClothes(num24);
+							ava3.playActionLookClothes(lookAction);
 						}
 					}
 					if (msg.reader().available() <= 0 || !SeriPart.ReadParticleUpgrade)
 					{
 						break;
 					}
-					for (int num23 = 0; num23 < size19; num23++)
+					for (int i = 0; i < size19; i++)
 					{
-						short id21 = msg.reader().readShort();
-						int num25 = msg.reader().readByte();
-						SeriPart ser2 = ava3.getSeriByID(id21);
+						short idPart = msg.reader().readShort();
+						int numP = msg.reader().readByte();
+						SeriPart ser2 = ava3.getSeriByID(idPart);
 						if (ser2 != null)
 						{
-							ser2.particalUpgrade = new ParticalInfo[num25];
+							ser2.particalUpgrade = new ParticalInfo[numP];
 						}
-						for (int j = 0; j < num25; j++)
+						for (int j = 0; j < numP; j++)
 						{
 							sbyte t2 = msg.reader().readByte();
 							short idDa2 = msg.reader().readShort();
@@ -3236,10 +3236,10 @@ public class GlobalMessageHandler : IMessageHandler
 				short size14 = msg.reader().readShort();
 				SeriPart[] avatarSPart = new SeriPart[size14];
 				string[] utf = new string[size14];
-				for (int num17 = 0; num17 < size14; num17++)
+				for (int i = 0; i < size14; i++)
 				{
-					avatarSPart[num17] = new SeriPart(msg.reader().readShort());
-					utf[num17] = msg.reader().readUTF();
+					avatarSPart[i] = new SeriPart(msg.reader().readShort());
+					utf[i] = msg.reader().readUTF();
 					if (!SeriPart.ReadParticleUpgrade)
 					{
 						continue;
@@ -3249,7 +3249,7 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						continue;
 					}
-					avatarSPart[num17].particalUpgrade = new ParticalInfo[numP];
+					avatarSPart[i].particalUpgrade = new ParticalInfo[numP];
 					for (int j = 0; j < numP; j++)
 					{
 						sbyte t = msg.reader().readByte();
@@ -3259,31 +3259,31 @@ public class GlobalMessageHandler : IMessageHandler
 							materialUpdateInfo material = GameData.getMaterialUpdateInfo(idDa);
 							if (material != null)
 							{
-								if (avatarSPart[num17].listRock == null)
+								if (avatarSPart[i].listRock == null)
 								{
-									avatarSPart[num17].listRock = new MyVector();
+									avatarSPart[i].listRock = new MyVector();
 								}
-								avatarSPart[num17].listRock.addElement(idDa);
-								ItemPart legPart = GameData.getPart(avatarSPart[num17].idPart);
+								avatarSPart[i].listRock.addElement(idDa);
+								ItemPart legPart = GameData.getPart(avatarSPart[i].idPart);
 								if (legPart != null)
 								{
-									avatarSPart[num17].particalUpgrade[j] = GameData.getUpdateParticleIBuyRock(idDa, legPart.zOrder);
+									avatarSPart[i].particalUpgrade[j] = GameData.getUpdateParticleIBuyRock(idDa, legPart.zOrder);
 								}
 							}
 						}
 						else if (t == 1)
 						{
-							avatarSPart[num17].particalUpgrade[j] = GameData.getUpdateParticleInfo(idDa);
+							avatarSPart[i].particalUpgrade[j] = GameData.getUpdateParticleInfo(idDa);
 						}
 					}
 				}
 				short sizePartN2 = msg.reader().readShort();
 				SeriPart[] partN = new SeriPart[sizePartN2];
 				string[] utfN2 = new string[sizePartN2];
-				for (int num30 = 0; num30 < sizePartN2; num30++)
+				for (int i = 0; i < sizePartN2; i++)
 				{
-					partN[num30] = new SeriPart(msg.reader().readShort());
-					utfN2[num30] = msg.reader().readUTF();
+					partN[i] = new SeriPart(msg.reader().readShort());
+					utfN2[i] = msg.reader().readUTF();
 					if (!SeriPart.ReadParticleUpgrade)
 					{
 						continue;
@@ -3293,7 +3293,7 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						continue;
 					}
-					partN[num30].particalUpgrade = new ParticalInfo[numP2];
+					partN[i].particalUpgrade = new ParticalInfo[numP2];
 					for (int n = 0; n < numP2; n++)
 					{
 						sbyte t3 = msg.reader().readByte();
@@ -3303,28 +3303,28 @@ public class GlobalMessageHandler : IMessageHandler
 							materialUpdateInfo material2 = GameData.getMaterialUpdateInfo(idDa3);
 							if (material2 != null)
 							{
-								if (partN[num30].listRock == null)
+								if (partN[i].listRock == null)
 								{
-									partN[num30].listRock = new MyVector();
+									partN[i].listRock = new MyVector();
 								}
-								partN[num30].listRock.addElement(idDa3);
-								ItemPart legPart2 = GameData.getPart(partN[num30].idPart);
+								partN[i].listRock.addElement(idDa3);
+								ItemPart legPart2 = GameData.getPart(partN[i].idPart);
 								if (legPart2 != null)
 								{
-									partN[num30].particalUpgrade[n] = GameData.getUpdateParticleIBuyRock(idDa3, legPart2.zOrder);
+									partN[i].particalUpgrade[n] = GameData.getUpdateParticleIBuyRock(idDa3, legPart2.zOrder);
 								}
 							}
 						}
 						else if (t3 == 1)
 						{
-							partN[num30].particalUpgrade[n] = GameData.getUpdateParticleInfo(idDa3);
+							partN[i].particalUpgrade[n] = GameData.getUpdateParticleInfo(idDa3);
 						}
 					}
 				}
 				Canvas.avatar.setDefaultCloth(avatarSPart, partN);
-				MyVector myVector = new MyVector();
+				MyVector items = new MyVector();
 				short size20 = msg.reader().readShort();
-				for (int num31 = 0; num31 < size20; num31++)
+				for (int i = 0; i < size20; i++)
 				{
 					ItemInventory item = new ItemInventory();
 					item.ID = msg.reader().readShort();
@@ -3343,49 +3343,49 @@ public class GlobalMessageHandler : IMessageHandler
 						item.askQuestion = itemInfo.askQuestion;
 						item.getImage();
 						item.typeItem = 0;
-						myVector.addElement(item);
+						items.addElement(item);
 					}
 				}
 				short sizeNPC2 = msg.reader().readShort();
-				for (int num32 = 0; num32 < sizeNPC2; num32++)
+				for (int i = 0; i < sizeNPC2; i++)
 				{
-					ItemInventory item2 = new ItemInventory();
-					item2.ID = msg.reader().readShort();
-					item2.IDInfo = msg.reader().readShort();
-					item2.count = msg.reader().readShort();
-					item2.leftTime = msg.reader().readUTF();
+					ItemInventory npcItem = new ItemInventory();
+					npcItem.ID = msg.reader().readShort();
+					npcItem.IDInfo = msg.reader().readShort();
+					npcItem.count = msg.reader().readShort();
+					npcItem.leftTime = msg.reader().readUTF();
 					// typeItem marks the source: 0 item, 1 NPC item, 2 timed item.
-					item2.typeItem = 1;
-					myVector.addElement(item2);
+					npcItem.typeItem = 1;
+					items.addElement(npcItem);
 				}
 				short sizeExcelItem = msg.reader().readShort();
-				for (int num33 = 0; num33 < sizeExcelItem; num33++)
+				for (int i = 0; i < sizeExcelItem; i++)
 				{
-					ItemInventory item3 = new ItemInventory();
-					item3.ID = msg.reader().readShort();
-					item3.IDInfo = msg.reader().readShort();
-					item3.typeItem = 2;
-					item3.status = msg.reader().readByte();
+					ItemInventory timedItem = new ItemInventory();
+					timedItem.ID = msg.reader().readShort();
+					timedItem.IDInfo = msg.reader().readShort();
+					timedItem.typeItem = 2;
+					timedItem.status = msg.reader().readByte();
 					// Status 0 carries a time text and the remaining open time. Status 1 carries
 					// the remaining time and the gem price to open now. Other values carry nothing
 					// more.
-					if (item3.status == 0)
+					if (timedItem.status == 0)
 					{
-						item3.leftTime = msg.reader().readUTF();
-						item3.timeLeftOpen = msg.reader().readInt();
+						timedItem.leftTime = msg.reader().readUTF();
+						timedItem.timeLeftOpen = msg.reader().readInt();
 					}
-					else if (item3.status == 1)
+					else if (timedItem.status == 1)
 					{
-						item3.timeLeftOpen = msg.reader().readInt();
-						item3.priceGemOpenQuick = msg.reader().readShort();
+						timedItem.timeLeftOpen = msg.reader().readInt();
+						timedItem.priceGemOpenQuick = msg.reader().readShort();
 					}
-					myVector.addElement(item3);
+					items.addElement(timedItem);
 				}
 				if (Canvas.currentScreen == ProfileScr.gI())
 				{
 					ProfileScr.gI().avaTarget.setDefaultCloth(avatarSPart, partN);
 				}
-				InventoryScr.gI().openContain(avatarSPart, utf, partN, utfN2, myVector);
+				InventoryScr.gI().openContain(avatarSPart, utf, partN, utfN2, items);
 				break;
 			}
 			case -52:
@@ -3447,12 +3447,12 @@ public class GlobalMessageHandler : IMessageHandler
 				sbyte myFarmPercentLevel = msg.reader().readByte();
 				short violaEuroLevel = msg.reader().readShort();
 				sbyte type13 = msg.reader().readByte();
-				string text8 = msg.reader().readString();
+				string info = msg.reader().readString();
 				int id26 = msg.reader().readInt();
 				if (ava2.playerObj == null)
 				{
 					sbyte numPart2 = msg.reader().readByte();
-					for (int num2 = 0; num2 < numPart2; num2++)
+					for (int i = 0; i < numPart2; i++)
 					{
 						SeriPart ser = new SeriPart(msg.reader().readShort());
 						ser.sub_Cmd = 1;
@@ -3498,7 +3498,7 @@ public class GlobalMessageHandler : IMessageHandler
 					// When the avatar already has a scene object, its part ids are read and
 					// discarded.
 					sbyte numP3 = msg.reader().readByte();
-					for (int num3 = 0; num3 < numP3; num3++)
+					for (int i = 0; i < numP3; i++)
 					{
 						msg.reader().readShort();
 					}
@@ -3529,7 +3529,7 @@ public class GlobalMessageHandler : IMessageHandler
 					ProfileScr.gI().listAffect = new MyVector();
 					ProfileScr.gI().sTitle = msg.reader().readUTF();
 					sbyte sizeHealthU = msg.reader().readByte();
-					for (sbyte i2 = 0; i2 < sizeHealthU; i2++)
+					for (sbyte i = 0; i < sizeHealthU; i++)
 					{
 						HealthInfo h = new HealthInfo();
 						short idImg = msg.reader().readShort();
@@ -3620,7 +3620,7 @@ public class GlobalMessageHandler : IMessageHandler
 				{
 					MenuLeft.oldScreen = Canvas.currentScreen;
 				}
-				ProfileScr.gI().GetProfileAvatar(ava2, myFarmLevel, myFarmPercentLevel, violaEuroLevel, type13, text8, id26, id27, total2, typeUser, starting);
+				ProfileScr.gI().GetProfileAvatar(ava2, myFarmLevel, myFarmPercentLevel, violaEuroLevel, type13, info, id26, id27, total2, typeUser, starting);
 				// The pet block is optional and is read after the profile is built. Pet fields
 				// follow only when the id is above 0.
 				if (msg.reader().available() > 0)
@@ -3635,7 +3635,7 @@ public class GlobalMessageHandler : IMessageHandler
 						PetManager.petInfo.name = msg.reader().readUTF();
 						PetManager.petInfo.IDtexture = msg.reader().readShort();
 						PetManager.petInfo.IDParticle = msg.reader().readShort();
-						PetManager.petInfo.size = (float)(int)msg.reader().readByte() / 20f;
+						PetManager.petInfo.size = msg.reader().readByte() / 20f;
 						PetManager.petInfo.ACT_STAND = msg.reader().readShort();
 						Out.Log("PET PROFILE: " + idPetMain3 + " " + idPetInfo);
 					}
@@ -3661,8 +3661,8 @@ public class GlobalMessageHandler : IMessageHandler
 					int idNPC7 = msg.reader().readInt();
 					int idPlayer14 = msg.reader().readInt();
 					short idModel8 = msg.reader().readShort();
-					Vector3 position5 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					Vector3 size22 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position5 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					Vector3 size22 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					short action9 = msg.reader().readShort();
 					short idEmotion = msg.reader().readShort();
 					short animInteractNPC = msg.reader().readShort();
@@ -3679,8 +3679,8 @@ public class GlobalMessageHandler : IMessageHandler
 					int idNPC8 = msg.reader().readInt();
 					int idPlayer15 = msg.reader().readInt();
 					short actionNPC = msg.reader().readShort();
-					Vector3 positionNPC = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					Vector3 positionPlayer = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 positionNPC = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					Vector3 positionPlayer = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					short actInteractPlayer2 = msg.reader().readShort();
 					short timeInteract2 = msg.reader().readShort();
 					short deltTimeAutoExit2 = msg.reader().readShort();
@@ -3820,7 +3820,7 @@ public class GlobalMessageHandler : IMessageHandler
 			{
 				int idNPC4 = msg.reader().readInt();
 				sbyte type20 = msg.reader().readByte();
-				string text9 = msg.reader().readUTF();
+				string promptText = msg.reader().readUTF();
 				sbyte sizeAnswer = msg.reader().readByte();
 				string[] nameAnswer = new string[sizeAnswer];
 				sbyte[] sizeText = new sbyte[sizeAnswer];
@@ -3829,7 +3829,7 @@ public class GlobalMessageHandler : IMessageHandler
 					nameAnswer[i] = msg.reader().readUTF();
 					sizeText[i] = msg.reader().readByte();
 				}
-				TextFieldPopup.gI().start(text9, sizeText, idNPC4, type20, nameAnswer);
+				TextFieldPopup.gI().start(promptText, sizeText, idNPC4, type20, nameAnswer);
 				return;
 			}
 			case -76:
@@ -3979,12 +3979,12 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte size23 = msg.reader().readByte();
 					// Up to four icon ids in fixed order: clan, rank, ring, VIP. An id of 0 or
 					// less clears that icon.
-					for (sbyte task2 = 0; task2 < size23; task2++)
+					for (sbyte iconSlot = 0; iconSlot < size23; iconSlot++)
 					{
 						short idConvert = msg.reader().readShort();
 						if (idConvert > 0)
 						{
-							switch (task2)
+							switch (iconSlot)
 							{
 							case 0:
 							{
@@ -4020,7 +4020,7 @@ public class GlobalMessageHandler : IMessageHandler
 						}
 						else
 						{
-							switch (task2)
+							switch (iconSlot)
 							{
 							case 0:
 								exAva.imgClan = null;
@@ -4141,7 +4141,7 @@ public class GlobalMessageHandler : IMessageHandler
 					sbyte size2 = msg.reader().readByte();
 					for (sbyte i = 0; i < size2; i++)
 					{
-						listPlayer.addElement((object)msg.reader().readInt());
+						listPlayer.addElement(msg.reader().readInt());
 					}
 					string name2 = msg.reader().readUTF();
 					sbyte size3 = msg.reader().readByte();
@@ -4157,37 +4157,37 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				else if (task == 2)
 				{
-					ActionGiftInfo info2 = new ActionGiftInfo();
-					info2.IDidol = msg.reader().readInt();
-					info2.action = msg.reader().readShort();
-					info2.Item = msg.reader().readShort();
-					info2.angleAction = msg.reader().readShort();
-					info2.posStart = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info2.posAction = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info2.posEnd = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info2.deleteWhenEnd = msg.reader().readBool();
-					info2.IDuser = msg.reader().readInt();
-					info2.name = msg.reader().readUTF();
-					info2.gender = msg.reader().readByte();
-					info2.typeMove = msg.reader().readByte();
+					ActionGiftInfo actionGift = new ActionGiftInfo();
+					actionGift.IDidol = msg.reader().readInt();
+					actionGift.action = msg.reader().readShort();
+					actionGift.Item = msg.reader().readShort();
+					actionGift.angleAction = msg.reader().readShort();
+					actionGift.posStart = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					actionGift.posAction = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					actionGift.posEnd = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					actionGift.deleteWhenEnd = msg.reader().readBool();
+					actionGift.IDuser = msg.reader().readInt();
+					actionGift.name = msg.reader().readUTF();
+					actionGift.gender = msg.reader().readByte();
+					actionGift.typeMove = msg.reader().readByte();
 					int size5 = msg.reader().readByte();
-					info2.listPart = new MyVector();
+					actionGift.listPart = new MyVector();
 					for (int k = 0; k < size5; k++)
 					{
-						info2.listPart.addElement(msg.reader().readShort());
+						actionGift.listPart.addElement(msg.reader().readShort());
 					}
-					info2.IDclan = msg.reader().readShort();
-					info2.IDImgclan = msg.reader().readShort();
-					info2.IDImgRank = msg.reader().readShort();
-					info2.IDImgring = msg.reader().readShort();
-					info2.IDImgVip = msg.reader().readShort();
-					info2.nameColor = msg.reader().readInt();
-					info2.chatColor = msg.reader().readInt();
-					info2.type = msg.reader().readByte();
-					info2.action2 = msg.reader().readShort();
+					actionGift.IDclan = msg.reader().readShort();
+					actionGift.IDImgclan = msg.reader().readShort();
+					actionGift.IDImgRank = msg.reader().readShort();
+					actionGift.IDImgring = msg.reader().readShort();
+					actionGift.IDImgVip = msg.reader().readShort();
+					actionGift.nameColor = msg.reader().readInt();
+					actionGift.chatColor = msg.reader().readInt();
+					actionGift.type = msg.reader().readByte();
+					actionGift.action2 = msg.reader().readShort();
 					// The type that was sent is overwritten with 0.
-					info2.type = 0;
-					TopIdolManager.addActionGift(info2);
+					actionGift.type = 0;
+					TopIdolManager.addActionGift(actionGift);
 				}
 				else if (task == 3)
 				{
@@ -4205,30 +4205,30 @@ public class GlobalMessageHandler : IMessageHandler
 				}
 				else if (task == 5)
 				{
-					ActionGiftInfo info3 = new ActionGiftInfo();
-					info3.type = 10;
-					info3.IDuser = msg.reader().readInt();
-					info3.name = msg.reader().readUTF();
-					info3.gender = msg.reader().readByte();
-					info3.typeMove = msg.reader().readByte();
+					ActionGiftInfo actionGift = new ActionGiftInfo();
+					actionGift.type = 10;
+					actionGift.IDuser = msg.reader().readInt();
+					actionGift.name = msg.reader().readUTF();
+					actionGift.gender = msg.reader().readByte();
+					actionGift.typeMove = msg.reader().readByte();
 					int size6 = msg.reader().readByte();
-					info3.listPart = new MyVector();
+					actionGift.listPart = new MyVector();
 					for (int m = 0; m < size6; m++)
 					{
-						info3.listPart.addElement(msg.reader().readShort());
+						actionGift.listPart.addElement(msg.reader().readShort());
 					}
-					info3.IDclan = msg.reader().readShort();
-					info3.IDImgclan = msg.reader().readShort();
-					info3.IDImgRank = msg.reader().readShort();
-					info3.IDImgring = msg.reader().readShort();
-					info3.IDImgVip = msg.reader().readShort();
-					info3.nameColor = msg.reader().readInt();
-					info3.chatColor = msg.reader().readInt();
-					info3.IDidol = msg.reader().readInt();
-					info3.posStart = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info3.posAction = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					info3.posEnd = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
-					TopIdolManager.addActionGift(info3);
+					actionGift.IDclan = msg.reader().readShort();
+					actionGift.IDImgclan = msg.reader().readShort();
+					actionGift.IDImgRank = msg.reader().readShort();
+					actionGift.IDImgring = msg.reader().readShort();
+					actionGift.IDImgVip = msg.reader().readShort();
+					actionGift.nameColor = msg.reader().readInt();
+					actionGift.chatColor = msg.reader().readInt();
+					actionGift.IDidol = msg.reader().readInt();
+					actionGift.posStart = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					actionGift.posAction = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					actionGift.posEnd = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
+					TopIdolManager.addActionGift(actionGift);
 				}
 				return;
 			}
@@ -4250,7 +4250,7 @@ public class GlobalMessageHandler : IMessageHandler
 					break;
 				}
 				sbyte sizeData2 = msg.reader().readByte();
-				for (int task = 0; task < sizeData2; task++)
+				for (int i = 0; i < sizeData2; i++)
 				{
 					sbyte typeCaptcha = msg.reader().readByte();
 					sbyte id26 = msg.reader().readByte();
@@ -4359,9 +4359,9 @@ public class GlobalMessageHandler : IMessageHandler
 					}
 					sbyte sizeTextInput = msg.reader().readByte();
 					string[] textInput = new string[sizeTextInput];
-					for (int j2 = 0; j2 < sizeTextInput; j2++)
+					for (int i = 0; i < sizeTextInput; i++)
 					{
-						textInput[j2] = msg.reader().readUTF();
+						textInput[i] = msg.reader().readUTF();
 					}
 					CustomInfoTabPopup.gI().start(1, IDrequest, title3, typeSelect, typeValue, minValue, typeInput2, nameSelect, idImg, type21, texture, textInput);
 				}
@@ -4461,7 +4461,7 @@ public class GlobalMessageHandler : IMessageHandler
 								data3 = Canvas.gamedata.getDataTexturePar(idImg);
 								if (data3 == null)
 								{
-									Canvas.gamedata.removeVersionMissingBundle(-8, idImg + string.Empty);
+									Canvas.gamedata.removeVersionMissingBundle(DownloadData.TYPE_TEX_PAR, idImg + string.Empty);
 								}
 							}
 							else if (typeImg == 2)
@@ -4469,7 +4469,7 @@ public class GlobalMessageHandler : IMessageHandler
 								data3 = Canvas.gamedata.getDataIconHouse(idImg);
 								if (data3 == null)
 								{
-									Canvas.gamedata.removeVersionMissingBundle(-5, idImg + string.Empty);
+									Canvas.gamedata.removeVersionMissingBundle(DownloadData.TYPE_HOUSE_ICON, idImg + string.Empty);
 								}
 							}
 							if (data3 != null)
@@ -4520,8 +4520,8 @@ public class GlobalMessageHandler : IMessageHandler
 					// The old compass items are deleted before the list is replaced.
 					for (int i = 0; i < CompassScr.listLocationItem.size(); i++)
 					{
-						LocationItem item2 = (LocationItem)CompassScr.listLocationItem.elementAt(i);
-						item2.delete();
+						LocationItem oldItem = (LocationItem)CompassScr.listLocationItem.elementAt(i);
+						oldItem.delete();
 					}
 					CompassScr.listLocationItem.removeAllElements();
 					sbyte size2 = msg.reader().readByte();
@@ -4577,15 +4577,15 @@ public class GlobalMessageHandler : IMessageHandler
 						// An id not yet in the list is added as a new item.
 						if (!check)
 						{
-							LocationItem item2 = new LocationItem();
-							item2.IDitem = id;
-							item2.typeItem = msg.reader().readByte();
-							item2.IDimg = msg.reader().readShort();
-							item2.nameItem = msg.reader().readUTF();
-							item2.latitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
-							item2.longtitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
-							item2.loadItem();
-							CompassScr.listLocationItem.addElement(item2);
+							LocationItem newItem = new LocationItem();
+							newItem.IDitem = id;
+							newItem.typeItem = msg.reader().readByte();
+							newItem.IDimg = msg.reader().readShort();
+							newItem.nameItem = msg.reader().readUTF();
+							newItem.latitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
+							newItem.longtitude = float.Parse(msg.reader().readUTF(), CultureInfo.InvariantCulture);
+							newItem.loadItem();
+							CompassScr.listLocationItem.addElement(newItem);
 						}
 					}
 				}
@@ -4678,13 +4678,13 @@ public class GlobalMessageHandler : IMessageHandler
 						pet.IDParticle = msg.reader().readShort();
 						// Pet size and speed travel as a signed byte in twentieths. For example,
 						// 30 gives 1.5 and 20 gives 1.0, so the range is -6.4 to 6.35.
-						pet.size = (float)(int)msg.reader().readByte() / 20f;
-						pet.v = (float)(int)msg.reader().readByte() / 20f;
+						pet.size = msg.reader().readByte() / 20f;
+						pet.v = msg.reader().readByte() / 20f;
 						pet.typeMove = msg.reader().readByte();
 						pet.ACT_STAND = msg.reader().readShort();
 						pet.ACT_MOVE = msg.reader().readShort();
 						pet.isUse = msg.reader().readBool();
-						pet.position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+						pet.position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 						// The first pet marked in use becomes the main pet, unless the server
 						// names a nonzero main pet after the list.
 						if (pet.isUse && idPetUse == 0)
@@ -4724,13 +4724,13 @@ public class GlobalMessageHandler : IMessageHandler
 					pet2.name = msg.reader().readUTF();
 					pet2.IDtexture = msg.reader().readShort();
 					pet2.IDParticle = msg.reader().readShort();
-					pet2.size = (float)(int)msg.reader().readByte() / 20f;
-					pet2.v = (float)(int)msg.reader().readByte() / 20f;
+					pet2.size = msg.reader().readByte() / 20f;
+					pet2.v = msg.reader().readByte() / 20f;
 					pet2.typeMove = msg.reader().readByte();
 					pet2.ACT_STAND = msg.reader().readShort();
 					pet2.ACT_MOVE = msg.reader().readShort();
 					pet2.isUse = msg.reader().readBool();
-					pet2.position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					pet2.position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					short idPetOld = msg.reader().readShort();
 					// The replaced pet is hidden for the player's own avatar and deleted for
 					// others. Main-pet status moves to the new pet.
@@ -4786,7 +4786,7 @@ public class GlobalMessageHandler : IMessageHandler
 					Pet pet = PetManager.getPet(id17, idPet4);
 					if (pet != null)
 					{
-						float size21 = (float)(int)msg.reader().readByte() / 20f;
+						float size21 = msg.reader().readByte() / 20f;
 						if (pet.size != size21)
 						{
 							if (pet.modelObj != null)
@@ -4795,7 +4795,7 @@ public class GlobalMessageHandler : IMessageHandler
 							}
 							pet.size = size21;
 						}
-						pet.v = (float)(int)msg.reader().readByte() / 20f;
+						pet.v = msg.reader().readByte() / 20f;
 						pet.typeMove = msg.reader().readByte();
 						// Clearing curAction makes a standing or moving pet restart with the new
 						// ACT_STAND and ACT_MOVE.
@@ -4874,7 +4874,7 @@ public class GlobalMessageHandler : IMessageHandler
 					short idPet7 = msg.reader().readShort();
 					short actionP = msg.reader().readShort();
 					short action7 = msg.reader().readShort();
-					Vector3 position3 = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position3 = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					int idDynamic2 = msg.reader().readInt();
 					short idIteract = msg.reader().readShort();
 					PetManager.doActionPet(idPlayer6, idPet7, actionP, action7, position3, idDynamic2, idIteract);
@@ -4886,7 +4886,7 @@ public class GlobalMessageHandler : IMessageHandler
 					short idPet4 = msg.reader().readShort();
 					short actionP = msg.reader().readShort();
 					short action3 = msg.reader().readShort();
-					Vector3 position = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 position = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					int idDynamic = msg.reader().readInt();
 					short idIteract = msg.reader().readShort();
 					PetManager.onSetActionPet(idPlayer5, idPet4, actionP, action3, position, idDynamic, idIteract);
@@ -4910,7 +4910,7 @@ public class GlobalMessageHandler : IMessageHandler
 					{
 						sbyte typeMoveP = msg.reader().readByte();
 						short action6 = msg.reader().readShort();
-						Vector3 p = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+						Vector3 p = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 						pet4.onMove(typeMoveP, action6, p);
 					}
 					break;
@@ -4953,7 +4953,7 @@ public class GlobalMessageHandler : IMessageHandler
 					short idPet2 = msg.reader().readShort();
 					short type3 = msg.reader().readShort();
 					short idAction = msg.reader().readShort();
-					Vector3 pos = new Vector3((float)msg.reader().readShort(), (float)msg.reader().readShort(), (float)msg.reader().readShort());
+					Vector3 pos = new Vector3(msg.reader().readShort(), msg.reader().readShort(), msg.reader().readShort());
 					PetManager.onActionPet(idPlayer12, idPet2, type3, idAction, pos);
 					break;
 				}
@@ -4980,7 +4980,7 @@ public class GlobalMessageHandler : IMessageHandler
 					pet3.name = msg.reader().readUTF();
 					pet3.IDtexture = msg.reader().readShort();
 					pet3.IDParticle = msg.reader().readShort();
-					pet3.size = (float)(int)msg.reader().readByte() / 20f;
+					pet3.size = msg.reader().readByte() / 20f;
 					pet3.ACT_STAND = msg.reader().readShort();
 					short idInteractA = msg.reader().readShort();
 					short actionA = msg.reader().readShort();
@@ -5041,7 +5041,7 @@ public class GlobalMessageHandler : IMessageHandler
 						PetRacingScr.gI().listMoneyBet.removeAllElements();
 						PetRacingScr.gI().IDracing = msg.reader().readShort();
 						sbyte sizePet = msg.reader().readByte();
-						for (int num15 = 0; num15 < sizePet; num15++)
+						for (int i = 0; i < sizePet; i++)
 						{
 							PetRacingInfo pet = new PetRacingInfo();
 							pet.IDplayer = msg.reader().readInt();
@@ -5050,7 +5050,7 @@ public class GlobalMessageHandler : IMessageHandler
 							pet.name = msg.reader().readUTF();
 							pet.IDtexture = msg.reader().readShort();
 							pet.IDParticle = msg.reader().readShort();
-							pet.size = (float)(int)msg.reader().readByte() / 20f;
+							pet.size = msg.reader().readByte() / 20f;
 							pet.Thang = msg.reader().readByte();
 							pet.TyLe = msg.reader().readByte();
 							pet.PhongDo = msg.reader().readByte();
@@ -5071,7 +5071,7 @@ public class GlobalMessageHandler : IMessageHandler
 						}
 						PetRacingScr.gI().TypeMoney = msg.reader().readByte();
 						sbyte sizeMoneyBet = msg.reader().readByte();
-						for (int num11 = 0; num11 < sizeMoneyBet; num11++)
+						for (int i = 0; i < sizeMoneyBet; i++)
 						{
 							int dataMoney = msg.reader().readInt();
 							PetRacingScr.gI().listMoneyBet.addElement(dataMoney);
@@ -5103,7 +5103,7 @@ public class GlobalMessageHandler : IMessageHandler
 					PetRacingScr.gI().clearInfo();
 					int sizePetR = msg.reader().readByte();
 					Out.Log("sizePetR " + sizePetR);
-					for (int num18 = 0; num18 < sizePetR; num18++)
+					for (int i = 0; i < sizePetR; i++)
 					{
 						short IDpet4 = msg.reader().readShort();
 						Vector3 posRepair = new Vector3(msg.reader().readShort(), 0f, msg.reader().readShort());
@@ -5111,7 +5111,7 @@ public class GlobalMessageHandler : IMessageHandler
 						Vector3 posFinish = new Vector3(msg.reader().readShort(), 0f, msg.reader().readShort());
 						// Racing speeds are shorts in hundredths: 250 gives 2.5. Race positions
 						// carry only x and z; y is fixed at 0.
-						float vStart = (float)msg.reader().readShort() / 100f;
+						float vStart = msg.reader().readShort() / 100f;
 						PetRacingInfo pet2 = PetRacingScr.gI().getPetRacingInfo(IDpet4);
 						if (pet2 != null)
 						{
@@ -5122,11 +5122,11 @@ public class GlobalMessageHandler : IMessageHandler
 							pet2.vStart = vStart;
 						}
 						sbyte sizeScript = msg.reader().readByte();
-						for (int num17 = 0; num17 < sizeScript; num17++)
+						for (int j = 0; j < sizeScript; j++)
 						{
 							scriptRacing script2 = new scriptRacing();
 							script2.IDpet = IDpet4;
-							script2.v = (float)msg.reader().readShort() / 100f;
+							script2.v = msg.reader().readShort() / 100f;
 							script2.action = msg.reader().readShort();
 							// timeAction is a byte in twentieths: 10 gives 0.5.
 							script2.timeAction = msg.reader().readByte() / 20f;
@@ -5158,10 +5158,10 @@ public class GlobalMessageHandler : IMessageHandler
 					PetRacingScr.gI().nameTopPet = msg.reader().readUTF();
 					PetRacingScr.gI().listTopPet.removeAllElements();
 					sbyte size18 = msg.reader().readByte();
-					for (int num10 = 0; num10 < size18; num10++)
+					for (int i = 0; i < size18; i++)
 					{
-						string info2 = msg.reader().readUTF();
-						PetRacingScr.gI().listTopPet.addElement(info2);
+						string topEntry = msg.reader().readUTF();
+						PetRacingScr.gI().listTopPet.addElement(topEntry);
 					}
 					PetRacingScr.gI().showListTop();
 					return;

@@ -24,13 +24,13 @@ public class ReplayDanceScr : BackScr
 
 	private static int numRecord()
 	{
-		int num = 0;
+		int count = 0;
 		string saved = RMS.loadRMSString("replayDanceNum");
 		if (saved != null)
 		{
-			int.TryParse(saved, out num);
+			int.TryParse(saved, out count);
 		}
-		return num;
+		return count;
 	}
 
 	public override void show()
@@ -76,11 +76,11 @@ public class ReplayDanceScr : BackScr
 
 	public void saveRecordDance(RecordDance record)
 	{
-		int num = numRecord();
+		int index = numRecord();
 		DataOutputStream dos = new DataOutputStream();
 		record.write(dos);
-		RMS.saveRMS("replayDance" + num, dos.getData());
-		RMS.saveRMSString("replayDanceNum", (num + 1).ToString());
+		RMS.saveRMS("replayDance" + index, dos.getData());
+		RMS.saveRMSString("replayDanceNum", (index + 1).ToString());
 	}
 
 	public class RecordDance

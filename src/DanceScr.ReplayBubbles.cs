@@ -99,10 +99,10 @@ public partial class DanceScr : MyScreen
 			Avatar ava = getAvatarDance(IDuser);
 			if (ava != null)
 			{
-				ActionInfo action1 = GameData.getActionInfo(action);
-				if (action1.type == ActionInfo.Type_Face && action1.IDTextureBefore > 0)
+				ActionInfo actionInfo = GameData.getActionInfo(action);
+				if (actionInfo.type == ActionInfo.Type_Face && actionInfo.IDTextureBefore > 0)
 				{
-					ava.playFaceAni(action1.IDTextureBefore);
+					ava.playFaceAni(actionInfo.IDTextureBefore);
 				}
 			}
 		}
@@ -152,8 +152,8 @@ public partial class DanceScr : MyScreen
 				listPartMainCharBackup = new short[(Canvas.avatar.listPart.size())];
 				for (int j = 0; j < Canvas.avatar.listPart.size(); j++)
 				{
-					SeriPart seri1 = (SeriPart)Canvas.avatar.listPart.elementAt(j);
-					listPartMainCharBackup[j] = seri1.idPart;
+					SeriPart worn = (SeriPart)Canvas.avatar.listPart.elementAt(j);
+					listPartMainCharBackup[j] = worn.idPart;
 				}
 				Canvas.avatar.removePartAll();
 				for (int j = 0; j < record.listPart[i].size(); j++)
@@ -197,8 +197,8 @@ public partial class DanceScr : MyScreen
 		indexDokho = record.level;
 		DanceStyle = record.DanceStyle;
 		byte[] bank = record.arr;
-		Message msg1 = new Message(record.msg.command, record.msg.getDataReader());
-		LoadDataDance(record.idM, bank, msg1, record.danceMapIndex, record.waitMapIndex, record.idUser);
+		Message msg = new Message(record.msg.command, record.msg.getDataReader());
+		LoadDataDance(record.idM, bank, msg, record.danceMapIndex, record.waitMapIndex, record.idUser);
 		show();
 		// When the local player is not a dancer in the replay, their model is hidden and moved out
 		// of view.
@@ -368,7 +368,7 @@ public partial class DanceScr : MyScreen
 
 	public void doBackReplay()
 	{
-		curState = 3;
+		curState = FINISH;
 		timeLoading = 0;
 
 		for (int i = 0; i < listDancer.size(); i++)
@@ -408,18 +408,18 @@ public partial class DanceScr : MyScreen
 	/// <returns><c>true</c>, if is touch was checked, <c>false</c> otherwise.</returns>
 	/// <param name="ID">I.</param>
 	/// <param name="phase">Phase.</param>
-	/// <param name="x1">The first x coordinate.</param>
-	/// <param name="y1">The first y coordinate.</param>
+	/// <param name="touchX">The touch x coordinate.</param>
+	/// <param name="touchY">The touch y coordinate.</param>
 	/// <param name="dir">Dir.</param>
-	bool checkIsTouch(int ID, TouchPhase phase, int x1, int y1, int dir)
+	bool checkIsTouch(int ID, TouchPhase phase, int touchX, int touchY, int dir)
 	{
 		for (int i = 0; i < listTouchObj.size(); i++)
 		{
-			TouchObj obj = (TouchObj)listTouchObj.elementAt(i);
+			TouchObj touch = (TouchObj)listTouchObj.elementAt(i);
 			// A repeated touch-down from a finger already tracked returns true, so the caller
 			// drops it. A release forgets the finger. A new touch-down registers it here, before
 			// any bubble test.
-			if (obj.ID == ID)
+			if (touch.ID == ID)
 			{
 				if (phase == TouchPhase.Began)
 				{
@@ -434,13 +434,13 @@ public partial class DanceScr : MyScreen
 		}
 		if (phase == TouchPhase.Began)
 		{
-			TouchObj obj = new TouchObj();
-			obj.ID = ID;
-			obj.x = x1;
-			obj.y = y1;
-			obj.dir = dir;
-			obj.time = musik.audio.timeSamples;
-			listTouchObj.addElement(obj);
+			TouchObj touch = new TouchObj();
+			touch.ID = ID;
+			touch.x = touchX;
+			touch.y = touchY;
+			touch.dir = dir;
+			touch.time = musik.audio.timeSamples;
+			listTouchObj.addElement(touch);
 		}
 		return false;
 	}
@@ -450,15 +450,15 @@ public partial class DanceScr : MyScreen
 	/// <param name="ID">I.</param>
 	/// <param name="phase">Phase.</param>
 	/// <param name="isClear">If set to <c>true</c> is clear.</param>
-	/// <param name="x1">The first x coordinate.</param>
-	/// <param name="y1">The first y coordinate.</param>
+	/// <param name="touchX">The touch x coordinate.</param>
+	/// <param name="touchY">The touch y coordinate.</param>
 	/// <param name="dir">Dir.</param>
-	void setTouch(int ID, TouchPhase phase, bool isClear, int x1, int y1, int dir)
+	void setTouch(int ID, TouchPhase phase, bool isClear, int touchX, int touchY, int dir)
 	{
 		for (int i = 0; i < listTouchObj.size(); i++)
 		{
-			TouchObj obj = (TouchObj)listTouchObj.elementAt(i);
-			if (obj.ID == ID)
+			TouchObj touch = (TouchObj)listTouchObj.elementAt(i);
+			if (touch.ID == ID)
 			{
 				if (phase == TouchPhase.Began)
 				{
@@ -473,13 +473,13 @@ public partial class DanceScr : MyScreen
 		}
 		if (phase == TouchPhase.Began)
 		{
-			TouchObj obj = new TouchObj();
-			obj.ID = ID;
-			obj.x = x1;
-			obj.y = y1;
-			obj.dir = dir;
-			obj.time = musik.audio.timeSamples;
-			listTouchObj.addElement(obj);
+			TouchObj touch = new TouchObj();
+			touch.ID = ID;
+			touch.x = touchX;
+			touch.y = touchY;
+			touch.dir = dir;
+			touch.time = musik.audio.timeSamples;
+			listTouchObj.addElement(touch);
 		}
 	}
 	/// <summary>
@@ -492,13 +492,13 @@ public partial class DanceScr : MyScreen
 		Vector3 vec = Vector3.zero;
 		for (int i = 0; i < listTouchObj.size(); i++)
 		{
-			TouchObj obj = (TouchObj)listTouchObj.elementAt(i);
-			if (obj.ID == ID)
+			TouchObj touch = (TouchObj)listTouchObj.elementAt(i);
+			if (touch.ID == ID)
 			{
-				vec.x = obj.x;
-				vec.y = obj.y;
+				vec.x = touch.x;
+				vec.y = touch.y;
 				// The swipe direction travels in z. An unknown finger yields the zero vector.
-				vec.z = obj.dir;
+				vec.z = touch.dir;
 				return vec;
 			}
 		}
@@ -587,8 +587,8 @@ public partial class DanceScr : MyScreen
 		{
 			if (Canvas.isPointerDown || Canvas.isPointerRelease || Canvas.isPointerMove)
 			{
-				int x1 = Canvas.px;
-				int y1 = Canvas.py;
+				int touchX = Canvas.px;
+				int touchY = Canvas.py;
 
 				//swip tinh dir
 				int dir = -1;//toa do chua thay doi dir = -1
@@ -596,17 +596,17 @@ public partial class DanceScr : MyScreen
 				{
 					int xL = Canvas.pxL;
 					int yL = Canvas.pyL;
-					int deltaX = Mathf.Abs(x1 - xL);
-					int deltaY = Mathf.Abs(y1 - yL);
+					int deltaX = Mathf.Abs(touchX - xL);
+					int deltaY = Mathf.Abs(touchY - yL);
 					if (deltaX > rangeSlide || deltaY > rangeSlide)
 					{
-						Vector2 dirVector = new Vector2(x1, y1) - new Vector2(xL, yL);
+						Vector2 dirVector = new Vector2(touchX, touchY) - new Vector2(xL, yL);
 						// Vector2.Angle is unsigned (0 to 180), and y grows downward because it
 						// was flipped from screen space. So 180 minus the angle puts "up" at 0,
 						// and mirroring it for leftward moves gives a clockwise 0 to 360. A swipe
 						// right gives 90, dir 2; a swipe left gives 360 - 90 = 270, dir 6.
 						float angle = (180f - Vector2.Angle(Vector2.up, dirVector));
-						if (x1 < xL)
+						if (touchX < xL)
 						{
 							angle = 360f - angle;
 						}
@@ -640,28 +640,28 @@ public partial class DanceScr : MyScreen
 				}
 				if (myRecord != null && Canvas.currentScreen == me && phase != TouchPhase.Moved)
 				{
-					myRecord.addResutMainCharBubble(musik.audio.timeSamples, type, x1, y1, 99, curAnim, -1, dir, 0);
+					myRecord.addResutMainCharBubble(musik.audio.timeSamples, type, touchX, touchY, 99, curAnim, -1, dir, 0);
 				}
 				//________RECORD
-				if (checkIsTouch(1, phase, x1, y1, dir))
+				if (checkIsTouch(1, phase, touchX, touchY, dir))
 					return;
 
 				bool isSet = false;
-				int result = checkTouchBubble(phase, curAnim - 1, x1, y1, dir, 1);
+				int result = checkTouchBubble(phase, curAnim - 1, touchX, touchY, dir, 1);
 				if (result != NOT_TOUCH_BUBBLE)
 				{
 					isSet = true;
 				}
 				else
 				{
-					result = checkTouchBubble(phase, curAnim, x1, y1, dir, 1);
+					result = checkTouchBubble(phase, curAnim, touchX, touchY, dir, 1);
 					if (result != NOT_TOUCH_BUBBLE)
 					{
 						isSet = true;
 					}
 					else
 					{
-						result = checkTouchBubble(phase, curAnim + 1, x1, y1, dir, 1);
+						result = checkTouchBubble(phase, curAnim + 1, touchX, touchY, dir, 1);
 						if (result != NOT_TOUCH_BUBBLE)
 						{
 							isSet = true;
@@ -671,7 +671,7 @@ public partial class DanceScr : MyScreen
 
 				if (isSet)
 				{
-					setTouch(1, phase, false, x1, y1, dir);
+					setTouch(1, phase, false, touchX, touchY, dir);
 				}
 
 			}
@@ -686,11 +686,11 @@ public partial class DanceScr : MyScreen
 
 				if (touch.phase != TouchPhase.Began && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Moved)
 					continue;
-				int x1 = (int)ScaleGUI.scaleX(touch.position.x);
+				int touchX = (int)ScaleGUI.scaleX(touch.position.x);
 				// Flips y so it grows downward, as the bubble coordinates do.
-				int y1 = (int)ScaleGUI.scaleY((Screen.height - touch.position.y));
-				int xL = x1;
-				int yL = y1;
+				int touchY = (int)ScaleGUI.scaleY((Screen.height - touch.position.y));
+				int xL = touchX;
+				int yL = touchY;
 
 				// Only finger ids 0 to 10 keep a start position. Zero means none, and then the
 				// move is measured from the current point, so dir stays -1.
@@ -713,13 +713,13 @@ public partial class DanceScr : MyScreen
 				int dir = -1;// tọa độ ko thay đổi -> dir=-1
 				if (touch.phase != TouchPhase.Began)
 				{
-					int deltaX = Mathf.Abs(x1 - xL);
-					int deltaY = Mathf.Abs(y1 - yL);
+					int deltaX = Mathf.Abs(touchX - xL);
+					int deltaY = Mathf.Abs(touchY - yL);
 					if (deltaX > rangeSlide || deltaY > rangeSlide)
 					{
-						Vector2 dirVector = new Vector2(x1, y1) - new Vector2(xL, yL);
+						Vector2 dirVector = new Vector2(touchX, touchY) - new Vector2(xL, yL);
 						float angle = (180f - Vector2.Angle(Vector2.up, dirVector));
-						if (x1 < xL)
+						if (touchX < xL)
 						{
 							angle = 360f - angle;
 						}
@@ -739,28 +739,28 @@ public partial class DanceScr : MyScreen
 				}
 				if (myRecord != null && Canvas.currentScreen == me && touch.phase != TouchPhase.Moved)
 				{
-					myRecord.addResutMainCharBubble(musik.audio.timeSamples, type, x1, y1, touch.fingerId, curAnim, -1, dir, 0);
+					myRecord.addResutMainCharBubble(musik.audio.timeSamples, type, touchX, touchY, touch.fingerId, curAnim, -1, dir, 0);
 				}
 				//________RECORD
-				if (checkIsTouch(touch.fingerId, touch.phase, x1, y1, dir))
+				if (checkIsTouch(touch.fingerId, touch.phase, touchX, touchY, dir))
 					continue;
 
 				bool isSet = false;
-				int result = checkTouchBubble(touch.phase, curAnim - 1, x1, y1, dir, touch.fingerId);
+				int result = checkTouchBubble(touch.phase, curAnim - 1, touchX, touchY, dir, touch.fingerId);
 				if (result != NOT_TOUCH_BUBBLE)
 				{
 					isSet = true;
 				}
 				else
 				{
-					result = checkTouchBubble(touch.phase, curAnim, x1, y1, dir, touch.fingerId);
+					result = checkTouchBubble(touch.phase, curAnim, touchX, touchY, dir, touch.fingerId);
 					if (result != NOT_TOUCH_BUBBLE)
 					{
 						isSet = true;
 					}
 					else
 					{
-						result = checkTouchBubble(touch.phase, curAnim + 1, x1, y1, dir, touch.fingerId);
+						result = checkTouchBubble(touch.phase, curAnim + 1, touchX, touchY, dir, touch.fingerId);
 						if (result != NOT_TOUCH_BUBBLE)
 						{
 							isSet = true;
@@ -772,7 +772,7 @@ public partial class DanceScr : MyScreen
 				// it hit nothing.
 				if (isSet || type == 12)
 				{
-					setTouch(touch.fingerId, touch.phase, false, x1, y1, dir);
+					setTouch(touch.fingerId, touch.phase, false, touchX, touchY, dir);
 				}
 				if (touch.fingerId >= 0 && touch.fingerId < 11)
 				{
@@ -1059,8 +1059,8 @@ public partial class DanceScr : MyScreen
 							//>>>>>>>>>RECORD
 							if (!isREPLAY && bub.touchResult != -1 && myRecord != null && Canvas.currentScreen == me)
 							{
-								Vector3 touch1 = getTouchPos(bub.touchID);
-								myRecord.addResutMainCharBubble(musik.audio.timeSamples, 14, (int)touch1.x, (int)touch1.y, bub.touchID, curAnim, bub.touchResult, (int)touch1.z, i + 1);
+								Vector3 touchPos = getTouchPos(bub.touchID);
+								myRecord.addResutMainCharBubble(musik.audio.timeSamples, 14, (int)touchPos.x, (int)touchPos.y, bub.touchID, curAnim, bub.touchResult, (int)touchPos.z, i + 1);
 							}
 							//_____RECORD
 						}
@@ -1086,8 +1086,8 @@ public partial class DanceScr : MyScreen
 						//>>>>>>>>>RECORD
 						if (!isREPLAY && bub.touchResult != -1 && myRecord != null && Canvas.currentScreen == me)
 						{
-							Vector3 touch1 = getTouchPos(bub.touchID);
-							myRecord.addResutMainCharBubble(musik.audio.timeSamples, 15, (int)touch1.x, (int)touch1.y, bub.touchID, curAnim, bub.touchResult, (int)touch1.z, i + 1);
+							Vector3 touchPos = getTouchPos(bub.touchID);
+							myRecord.addResutMainCharBubble(musik.audio.timeSamples, 15, (int)touchPos.x, (int)touchPos.y, bub.touchID, curAnim, bub.touchResult, (int)touchPos.z, i + 1);
 						}
 						//_____RECORD
 					}

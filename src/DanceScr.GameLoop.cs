@@ -7,12 +7,12 @@ using Random = UnityEngine.Random;
 
 public partial class DanceScr : MyScreen
 {
-	private void AddAnimationClip(GameObject obj, string nam, string namePath, float speed, bool loop, int gender)
+	private void AddAnimationClip(GameObject source, string nam, string namePath, float speed, bool loop, int gender)
 	{
-		Animation component = obj.GetComponent<Animation>();
-		if (component != null)
+		Animation anim = source.GetComponent<Animation>();
+		if (anim != null)
 		{
-			AnimationClip clip = component.GetClip(nam);
+			AnimationClip clip = anim.GetClip(nam);
 			if (clip != null)
 			{
 				if (loop)
@@ -56,7 +56,7 @@ public partial class DanceScr : MyScreen
 		}
 		// The source object is destroyed whether or not the clip was found, so callers must not
 		// use it after this call.
-		UnityEngine.Object.Destroy(obj);
+		UnityEngine.Object.Destroy(source);
 	}
 
 	public void onLoaded(int idPlayer)
@@ -122,7 +122,7 @@ public partial class DanceScr : MyScreen
 		// Play ends once subTimeAnim passes the last animation's start plus its length in beats.
 		// For example, timebegin 120, beat 8 and tempo 0.5 end play after 124 s. listAni must not
 		// be empty here.
-		if (this.isPlayMusicOnce && !this.isFinish && this.subTimeAnim > (float)this.listAni[this.listAni.Count - 1].timebegin + (float)this.listAni[this.listAni.Count - 1].beat * this.tempo)
+		if (this.isPlayMusicOnce && !this.isFinish && this.subTimeAnim > this.listAni[this.listAni.Count - 1].timebegin + (float)this.listAni[this.listAni.Count - 1].beat * this.tempo)
 		{
 			this.isFinishPlayGame = true;
 			this.isPaintScreen = false;
@@ -183,9 +183,9 @@ public partial class DanceScr : MyScreen
 							{
 								if (avatar.ID == this.idCouple[0] || avatar.ID == this.idCouple[1])
 								{
-									string text = this.getWinAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
-									avatar.playerObj.animation.CrossFade(text);
-									avatar.playerObj.animation[text].speed = 1f;
+									string winAnim = this.getWinAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
+									avatar.playerObj.animation.CrossFade(winAnim);
+									avatar.playerObj.animation[winAnim].speed = 1f;
 									// isPlayAnimResult limits the win or lose sound to one play,
 									// and only for the local avatar.
 									if (!this.isPlayAnimResult && avatar.ID == Canvas.avatar.ID)
@@ -196,9 +196,9 @@ public partial class DanceScr : MyScreen
 								}
 								else
 								{
-									string text2 = this.getLoseAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
-									avatar.playerObj.animation.CrossFade(text2);
-									avatar.playerObj.animation[text2].speed = 1f;
+									string loseAnim = this.getLoseAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
+									avatar.playerObj.animation.CrossFade(loseAnim);
+									avatar.playerObj.animation[loseAnim].speed = 1f;
 									if (!this.isPlayAnimResult && avatar.ID == Canvas.avatar.ID)
 									{
 										this.isPlayAnimResult = true;
@@ -208,9 +208,9 @@ public partial class DanceScr : MyScreen
 							}
 							else if (j == 0)
 							{
-								string text3 = this.getWinAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
-								avatar.playerObj.animation.CrossFade(text3);
-								avatar.playerObj.animation[text3].speed = 1f;
+								string winAnim = this.getWinAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
+								avatar.playerObj.animation.CrossFade(winAnim);
+								avatar.playerObj.animation[winAnim].speed = 1f;
 								if (!this.isPlayAnimResult && avatar.ID == Canvas.avatar.ID)
 								{
 									this.isPlayAnimResult = true;
@@ -219,9 +219,9 @@ public partial class DanceScr : MyScreen
 							}
 							else
 							{
-								string text4 = this.getLoseAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
-								avatar.playerObj.animation.CrossFade(text4);
-								avatar.playerObj.animation[text4].speed = 1f;
+								string loseAnim = this.getLoseAnim(this.getScoreHeart(avatar.ID)) + string.Empty;
+								avatar.playerObj.animation.CrossFade(loseAnim);
+								avatar.playerObj.animation[loseAnim].speed = 1f;
 								if (!this.isPlayAnimResult && avatar.ID == Canvas.avatar.ID)
 								{
 									this.isPlayAnimResult = true;
@@ -332,26 +332,26 @@ public partial class DanceScr : MyScreen
 		{
 			if (!this.isFinishPlayGame)
 			{
-				float num = mSystem.currentTimeMillis() / 1000f - this.startTime;
+				float elapsed = mSystem.currentTimeMillis() / 1000f - this.startTime;
 				// Resyncs only after the second animation and only while the audio lags the wall
 				// clock by more than 3 s. For example, 50 s elapsed with audio at 45 s seeks the
 				// audio to 50. If no later animation begins after the elapsed time, nothing is
 				// changed.
-				if (this.curAniPlayer > 1 && this.musik.audio.isPlaying && this.musik.audio.time < num - 3f)
+				if (this.curAniPlayer > 1 && this.musik.audio.isPlaying && this.musik.audio.time < elapsed - 3f)
 				{
 					for (int i = this.curAniPlayer; i < this.listAni.Count; i++)
 					{
-						if (num < (float)this.listAni[i].timebegin)
+						if (elapsed < this.listAni[i].timebegin)
 						{
 							// Steps back to the last animation that has already begun, so
 							// GetNextAnimAndKeyDance picks up from the right beat after the seek.
 							this.nextAniPlayer = i - 1;
-							this.musik.audio.time = num;
-							this.getTimeMusic = num;
+							this.musik.audio.time = elapsed;
+							this.getTimeMusic = elapsed;
 							this.musik.audio.Play();
 							// Recomputed from the same elapsed value so the wall clock and the
 							// audio position agree again after the seek.
-							this.startTime = mSystem.currentTimeMillis() / 1000f - num;
+							this.startTime = mSystem.currentTimeMillis() / 1000f - elapsed;
 							this.GetNextAnimAndKeyDance(-1);
 							return;
 						}
@@ -391,7 +391,7 @@ public partial class DanceScr : MyScreen
 			}
 			this.updateMainGame();
 			break;
-		case 3:
+		case FINISH:
 			break;
 		}
 		if (this.listDancer != null)
@@ -460,17 +460,17 @@ public partial class DanceScr : MyScreen
 		}
 		if (this.musik != null)
 		{
-			AudioSource component = this.musik.GetComponent<AudioSource>();
-			if (component == null)
+			AudioSource audioSource = this.musik.GetComponent<AudioSource>();
+			if (audioSource == null)
 			{
 				return;
 			}
-			if (component.clip == null)
+			if (audioSource.clip == null)
 			{
 				return;
 			}
 			// The setting is a percentage, so 70 becomes a volume of 0.7.
-			component.volume = (float)SettingPopup.nhacsan / 100f;
+			audioSource.volume = (float)SettingPopup.nhacsan / 100f;
 			this.musik.name = "Game Music";
 			// Priority 0 is the highest in Unity, which keeps the music from being culled by other
 			// sounds.
@@ -494,19 +494,19 @@ public partial class DanceScr : MyScreen
 		// frame.
 		if (objectBytes != null)
 		{
-			AudioSource component = objectBytes.GetComponent<AudioSource>();
-			if (component == null)
+			AudioSource audioSource = objectBytes.GetComponent<AudioSource>();
+			if (audioSource == null)
 			{
 				this.needReloadMusic = false;
 				return;
 			}
-			if (component.clip == null)
+			if (audioSource.clip == null)
 			{
 				this.needReloadMusic = false;
 				return;
 			}
 			objectBytes.audio.Stop();
-			component.volume = (float)SettingPopup.nhacsan / 100f;
+			audioSource.volume = (float)SettingPopup.nhacsan / 100f;
 			objectBytes.name = "Game Music";
 			// The old source's position must be read before DetroyMusic, so the new clip continues
 			// from the same spot.
@@ -613,37 +613,37 @@ public partial class DanceScr : MyScreen
 				};
 				for (int k = 0; k < this.listDancer.size(); k++)
 				{
-					Avatar avatar2 = (Avatar)this.listDancer.elementAt(k);
-					avatar2.resetAction();
-					avatar2.removeAction();
-					avatar2.action = Base.STAND;
-					avatar2.clearShadow();
+					Avatar avatar = (Avatar)this.listDancer.elementAt(k);
+					avatar.resetAction();
+					avatar.removeAction();
+					avatar.action = Base.STAND;
+					avatar.clearShadow();
 					for (int l = 0; l < this.idCouple.Length; l++)
 					{
-						if (avatar2.ID == this.idCouple[l])
+						if (avatar.ID == this.idCouple[l])
 						{
-							avatar2.playerObj.transform.position = this.posChar[l];
+							avatar.playerObj.transform.position = this.posChar[l];
 							if (l == 0 || l == 2 || l == 4)
 							{
-								avatar2.playerObj.transform.eulerAngles = new Vector3(0f, 270f, 0f);
+								avatar.playerObj.transform.eulerAngles = new Vector3(0f, 270f, 0f);
 							}
 							else
 							{
-								avatar2.playerObj.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+								avatar.playerObj.transform.eulerAngles = new Vector3(0f, 90f, 0f);
 							}
 							break;
 						}
 					}
-					avatar2.playerObj.animation.Stop();
-					avatar2.lookRotation = avatar2.playerObj.transform.rotation;
-					avatar2.resetPath();
-					avatar2.playerObj.animation.CrossFade("1000");
+					avatar.playerObj.animation.Stop();
+					avatar.lookRotation = avatar.playerObj.transform.rotation;
+					avatar.resetPath();
+					avatar.playerObj.animation.CrossFade("1000");
 				}
 			}
 			// listDancer must not be empty. The first dancer becomes the initial leader.
-			Avatar avatar3 = (Avatar)this.listDancer.elementAt(0);
-			this.curNo1ID = (this.lastNo1ID = avatar3.ID);
-			this.no1Tran = (this.lastNo1Tran = avatar3.transform);
+			Avatar leader = (Avatar)this.listDancer.elementAt(0);
+			this.curNo1ID = (this.lastNo1ID = leader.ID);
+			this.no1Tran = (this.lastNo1Tran = leader.transform);
 		}
 		else if (this.DanceMode == 2)
 		{
@@ -660,23 +660,23 @@ public partial class DanceScr : MyScreen
 			};
 			for (int m = 0; m < this.listDancer.size(); m++)
 			{
-				Avatar avatar4 = (Avatar)this.listDancer.elementAt(m);
-				avatar4.resetAction();
-				avatar4.removeAction();
-				avatar4.action = Base.STAND;
-				avatar4.clearShadow();
+				Avatar avatar = (Avatar)this.listDancer.elementAt(m);
+				avatar.resetAction();
+				avatar.removeAction();
+				avatar.action = Base.STAND;
+				avatar.clearShadow();
 				for (int n = 0; n < this.idCouple.Length; n++)
 				{
-					if (avatar4.ID == this.idCouple[n])
+					if (avatar.ID == this.idCouple[n])
 					{
-						avatar4.playerObj.transform.position = this.posChar[n];
+						avatar.playerObj.transform.position = this.posChar[n];
 						break;
 					}
 				}
-				avatar4.playerObj.animation.Stop();
-				avatar4.lookRotation = avatar4.playerObj.transform.rotation;
-				avatar4.resetPath();
-				avatar4.playerObj.animation.CrossFade("1000");
+				avatar.playerObj.animation.Stop();
+				avatar.lookRotation = avatar.playerObj.transform.rotation;
+				avatar.resetPath();
+				avatar.playerObj.animation.CrossFade("1000");
 			}
 		}
 		else
@@ -736,34 +736,34 @@ public partial class DanceScr : MyScreen
 					new Vector3(40f, 0f, -50f)
 				};
 			}
-			for (int num = 0; num < this.listDancer.size(); num++)
+			for (int i = 0; i < this.listDancer.size(); i++)
 			{
-				Avatar avatar5 = (Avatar)this.listDancer.elementAt(num);
-				avatar5.resetAction();
-				avatar5.removeAction();
-				avatar5.action = Base.STAND;
-				avatar5.clearShadow();
+				Avatar avatar = (Avatar)this.listDancer.elementAt(i);
+				avatar.resetAction();
+				avatar.removeAction();
+				avatar.action = Base.STAND;
+				avatar.clearShadow();
 				if (this.listDancer.size() < 3)
 				{
 					// With one or two dancers, the line is centered around x = 0. One dancer gets
 					// x = 0, and two get x = 15 and -15.
-					int num2 = (120 - this.listDancer.size() * 30) / 2;
-					avatar5.playerObj.transform.position = new Vector3((float)(45 - num * 30 - num2), 0f, -50f);
+					int centerShift = (120 - this.listDancer.size() * 30) / 2;
+					avatar.playerObj.transform.position = new Vector3((float)(45 - i * 30 - centerShift), 0f, -50f);
 				}
 				else
 				{
-					avatar5.playerObj.transform.position = this.posChar[num];
+					avatar.playerObj.transform.position = this.posChar[i];
 				}
 				// Solo modes always face the camera, whatever the previous rotation.
-				avatar5.playerObj.transform.eulerAngles = Vector3.zero;
-				avatar5.playerObj.animation.Stop();
-				avatar5.lookRotation = avatar5.playerObj.transform.rotation;
-				avatar5.resetPath();
-				avatar5.playerObj.animation.CrossFade("1000");
+				avatar.playerObj.transform.eulerAngles = Vector3.zero;
+				avatar.playerObj.animation.Stop();
+				avatar.lookRotation = avatar.playerObj.transform.rotation;
+				avatar.resetPath();
+				avatar.playerObj.animation.CrossFade("1000");
 			}
-			Avatar avatar6 = (Avatar)this.listDancer.elementAt(0);
-			this.curNo1ID = (this.lastNo1ID = avatar6.ID);
-			this.no1Tran = (this.lastNo1Tran = avatar6.transform);
+			Avatar leader = (Avatar)this.listDancer.elementAt(0);
+			this.curNo1ID = (this.lastNo1ID = leader.ID);
+			this.no1Tran = (this.lastNo1Tran = leader.transform);
 		}
 	}
 
@@ -779,21 +779,21 @@ public partial class DanceScr : MyScreen
 		{
 			return;
 		}
-		int num = 0;
+		int inviteIndex = 0;
 		for (int i = 0; i < this.scoreList.Count; i++)
 		{
-			ScorePlayer scorePlayer = this.scoreList[i];
-			if (scorePlayer.id == IDfrom)
+			ScorePlayer inviter = this.scoreList[i];
+			if (inviter.id == IDfrom)
 			{
-				scorePlayer.IDCouple = IDto;
+				inviter.IDCouple = IDto;
 				for (int j = 0; j < this.scoreList.Count; j++)
 				{
-					ScorePlayer scorePlayer2 = this.scoreList[j];
-					if (scorePlayer2.id == IDto)
+					ScorePlayer invitee = this.scoreList[j];
+					if (invitee.id == IDto)
 					{
 						// OtherInvite's result indexes posInviteDanceB, so it must stay within
 						// that array.
-						num = scorePlayer2.OtherInvite(IDfrom);
+						inviteIndex = invitee.OtherInvite(IDfrom);
 						break;
 					}
 				}
@@ -811,7 +811,7 @@ public partial class DanceScr : MyScreen
 						// The inviter's target is the invitee's slot plus an offset. Only the
 						// local player's own slot moves right away, unless the player has gender
 						// 2.
-						this.posInviteDance[k] = this.posChar[l] + this.posInviteDanceB[num];
+						this.posInviteDance[k] = this.posChar[l] + this.posInviteDanceB[inviteIndex];
 						if (IDfrom == Canvas.avatar.ID && Canvas.avatar.gender != 2)
 						{
 							this.posChar[k] = this.posInviteDance[k];
@@ -999,9 +999,9 @@ public partial class DanceScr : MyScreen
 			avatar.resetPath();
 			avatar.playerObj.animation.CrossFade("1000");
 		}
-		Avatar avatar2 = (Avatar)this.listDancer.elementAt(0);
-		this.curNo1ID = (this.lastNo1ID = avatar2.ID);
-		this.no1Tran = (this.lastNo1Tran = avatar2.transform);
+		Avatar leader = (Avatar)this.listDancer.elementAt(0);
+		this.curNo1ID = (this.lastNo1ID = leader.ID);
+		this.no1Tran = (this.lastNo1Tran = leader.transform);
 	}
 
 	private void updatePosCoubleDance()
@@ -1139,9 +1139,9 @@ public partial class DanceScr : MyScreen
 			avatar.resetPath();
 			avatar.playerObj.animation.CrossFade("1000");
 		}
-		Avatar avatar2 = (Avatar)this.listDancer.elementAt(0);
-		this.curNo1ID = (this.lastNo1ID = avatar2.ID);
-		this.no1Tran = (this.lastNo1Tran = avatar2.transform);
+		Avatar leader = (Avatar)this.listDancer.elementAt(0);
+		this.curNo1ID = (this.lastNo1ID = leader.ID);
+		this.no1Tran = (this.lastNo1Tran = leader.transform);
 		this.isGetInfoReplay = false;
 		// A replay takes the next recorded couple round and advances curCoupleReplay. Live play
 		// starts an empty record to collect this phase's invites.

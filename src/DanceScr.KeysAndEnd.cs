@@ -23,14 +23,14 @@ public partial class DanceScr : MyScreen
 						else
 								size = Mathf.Lerp (size, 21f, 0.6f);
 						Int32 numsize = (Int32)size;
-						Int32 x1 = 0;
-						String s1 = sc.lastScores.ToString ();
+						Int32 digitX = 0;
+						String digits = sc.lastScores.ToString ();
 						// Each character must be a decimal digit to index imgScoreNumber, so
 						// lastScores has to be non-negative. Digits stay 15 px apart whatever
 						// numsize is.
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 42 + x1, y + 33, numsize, numsize, 0);
-								x1 += 15;
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 42 + digitX, y + 33, numsize, numsize, 0);
+								digitX += 15;
 						}
 				} else {
 						if (sc.id == Canvas.avatar.ID)
@@ -42,11 +42,11 @@ public partial class DanceScr : MyScreen
 						else
 								size = Mathf.Lerp (size, 21f, 0.6f);
 						Int32 numsize = (Int32)size;
-						Int32 x2 = 0;
-						String s2 = sc.lastScores.ToString ();
-						for (Int32 i = 0; i < s2.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s2 [i].ToString ())], x + 64 + x2, y + 34, numsize, numsize, 0);
-								x2 += 15;
+						Int32 digitX = 0;
+						String digits = sc.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 64 + digitX, y + 34, numsize, numsize, 0);
+								digitX += 15;
 						}
 				}
 	}
@@ -66,11 +66,11 @@ public partial class DanceScr : MyScreen
 						else
 								size1 = Mathf.Lerp (size1, 21f, 0.6f);
 						Int32 numsize = (Int32)size1;
-						Int32 x1 = 0;
-						String s1 = sc1.lastScores.ToString ();
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 64 + x1, y + 34, numsize, numsize, 0);
-								x1 += 15;
+						Int32 digitX = 0;
+						String digits = sc1.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 64 + digitX, y + 34, numsize, numsize, 0);
+								digitX += 15;
 						}
 
 						if (sc2.id == Canvas.avatar.ID)
@@ -83,11 +83,11 @@ public partial class DanceScr : MyScreen
 								size2 = Mathf.Lerp (size2, 21f, 0.6f);
 
 						numsize = (Int32)size2;
-						x1 = 0;
-						s1 = sc2.lastScores.ToString ();
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 64 + x1, y + 79, numsize, numsize, 0);
-								x1 += 15;
+						digitX = 0;
+						digits = sc2.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 64 + digitX, y + 79, numsize, numsize, 0);
+								digitX += 15;
 						}
 				} else {
 						if (sc1.id == Canvas.avatar.ID)
@@ -99,11 +99,11 @@ public partial class DanceScr : MyScreen
 						else
 								size1 = Mathf.Lerp (size1, 21f, 0.6f);
 						Int32 numsize = (Int32)size1;
-						Int32 x1 = 0;
-						String s1 = sc1.lastScores.ToString ();
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 42 + x1, y + 27, numsize, numsize, 0);
-								x1 += 15;
+						Int32 digitX = 0;
+						String digits = sc1.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 42 + digitX, y + 27, numsize, numsize, 0);
+								digitX += 15;
 						}
 
 						if (sc2.id == Canvas.avatar.ID)
@@ -115,11 +115,11 @@ public partial class DanceScr : MyScreen
 						else
 								size2 = Mathf.Lerp (size2, 21f, 0.6f);
 						numsize = (Int32)size2;
-						x1 = 0;
-						s1 = sc2.lastScores.ToString ();
-						for (Int32 i = 0; i < s1.Length; i++) {
-								g.drawImageScale (imgScoreNumber [Int32.Parse (s1 [i].ToString ())], x + 42 + x1, y + 72, numsize, numsize, 0);
-								x1 += 15;
+						digitX = 0;
+						digits = sc2.lastScores.ToString ();
+						for (Int32 i = 0; i < digits.Length; i++) {
+								g.drawImageScale (imgScoreNumber [Int32.Parse (digits [i].ToString ())], x + 42 + digitX, y + 72, numsize, numsize, 0);
+								digitX += 15;
 						}
 				}
 	}
@@ -517,7 +517,7 @@ public partial class DanceScr : MyScreen
 		DeleteParticleCouple ();
 		listDancer.removeAllElements ();
 		MsgPopup.startWaiting ();
-		curState = 3;
+		curState = FINISH;
 		SwitchCamera (1);
 		DetroyMusic ();
 		StopMotionCamera ();
@@ -568,7 +568,7 @@ public partial class DanceScr : MyScreen
 		EffectDance.gI().hidePartical(0);
 		listDancer.removeAllElements();
 		MsgPopup.startWaiting();
-		curState = 3;
+		curState = FINISH;
 		SwitchCamera(1);
 		DetroyMusic();
 		StopMotionCamera();
@@ -608,7 +608,7 @@ public partial class DanceScr : MyScreen
 		}
 		ParkService.gI().doMove(center);
 		Main.myCamera.enabled = true;
-		Main.myCamera.setCamera(2);
+		Main.myCamera.setCamera(CameraPlayer.Type_WaitRom);
 		me = null;
 		WaitingRoomScr.gI().isBackWaitingRoom = true;
 		WaitingRoomScr.gI().show();
@@ -630,7 +630,7 @@ public partial class DanceScr : MyScreen
 		DeleteParticleCouple();
 		EffectDance.gI().hidePartical(0);
 		listDancer.removeAllElements();
-		curState = 3;
+		curState = FINISH;
 		DetroyMusic();
 		StopMotionCamera();
 		isDance = false;
